@@ -1,0 +1,34 @@
+namespace LandaTec.Module.Win {
+    partial class LandaTecWindowsFormsModule {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing) {
+            if (disposing && (components != null)) {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent() {
+            this.RequiredModuleTypes.Add(typeof(LandaTec.Module.LandaTecModule));
+            this.RequiredModuleTypes.Add(typeof(DevExpress.ExpressApp.Win.SystemModule.SystemWindowsFormsModule));
+            this.RequiredModuleTypes.Add(typeof(MelvoRio.Win.MelvoRioWin));
+            this.RequiredModuleTypes.Add(typeof(GalmeRen.Module.Win.GalmeRenWindowsFormsModule));
+            this.RequiredModuleTypes.Add(typeof(GalmeRen.Module.GalmeRenModule));
+            this.RequiredModuleTypes.Add(typeof(DevExpress.ExpressApp.Reports.Win.ReportsWindowsFormsModule));
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,33 @@
+namespace DALMERO.Module.Models.Activities {
+	using DevExpress.ExpressApp;
+	using DevExpress.ExpressApp.DC;
+	using DevExpress.Data.Filtering;
+	using DevExpress.Persistent.Base;
+	using DevExpress.Persistent.Base.General;
+	using DevExpress.Persistent.Validation;
+	using DevExpress.Xpo;
+	using DevExpress.Xpo.DB;
+	using DevExpress.Persistent.BaseImpl;
+	using DevExpress.ExpressApp.Model;
+	using MilaRix.Types;
+
+	/// <summary>
+	/// Name is indexed for lookups but is neither required nor unique; several types may share one
+	/// name or have none.
+	/// </summary>
+	public class RoomResourceType : BaseObject {
+		public RoomResourceType(Session session)
+			: base(session) { }
+
+		[Indexed]
+		public string Name {
+			get {
+				return ((string)(GetPropertyValue("Name")));
+			}
+			set {
+				SetPropertyValue<string>("Name", value);
+			}
+		}
+	}
+
+}

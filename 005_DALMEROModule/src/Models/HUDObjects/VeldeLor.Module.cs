@@ -1,0 +1,499 @@
+namespace DALMERO.Module.Models.HUDObjects
+{
+    using System;
+    using DevExpress.ExpressApp.ConditionalAppearance;
+    using DevExpress.Persistent.Base;
+    using DevExpress.Persistent.BaseImpl;
+    using DevExpress.Xpo;
+    using DALMERO.Module.DataProcessing;
+    using DALMERO.Module.Models.OrganizationModels;
+    using DALMERO.Module.Models.PersonModels;
+    using DALMERO.Module.Models.UtilityModels;
+    // Each Appearance rule disables its target fields while the criteria string is true. Criteria
+    // and target names are plain strings, not checked at compile time, so renaming a property or
+    // an enum value without editing these strings leaves the rule silently inactive for that
+    // field.
+    [Appearance("MoveInDate", TargetItems = "ResidentialMoveInDate", Criteria = "ResidentialMoveInDateInPermanentHousing != 'Yes'", Enabled = false)]
+    [Appearance("IncomeSource", TargetItems = "ReceivingEI,EIAmount,EIDate,EIEndDate,ReceivingUI,UIAmount,UIDate,UIEndDate,ReceivingSSI,SSIAmount,SSIDate,SSIEndDate,ReceivingSSDI,SSDIAmount,SSDIDate,SSDIEndDate,ReceivingVAService,VAServiceAmount,VAServiceDate,VAServiceEndDate,ReceivingVANonService,VANonServiceAmount,VANonServiceDate,VAServiceEndDate,ReceivingPrivateDisabilityInsurance,PrivateDisabilityInsuranceAmount,PrivateDisabilityInsuranceDate,PrivateDisabilityInsuranceEndDate,ReceivingWorkersCompensation,WorkersCompensationAmount,WorkersCompensationDate,WorkersCompensationEndDate,ReceivingTANF,TANFAmount,TANFDate,TANFEndDate,ReceivingGA,GAAmount,GADate,VANonServiceEndDate,ReceivingRetirementIncomeFromSS,RetirementIncomeFromSSAmount,RetirementIncomeFromSSDate,GAEndDate,ReceivingVeteransPension,VeteransPensionAmount,VeteransPensionDate,RetirementIncomeFromSSEndDate,ReceivingPensionFromFormerJob,PensionFromFormerJobAmount,PensionFromFormerJobDate,VeteransPensionEndDate,ReceivingChildSupport,ChildSupportAmount,ChildSupportDate,PensionFromFormerJobEndDate,ReceivingAlimonyOrOtherSpousalSupport,AlimonyOrOtherSpousalSupportAmount,AlimonyOrOtherSpousalSupportDate,ChildSupportEndDate,ReceivingOtherSource,OtherSourceDescription,OtherSourceAmount,OtherSourceDate,AlimonyOrOtherSpousalSupportEndDate,OtherSourceEndDate,ReceivingCaption,AmountCaption,StartDateCaption,EndDateCaption", Criteria = "FinancialResources != 'Yes'", Enabled = false)]
+    [Appearance("Pregnancy", TargetItems = "DueDate", Criteria = "PregnancyStatus != 'Yes'", Enabled = false)]
+    [Appearance("EnteredFromHomelessDate", TargetItems = "ApproximateDateStarted", Criteria = "EnteringFromStreetsESorSH != 'Yes'", Enabled = false)]
+    [Appearance("HousingAssessmentDispositionAppearance", TargetItems = "HousingAssessmentDispositionOther", Criteria = "HousingAssessmentDisposition != 'Other'", Enabled = false)]
+    [Appearance("HealthInsurance", TargetItems = "ReceiveMEDICAIDInsurance,MEDICAIDInsuranceDate,MEDICAIDInsuranceEndDate,MEDICAIDInsuranceReason,ReceiveMEDICAREInsurance,MEDICAREInsuranceDate,MEDICAREInsuranceEndDate,MEDICAREInsuranceReason,ReceiveStateChildrensHealthInsurance,StateChildrensHealthInsuranceDate,StateChildrensHealthInsuranceEndDate,StateChildrensHealthInsuranceReason,ReceiveVAInsurance,VAInsuranceDate,VAInsuranceEndDate,VAInsuranceReason,ReceiveEmployerInsurance,EmployerInsuranceDate,EmployerInsuranceEndDate,EmployerInsuranceReason,ReceiveCOBRAInsurance,COBRAInsuranceDate,COBRAInsuranceEndDate,COBRAInsuranceReason,ReceiveStateAdultsHealthInsurance,StateAdultsHealthInsuranceDate,StateAdultsHealthInsuranceEndDate,StateAdultsHealthInsuranceReason,ReceivePrivateInsurance,PrivateInsuranceDate,PrivateInsuranceEndDate,PrivateInsuranceReason", Criteria = "CoveredByHealthInsurance != 'Yes' && CoveredByHealthInsurance != 'No'", Enabled = false)]
+    [Appearance("OtherResidence", TargetItems = "OtherResidencePriorToProjectEntry", Criteria = "ResidencePriorToProjectEntry != 'Other'", Enabled = false)]
+    [VisibleInReports(true)]
+    [Appearance("VeteranInformation", TargetItems = "YearEnteredMilitaryService,YearSeparatedFromMilitaryService,ServedInATheaterOfOperations,TheaterOfOperations,BranchOfMilitary,DischargeStatus", Criteria = "VeteranStatus != 'Yes'", Enabled = false)]
+    [Appearance("MultipleRaceAppearance", TargetItems = "MultipleRaceSelection", Criteria = "Race != 'MultipleRaces'", Enabled = false)]
+    [Appearance("NonCashBenefits", TargetItems = "OtherNonCashBenefitSource,ReceiveSNAPBenefit,SNAPBenefitDate,SNAPBenefitEndDate,SNAPBenefitReason,ReceiveWICBenefit,WICBenefitDate,WICBenefitEndDate,WICBenefitReason,ReceiveTANFChildBenefit,TANFChildBenefitDate,TANFChildBenefitEndDate,TANFChildBenefitReason,ReceiveTANFTransportBenefit,TANFTransportBenefitDate,TANFTransportBenefitEndDate,TANFTransportBenefitReason,ReceiveOtherTANFBenefit,OtherTANFBenefitDate,OtherTANFBenefitEndDate,OtherTANFBenefitReason,ReceiveSection8Benefit,Section8BenefitDate,Section8BenefitEndDate,Section8BenefitReason,ReceiveOtherSourceBenefit,OtherSourceBenefitDate,OtherSourceBenefitEndDate,OtherSourceBenefitReason,ReceiveTempRentalBenefit,TempRentalBenefitDate,TempRentalBenefitEndDate,TempRentalBenefitReason", Criteria = "NonCashBenefit != 'Yes'", Enabled = false)]
+    [Appearance("ChildWelfare", TargetItems = "NumberOfYearsInChildWelfare,NumberOfMonthsInChildWelfare,", Criteria = "FormerlyAWardOfChildWelfare != 'Yes'", Enabled = false)]
+    [Appearance("JuvenileJustice", TargetItems = "NumberOfYearsInJuvenileJusticeSystem,NumberOfMonthsInJuvenileJusticeSystem", Criteria = "FormerlyAWardOfJuvenileJusticeSystem != 'Yes'", Enabled = false)]
+    [Appearance("DomesticViolence", TargetItems = "WhenDidDVExperienceOccur", Criteria = "DVVictim != 'Yes'", Enabled = false)]
+    [Appearance("OtherGender", TargetItems = "OtherGender", Criteria = "Gender != 'Other'", Enabled = false)]
+    public partial class HUDObject : BaseObject
+    {
+        // Several properties of this class and their backing fields are declared elsewhere in the
+        // partial class; the Appearance criteria above may refer to any of them by name.
+        [VisibleInLookupListView(false)]
+        [VisibleInListView(false)]
+        public enumYesNo AlcoholOrDrugFamily
+        {
+            get { return _AlcoholOrDrugFamily; }
+            // SetPropertyValue stores the value and raises the XPO change notification, which
+            // marks the object modified and lets appearance rules and bound editors refresh.
+            // Assigning the backing field directly would skip both.
+            set { SetPropertyValue<enumYesNo>(nameof(AlcoholOrDrugFamily), ref _AlcoholOrDrugFamily, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enumYesNo InsufficientIncomeYouth
+        {
+            get { return _InsufficientIncomeYouth; }
+            set { SetPropertyValue<enumYesNo>(nameof(InsufficientIncomeYouth), ref _InsufficientIncomeYouth, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enumYesNo InsufficientIncomeFamily
+        {
+            get { return _InsufficientIncomeFamily; }
+            set { SetPropertyValue<enumYesNo>(nameof(InsufficientIncomeFamily), ref _InsufficientIncomeFamily, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enumYesNo IncarceratedParentOfYouth
+        {
+            get { return _IncarceratedParentOfYouth; }
+            set { SetPropertyValue<enumYesNo>(nameof(IncarceratedParentOfYouth), ref _IncarceratedParentOfYouth, value); }
+        }
+
+        // The IncarceratedParent property shares its name with its type, so inside this class the
+        // bare name refers to the property; type members need a qualified name when reached from
+        // here.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public IncarceratedParent IncarceratedParent
+        {
+            get { return _IncarceratedParent; }
+            set { SetPropertyValue<IncarceratedParent>(nameof(IncarceratedParent), ref _IncarceratedParent, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public HUDReferralSource ReferralSource
+        {
+            get { return _ReferralSource; }
+            set { SetPropertyValue<HUDReferralSource>(nameof(ReferralSource), ref _ReferralSource, value); }
+        }
+
+        // The transition-plan answers from here through TransitionalOther share the
+        // TransitionalResponse type and are edited independently; nothing here links one answer to
+        // another.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse WrittenTransitionalAgreement
+        {
+            get { return _WrittenTransitionalAgreement; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(WrittenTransitionalAgreement), ref _WrittenTransitionalAgreement, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse ReferralToAssistancePrograms
+        {
+            get { return _ReferralToAssistancePrograms; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(ReferralToAssistancePrograms), ref _ReferralToAssistancePrograms, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse PlacementInStableHousing
+        {
+            get { return _PlacementInStableHousing; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(PlacementInStableHousing), ref _PlacementInStableHousing, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse MustBeTransportedToTempShelter
+        {
+            get { return _MustBeTransportedToTempShelter; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(MustBeTransportedToTempShelter), ref _MustBeTransportedToTempShelter, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse ExitCounseling
+        {
+            get { return _ExitCounseling; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(ExitCounseling), ref _ExitCounseling, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse FurtherFollowUpTreatment
+        {
+            get { return _FurtherFollowUpTreatment; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(FurtherFollowUpTreatment), ref _FurtherFollowUpTreatment, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse FollowUpMeetingsScheduled
+        {
+            get { return _FollowUpMeetingsScheduled; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(FollowUpMeetingsScheduled), ref _FollowUpMeetingsScheduled, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse ShelterAndResourcePackage
+        {
+            get { return _ShelterAndResourcePackage; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(ShelterAndResourcePackage), ref _ShelterAndResourcePackage, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public TransitionalResponse TransitionalOther
+        {
+            get { return _TransitionalOther; }
+            set { SetPropertyValue<TransitionalResponse>(nameof(TransitionalOther), ref _TransitionalOther, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public ProjectCompletionStatus ProjectCompletionStatus
+        {
+            get { return _ProjectCompletionStatus; }
+            set { SetPropertyValue<ProjectCompletionStatus>(nameof(ProjectCompletionStatus), ref _ProjectCompletionStatus, value); }
+        }
+
+        // enum7 is also the type of several yes/no style fields below; any appearance criteria
+        // comparing such a field with 'Yes' depend on enum7 keeping a member of that exact name.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enum7 FamilyReunificationAchieved
+        {
+            get { return _FamilyReunificationAchieved; }
+            set { SetPropertyValue<enum7>(nameof(FamilyReunificationAchieved), ref _FamilyReunificationAchieved, value); }
+        }
+
+        // Physical, dental and mental health status all use enum22, so a change to that enum
+        // changes all three answers together.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enum22 PhysicalHealthStatus
+        {
+            get { return _PhysicalHealthStatus; }
+            set { SetPropertyValue<enum22>(nameof(PhysicalHealthStatus), ref _PhysicalHealthStatus, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enum22 DentalHealthStatus
+        {
+            get { return _DentalHealthStatus; }
+            set { SetPropertyValue<enum22>(nameof(DentalHealthStatus), ref _DentalHealthStatus, value); }
+        }
+
+        // The property name is spelled MentalHealtStatus; it is also the persisted member name, so
+        // correcting the spelling changes the stored column and any references by string.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enum22 MentalHealtStatus
+        {
+            get { return _MentalHealtStatus; }
+            set { SetPropertyValue<enum22>(nameof(MentalHealtStatus), ref _MentalHealtStatus, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public HousingCategory HousingCategory
+        {
+            get { return _HousingCategory; }
+            set { SetPropertyValue<HousingCategory>(nameof(HousingCategory), ref _HousingCategory, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public HouseholdAMI HouseholdIncome
+        {
+            get { return _HouseholdIncome; }
+            set { SetPropertyValue<HouseholdAMI>(nameof(HouseholdIncome), ref _HouseholdIncome, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enum7 HistoryOfChronicHomelessness
+        {
+            get { return _HistoryOfChronicHomelessness; }
+            set { SetPropertyValue<enum7>(nameof(HistoryOfChronicHomelessness), ref _HistoryOfChronicHomelessness, value); }
+        }
+
+        // DateTime is a value type, so an unset date holds DateTime.MinValue rather than null;
+        // code reading this value has to treat that as "not entered".
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public DateTime FederalProgramFundingSourceOfProjectClientsEffectiveDate
+        {
+            get { return _FederalProgramFundingSourceOfProjectClientsEffectiveDate; }
+            set { SetPropertyValue<DateTime>(nameof(FederalProgramFundingSourceOfProjectClientsEffectiveDate), ref _FederalProgramFundingSourceOfProjectClientsEffectiveDate, value); }
+        }
+
+        // Funding source reuses the HUDReferralSource type, so its values come from the same list
+        // as ReferralSource.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public HUDReferralSource FundingSourceForProjectClients
+        {
+            get { return _FundingSourceForProjectClients; }
+            set { SetPropertyValue<HUDReferralSource>(nameof(FundingSourceForProjectClients), ref _FundingSourceForProjectClients, value); }
+        }
+
+        // GrantID is free text with no length or format rule here; XPO gives string properties its
+        // default column size unless a Size attribute says otherwise.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public string GrantID
+        {
+            get { return _GrantID; }
+            set { SetPropertyValue<string>(nameof(GrantID), ref _GrantID, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        public enum7 WorstHousingSituation
+        {
+            get { return _WorstHousingSituation; }
+            set { SetPropertyValue<enum7>(nameof(WorstHousingSituation), ref _WorstHousingSituation, value); }
+        }
+
+        // Name through HousingAssessmentDisposition are hidden in list, lookup and detail views
+        // alike, so they are not shown on screen through these views and appearance rules that
+        // target them have no visible effect here.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public string Name
+        {
+            get { return _Name; }
+            set { SetPropertyValue<string>(nameof(Name), ref _Name, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public NameType NameType
+        {
+            get { return _NameType; }
+            set { SetPropertyValue<NameType>(nameof(NameType), ref _NameType, value); }
+        }
+
+        // The "OtherGender" rule keys off Gender being 'Other'; like the field above, it is hidden
+        // in detail view, so the rule takes effect only once the field is shown.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public string OtherGender
+        {
+            get { return _OtherGender; }
+            set { SetPropertyValue<string>(nameof(OtherGender), ref _OtherGender, value); }
+        }
+
+        // The "OtherResidence" rule disables this field unless ResidencePriorToProjectEntry is
+        // 'Other'; since the field is also hidden in the detail view, that rule only matters if
+        // the visibility attribute is removed.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public string OtherResidencePriorToProjectEntry
+        {
+            get { return _OtherResidencePriorToProjectEntry; }
+            set { SetPropertyValue<string>(nameof(OtherResidencePriorToProjectEntry), ref _OtherResidencePriorToProjectEntry, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 ContinuouslyHomelessForAtLeastOneYear
+        {
+            get { return _ContinuouslyHomelessForAtLeastOneYear; }
+            set { SetPropertyValue<enum7>(nameof(ContinuouslyHomelessForAtLeastOneYear), ref _ContinuouslyHomelessForAtLeastOneYear, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public TimesHomeless TimesHomelessInPastThreeYears
+        {
+            get { return _TimesHomelessInPastThreeYears; }
+            set { SetPropertyValue<TimesHomeless>(nameof(TimesHomelessInPastThreeYears), ref _TimesHomelessInPastThreeYears, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public MonthsHomeless NumberOfMonthsHomelessInPastThreeYears
+        {
+            get { return _NumberOfMonthsHomelessInPastThreeYears; }
+            set { SetPropertyValue<MonthsHomeless>(nameof(NumberOfMonthsHomelessInPastThreeYears), ref _NumberOfMonthsHomelessInPastThreeYears, value); }
+        }
+
+        // Stored as a plain int with no range check; negative or very large counts are accepted as
+        // entered.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public int NumberOfYearsContinuouslyHomeless
+        {
+            get { return _NumberOfYearsContinuouslyHomeless; }
+            set { SetPropertyValue<int>(nameof(NumberOfYearsContinuouslyHomeless), ref _NumberOfYearsContinuouslyHomeless, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 StatusDocumented
+        {
+            get { return _StatusDocumented; }
+            set { SetPropertyValue<enum7>(nameof(StatusDocumented), ref _StatusDocumented, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 LongContinuedPhysicalDisability
+        {
+            get { return _LongContinuedPhysicalDisability; }
+            set { SetPropertyValue<enum7>(nameof(LongContinuedPhysicalDisability), ref _LongContinuedPhysicalDisability, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 PhysicalDisabilityDocumentedOnFile
+        {
+            get { return _PhysicalDisabilityDocumentedOnFile; }
+            set { SetPropertyValue<enum7>(nameof(PhysicalDisabilityDocumentedOnFile), ref _PhysicalDisabilityDocumentedOnFile, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 DevelopmentalDisabilityToImpairIndependentLiving
+        {
+            get { return _DevelopmentalDisabilityToImpairIndependentLiving; }
+            set { SetPropertyValue<enum7>(nameof(DevelopmentalDisabilityToImpairIndependentLiving), ref _DevelopmentalDisabilityToImpairIndependentLiving, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 DevelopmentalDisabilityDocumentedOnFile
+        {
+            get { return _DevelopmentalDisabilityDocumentedOnFile; }
+            set { SetPropertyValue<enum7>(nameof(DevelopmentalDisabilityDocumentedOnFile), ref _DevelopmentalDisabilityDocumentedOnFile, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 ChronicHealthToImpairIndependentLiving
+        {
+            get { return _ChronicHealthToImpairIndependentLiving; }
+            set { SetPropertyValue<enum7>(nameof(ChronicHealthToImpairIndependentLiving), ref _ChronicHealthToImpairIndependentLiving, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 ChronicHealthDocumentedOnFile
+        {
+            get { return _ChronicHealthDocumentedOnFile; }
+            set { SetPropertyValue<enum7>(nameof(ChronicHealthDocumentedOnFile), ref _ChronicHealthDocumentedOnFile, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 HIVAIDSToImpairIndependentLiving
+        {
+            get { return _HIVAIDSToImpairIndependentLiving; }
+            set { SetPropertyValue<enum7>(nameof(HIVAIDSToImpairIndependentLiving), ref _HIVAIDSToImpairIndependentLiving, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 HIVAIDSDocumentedOnFile
+        {
+            get { return _HIVAIDSDocumentedOnFile; }
+            set { SetPropertyValue<enum7>(nameof(HIVAIDSDocumentedOnFile), ref _HIVAIDSDocumentedOnFile, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 MentalHealthDocumentedOnFile
+        {
+            get { return _MentalHealthDocumentedOnFile; }
+            set { SetPropertyValue<enum7>(nameof(MentalHealthDocumentedOnFile), ref _MentalHealthDocumentedOnFile, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 SubstanceAbuseToImpairIndependentLiving
+        {
+            get { return _SubstanceAbuseToImpairIndependentLiving; }
+            set { SetPropertyValue<enum7>(nameof(SubstanceAbuseToImpairIndependentLiving), ref _SubstanceAbuseToImpairIndependentLiving, value); }
+        }
+
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 SubstanceAbuseDocumentedOnFile
+        {
+            get { return _SubstanceAbuseDocumentedOnFile; }
+            set { SetPropertyValue<enum7>(nameof(SubstanceAbuseDocumentedOnFile), ref _SubstanceAbuseDocumentedOnFile, value); }
+        }
+
+        // ImmediatePostData sends a change to the object as soon as the editor value changes, so
+        // the "MoveInDate" appearance rule re-evaluates and enables or disables
+        // ResidentialMoveInDate without waiting for the view to commit. Removing it leaves the
+        // date field's enabled state stale until the next commit.
+        [ImmediatePostData()]
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public enum7 ResidentialMoveInDateInPermanentHousing
+        {
+            get { return _ResidentialMoveInDateInPermanentHousing; }
+            set { SetPropertyValue<enum7>(nameof(ResidentialMoveInDateInPermanentHousing), ref _ResidentialMoveInDateInPermanentHousing, value); }
+        }
+
+        // Enabled only when ResidentialMoveInDateInPermanentHousing is 'Yes'. Turning that answer
+        // back off disables the editor but does not clear a date already stored here.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public DateTime ResidentialMoveInDate
+        {
+            get { return _ResidentialMoveInDate; }
+            set { SetPropertyValue<DateTime>(nameof(ResidentialMoveInDate), ref _ResidentialMoveInDate, value); }
+        }
+
+        // The "HousingAssessmentDispositionAppearance" rule enables
+        // HousingAssessmentDispositionOther only when this value is 'Other'; that enum member name
+        // must stay as written in the criteria.
+        [VisibleInListView(false)]
+        [VisibleInLookupListView(false)]
+        [VisibleInDetailView(false)]
+        public HousingAssessmentDisposition HousingAssessmentDisposition
+        {
+            get { return _HousingAssessmentDisposition; }
+            set { SetPropertyValue<HousingAssessmentDisposition>(nameof(HousingAssessmentDisposition), ref _HousingAssessmentDisposition, value); }
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
+using DevExpress.Data.Filtering;
+
+using DevExpress.ExpressApp;
+using DevExpress.Persistent.Base;
+using DevExpress.Persistent.BaseImpl;
+using DevExpress.Persistent.Validation;
+
+using DALMERO.Module.Models.Staffing;
+using DALMERO.Module.Models.Generic;
+using DALMERO.Module.Models.Clients;
+using DALMERO.Module.Models.Activities;
+
+namespace DALMERO.Module.Models.IntermediateObjects
+{
+    /// <summary>
+    /// Link record attaching an outreach type to a funder. Each row holds one pair, and a funder
+    /// covering several types has several rows.
+    /// </summary>
+    public class FunderOutreachType : BaseObject
+    {
+        public FunderOutreachType(Session session) : base(session) { }
+
+        [Association("FunderOutreachType-Funder")]
+        public Funder Funder
+        {
+            get
+            {
+                return GetPropertyValue<Funder>("Funder");
+            }
+            set
+            {
+                SetPropertyValue<Funder>("Funder", value);
+            }
+        }
+
+        [Association("FunderOutreachType-OutreachType")]
+        public OutreachType OutreachType
+        {
+            get
+            {
+                return GetPropertyValue<OutreachType>("OutreachType");
+            }
+            set
+            {
+                SetPropertyValue<OutreachType>("OutreachType", value);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,16 @@
+using MilaRix.Interfaces.UpdateScripting;
+using DevExpress.Xpo;
+using DevExpress.ExpressApp.Updating;
+using DALMERO.Module.Models.Generic;
+using DALMERO.Module.Models.Household;
+using DALMERO.Module.Models.Folders;
+
+namespace DALMERO.Module.UpdateFixes
+{
+    /// <summary>
+    /// Has no members and implements no update script interface, so it has no effect.
+    /// </summary>
+    public class GenericPersonIDUpdateFix
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using DevExpress.ExpressApp;
+
+namespace OmegaConfigurationServerUtils.Controls
+{
+    public delegate bool BackupEventHandler(object sender);
+}

@@ -1,0 +1,4 @@
+namespace OmegaConfigurationServerUtils.Controls
+{
+    internal delegate void ShowNoticeDelegate(string text, bool error);
+}

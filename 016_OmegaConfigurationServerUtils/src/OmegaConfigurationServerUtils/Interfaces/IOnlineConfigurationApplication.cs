@@ -1,0 +1,8 @@
+namespace OmegaConfigurationServerUtils.Interfaces
+{
+    public interface IOnlineConfigurationApplication
+    {
+        string GetAppName();
+        string GetProductID();
+    }
+}
