@@ -25,6 +25,11 @@ namespace DevExpress.Xpo
         bool constructingForLoad;
         bool committing;
 
+        static Session()
+        {
+            ExpressionEvaluator.IsNewObject = obj => obj is PersistentBase p && p.Session.IsNewObject(p);
+        }
+
         public Session() : this(XpoDefault.DataLayer ?? XpoDefault.GetDataLayer(XpoDefault.ConnectionString, AutoCreateOption.DatabaseAndSchema)) { }
 
         public Session(IDataLayer layer)

@@ -80,6 +80,9 @@ namespace DevExpress.Persistent.Base
             return value;
         }
 
+        public static DevExpress.ExpressApp.DC.ITypeInfo FindTypeInfoByName(string typeName) =>
+            DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(GetType(typeName));
+
         public static string GetObjectDisplayText(object obj)
         {
             if (obj == null) return string.Empty;

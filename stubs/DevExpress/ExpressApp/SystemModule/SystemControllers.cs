@@ -1,0 +1,217 @@
+// Stand-in for the framework: the system controllers whose actions and events the program uses.
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Linq;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Xpo;
+using DevExpress.Persistent.Validation;
+
+namespace DevExpress.ExpressApp.SystemModule
+{
+    public sealed class SystemModule : ModuleBase { }
+
+    public class DialogControllerAcceptingEventArgs : CancelEventArgs
+    {
+        public DialogControllerAcceptingEventArgs(SimpleActionExecuteEventArgs acceptActionArgs) { AcceptActionArgs = acceptActionArgs; }
+        public SimpleActionExecuteEventArgs AcceptActionArgs { get; }
+        public ShowViewParameters ShowViewParameters => AcceptActionArgs.ShowViewParameters;
+    }
+
+    /// <summary>The OK and Cancel of a popup window. Accept validates and (with SaveOnAccept) commits, then closes.</summary>
+    public class DialogController : WindowController
+    {
+        public DialogController()
+        {
+            AcceptAction = new SimpleAction(this, "DialogOK", "PopupActions") { Caption = "OK", ActionMeaning = ActionMeaning.Accept };
+            CancelAction = new SimpleAction(this, "DialogCancel", "PopupActions") { Caption = "Cancel", ActionMeaning = ActionMeaning.Cancel };
+            AcceptAction.Execute += (s, e) => Accept(e);
+            CancelAction.Execute += (s, e) => Cancel();
+        }
+
+        public SimpleAction AcceptAction { get; }
+        public SimpleAction CancelAction { get; }
+        public bool SaveOnAccept { get; set; } = true;
+        public bool CanCloseWindow { get; set; } = true;
+        public bool Accepted { get; private set; }
+        public event EventHandler<DialogControllerAcceptingEventArgs> Accepting;
+        public event EventHandler Cancelling;
+
+        protected virtual void Accept(SimpleActionExecuteEventArgs args)
+        {
+            var view = Window.View;
+            if (SaveOnAccept && view?.ObjectSpace != null) XafApplication.Validate(view.ObjectSpace);
+            var accepting = new DialogControllerAcceptingEventArgs(args);
+            Accepting?.Invoke(this, accepting);
+            if (accepting.Cancel) return;
+            if (SaveOnAccept && view?.ObjectSpace != null && view.ObjectSpace.IsModified) view.ObjectSpace.CommitChanges();
+            Accepted = true;
+            if (CanCloseWindow) Window.Close();
+        }
+
+        protected virtual void Cancel()
+        {
+            Cancelling?.Invoke(this, EventArgs.Empty);
+            if (CanCloseWindow) Window.Close();
+        }
+    }
+
+    /// <summary>Save and Cancel of a root view's object space.</summary>
+    public class ModificationsController : ViewController
+    {
+        public ModificationsController()
+        {
+            SaveAction = new SimpleAction(this, "Save", "Save") { Caption = "Save" };
+            CancelAction = new SimpleAction(this, "Cancel", "Save") { Caption = "Cancel" };
+            SaveAction.Execute += (s, e) => { XafApplication.Validate(View.ObjectSpace); View.ObjectSpace.CommitChanges(); };
+            CancelAction.Execute += (s, e) => View.ObjectSpace.Rollback();
+            TargetViewNesting = Nesting.Root;
+        }
+        public SimpleAction SaveAction { get; }
+        public SimpleAction CancelAction { get; }
+    }
+
+    public class DeleteObjectsViewController : ViewController
+    {
+        public DeleteObjectsViewController()
+        {
+            DeleteAction = new SimpleAction(this, "Delete", "Edit") { Caption = "Delete", SelectionDependencyType = SelectionDependencyType.RequireMultipleObjects };
+            DeleteAction.Execute += (s, e) =>
+            {
+                foreach (var obj in e.SelectedObjects.Cast<object>().ToList()) View.ObjectSpace.Delete(obj);
+                if (View.IsRoot) View.ObjectSpace.CommitChanges();
+                (View as ListView)?.RefreshDataSource();
+            };
+        }
+        public SimpleAction DeleteAction { get; }
+    }
+
+    /// <summary>New: its items are the types that can be created in the list; the new object is shown in a detail view.</summary>
+    public class NewObjectViewController : ViewController
+    {
+        public NewObjectViewController()
+        {
+            NewObjectAction = new SingleChoiceAction(this, "New", "ObjectsCreation") { Caption = "New", ItemType = SingleChoiceActionItemType.ItemIsOperation };
+            NewObjectAction.Execute += (s, e) => New(e);
+        }
+
+        public SingleChoiceAction NewObjectAction { get; }
+        public event EventHandler<ObjectCreatedEventArgs> ObjectCreated;
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            NewObjectAction.Items.Clear();
+            var type = View.ObjectTypeInfo?.Type;
+            if (type == null) return;
+            foreach (var t in new[] { type }.Concat(View.ObjectTypeInfo.Descendants.Select(d => d.Type)).Where(t => !t.IsAbstract))
+                NewObjectAction.Items.Add(new ChoiceActionItem(DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(t.FullName), t));
+        }
+
+        void New(SingleChoiceActionExecuteEventArgs e)
+        {
+            var type = (e.SelectedChoiceActionItem ?? NewObjectAction.Items.FirstOrDefault())?.Data as Type;
+            if (type == null) return;
+            var objectSpace = View.IsRoot ? Application.CreateObjectSpace() : View.ObjectSpace.CreateNestedObjectSpace();
+            var obj = objectSpace.CreateObject(type);
+            ObjectCreated?.Invoke(this, new ObjectCreatedEventArgs(obj, objectSpace));
+            if (!View.IsRoot && View is ListView list && list.CollectionSource is PropertyCollectionSource source)
+                ((IList)source.MemberInfo.GetValue(objectSpace.GetObject(source.MasterObject))).Add(obj);
+            e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, obj);
+        }
+    }
+
+    public class ObjectCreatedEventArgs : EventArgs
+    {
+        public ObjectCreatedEventArgs(object obj, IObjectSpace objectSpace) { CreatedObject = obj; ObjectSpace = objectSpace; }
+        public object CreatedObject { get; }
+        public IObjectSpace ObjectSpace { get; }
+    }
+
+    public class CustomProcessListViewSelectedItemEventArgs : HandledEventArgs
+    {
+        public CustomProcessListViewSelectedItemEventArgs(SimpleActionExecuteEventArgs innerArgs) { InnerArgs = innerArgs; }
+        public SimpleActionExecuteEventArgs InnerArgs { get; }
+    }
+
+    /// <summary>Opening the current object of a list view.</summary>
+    public class ListViewProcessCurrentObjectController : ViewController<ListView>
+    {
+        public ListViewProcessCurrentObjectController()
+        {
+            ProcessCurrentObjectAction = new SimpleAction(this, "ListViewShowObject", "ListView") { Caption = "Open", SelectionDependencyType = SelectionDependencyType.RequireSingleObject };
+            ProcessCurrentObjectAction.Execute += (s, e) =>
+            {
+                var args = new CustomProcessListViewSelectedItemEventArgs(e);
+                CustomProcessSelectedItem?.Invoke(this, args);
+                if (args.Handled || e.CurrentObject == null) return;
+                var objectSpace = Application.CreateObjectSpace();
+                e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, objectSpace.GetObject(e.CurrentObject));
+            };
+        }
+        public SimpleAction ProcessCurrentObjectAction { get; }
+        public event EventHandler<CustomProcessListViewSelectedItemEventArgs> CustomProcessSelectedItem;
+    }
+
+    public class LinkUnlinkController : ViewController<ListView>
+    {
+        public LinkUnlinkController()
+        {
+            LinkAction = new PopupWindowShowAction { Id = "Link", Caption = "Link" };
+            UnlinkAction = new SimpleAction(this, "Unlink", "Link") { Caption = "Unlink" };
+            Actions.Add(LinkAction);
+            TargetViewNesting = Nesting.Nested;
+        }
+        public PopupWindowShowAction LinkAction { get; }
+        public SimpleAction UnlinkAction { get; }
+    }
+
+    public class RefreshController : ViewController
+    {
+        public RefreshController()
+        {
+            RefreshAction = new SimpleAction(this, "Refresh", "View") { Caption = "Refresh" };
+            RefreshAction.Execute += (s, e) => { View.ObjectSpace.Refresh(); View.Refresh(); };
+        }
+        public SimpleAction RefreshAction { get; }
+    }
+
+    public class RecordsNavigationController : ViewController<DetailView>
+    {
+        public RecordsNavigationController()
+        {
+            NextObjectAction = new SimpleAction(this, "NextObject", "RecordsNavigation") { Caption = "Next" };
+            PreviousObjectAction = new SimpleAction(this, "PreviousObject", "RecordsNavigation") { Caption = "Previous" };
+        }
+        public SimpleAction NextObjectAction { get; }
+        public SimpleAction PreviousObjectAction { get; }
+    }
+
+    public class ResetViewSettingsController : ViewController { }
+
+    public class ShowNavigationItemController : WindowController
+    {
+        public ShowNavigationItemController()
+        {
+            TargetWindowType = WindowType.Main;
+            ShowNavigationItemAction = new SingleChoiceAction(this, "ShowNavigationItem", "ViewsNavigation") { Caption = "Navigation" };
+            ShowNavigationItemAction.Execute += (s, e) =>
+            {
+                var type = e.SelectedChoiceActionItem?.Data as Type;
+                if (type == null) return;
+                e.ShowViewParameters.CreatedView = Application.CreateListView(Application.CreateObjectSpace(), type, true);
+                e.ShowViewParameters.TargetWindow = TargetWindow.Current;
+            };
+        }
+
+        public SingleChoiceAction ShowNavigationItemAction { get; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            ShowNavigationItemAction.Items.Clear();
+            foreach (var type in Application.NavigationTypes)
+                ShowNavigationItemAction.Items.Add(new ChoiceActionItem(DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(type.FullName), type));
+        }
+    }
+}

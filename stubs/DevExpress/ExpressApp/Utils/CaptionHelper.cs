@@ -1,0 +1,47 @@
+// Stand-in for the framework: captions and localized texts. The program ships no model texts, so a
+// text is its own key.
+using System;
+using System.Drawing;
+using DevExpress.ExpressApp.DC;
+using DevExpress.Persistent.Base;
+
+namespace DevExpress.ExpressApp.Utils
+{
+    public static class CaptionHelper
+    {
+        public static string GetLocalizedText(string groupPath, string itemName) => itemName;
+        public static string GetLocalizedText(string groupPath, string itemName, params object[] args) => string.Format(itemName, args);
+        public static string GetClassCaption(string classFullName) => SplitName(classFullName.Substring(classFullName.LastIndexOf('.') + 1));
+        public static string GetMemberCaption(Type type, string memberName) => SplitName(memberName.Substring(memberName.LastIndexOf('.') + 1));
+        public static string GetMemberCaption(ITypeInfo typeInfo, string memberName) => GetMemberCaption(typeInfo.Type, memberName);
+        public static string GetFullMemberCaption(ITypeInfo typeInfo, string memberName) => string.Join(".", Array.ConvertAll(memberName.Split('.'), SplitName));
+        public static string GetDisplayText(object obj) => ReflectionHelper.GetObjectDisplayText(obj);
+
+        static string SplitName(string name)
+        {
+            var result = new System.Text.StringBuilder();
+            for (int i = 0; i < name.Length; i++)
+            {
+                if (i > 0 && char.IsUpper(name[i]) && !char.IsUpper(name[i - 1])) result.Append(' ');
+                result.Append(name[i]);
+            }
+            return result.ToString();
+        }
+    }
+
+    public class ImageInfo
+    {
+        public ImageInfo(string name, Image image) { ImageName = name; Image = image; }
+        public string ImageName { get; }
+        public Image Image { get; }
+        public bool IsEmpty => Image == null;
+    }
+
+    /// <summary>The framework's image library is not here: every image is empty.</summary>
+    public class ImageLoader
+    {
+        public static ImageLoader Instance { get; } = new ImageLoader();
+        public ImageInfo GetImageInfo(string imageName) => new ImageInfo(imageName, null);
+        public ImageInfo GetLargeImageInfo(string imageName) => new ImageInfo(imageName, null);
+    }
+}
