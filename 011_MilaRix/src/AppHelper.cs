@@ -14,6 +14,15 @@ namespace MilaRix
     /// </summary>
     public class AppHelper
     {
+        static AppHelper()
+        {
+            // The style and log settings read below are registered here, so a missing setting
+            // reads as its default.
+            ConfigManager.RegisterOption("UseBasicVisualStyle", false, false);
+            ConfigManager.RegisterOption("UseFlatStyle", false, false);
+            ConfigManager.RegisterOption("DaysToKeepLogFiles", 0, true);
+        }
+
         public static Boolean EasyTest { get; set; }
 
         public static XafApplication Application

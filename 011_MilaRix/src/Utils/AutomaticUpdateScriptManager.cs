@@ -51,7 +51,7 @@ namespace MilaRix.Utils
                 if (tableexists)
                 {
                     result = session.ExecuteQuery("SELECT TOP (1) RunOn FROM AutomaticUpdateScript ORDER BY RunOn desc");
-                    if (result.ResultSet.Length > 0)
+                    if (((SelectStatementResult)result.ResultSet.GetValue(0)).Rows.Length > 0)
                     {
                         SelectStatementResult sresult = (SelectStatementResult)result.ResultSet.GetValue(0);
                         // The latest recorded RunOn becomes the cutoff; with an empty log it stays

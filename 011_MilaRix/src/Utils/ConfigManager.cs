@@ -371,9 +371,7 @@ namespace MilaRix.Utils {
                             newnode.Attributes.Append(doc.CreateAttribute("globalonly"));
                             newnode.Attributes.Append(doc.CreateAttribute("type"));
                             newnode.Attributes["key"].Value = item.Name;
-                            // The stored value is the resolved User-level value for the key, not
-                            // the value stored at this level.
-                            newnode.Attributes["value"].Value = GetObjectStringValue(this[item.Name]);
+                            newnode.Attributes["value"].Value = GetObjectStringValue(val[level].Object);
                             newnode.Attributes["priority"].Value = val[level].Priority.ToString();
                             newnode.Attributes["globalonly"].Value = val[level].GlobalOnly.ToString();
                             newnode.Attributes["type"].Value = item.Type.ToString();

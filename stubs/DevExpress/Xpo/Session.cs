@@ -288,6 +288,7 @@ namespace DevExpress.Xpo
         // ---- raw SQL: SQL Server can't be had, so the in-memory store answers with no rows ----
 
         public int ExecuteNonQuery(string sql) => 0;
+        public int ExecuteNonQuery(string sql, string[] parameterNames, object[] parameterValues) => 0;
         public object ExecuteScalar(string sql) => null;
         public SelectedData ExecuteQuery(string sql) => new SelectedData(new SelectStatementResult());
 

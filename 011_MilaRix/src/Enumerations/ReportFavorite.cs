@@ -1,0 +1,9 @@
+namespace MilaRix.Enumerations
+{
+    public enum ReportFavorite
+    {
+        NotSet,
+        Favorite,
+        NotFavorite
+    }
+}

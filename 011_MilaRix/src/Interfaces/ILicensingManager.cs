@@ -1,0 +1,13 @@
+using System;
+
+namespace MilaRix.Interfaces
+{
+    public interface ILicensingManager
+    {
+        String GetLicenseValue(String key);
+
+        Boolean HasValidLicense();
+
+        String GetLicenseData();
+    }
+}

@@ -1,0 +1,9 @@
+namespace MilaRix.Interfaces
+{
+    /// <summary>
+    /// Marks the report classes.
+    /// </summary>
+    public interface IReporting
+    {
+    }
+}
