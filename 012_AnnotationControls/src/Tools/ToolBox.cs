@@ -28,6 +28,8 @@ namespace AnnotationControls.Tools {
             }
             set {
                 selectedSize = value;
+                if (selectedTool != null && aHelper.SelectedAnnotationItem == null)
+                    recentToolSizes[selectedTool] = value;
                 if (SelectedSizeChanged != null)
                     SelectedSizeChanged(this, EventArgs.Empty);
             }

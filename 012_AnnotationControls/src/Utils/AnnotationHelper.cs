@@ -138,10 +138,9 @@ namespace AnnotationControls.Utils {
         public string SaveAnnotation() {
             string result = string.Empty;
             using (MemoryStream mStream = new MemoryStream()) {
-                // The text is written in the system default encoding and read back through
-                // StreamReader, which detects a byte order mark if there is one and otherwise
-                // reads UTF-8.
-                using (XmlTextWriter xmlWriter = new XmlTextWriter(mStream, System.Text.Encoding.Default)) {
+                // The text is written as UTF-8 without a byte order mark, which StreamReader reads
+                // back by default.
+                using (XmlTextWriter xmlWriter = new XmlTextWriter(mStream, new System.Text.UTF8Encoding(false))) {
                     xmlWriter.WriteStartDocument();
                     xmlWriter.WriteStartElement("AnnotationItems");
                     foreach (AnnotationItem item in AnnotationItemList) {

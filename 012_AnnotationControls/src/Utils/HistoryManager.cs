@@ -170,7 +170,7 @@ namespace AnnotationControls.Utils {
 			get {
 				PopulateDictionary();
 				string formatString = formatstrings[ItemType];
-				if(formatString == null && OriginalColor != null) formatString = ColorChangedItemDisplayFormat;
+				if(formatString == null && OriginalColor != DestinationColor) formatString = ColorChangedItemDisplayFormat;
 				else if(formatString == null) formatString = SizeChangedItemDisplayFormat;
 				return ObjectFormatter.Format(formatString, this);
 			}
@@ -213,7 +213,8 @@ namespace AnnotationControls.Utils {
 						break;
 					}
 				case HistoryItemType.Change: {
-						if(OriginalColor != null) Item.AnnotationColor = OriginalColor;
+						if(OriginalColor != DestinationColor) Item.AnnotationColor = OriginalColor;
+						else Item.AnnotationSize = OriginalSize;
 						break;
 					}
 			}
@@ -232,7 +233,8 @@ namespace AnnotationControls.Utils {
 						break;
 					}
 				case HistoryItemType.Change: {
-						if(OriginalColor != null) Item.AnnotationColor = DestinationColor;
+						if(OriginalColor != DestinationColor) Item.AnnotationColor = DestinationColor;
+						else Item.AnnotationSize = DestinationSize;
 						break;
 					}
 			}
