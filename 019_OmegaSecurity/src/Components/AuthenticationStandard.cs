@@ -145,13 +145,9 @@ internal sealed class PasswordEncryption
         public override bool AskLogonParametersViaUI
         {
             get {
-                if (askLogonParametersViaUI == null)
-                {
-                    askLogonParametersViaUI = !Convert.ToBoolean(AppHelper.ConfigurationManager["UseRemoteAuthentication"])
-                        || Keyboard.IsKeyDown(Key.LeftShift) || (Convert.ToBoolean(AppHelper.ConfigurationManager["UseRemoteAuthentication"]) && avoidRemoteAuth == true);
-                }
-                return !Convert.ToBoolean(AppHelper.ConfigurationManager["UseRemoteAuthentication"]) 
-                    || Keyboard.IsKeyDown(Key.LeftShift) || (Convert.ToBoolean(AppHelper.ConfigurationManager["UseRemoteAuthentication"]) && avoidRemoteAuth == true); 
+                askLogonParametersViaUI = !Convert.ToBoolean(AppHelper.ConfigurationManager["UseRemoteAuthentication"])
+                    || Keyboard.IsKeyDown(Key.LeftShift) || (Convert.ToBoolean(AppHelper.ConfigurationManager["UseRemoteAuthentication"]) && avoidRemoteAuth == true);
+                return askLogonParametersViaUI.Value;
             }
         }
     }

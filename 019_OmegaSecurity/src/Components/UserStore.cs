@@ -36,6 +36,11 @@ namespace OmegaSecurity.Components
         {
             application = AppHelper.Application;
         }
+        private XmlUser FindXmlUserByCurrentUser()
+        {
+            return application.CreateObjectSpace().FindObject<XmlUser>(new BinaryOperator("UserId", SecuritySystem.CurrentUserId));
+        }
+
         private XmlStore FindStoreByAspect(XPCollection<XmlStore> stores, string aspect)
         {
             foreach (XmlStore current in stores)

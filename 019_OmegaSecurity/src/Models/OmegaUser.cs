@@ -230,6 +230,8 @@ namespace OmegaSecurity.Models
                         result &= rule.CheckPassword(password, base.UserName, space);
                     }
                 }
+                // The history rule records the accepted password in this space.
+                if(result) space.CommitChanges();
             }
             return result;
         }

@@ -60,6 +60,7 @@ namespace OmegaSecurity.Utils
         public void Stop()
         {
             DestroyLockingTimer();
+            maxMinutes = 0;
         }
 
         void ApplicationOptions_ApplicationOptionsUpdated(object sender, EventArgs e)

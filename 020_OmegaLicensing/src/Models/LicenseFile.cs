@@ -26,9 +26,9 @@ namespace OmegaLicensing.Models
 
         protected override void OnSaving()
         {
-            if (AppHelper.Application.MainWindow != null)
+            if (AppHelper.Application.MainWindow != null && !string.IsNullOrEmpty(FileData))
             {
-                LicenseFileManager.GetValue(LicenseFileReader.KEYEXPIRYDATE);
+                new LicenseFileReader().GetKeyValuePairs(FileData);
             }
 
             if (LicenseFileChanged != null)

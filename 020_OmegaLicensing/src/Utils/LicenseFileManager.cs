@@ -37,6 +37,8 @@ namespace OmegaLicensing.Utils
         }
         public static string GetValue(string key)
         {
+            if (AppHelper.ImportRunning)
+                return "";
             LicenseFileManager lfm = new LicenseFileManager();
             lfm.LoadLicense(GetCurrentLicenseFile());
             return lfm.GetValueCore(key);

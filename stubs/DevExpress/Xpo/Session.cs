@@ -303,7 +303,7 @@ namespace DevExpress.Xpo
             {
                 while (true)
                 {
-                    var pending = identity.Values.Concat(deleted).Distinct().Where(o => !processed.Contains(o) && IsChanged(o)).ToList();
+                    var pending = identity.Values.Concat(deleted).Distinct().Where(o => !processed.Contains(o) && o.ClassInfo.IsPersistent && IsChanged(o)).ToList();
                     if (pending.Count == 0) break;
                     foreach (var obj in pending)
                     {

@@ -97,10 +97,11 @@ namespace OmegaLicensing.WindowControllers {
             AlreadyChecked = true;
         }
 
-        // This is a hack since cancel seems to be buggy in XAF. Force the application to close.
+        // Closing the dialog without a valid licence ends the application.
         void view_Closed(object sender, EventArgs e)
         {
-            Application.Exit();
+            if (!licenseAccepted)
+                Application.Exit();
         }
         
         void dc_Cancelling(object sender, EventArgs e)
@@ -111,9 +112,13 @@ namespace OmegaLicensing.WindowControllers {
         void dc_Accepting(object sender, DialogControllerAcceptingEventArgs e)
         {
             // If the licence is still invalid after accepting, the dialog opens again.
-            if (!ValidLicense())
+            if (ValidLicense())
+                licenseAccepted = true;
+            else
                 RequestLicenseFile();
         }
+
+        private bool licenseAccepted;
 
         protected override void Dispose(bool disposing) {
             if(disposing && (components != null)) {
