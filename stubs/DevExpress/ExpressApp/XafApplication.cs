@@ -163,8 +163,11 @@ namespace DevExpress.ExpressApp
             LoggedOff?.Invoke(this, EventArgs.Empty);
         }
 
+        public bool IsExiting { get; private set; }
+
         public virtual void Exit()
         {
+            IsExiting = true;
             SaveModelChanges();
             var window = MainWindow;
             MainWindow = null;

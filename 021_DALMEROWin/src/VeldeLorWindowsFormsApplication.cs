@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Security;
+using DevExpress.ExpressApp.Win;
+using DALMERO.Module.Models.Staffing;
+using MilaRix;
+using MilaRix.Utils;
+using OmegaConfigurationServerUtils.Interfaces;
+using OmegaSecurity.Components;
+
+namespace DALMERO.Win
+{
+    /// <summary>
+    /// The application: its modules, the security strategy with the program's own user and role
+    /// classes, and the data file in the program's data folder.
+    /// </summary>
+    public class VeldeLorWindowsFormsApplication : WinApplication, IOnlineConfigurationApplication
+    {
+        public VeldeLorWindowsFormsApplication() : this(Path.Combine(ApplicationPathHelper.GetModelDifferencesPath("DALMERO"), "Data.xml"))
+        {
+        }
+
+        /// <summary>
+        /// A null data file keeps the data in memory only.
+        /// </summary>
+        public VeldeLorWindowsFormsApplication(string dataFile)
+        {
+            ApplicationName = "DALMERO";
+            Title = "DALMERO";
+            ConnectionString = dataFile == null ? null : "XpoProvider=InMemoryDataStore;Data Source=" + dataFile;
+            Modules.Add(new DevExpress.ExpressApp.SystemModule.SystemModule());
+            Modules.Add(new DevExpress.ExpressApp.Win.SystemModule.SystemWindowsFormsModule());
+            Modules.Add(new OmegaFramework.Module.OmegaFrameworkModule());
+            Modules.Add(new OmegaSecurity.OmegaSecurityModule());
+            Modules.Add(new OmegaSecurity.Win.OmegaSecurityWin());
+            Modules.Add(new OmegaLicensing.OmegaLicensingModule());
+            Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
+            Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
+                new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));
+            LoggedOn += (sender, e) =>
+            {
+                using (IObjectSpace space = CreateObjectSpace())
+                {
+                    AppHelper.ConfigurationManager.LoadUserConfig(space, SecuritySystem.CurrentUserId);
+                    space.CommitChanges();
+                }
+            };
+        }
+
+        /// <summary>
+        /// Sets the application up, runs the update scripts and the module updaters, and loads the
+        /// stored settings.
+        /// </summary>
+        public void Prepare()
+        {
+            AppHelper.Application = this;
+            AppHelper.ConfigurationManager = new ConfigManager();
+            Setup();
+            using (IObjectSpace space = ObjectSpaceProvider.CreateUpdatingObjectSpace(true))
+            {
+                AutomaticUpdateScriptManager.RunPreUpdateScripts(space);
+                space.CommitChanges();
+            }
+            UpdateDatabase();
+            using (IObjectSpace space = ObjectSpaceProvider.CreateUpdatingObjectSpace(true))
+            {
+                AutomaticUpdateScriptManager.RunUpdates(space);
+            }
+            using (IObjectSpace space = ObjectSpaceProvider.CreateUpdatingObjectSpace(true))
+            {
+                AppHelper.ConfigurationManager.LoadGlobalConfiguration(space);
+                AppHelper.ConfigurationManager.LoadComputerConfig(space, Environment.MachineName);
+                space.CommitChanges();
+            }
+        }
+
+        public string GetAppName()
+        {
+            return ApplicationName;
+        }
+
+        public string GetProductID()
+        {
+            return ApplicationName;
+        }
+    }
+}
