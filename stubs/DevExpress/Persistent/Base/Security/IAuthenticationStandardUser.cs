@@ -1,4 +1,4 @@
-// Stand-in for the framework: the user contract of standard authentication.
+// Stand-in for the framework: the user contract that standard (name and password) logon works through.
 namespace DevExpress.Persistent.Base.Security
 {
     public interface IAuthenticationStandardUser
