@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Utils;
 using DevExpress.XtraEditors;
+using View = DevExpress.ExpressApp.View;
 
 namespace MilaRix.Utils {
     public class ContextMenuHelper {

@@ -29,7 +29,7 @@ namespace MilaRix.Win.Win32
                 IntPtr handle = FindWindowW(null, title);
                 return handle == IntPtr.Zero ? null : new Window(handle);
             }
-            catch (DllNotFoundException)
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
             {
                 return null;
             }

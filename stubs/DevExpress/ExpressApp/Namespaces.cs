@@ -1,0 +1,2 @@
+// Stand-in for the framework: namespaces the program imports that hold nothing it calls.
+namespace DevExpress.ExpressApp.DetailViewProcessing { internal static class NamespaceMarker { } }
