@@ -461,7 +461,7 @@ namespace OmegaConfigurationServerUtils.Utils
                         using (var zip = new ZipFile(finame))
                         {
                             //create a random temp directory
-                            string destpath = Path.GetDirectoryName(finame) + DateTime.Now.ToString("MMMMddyyyy-hhmmss");
+                            string destpath = Path.Combine(Path.GetDirectoryName(finame), DateTime.Now.ToString("MMMMddyyyy-hhmmss"));
                             Directory.CreateDirectory(destpath);
 
                             zip.ExtractAll(destpath);

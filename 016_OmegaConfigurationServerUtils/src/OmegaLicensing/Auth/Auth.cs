@@ -1,0 +1,4 @@
+// ActivationWC imports this namespace but uses nothing from it.
+namespace OmegaLicensing.Auth
+{
+}
