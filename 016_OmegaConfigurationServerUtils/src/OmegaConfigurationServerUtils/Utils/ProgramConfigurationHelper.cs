@@ -6,7 +6,6 @@ using MilaRix.Utils;
 using OmegaSecurity;
 using System.Windows.Input;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
 
 namespace OmegaConfigurationServerUtils.Utils
 {
@@ -21,7 +20,7 @@ namespace OmegaConfigurationServerUtils.Utils
 
         public static RunWizardResult RunSetupWizard(string appname, string productid, bool force)
         {
-            bool filesexist = File.Exists(ApplicationPathHelper.GetConnectionStringFilePath(appname)) && !IsLeftCtrlDown();
+            bool filesexist = File.Exists(ApplicationPathHelper.GetConnectionStringFilePath(appname)) && !Keyboard.IsKeyDown(Key.LeftCtrl);
             if (filesexist)
             {
                 try
@@ -83,25 +82,6 @@ namespace OmegaConfigurationServerUtils.Utils
             {
                 return RunWizardResult.Unchanged;
             }
-        }
-
-        // Without WPF (as on Mono) the keyboard test can't load; the key then counts as not pressed.
-        private static bool IsLeftCtrlDown()
-        {
-            try
-            {
-                return IsLeftCtrlDownCore();
-            }
-            catch (FileNotFoundException)
-            {
-                return false;
-            }
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static bool IsLeftCtrlDownCore()
-        {
-            return Keyboard.IsKeyDown(Key.LeftCtrl);
         }
 
         internal class ConfigFileDetails
