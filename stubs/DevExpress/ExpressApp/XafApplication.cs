@@ -146,9 +146,14 @@ namespace DevExpress.ExpressApp
         public virtual Window ShowMainWindow()
         {
             MainWindow = CreateWindow(TemplateContext.ApplicationWindow, null, true);
+            var template = CreateMainWindowTemplate(MainWindow);
+            if (template != null) MainWindow.Template = template;
             MainWindow.ActivateControllers();
             return MainWindow;
         }
+
+        /// <summary>The visible main window (the windows layer's form), set as its template before its controllers activate.</summary>
+        protected virtual object CreateMainWindowTemplate(Window window) => null;
 
         public virtual void LogOff()
         {

@@ -1,0 +1,167 @@
+// Stand-in for the framework: a detail view's form, one editor per public member of the object; only what the program calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Utils;
+
+namespace DevExpress.ExpressApp.Win.Editors
+{
+    /// <summary>Labels and editors for the members of one object; edits are written back to the object.</summary>
+    class ObjectEditorPanel : TableLayoutPanel
+    {
+        readonly List<(IMemberInfo member, Action read, Action write)> editors = new List<(IMemberInfo, Action, Action)>();
+        readonly IObjectSpace objectSpace;
+        bool reading;
+
+        public ObjectEditorPanel(object obj, IObjectSpace objectSpace, bool allowEdit)
+        {
+            this.objectSpace = objectSpace;
+            ColumnCount = 2;
+            AutoScroll = true;
+            Padding = new Padding(8);
+            ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            if (obj != null)
+                foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType())))
+                {
+                    var editor = CreateEditor(member, allowEdit);
+                    editor.Name = member.Name;
+                    editor.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+                    RowStyles.Add(new RowStyle(SizeType.AutoSize));
+                    Controls.Add(new Label { Text = CaptionHelper.GetMemberCaption(obj.GetType(), member.Name) + ":", AutoSize = true, Anchor = AnchorStyles.Left, Margin = new Padding(3, 3, 8, 3) });
+                    Controls.Add(editor);
+                }
+            RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            RowCount = RowStyles.Count;
+            Bind(obj);
+        }
+
+        public object EditedObject { get; private set; }
+
+        /// <summary>Shows the values of an object (of the same type).</summary>
+        public void Bind(object obj)
+        {
+            EditedObject = obj;
+            reading = true;
+            try { foreach (var editor in editors) editor.read(); }
+            finally { reading = false; }
+        }
+
+        /// <summary>Writes what is typed into text boxes (their other edits are written at once).</summary>
+        public void WriteValues() { foreach (var editor in editors) editor.write?.Invoke(); }
+
+        object Value(IMemberInfo member) => MemberValues.Read(member, EditedObject);
+
+        void SetValue(IMemberInfo member, object value)
+        {
+            if (!reading && EditedObject != null && !Equals(Value(member), value)) member.SetValue(EditedObject, value);
+        }
+
+        Control CreateEditor(IMemberInfo member, bool allowEdit)
+        {
+            var type = Nullable.GetUnderlyingType(member.MemberType) ?? member.MemberType;
+            bool nullable = !member.MemberType.IsValueType || type != member.MemberType;
+            if (member.IsList || member.IsReadOnly || !allowEdit)
+            {
+                var label = new Label { AutoSize = true, Margin = new Padding(3, 6, 3, 3) };
+                editors.Add((member, () => label.Text = member.IsList ? "(" + ((Value(member) as ICollection)?.Count ?? 0) + ")" : MemberValues.Format(Value(member)), null));
+                return label;
+            }
+            if (type == typeof(bool))
+            {
+                var check = new CheckBox { AutoSize = true };
+                check.CheckedChanged += (s, e) => SetValue(member, check.Checked);
+                editors.Add((member, () => check.Checked = Value(member) as bool? ?? false, null));
+                return check;
+            }
+            if (type.IsEnum || (MemberValues.IsReference(type) && objectSpace != null))
+            {
+                var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+                var values = type.IsEnum ? Enum.GetValues(type).Cast<object>() : objectSpace.CreateCollection(type).Cast<object>();
+                if (nullable) combo.Items.Add(new Choice(null));
+                foreach (var value in values) combo.Items.Add(new Choice(value));
+                combo.SelectionChangeCommitted += (s, e) => SetValue(member, (combo.SelectedItem as Choice)?.Value);
+                editors.Add((member, () =>
+                {
+                    var value = Value(member);
+                    var choice = combo.Items.Cast<Choice>().FirstOrDefault(c => Equals(c.Value, value));
+                    if (choice == null && value != null) combo.Items.Add(choice = new Choice(value));
+                    combo.SelectedItem = choice;
+                }, null));
+                return combo;
+            }
+            if (MemberValues.IsSimple(type))
+            {
+                var text = new TextBox { UseSystemPasswordChar = member.FindAttribute<PasswordPropertyTextAttribute>()?.Password == true };
+                string shown = null;
+                void Write()
+                {
+                    if (text.Text == shown) return;
+                    if (MemberValues.TryParse(text.Text, member.MemberType, out var value)) { text.BackColor = SystemColors.Window; SetValue(member, value); shown = text.Text; }
+                    else text.BackColor = Color.MistyRose;
+                }
+                text.Validated += (s, e) => Write();
+                editors.Add((member, () => { text.Text = shown = MemberValues.Format(Value(member)); text.BackColor = SystemColors.Window; }, Write));
+                return text;
+            }
+            var other = new Label { AutoSize = true, Margin = new Padding(3, 6, 3, 3) };
+            editors.Add((member, () => other.Text = MemberValues.Format(Value(member)), null));
+            return other;
+        }
+
+        class Choice
+        {
+            public Choice(object value) { Value = value; }
+            public object Value { get; }
+            public override string ToString() => Value == null ? "" : MemberValues.Format(Value);
+        }
+    }
+
+    /// <summary>Which members are shown, and their values as text.</summary>
+    static class MemberValues
+    {
+        public static IEnumerable<IMemberInfo> VisibleMembers(ITypeInfo typeInfo) => typeInfo.Members.Where(m => m.IsPublic && m.IsVisible);
+
+        public static bool IsSimple(Type type)
+        {
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                || type == typeof(TimeSpan) || type == typeof(Guid);
+        }
+
+        /// <summary>A member's value; null where the object has none or its getter fails.</summary>
+        public static object Read(IMemberInfo member, object obj)
+        {
+            try { return obj == null ? null : member.GetValue(obj); }
+            catch (Exception) { return null; }
+        }
+
+        public static bool IsReference(Type type) => typeof(DevExpress.Xpo.PersistentBase).IsAssignableFrom(type);
+
+        public static string Format(object value) =>
+            value == null ? "" : IsReference(value.GetType()) ? CaptionHelper.GetDisplayText(value) : Convert.ToString(value, CultureInfo.CurrentCulture);
+
+        public static bool TryParse(string text, Type type, out object value)
+        {
+            var target = Nullable.GetUnderlyingType(type) ?? type;
+            value = null;
+            if (target == typeof(string)) { value = text; return true; }
+            if (string.IsNullOrWhiteSpace(text)) { value = type.IsValueType && target == type ? Activator.CreateInstance(type) : null; return true; }
+            try
+            {
+                value = target == typeof(TimeSpan) ? TimeSpan.Parse(text, CultureInfo.CurrentCulture)
+                    : target == typeof(Guid) ? new Guid(text)
+                    : target.IsEnum ? Enum.Parse(target, text, true)
+                    : Convert.ChangeType(text, target, CultureInfo.CurrentCulture);
+                return true;
+            }
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException) { return false; }
+        }
+    }
+}

@@ -1,0 +1,164 @@
+// Stand-in for the framework: the Windows Forms application (logon dialogs, main form, message loop); only what the program calls.
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.ExpressApp.Security;
+using DevExpress.ExpressApp.Win.Templates;
+using DevExpress.Persistent.Base.Security;
+
+namespace DevExpress.ExpressApp.Win
+{
+    /// <summary>No splash screen is shown; callers only ask whether one is up.</summary>
+    public class SplashScreen
+    {
+        public bool IsStarted => false;
+    }
+
+    public class WinApplication : XafApplication
+    {
+        MainForm mainForm;
+        bool exitRequested, logOffRequested;
+
+        public WinApplication() { ShowViewStrategy = new WinShowViewStrategy(this); }
+
+        public SplashScreen SplashScreen { get; set; } = new SplashScreen();
+
+        /// <summary>Logs on (asking through a dialog when the authentication wants it), then runs the main form until exit.</summary>
+        public void Start()
+        {
+            try { System.Windows.Forms.Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException); }
+            catch (InvalidOperationException) { }
+            System.Windows.Forms.Application.ThreadException -= OnThreadException;
+            System.Windows.Forms.Application.ThreadException += OnThreadException;
+            try
+            {
+                if (Model == null) Setup();
+                do
+                {
+                    logOffRequested = false;
+                    if (exitRequested) return;
+                    if (!LogonViaUI()) { Exit(); return; }
+                    if (exitRequested) return;
+                    ShowMainWindow();
+                    var form = mainForm;
+                    if (exitRequested || form == null) { form?.Dispose(); return; }
+                    System.Windows.Forms.Application.Run(form);
+                } while (logOffRequested && !exitRequested);
+            }
+            finally { System.Windows.Forms.Application.ThreadException -= OnThreadException; }
+        }
+
+        /// <summary>Asks the user through a message box.</summary>
+        public virtual DialogResult GetUserChoice(string message, MessageBoxButtons buttons)
+        {
+            var owner = Form.ActiveForm ?? mainForm;
+            return owner != null && owner.Visible
+                ? MessageBox.Show(owner, message, Title ?? ApplicationName ?? "", buttons)
+                : MessageBox.Show(message, Title ?? ApplicationName ?? "", buttons);
+        }
+
+        protected override object CreateMainWindowTemplate(Window window) => mainForm = new MainForm(this, window);
+
+        public override Window ShowMainWindow()
+        {
+            var window = base.ShowMainWindow();
+            mainForm?.ShowStartView();
+            return window;
+        }
+
+        public override void Exit()
+        {
+            exitRequested = true;
+            CloseMainForm();
+            base.Exit();
+        }
+
+        /// <summary>Logs off, closes the main form and (inside Start) asks for a logon again.</summary>
+        public override void LogOff()
+        {
+            base.LogOff();
+            if (IsLoggedOn) return;
+            logOffRequested = true;
+            CloseMainForm();
+        }
+
+        void CloseMainForm()
+        {
+            var form = mainForm;
+            mainForm = null;
+            if (form != null && !form.IsDisposed) form.Close();
+        }
+
+        /// <summary>The user closed the main form: the application ends.</summary>
+        internal void MainFormClosing(MainForm form)
+        {
+            if (form != mainForm) return;
+            mainForm = null;
+            exitRequested = true;
+            base.Exit();
+        }
+
+        bool LogonViaUI()
+        {
+            var authentication = Security?.Authentication;
+            bool ask = authentication != null && authentication.AskLogonParametersViaUI;
+            while (true)
+            {
+                if (ask && !ObjectEditForm.Edit("Log On", authentication.LogonParameters)) return false;
+                try { Logon(); }
+                catch (Exception e)
+                {
+                    ShowError(e);
+                    if (ask) continue;
+                    return false;
+                }
+                if (ChangePasswordOnFirstLogon()) return true;
+                base.LogOff();
+                if (!ask) return false;
+            }
+        }
+
+        /// <summary>A user who must change the password gives a new one before the main window opens.</summary>
+        bool ChangePasswordOnFirstLogon()
+        {
+            if (!(Security?.User is IAuthenticationStandardUser user) || !user.ChangePasswordOnFirstLogon) return true;
+            var parameters = new NewPasswordParameters();
+            while (true)
+            {
+                if (!ObjectEditForm.Edit("Change Password", parameters)) return false;
+                try
+                {
+                    if (string.IsNullOrEmpty(parameters.NewPassword)) throw new UserFriendlyException("The new password is empty.");
+                    if (parameters.NewPassword != parameters.ConfirmPassword)
+                        throw new UserFriendlyException(SecurityExceptionLocalizer.GetExceptionMessage(SecurityExceptionId.PasswordsAreDifferent));
+                    using (var objectSpace = CreateObjectSpace())
+                    {
+                        var current = (IAuthenticationStandardUser)objectSpace.GetObject(Security.User);
+                        current.SetPassword(parameters.NewPassword);
+                        current.ChangePasswordOnFirstLogon = false;
+                        objectSpace.CommitChanges();
+                        SecurityModule.TryUpdateLogonParameters(parameters.NewPassword, objectSpace);
+                    }
+                    return true;
+                }
+                catch (Exception e) { ShowError(e); }
+            }
+        }
+
+        class NewPasswordParameters
+        {
+            [PasswordPropertyText(true)] public string NewPassword { get; set; }
+            [PasswordPropertyText(true)] public string ConfirmPassword { get; set; }
+        }
+
+        /// <summary>Shows an exception's message instead of letting it end the program.</summary>
+        internal void ShowError(Exception e)
+        {
+            while ((e is TargetInvocationException || e is AggregateException) && e.InnerException != null) e = e.InnerException;
+            GetUserChoice(e.Message, MessageBoxButtons.OK);
+        }
+
+        void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs e) => ShowError(e.Exception);
+    }
+}
