@@ -103,9 +103,9 @@ namespace DevExpress.ExpressApp
             foreach (var module in Modules) module.ExtendModelInterfaces(extenders);
             Model = (IModelApplication)ModelApplicationBase.CreateApplicationModel(extenders, BusinessTypes);
             var types = Modules.SelectMany(m => m.ControllerTypes).Concat(typeof(XafApplication).Assembly.GetTypes()
-                .Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && t.IsPublic && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null
-                    && t.Namespace.EndsWith("SystemModule"))).Distinct().ToList();
-            controllerTypes = types.Where(t => !(t.Namespace.StartsWith("DevExpress.") && types.Any(o => o != t && t.IsAssignableFrom(o)))).ToList();
+                .Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && t.IsPublic && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null))
+                .Where(t => !typeof(SystemModule.DialogController).IsAssignableFrom(t)).Distinct().ToList();
+            controllerTypes = types.Where(t => !(t.Assembly == typeof(XafApplication).Assembly && types.Any(o => o != t && t.IsAssignableFrom(o)))).ToList();
             SetupComplete?.Invoke(this, EventArgs.Empty);
         }
 

@@ -66,6 +66,7 @@ namespace DevExpress.ExpressApp.SystemModule
             SaveAction.Execute += (s, e) => { XafApplication.Validate(View.ObjectSpace); View.ObjectSpace.CommitChanges(); };
             CancelAction.Execute += (s, e) => View.ObjectSpace.Rollback();
             TargetViewNesting = Nesting.Root;
+            TargetViewType = ViewType.DetailView;
         }
         public SimpleAction SaveAction { get; }
         public SimpleAction CancelAction { get; }

@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Utils;
-// The base of the main form. Callers cast MainWindow.Template to the ribbon form, so once that stand-in is in,
-// this line becomes: using MainFormBase = DevExpress.XtraBars.Ribbon.RibbonForm;
-// (its ribbon's status bar, a StatusStrip already on the form, is then the one used below).
-using MainFormBase = System.Windows.Forms.Form;
+// Callers cast MainWindow.Template to the ribbon form; its ribbon's status bar is the status strip used below.
+using MainFormBase = DevExpress.XtraBars.Ribbon.RibbonForm;
 
 namespace DevExpress.ExpressApp.Win.Templates
 {
