@@ -22,7 +22,7 @@ namespace DevExpress.ExpressApp
 
     public class Controller : Component
     {
-        public Controller() { Actions = new ActionList(this); }
+        public Controller() { Actions = new ActionList(this); Name = GetType().FullName; }
 
         public string Name { get; set; }
         public BoolList Active { get; } = new BoolList();

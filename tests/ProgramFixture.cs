@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DALMERO.Win;
+using DevExpress.ExpressApp.Security;
+
+namespace Tests
+{
+    /// <summary>The program's own application over an in-memory store, started as Program.Main does; messages are recorded, not shown.</summary>
+    public class ProgramApplication : VeldeLorWindowsFormsApplication
+    {
+        public readonly List<string> Messages = new List<string>();
+
+        public ProgramApplication() : base(null) { Prepare(); }
+
+        public override DialogResult GetUserChoice(string message, MessageBoxButtons buttons)
+        {
+            Messages.Add(message);
+            return DialogResult.OK;
+        }
+
+        /// <summary>Logs on as the given user (the seeded administrator by default).</summary>
+        public ProgramApplication LogOnAs(string userName = "Administrator", string password = "ABC123!")
+        {
+            var parameters = (AuthenticationStandardLogonParameters)Security.Authentication.LogonParameters;
+            parameters.UserName = userName;
+            parameters.Password = password;
+            Logon();
+            return this;
+        }
+    }
+}
