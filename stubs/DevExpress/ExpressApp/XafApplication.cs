@@ -289,21 +289,21 @@ namespace DevExpress.ExpressApp
                 if (!parameters.Controllers.Any(c => c is SystemModule.DialogController))
                     window.RegisterController(new SystemModule.DialogController { SaveOnAccept = false });
                 window.SetView(view);
-                view.CreateControls();
                 var args = new ShownWindowEventArgs(window);
                 ModalWindowShowing?.Invoke(this, args);
-                if (!args.Handled) ShowModal(window);
+                if (args.Handled) view.CreateControls();
+                else ShowModal(window);
                 return;
             }
             var frame = parameters.TargetWindow == TargetWindow.Current && source?.SourceFrame is Window w && !w.IsMain ? w : Application.MainWindow;
             if (frame == null) return;
             frame.SetView(view);
-            view.CreateControls();
             ShowInFrame(frame);
+            view.CreateControls();
         }
 
-        /// <summary>Shows a modal window until it closes; without a screen it stays open for its controllers.</summary>
-        protected virtual void ShowModal(Window window) { }
+        /// <summary>Shows a modal window until it closes (creating the view's controls first); without a screen it stays open for its controllers.</summary>
+        protected virtual void ShowModal(Window window) => window.View?.CreateControls();
 
         protected virtual void ShowInFrame(Frame frame) { }
     }

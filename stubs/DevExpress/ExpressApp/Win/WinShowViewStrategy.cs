@@ -16,6 +16,7 @@ namespace DevExpress.ExpressApp.Win
             using (var form = new PopupWindowForm((WinApplication)Application, window))
             {
                 window.Template = form;
+                window.View.CreateControls();
                 form.ShowDialog(owner != null && owner.Visible && !owner.IsDisposed ? owner : null);
             }
         }

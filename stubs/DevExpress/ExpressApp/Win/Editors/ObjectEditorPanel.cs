@@ -13,7 +13,7 @@ using DevExpress.ExpressApp.Utils;
 namespace DevExpress.ExpressApp.Win.Editors
 {
     /// <summary>Labels and editors for the members of one object; edits are written back to the object.</summary>
-    class ObjectEditorPanel : TableLayoutPanel
+    class ObjectEditorPanel : DevExpress.XtraLayout.LayoutControl
     {
         readonly List<(IMemberInfo member, Action read, Action write)> editors = new List<(IMemberInfo, Action, Action)>();
         readonly IObjectSpace objectSpace;
