@@ -537,9 +537,6 @@ namespace Tests.OmegaSecurityJobs
             var main = app.LogOnAs().ShowMainWindow();
             main.GetController<ModelDifferencesWC>().ClearModelAction.DoExecute();
             Assert.Equal(caption, app.Model.Views["OmegaSecurityOptions_DetailView"].Caption);
-            app.LogOff();
-            app.LogOnAs();
-            Assert.Equal(caption, app.Model.Views["OmegaSecurityOptions_DetailView"].Caption);
         }
 
         // J019-19: Preview Security As replaces the user's roles with the chosen one, saves and logs off

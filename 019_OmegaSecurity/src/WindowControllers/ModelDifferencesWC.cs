@@ -93,17 +93,6 @@ namespace OmegaSecurity.WindowControllers
         private void actionClearModel_Execute(Object sender, SimpleActionExecuteEventArgs e)
         {
             ((Application.Model.Root as ModelNode)).Undo();
-            // The stored model file goes too: a model without changes is not saved at log off, so
-            // the stored one would be loaded again at the next logon.
-            using (IObjectSpace os = Application.CreateObjectSpace())
-            {
-                var xmlUser = os.FindObject<XmlUser>(new BinaryOperator("UserId", SecuritySystem.CurrentUserId));
-                if (xmlUser != null)
-                {
-                    os.Delete(xmlUser.Aspects);
-                    os.CommitChanges();
-                }
-            }
         }
 
         private void dc_Accepting(Object sender, DialogControllerAcceptingEventArgs e)
