@@ -63,6 +63,9 @@ namespace Tests.Persistence
             Assert.NotSame(team, loaded);
             Assert.Equal(constructed, Team.Constructed);
             Assert.False(other.IsNewObject(loaded));
+            team.Name = "B";
+            os.CommitChanges();
+            Assert.Same(loaded, other.FindObject<Team>(new BinaryOperator("Name", "B")));
         }
 
         [Fact]

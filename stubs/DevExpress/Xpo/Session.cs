@@ -90,9 +90,17 @@ namespace DevExpress.Xpo
         public ICollection GetObjectsToSave() => identity.Values.Where(IsChanged).ToList();
         public ICollection GetObjectsToDelete() => deleted.ToList();
 
+        /// <summary>This session's object for a stored record; an object unchanged here takes the values stored since it was loaded.</summary>
         PersistentBase Load(ObjectRecord record)
         {
-            if (identity.TryGetValue(record.Key, out var existing)) return existing;
+            if (identity.TryGetValue(record.Key, out var existing))
+            {
+                var snapshot = Snapshot(existing);
+                if (snapshot != null && !loadingObjects.Contains(existing) && !committing && !IsChanged(existing)
+                    && record.Values.Any(v => !snapshot.TryGetValue(v.Key, out var old) || !SameValue(old, v.Value)))
+                    ApplyLoaded(existing, record);
+                return existing;
+            }
             constructingForLoad = true;
             var obj = Construct(record.Type, this);
             constructingForLoad = false;
