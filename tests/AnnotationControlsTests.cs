@@ -37,6 +37,28 @@ public class AnnotationControlsTests
     }
 
     [Fact]
+    public void ProgramShowsTheToolboxAboveTheCanvas()
+    {
+        Control[] shown = null;
+        using (var timer = new Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Annotations");
+                if (form == null) return;
+                timer.Stop();
+                shown = form.Controls.Cast<Control>().ToArray();
+                form.Close();
+            };
+            timer.Start();
+            typeof(DoubleBufferPanel).Assembly.GetType("AnnotationControls.Program")
+                .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        }
+        Assert.Equal(DockStyle.Top, shown.OfType<AnnotationControls.Controls.ToolboxControl>().Single().Dock);
+        Assert.Equal(DockStyle.Fill, shown.OfType<DoubleBufferPanel>().Single().Dock);
+    }
+
+    [Fact]
     public void EachToolDrawsItsItemInImageCoordinates()
     {
         var panel = NewPanel();
