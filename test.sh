@@ -3,6 +3,12 @@
 set -o pipefail
 cd "$(dirname "$0")"
 dotnet build VictimServices.slnx -nologo -v q -clp:ErrorsOnly || exit 1
+# MariaDB serves the MySQL backup test (its dump tool is run for real): started here when installed.
+if command -v mariadb-admin >/dev/null; then
+  mariadb-admin ping >/dev/null 2>&1 || service mariadb start >/dev/null
+  mariadb -e "CREATE DATABASE IF NOT EXISTS cases; CREATE TABLE IF NOT EXISTS cases.clients (id INT PRIMARY KEY, name VARCHAR(40));
+    CREATE USER IF NOT EXISTS 'backup'@'localhost' IDENTIFIED BY 'backup-test'; GRANT ALL ON cases.* TO 'backup'@'localhost';"
+fi
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 export MONO_IOMAP=all
 out=$(mktemp)

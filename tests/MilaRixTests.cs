@@ -191,6 +191,13 @@ namespace Tests.MilaRixJobs
             string path = "/tmp";
             Assert.True(new SQLBackupRestoreUtil().BackupDB("Data Source=.;Initial Catalog=Cases", ref path, null));
             Assert.EndsWith("_Cases.bak", path);
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string dump = folder;
+            Assert.True(new MySQLBackupRestoreUtil().BackupDB("XpoProvider=MySql;Server=localhost;User Id=backup;Password=backup-test;Database=cases", ref dump, "mysqldump"));
+            Assert.Contains("CREATE TABLE `clients`", File.ReadAllText(dump));
+            Directory.Delete(folder, true);
         }
 
         [Fact]
