@@ -157,6 +157,15 @@ namespace Tests.Program
                 first.Prepare();
                 DateTime created = LicenseFileManager.GetCurrentLicenseFile().CreatedDate;
                 Assert.True((DateTime.Now - created).TotalMinutes < 1);
+                var logon = (AuthenticationStandardLogonParameters)first.Security.Authentication.LogonParameters;
+                logon.UserName = "Administrator";
+                logon.Password = "ABC123!";
+                first.Logon();
+                var viewSpace = first.CreateObjectSpace();
+                var window = first.CreateWindow(TemplateContext.View, null, false);
+                window.SetView(first.CreateDetailView(viewSpace, ApplicationOptions.GetInstance<LicenseFile>(viewSpace)));
+                ((LicenseFile)window.View.CurrentObject).LastModified = DateTime.Now;
+                Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => window.GetController<ModificationsController>().SaveAction.DoExecute());
                 int changes = 0;
                 EventHandler counter = (s, e) => changes++;
                 LicenseFile.LicenseFileChanged += counter;

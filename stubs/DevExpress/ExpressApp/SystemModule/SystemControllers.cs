@@ -37,14 +37,15 @@ namespace DevExpress.ExpressApp.SystemModule
         public event EventHandler<DialogControllerAcceptingEventArgs> Accepting;
         public event EventHandler Cancelling;
 
+        /// <summary>With SaveOnAccept, the edits are saved before Accepting (whose handlers see them stored) and what the handlers change after it.</summary>
         protected virtual void Accept(SimpleActionExecuteEventArgs args)
         {
-            var view = Window.View;
-            if (SaveOnAccept && view?.ObjectSpace != null) XafApplication.Validate(view.ObjectSpace);
+            var objectSpace = Window.View?.ObjectSpace;
+            if (SaveOnAccept && objectSpace != null && objectSpace.IsModified) objectSpace.CommitChanges();
             var accepting = new DialogControllerAcceptingEventArgs(args);
             Accepting?.Invoke(this, accepting);
             if (accepting.Cancel) return;
-            if (SaveOnAccept && view?.ObjectSpace != null && view.ObjectSpace.IsModified) view.ObjectSpace.CommitChanges();
+            if (SaveOnAccept && objectSpace != null && objectSpace.IsModified) objectSpace.CommitChanges();
             Accepted = true;
             if (CanCloseWindow) Window.Close();
         }
@@ -63,13 +64,33 @@ namespace DevExpress.ExpressApp.SystemModule
         {
             SaveAction = new SimpleAction(this, "Save", "Save") { Caption = "Save" };
             CancelAction = new SimpleAction(this, "Cancel", "Save") { Caption = "Cancel" };
-            SaveAction.Execute += (s, e) => { XafApplication.Validate(View.ObjectSpace); View.ObjectSpace.CommitChanges(); };
+            SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
             CancelAction.Execute += (s, e) => View.ObjectSpace.Rollback();
             TargetViewNesting = Nesting.Root;
             TargetViewType = ViewType.DetailView;
         }
         public SimpleAction SaveAction { get; }
         public SimpleAction CancelAction { get; }
+    }
+
+    /// <summary>A root view's object space is validated (context Save) whenever it commits.</summary>
+    public class PersistenceValidationController : ViewController
+    {
+        public PersistenceValidationController() { TargetViewNesting = Nesting.Root; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            View.ObjectSpace.Committing += Validate;
+        }
+
+        protected override void OnDeactivated()
+        {
+            View.ObjectSpace.Committing -= Validate;
+            base.OnDeactivated();
+        }
+
+        void Validate(object sender, CancelEventArgs e) => XafApplication.Validate(View.ObjectSpace);
     }
 
     public class DeleteObjectsViewController : ViewController
