@@ -15,9 +15,7 @@ namespace DevExpress.ExpressApp
         public XafApplication Application { get; private set; }
         public List<Type> RequiredModuleTypes { get; } = new List<Type>();
         public List<Type> AdditionalExportedTypes { get; } = new List<Type>();
-        public List<Type> AdditionalControllerTypes { get; } = new List<Type>();
         public string ModelDifferenceResourceName { get; set; }
-        public string Description { get; set; }
 
         public virtual void Setup(XafApplication application) { Application = application; }
 
@@ -38,7 +36,7 @@ namespace DevExpress.ExpressApp
             GetType().Assembly.GetTypes().Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition
                 && t.IsPublic && t.GetConstructor(Type.EmptyTypes) != null);
 
-        internal IEnumerable<Type> ControllerTypes => GetDeclaredControllerTypes().Concat(AdditionalControllerTypes);
+        internal IEnumerable<Type> ControllerTypes => GetDeclaredControllerTypes();
     }
 
     public abstract class ModelDifferenceStore

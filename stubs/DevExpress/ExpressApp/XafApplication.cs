@@ -47,10 +47,7 @@ namespace DevExpress.ExpressApp
         public DetailView View { get; set; }
     }
 
-    public class ModuleList : List<ModuleBase>
-    {
-        public T FindModule<T>() where T : ModuleBase => this.OfType<T>().FirstOrDefault();
-    }
+    public class ModuleList : List<ModuleBase> { }
 
     public abstract class XafApplication : IDisposable
     {
@@ -196,11 +193,8 @@ namespace DevExpress.ExpressApp
         public Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) =>
             new Window(this, context, CreateControllers().Concat(controllers ?? new Controller[0]), isMain);
 
-        public Frame CreateFrame(TemplateContext context) => new Frame(this, context, CreateControllers());
-
         IEnumerable<Controller> CreateControllers() => controllerTypes.Select(t => (Controller)Activator.CreateInstance(t)).ToList();
 
-        public T CreateController<T>() where T : Controller, new() => new T();
 
         // ---- views ----
 

@@ -84,11 +84,8 @@ namespace DevExpress.Xpo
         }
 
         public bool IsObjectMarkedDeleted(object obj) => obj is PersistentBase p && p.IsDeleted;
-        public bool IsObjectToSave(object obj) => obj is PersistentBase p && IsChanged(p);
-        public bool IsObjectToDelete(object obj) => obj is PersistentBase p && deleted.Contains(p);
 
         public ICollection GetObjectsToSave() => identity.Values.Where(IsChanged).ToList();
-        public ICollection GetObjectsToDelete() => deleted.ToList();
 
         /// <summary>This session's object for a stored record; an object unchanged here takes the values stored since it was loaded.</summary>
         PersistentBase Load(ObjectRecord record)
@@ -291,7 +288,6 @@ namespace DevExpress.Xpo
         public object Evaluate(Type type, CriteriaOperator expression, CriteriaOperator criteria) =>
             new ExpressionEvaluator(expression).Evaluate(GetObjects(type, criteria, false));
 
-        public object Evaluate<T>(CriteriaOperator expression, CriteriaOperator criteria) => Evaluate(typeof(T), expression, criteria);
 
         // ---- raw SQL: SQL Server can't be had, so the in-memory store answers with no rows ----
 
@@ -454,6 +450,5 @@ namespace DevExpress.Xpo
     public class NestedUnitOfWork : UnitOfWork
     {
         public NestedUnitOfWork(Session parent) : base(parent) { }
-        public Session ParentSession => Parent;
     }
 }

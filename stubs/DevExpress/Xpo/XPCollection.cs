@@ -295,7 +295,6 @@ namespace DevExpress.Xpo
         public void Clear() { foreach (var o in Items.ToList()) BaseRemove(o); }
         public void CopyTo(T[] array, int arrayIndex) { foreach (T item in this) array[arrayIndex++] = item; }
         bool ICollection<T>.IsReadOnly => false;
-        public T Lookup(object key) => (T)Session.GetObjectByKey(typeof(T), key);
         public new IEnumerator<T> GetEnumerator() => Items.Cast<T>().ToList().GetEnumerator();
     }
 }

@@ -52,10 +52,8 @@ namespace DevExpress.ExpressApp.Security
     {
         public virtual object LogonParameters { get; set; }
         public virtual bool AskLogonParametersViaUI => true;
-        public virtual bool IsLogoffEnabled => true;
         public abstract object Authenticate(IObjectSpace objectSpace);
         public virtual void Logoff() { }
-        public virtual void ClearSecuredLogonParameters() { }
     }
 
     public class AuthenticationStandardLogonParameters : INotifyPropertyChanged

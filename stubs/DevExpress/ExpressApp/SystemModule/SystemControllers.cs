@@ -118,7 +118,6 @@ namespace DevExpress.ExpressApp.SystemModule
         }
 
         public SingleChoiceAction NewObjectAction { get; }
-        public event EventHandler<ObjectCreatedEventArgs> ObjectCreated;
 
         protected override void OnActivated()
         {
@@ -136,19 +135,12 @@ namespace DevExpress.ExpressApp.SystemModule
             if (type == null) return;
             var objectSpace = View.IsRoot ? Application.CreateObjectSpace() : View.ObjectSpace.CreateNestedObjectSpace();
             var obj = objectSpace.CreateObject(type);
-            ObjectCreated?.Invoke(this, new ObjectCreatedEventArgs(obj, objectSpace));
             if (!View.IsRoot && View is ListView list && list.CollectionSource is PropertyCollectionSource source)
                 ((IList)source.MemberInfo.GetValue(objectSpace.GetObject(source.MasterObject))).Add(obj);
             e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, obj);
         }
     }
 
-    public class ObjectCreatedEventArgs : EventArgs
-    {
-        public ObjectCreatedEventArgs(object obj, IObjectSpace objectSpace) { CreatedObject = obj; ObjectSpace = objectSpace; }
-        public object CreatedObject { get; }
-        public IObjectSpace ObjectSpace { get; }
-    }
 
     public class CustomProcessListViewSelectedItemEventArgs : HandledEventArgs
     {
