@@ -78,6 +78,8 @@ namespace Tests.MilaRixJobs
         public void OptionsSingletonIsCreatedOnceAndListedByTheWrapper()
         {
             var app = new TestApplication(new TestModule());
+            // Backup menus of other tests' main windows re-check the licence on every update; none here.
+            AppHelper.LicensingManager = null;
             int updates = 0;
             EventHandler handler = (s, e) => updates++;
             ApplicationOptions.ApplicationOptionsUpdated += handler;

@@ -36,6 +36,8 @@ namespace DALMERO.Win
             Modules.Add(new OmegaSecurity.Win.OmegaSecurityWin());
             Modules.Add(new OmegaLicensing.OmegaLicensingModule());
             Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
+            Modules.Add(new LandaTec.Module.LandaTecModule());
+            Modules.Add(new DorriTia.DorriTiaModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
                 new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));
             LoggedOn += (sender, e) =>

@@ -17,7 +17,7 @@ namespace DorriTia.PropertyHandlers
             if (value != null)
             {
                 string fileName = System.Guid.NewGuid().ToString();
-                string filePath = string.Format("{0}\\{1}", binarydatapath, fileName).Replace("\\\\", "\\");
+                string filePath = Path.Combine(binarydatapath, fileName);
                 using (FileStream fs = new System.IO.FileStream(filePath, System.IO.FileMode.Create))
                 {
                     using (System.IO.BinaryWriter bw = new System.IO.BinaryWriter(fs))
@@ -38,7 +38,7 @@ namespace DorriTia.PropertyHandlers
         {
             if (values[info.Name] != null && values[info.Name] != string.Empty)
             {
-                string filePath = string.Format("{0}\\{1}", binaryDataPath, values[info.Name]).Replace("\\\\", "\\");
+                string filePath = Path.Combine(binaryDataPath, values[info.Name]);
                 object deserialized = ByteArrayToObject(filePath);
                 ReflectionHelper.SetMemberValue(restored, info.Name, deserialized);
             }

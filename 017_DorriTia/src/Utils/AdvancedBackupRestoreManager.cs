@@ -124,7 +124,7 @@ namespace DorriTia.Utils
             ImportExportWizardItem item = ImportExportWizardItem.GetInstance(objectSpace);
             List<ImportExportType> types = new List<ImportExportType>();
             types.AddRange(item.ImportExportType);
-            PerformImportExport(types, item.Operation, item.DataSource == ImportExportWizardItem.DataSourceType.File? item.FilePath : item.DataSourceConnectionString, item.BinaryDataPath, item.DataSource);
+            PerformImportExport(types, item.Operation, item.DataSource == ImportExportWizardItem.DataSourceType.Excel? item.FilePath : item.DataSourceConnectionString, item.BinaryDataPath, item.DataSource);
         }
 
         public void PerformImportExport(List<ImportExportType> typelist, ImportExportOperation operation, string filepath, string binarydatapath, ImportExportWizardItem.DataSourceType dstype)
@@ -163,16 +163,15 @@ namespace DorriTia.Utils
                 Tracer.LogText("Import/Export of Types Complete. Begin Import of Relationship Info if needed");
                 if (operation == ImportExportOperation.Import)
                 {
-                    if (dstype == ImportExportWizardItem.DataSourceType.File)
+                    if (dstype == ImportExportWizardItem.DataSourceType.Excel)
                     {
                         // The key map and postponed list are written next to the source file only
-                        // for file sources; doubled separators are collapsed when the directory
-                        // already ends with one.
-                        using (StreamWriter writer = new StreamWriter(string.Format("{0}\\{1}", Path.GetDirectoryName(filepath), "keymap.csv").Replace("\\\\", "\\")))
+                        // for file sources.
+                        using (StreamWriter writer = new StreamWriter(Path.Combine(Path.GetDirectoryName(filepath), "keymap.csv")))
                         {
                             OutputLookupMap(writer);
                         }
-                        using (StreamWriter writer = new StreamWriter(string.Format("{0}\\{1}", Path.GetDirectoryName(filepath), "postponedproperties.csv").Replace("\\\\", "\\")))
+                        using (StreamWriter writer = new StreamWriter(Path.Combine(Path.GetDirectoryName(filepath), "postponedproperties.csv")))
                         {
                             OutputPostponedProperties(writer);
                         }
@@ -486,6 +485,7 @@ namespace DorriTia.Utils
                                     ReflectionHelper.SetMemberValue(objposition, pi.Name, value);
                                 }
                                 objposition = value;
+                                leaftype = pi.PropertyType;
                             }
                             Dictionary<string, string> nestedValues = new Dictionary<string, string>();
                             nestedValues.Add(temp, values[key]);

@@ -21,6 +21,12 @@ namespace DevExpress.ExpressApp
         public static readonly TemplateContext LookupWindow = new TemplateContext("LookupWindow");
         public string Name => name;
         public override string ToString() => name;
+        /// <summary>A context named by the program, such as a template's name.</summary>
+        public static implicit operator TemplateContext(string name) => new TemplateContext(name);
+        public static bool operator ==(TemplateContext a, TemplateContext b) => a?.name == b?.name;
+        public static bool operator !=(TemplateContext a, TemplateContext b) => !(a == b);
+        public override bool Equals(object obj) => obj is TemplateContext c && c.name == name;
+        public override int GetHashCode() => name.GetHashCode();
     }
 
     public class ShowViewParameters

@@ -1,2 +1,4 @@
 // Stand-in for the framework: namespaces the program imports that hold nothing it calls.
 namespace DevExpress.ExpressApp.DetailViewProcessing { internal static class NamespaceMarker { } }
+namespace DevExpress.ExpressApp.Validation { internal static class NamespaceMarker { } }
+namespace DevExpress.ExpressApp.Win.Utils { internal static class NamespaceMarker { } }

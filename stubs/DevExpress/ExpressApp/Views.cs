@@ -68,6 +68,7 @@ namespace DevExpress.ExpressApp
         {
             if (IsControlCreated) return;
             IsControlCreated = true;
+            if (Control == null) Control = Application?.CreateViewControl(this);
             ControlsCreated?.Invoke(this, EventArgs.Empty);
         }
 

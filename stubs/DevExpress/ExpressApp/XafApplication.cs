@@ -99,6 +99,9 @@ namespace DevExpress.ExpressApp
             var extenders = new ModelInterfaceExtenders();
             foreach (var module in Modules) module.ExtendModelInterfaces(extenders);
             Model = (IModelApplication)ModelApplicationBase.CreateApplicationModel(extenders, BusinessTypes);
+            foreach (var module in Modules.Where(m => m.ModelDifferenceResourceName != null))
+                using (var stream = module.GetType().Assembly.GetManifestResourceStream(module.ModelDifferenceResourceName + ".xafml"))
+                    if (stream != null) new ModelXmlReader().ReadFromString((ModelApplicationBase)Model, "", new System.IO.StreamReader(stream).ReadToEnd());
             var types = Modules.SelectMany(m => m.ControllerTypes).Concat(typeof(XafApplication).Assembly.GetTypes()
                 .Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && t.IsPublic && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null))
                 .Where(t => !typeof(SystemModule.DialogController).IsAssignableFrom(t)).Distinct().ToList();
@@ -198,6 +201,9 @@ namespace DevExpress.ExpressApp
 
         // ---- views ----
 
+        /// <summary>The visible control of a view shown outside a window (the windows layer makes one).</summary>
+        protected internal virtual object CreateViewControl(View view) => null;
+
         public string GetListViewId(Type type) => type.Name + "_ListView";
         public string FindListViewId(Type type) => type == null ? null : GetListViewId(type);
         public string FindLookupListViewId(Type type) => type == null ? null : type.Name + "_LookupListView";
@@ -275,7 +281,7 @@ namespace DevExpress.ExpressApp
         {
             var view = parameters.CreatedView;
             if (view == null) return;
-            bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
+            bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.TargetWindow == TargetWindow.NewWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
                 || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow;
             if (modal)
             {

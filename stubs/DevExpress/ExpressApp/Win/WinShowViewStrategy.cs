@@ -13,6 +13,13 @@ namespace DevExpress.ExpressApp.Win
         {
             if (window.View == null || window.View.IsDisposed) return;
             var owner = Form.ActiveForm ?? Application.MainWindow?.Template as Form;
+            if (window.Template is Form own)
+            {
+                // A controller gave the window its own form (e.g. a wizard).
+                window.View.CreateControls();
+                own.ShowDialog(owner != null && owner.Visible && !owner.IsDisposed ? owner : null);
+                return;
+            }
             using (var form = new PopupWindowForm((WinApplication)Application, window))
             {
                 window.Template = form;

@@ -1,0 +1,8 @@
+// ResponseControlFactory and FieldShortcutVC (004) import these namespaces but use nothing from them.
+namespace LandaTec.Module.Models.Templates.ReportDataTypes
+{
+}
+
+namespace LandaTec.Module.Models.Options
+{
+}

@@ -1,0 +1,4 @@
+// ResponseSetGenerator imports this namespace but uses nothing from it.
+namespace LandaTec.Module.Models.ResponseSets.ContentTypes
+{
+}
