@@ -36,7 +36,7 @@ namespace DALMERO.Win
             Modules.Add(new OmegaSecurity.Win.OmegaSecurityWin());
             Modules.Add(new OmegaLicensing.OmegaLicensingModule());
             Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
-            Modules.Add(new LandaTec.Module.LandaTecModule());
+            Modules.Add(new LandaTec.Module.Win.LandaTecWindowsFormsModule());
             Modules.Add(new DorriTia.DorriTiaModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
                 new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));

@@ -262,7 +262,7 @@ namespace LandaTec.Module.Win.CustomControls
             // get the border.
             if (sender.GetType() != typeof(BooleanEdit))
             {
-                e.Graphics.DrawRectangle(Pens.Red, new Rectangle(0, 0, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1));
+                e.Graphics.DrawRectangle(Pens.Red, new Rectangle(0, 0, ((Control)sender).ClientRectangle.Width - 1, ((Control)sender).ClientRectangle.Height - 1));
             }
         }
 
@@ -291,7 +291,7 @@ namespace LandaTec.Module.Win.CustomControls
             if (item.Control == null) return;
 
             //if slotted set layouts were becoming visble as shortcuts visible
-            if (ResponseSet.FieldSet.FieldSetStyle == FieldSetStyle.Shortcut)
+            if (ResponseSet.FieldSet.FieldSetStyle == FieldSetStyle.Flow)
             {
                 item.Visibility = (bool)r.Visible == true ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
             }
@@ -378,7 +378,7 @@ namespace LandaTec.Module.Win.CustomControls
         private void SaveCustomizations()
         {
             //only save the layout for slot layouting. Doesn't make sense for shortcut layouting
-            if (ResponseSet.FieldSet.FieldSetStyle == FieldSetStyle.Slot)
+            if (ResponseSet.FieldSet.FieldSetStyle == FieldSetStyle.Layout)
             {
                 using (System.IO.MemoryStream memoryStream = new System.IO.MemoryStream())
                 {
@@ -402,7 +402,7 @@ namespace LandaTec.Module.Win.CustomControls
             // With no stored layout, or with a style other than Slot, the generated order is kept.
             if (ResponseSet.Layout != null)
             {
-                if (ResponseSet.FieldSet.FieldSetStyle == FieldSetStyle.Slot)
+                if (ResponseSet.FieldSet.FieldSetStyle == FieldSetStyle.Layout)
                 {
                     using (MemoryStream memoryStream = new MemoryStream())
                     {

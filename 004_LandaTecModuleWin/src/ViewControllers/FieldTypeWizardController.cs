@@ -77,13 +77,13 @@ namespace LandaTec.Module.Win.ViewControllers
             }
         private void FillDictionary()
             {
-            typeDictionary.Add(FieldWrapper.FieldTypes.Field, typeof(Field));
+            typeDictionary.Add(FieldWrapper.FieldTypes.Text, typeof(Field));
             typeDictionary.Add(FieldWrapper.FieldTypes.DateTime, typeof(FieldDateTime));
-            typeDictionary.Add(FieldWrapper.FieldTypes.Integer, typeof(FieldInteger));
-            typeDictionary.Add(FieldWrapper.FieldTypes.Decimal, typeof(FieldDecimal));
-            typeDictionary.Add(FieldWrapper.FieldTypes.DropDown, typeof(FieldDropDown));
-            typeDictionary.Add(FieldWrapper.FieldTypes.Likert, typeof(FieldLikert));
-            typeDictionary.Add(FieldWrapper.FieldTypes.Boolean, typeof(FieldBoolean));
+            typeDictionary.Add(FieldWrapper.FieldTypes.NumberWithoutDecimals, typeof(FieldInteger));
+            typeDictionary.Add(FieldWrapper.FieldTypes.NumberWithDecimals, typeof(FieldDecimal));
+            typeDictionary.Add(FieldWrapper.FieldTypes.DropDownList, typeof(FieldDropDown));
+            typeDictionary.Add(FieldWrapper.FieldTypes.LikertScale, typeof(FieldLikert));
+            typeDictionary.Add(FieldWrapper.FieldTypes.CheckBox, typeof(FieldBoolean));
             typeDictionary.Add(FieldWrapper.FieldTypes.LongText, typeof(FieldLongText));
             typeDictionary.Add(FieldWrapper.FieldTypes.Caption, typeof(FieldCaption));
             }

@@ -36,7 +36,7 @@ namespace LandaTec.Module.Win.ViewControllers {
         /// method returns and the worker is never started.
         /// </summary>
         private void actionImportExportFieldSets_Execute(object sender, SingleChoiceActionExecuteEventArgs e) {
-            GarlaVik worker =  new GarlaVik {
+            OmegaBackgroundWorker worker =  new OmegaBackgroundWorker {
                 CompletionMessage = "Import / Export Completed Successfully"
             };
             worker.DoWork += new DoWorkEventHandler(worker_DoWork);
@@ -128,12 +128,18 @@ namespace LandaTec.Module.Win.ViewControllers {
         }
 
         /// <summary>
-        /// Runs on the worker thread using the fields set in the Execute handler; the manager is
-        /// disposed once the operation returns.
+        /// Runs on the worker thread using the fields set in the Execute handler; a failure is
+        /// stored on the worker, and the manager is disposed whether or not the operation fails.
         /// </summary>
         void worker_DoWork(object sender, DoWorkEventArgs e) {
-            manager.PerformImportExport(typeList, operation, filepath, "", ImportExportWizardItem.DataSourceType.Pristine);
-            manager.Dispose();
+            try {
+                manager.PerformImportExport(typeList, operation, filepath, "", ImportExportWizardItem.DataSourceType.Excel);
+            } catch (Exception ex) {
+                Tracing.Tracer.LogError(ex);
+                (sender as OmegaBackgroundWorker).Exception = ex;
+            } finally {
+                manager.Dispose();
+            }
         }
     }
 }

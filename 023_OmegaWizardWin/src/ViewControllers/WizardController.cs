@@ -12,7 +12,7 @@ namespace OmegaWizard.Win.ViewControllers
     /// view named in the view's WizardPages (the view itself when none is named), each showing
     /// the same object in the same object space. Finish saves and closes, Cancel closes.
     /// </summary>
-    public class WizardController : ViewController<DetailView>
+    public class WizardController : ViewController
     {
         public const string WizardContext = "WizardDetailViewForm";
         private WizardForm wizardForm;
@@ -24,7 +24,7 @@ namespace OmegaWizard.Win.ViewControllers
         {
             get
             {
-                if (wizardForm == null && Active && View != null && Frame != null && Frame.Context == WizardContext)
+                if (wizardForm == null && View is DetailView && Frame != null && Frame.Context == WizardContext)
                 {
                     wizardForm = CreateWizardForm();
                 }

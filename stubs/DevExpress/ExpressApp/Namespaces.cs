@@ -2,3 +2,4 @@
 namespace DevExpress.ExpressApp.DetailViewProcessing { internal static class NamespaceMarker { } }
 namespace DevExpress.ExpressApp.Validation { internal static class NamespaceMarker { } }
 namespace DevExpress.ExpressApp.Win.Utils { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraPivotGrid { internal static class NamespaceMarker { } }

@@ -3,4 +3,5 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean { Default, True, False }
     public enum HorzAlignment { Default, Near }
+    public enum Locations { Default, Left, Top, Right, Bottom }
 }

@@ -9,6 +9,7 @@ namespace DevExpress.XtraEditors
         object editValue;
 
         public event EventHandler EditValueChanged;
+        public event Controls.ChangingEventHandler EditValueChanging;
 
         public BaseEdit()
         {
@@ -21,6 +22,9 @@ namespace DevExpress.XtraEditors
             set
             {
                 if (Equals(editValue, value)) return;
+                var args = new Controls.ChangingEventArgs(editValue, value);
+                EditValueChanging?.Invoke(this, args);
+                if (args.Cancel) return;
                 editValue = value;
                 OnEditValueChanged();
             }
@@ -32,5 +36,17 @@ namespace DevExpress.XtraEditors
         }
 
         public virtual void SelectAll() { }
+    }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+
+    public class ChangingEventArgs : System.ComponentModel.CancelEventArgs
+    {
+        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+        public object OldValue { get; }
+        public object NewValue { get; }
     }
 }

@@ -30,6 +30,7 @@ namespace DevExpress.XtraEditors
             set { box.Text = Convert.ToString(value); }
         }
 
+        protected bool Multiline { set => box.Multiline = value; }
         public string SelectedText => box.SelectedText;
         public int SelectionLength => box.SelectionLength;
         public bool CanUndo => box.CanUndo;
@@ -55,9 +56,25 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemTextEdit
+    using DevExpress.XtraEditors.Mask;
+
+    public class RepositoryItemTextEdit : System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         /// <summary>When set, the editor is as tall as one line of its text.</summary>
         public bool AutoHeight { get; set; } = true;
+        public MaskProperties Mask { get; } = new MaskProperties();
+    }
+}
+
+namespace DevExpress.XtraEditors.Mask
+{
+    public class MaskProperties
+    {
+        /// <summary>A .NET numeric or date format, e.g. "N2".</summary>
+        public string EditMask { get; set; }
+        public bool UseMaskAsDisplayFormat { get; set; }
     }
 }

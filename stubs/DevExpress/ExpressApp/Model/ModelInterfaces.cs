@@ -132,6 +132,8 @@ namespace DevExpress.ExpressApp.Model
         string Caption { get; set; }
         Type Type { get; }
         IMemberInfo MemberInfo { get; }
+        /// <summary>The editor the model assigns to the member (none: the default editor of its type).</summary>
+        Type PropertyEditorType { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = true)]

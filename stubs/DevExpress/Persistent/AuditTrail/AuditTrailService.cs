@@ -16,5 +16,6 @@ namespace DevExpress.Persistent.AuditTrail
         public static AuditTrailService Instance { get; } = new AuditTrailService();
         public List<Type> Settings { get; } = new List<Type>();
         public event SaveAuditTrailDataEventHandler SaveAuditTrailData;
+        public void BeginObjectsAudit(DevExpress.Xpo.Session session, params object[] objects) { }
     }
 }

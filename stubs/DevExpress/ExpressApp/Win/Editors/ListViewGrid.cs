@@ -8,7 +8,7 @@ using DevExpress.ExpressApp.Utils;
 namespace DevExpress.ExpressApp.Win.Editors
 {
     /// <summary>A read-only grid over ListView.CollectionSource.Collection; the selected rows are the view's selection.</summary>
-    class ListViewGrid : DataGridView
+    class ListViewGrid : DevExpress.XtraGrid.GridControl
     {
         readonly ListView view;
         readonly IMemberInfo[] members;

@@ -1,4 +1,4 @@
-// Stand-in for the framework: the lookup and grid editor types the program names; only what the program calls (no job runs through them).
+// Stand-in for the framework: the lookup and grid editor types the program names; only what the program calls.
 using System.Windows.Forms;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model;
@@ -28,5 +28,4 @@ namespace DevExpress.ExpressApp.Win.Editors
         public PopupForm PopupForm { get; } = new PopupForm();
     }
 
-    public class MemberEditorInfoCalculator { }
 }
