@@ -15,6 +15,7 @@ namespace LandaTec.Module.Win {
         /// </summary>
         public LandaTecWindowsFormsModule() {
             InitializeComponent();
+            ModelDifferenceResourceName = "LandaTec.Module.Win.Model.DesignedDiffs";
 
         }
     }

@@ -17,6 +17,7 @@ namespace DorriTia {
         private IContainer components;
         public DorriTiaModule() {
             InitializeComponent();
+            ModelDifferenceResourceName = "DorriTia.Model.DesignedDiffs";
             MilaRix.Utils.ConfigManager.RegisterOption("SQLBackupConnectionTimeout", 120, false);
             this.RequiredModuleTypes.Add(typeof(DevExpress.ExpressApp.ConditionalAppearance.ConditionalAppearanceModule));
             this.AdditionalExportedTypes.Add(typeof(Utils.ImportValidationResult));

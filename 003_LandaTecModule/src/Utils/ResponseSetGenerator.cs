@@ -112,11 +112,6 @@ namespace LandaTec.Module.Utils
                 response.FieldText = details.Field.Text;
                 response.AllowComments = details.AllowComments;
                 response.Order = details.Order;
-                // An empty default is not copied over the Answer that CreateResponse already set.
-                if (details.DefaultValue != null && details.DefaultValue != string.Empty)
-                {
-                    response.Answer = details.DefaultValue;
-                }
             }
             else
             {

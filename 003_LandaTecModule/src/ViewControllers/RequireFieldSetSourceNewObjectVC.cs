@@ -91,7 +91,7 @@ namespace LandaTec.Module.ViewControllers
             if (fieldset != null)
             {
 
-                ResponseSet responses = e.ShowViewParameters.CreatedView.ObjectSpace.CreateObject<ResponseSet>();
+                ResponseSet responses = null;
                 ResponseSetGenerator.PopulateResponseSet(e.ShowViewParameters.CreatedView.CurrentObject,
                             e.ShowViewParameters.CreatedView.ObjectSpace.GetObjectByKey<FieldSet>(fieldset.Oid), ref responses);
                 (e.ShowViewParameters.CreatedView.CurrentObject as IRequireFieldSetSource).Responses = responses;

@@ -51,7 +51,10 @@ namespace LandaTec.Module.Win.Utils
                     FieldDropDownResponseOption foundResponseOption = space.FindObject<FieldDropDownResponseOption>(new GroupOperator(GroupOperatorType.And,
                                                                                                                     new BinaryOperator("DropDownField", response.FieldDetails.Field.Oid),
                                                                                                                     new BinaryOperator("Name", response.Answer + "%", BinaryOperatorType.Like)));
-                    (response as LandaTec.Module.Models.ResponseSets.ResponseTypes.ResponseDropDown).AnswerValue = foundResponseOption;
+                    if (foundResponseOption != null)
+                    {
+                        (response as LandaTec.Module.Models.ResponseSets.ResponseTypes.ResponseDropDown).AnswerValue = foundResponseOption;
+                    }
                 }
             }
             //Guard

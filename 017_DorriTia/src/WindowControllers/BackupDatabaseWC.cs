@@ -339,9 +339,14 @@ namespace DorriTia.WindowControllers {
                         DateTime shutDownEnd = DateTime.Today.AddMinutes((destination as BackupDestination).ShutDownEndTime.TimeOfDay.TotalMinutes);
 
                         // An end at or before the start means the window crosses midnight. For
-                        // example, 22:00 to 02:00 becomes today 22:00 to tomorrow 02:00.
+                        // example, 22:00 to 02:00 is yesterday 22:00 to today 02:00 before 02:00,
+                        // and today 22:00 to tomorrow 02:00 after it.
                         if (shutDownEnd.TimeOfDay <= shutDownStart.TimeOfDay) {
-                            shutDownEnd = shutDownEnd.AddDays(1);
+                            if (DateTime.Now < shutDownEnd) {
+                                shutDownStart = shutDownStart.AddDays(-1);
+                            } else {
+                                shutDownEnd = shutDownEnd.AddDays(1);
+                            }
                         }
 
                         if ((destination as BackupDestination).ShutDownComputerWhenComplete) {

@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.SystemModule;
 using DevExpress.XtraWizard;
 
 namespace OmegaWizard.Win.ViewControllers
@@ -39,12 +41,35 @@ namespace OmegaWizard.Win.ViewControllers
             {
                 Frame.Template = WizardForm;
             }
+            NewObjectViewController newController = Frame.GetController<NewObjectViewController>();
+            if (newController != null)
+            {
+                newController.NewObjectAction.Executed += NewObjectAction_Executed;
+            }
         }
 
         protected override void OnDeactivated()
         {
+            NewObjectViewController newController = Frame.GetController<NewObjectViewController>();
+            if (newController != null)
+            {
+                newController.NewObjectAction.Executed -= NewObjectAction_Executed;
+            }
             wizardForm = null;
             base.OnDeactivated();
+        }
+
+        /// <summary>
+        /// A new object whose detail view names wizard pages is created in its wizard.
+        /// </summary>
+        private void NewObjectAction_Executed(object sender, ActionBaseEventArgs e)
+        {
+            OmegaWizard.Win.IModelWizardDetailView model = e.ShowViewParameters.CreatedView == null ? null : e.ShowViewParameters.CreatedView.Model as OmegaWizard.Win.IModelWizardDetailView;
+            if (model != null && !string.IsNullOrEmpty(model.WizardPages))
+            {
+                e.ShowViewParameters.Context = WizardContext;
+                e.ShowViewParameters.TargetWindow = TargetWindow.NewModalWindow;
+            }
         }
 
         private WizardForm CreateWizardForm()
@@ -58,7 +83,7 @@ namespace OmegaWizard.Win.ViewControllers
             form.WizardControl.SelectedPageChanged += (s, e) => ShowPage(form.WizardControl.SelectedPage as XafWizardPage);
             form.WizardControl.FinishClick += (s, e) => Finish(form, e);
             form.WizardControl.CancelClick += (s, e) => Close(form);
-            form.Shown += (s, e) => form.WizardControl.SelectedPage = form.WizardControl.Pages[0];
+            form.WizardControl.SelectedPage = form.WizardControl.Pages[0];
             return form;
         }
 

@@ -41,7 +41,7 @@ namespace DevExpress.Xpo
         public DataStore(string path)
         {
             this.path = path;
-            if (path != null && File.Exists(path)) Load();
+            if (path != null && File.Exists(path)) Load(path);
         }
 
         public IEnumerable<ObjectRecord> Query(Type type, bool selectDeleted)
@@ -72,21 +72,42 @@ namespace DevExpress.Xpo
             }
         }
 
+        /// <summary>Writes the data to a backup file.</summary>
+        public void BackupTo(string file)
+        {
+            lock (records) Write(file);
+        }
+
+        /// <summary>Replaces the data by a backup file's.</summary>
+        public void RestoreFrom(string file)
+        {
+            lock (records)
+            {
+                records.Clear();
+                Load(file);
+                if (path != null) Save();
+            }
+        }
+
         void Save()
+        {
+            Write(path + ".tmp");
+            if (File.Exists(path)) File.Delete(path);
+            File.Move(path + ".tmp", path);
+        }
+
+        void Write(string file)
         {
             var root = new XElement("Store", records.Values.Select(r => new XElement("Object",
                 new XAttribute("Type", r.Type.AssemblyQualifiedName), new XAttribute("Key", r.Key), new XAttribute("Deleted", r.Deleted),
                 r.Values.Where(v => v.Value != null).Select(v => Encode(v.Key, v.Value)).Where(e => e != null))));
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-            var temp = path + ".tmp";
-            root.Save(temp);
-            if (File.Exists(path)) File.Delete(path);
-            File.Move(temp, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+            root.Save(file);
         }
 
-        void Load()
+        void Load(string file)
         {
-            foreach (var e in XElement.Load(path).Elements("Object"))
+            foreach (var e in XElement.Load(file).Elements("Object"))
             {
                 var type = Type.GetType((string)e.Attribute("Type"), false);
                 if (type == null) continue;

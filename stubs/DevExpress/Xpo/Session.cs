@@ -289,10 +289,23 @@ namespace DevExpress.Xpo
             new ExpressionEvaluator(expression).Evaluate(GetObjects(type, criteria, false));
 
 
-        // ---- raw SQL: SQL Server can't be had, so the in-memory store answers with no rows ----
+        // ---- raw SQL: SQL Server can't be had, so the in-memory store answers with no rows; ----
+        // ---- BACKUP DATABASE … TO DISK and RESTORE DATABASE … FROM DISK write and read its data ----
 
-        public int ExecuteNonQuery(string sql) => 0;
-        public int ExecuteNonQuery(string sql, string[] parameterNames, object[] parameterValues) => 0;
+        public int ExecuteNonQuery(string sql) => ExecuteNonQuery(sql, new string[0], new object[0]);
+
+        public int ExecuteNonQuery(string sql, string[] parameterNames, object[] parameterValues)
+        {
+            var disk = System.Text.RegularExpressions.Regex.Match(sql, @"\b(BACKUP|RESTORE)\s+DATABASE\b.*?\b(?:TO|FROM)\s+DISK\s*=\s*(?:@(\w+)|'([^']*)')",
+                System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+            if (!disk.Success) return 0;
+            string path = disk.Groups[2].Success ? Convert.ToString(parameterValues[Array.IndexOf(parameterNames, disk.Groups[2].Value)]) : disk.Groups[3].Value;
+            var store = ((SimpleDataLayer)DataLayer).Store;
+            if (disk.Groups[1].Value.Equals("BACKUP", StringComparison.OrdinalIgnoreCase)) store.BackupTo(path);
+            else store.RestoreFrom(path);
+            return -1;
+        }
+
         public object ExecuteScalar(string sql) => null;
         public SelectedData ExecuteQuery(string sql) => new SelectedData(new SelectStatementResult());
 

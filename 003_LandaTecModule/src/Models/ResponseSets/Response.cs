@@ -66,8 +66,8 @@ namespace LandaTec.Module.Models.ResponseSets {
             base.OnSaving();
         }
         /// <summary>
-        /// Only true entries are written, for example "a=True,b=True,". When nothing is true the
-        /// old definition is left as it was, so clearing every key is not persisted.
+        /// Only true entries are written, for example "a=True,b=True,"; when nothing is true the
+        /// definition is empty.
         /// </summary>
         private void UpdateBoolListAndResponseOid() {
             String results = "";
@@ -76,9 +76,7 @@ namespace LandaTec.Module.Models.ResponseSets {
                     results += String.Format("{0}={1},", key, Visible[key]);
                 }
             }
-            if (results != "") {
-                this.VisibleListDefinition = results;
-            }
+            this.VisibleListDefinition = results;
             // Keeps the last known owner's Oid when ResponseSet has become null.
             ResponseSetOid = (ResponseSet == null) ? ResponseSetOid : ResponseSet.Oid;
         }
