@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DALMERO.Module.Models.Staffing;
+using DALMERO.Win;
+using DevExpress.ExpressApp.Xpo;
 using MilaRix.Utils;
 using OmegaConfigurationServerUtils.Controls;
 using OmegaConfigurationServerUtils.Utils;
@@ -9,6 +12,7 @@ using Xunit;
 
 namespace Tests.ConfigurationServerUtilsJobs
 {
+    [Collection("Application")]
     public class ConfigurationServerUtilsTests
     {
         static Control Find(Control parent, string name) =>
@@ -65,6 +69,34 @@ namespace Tests.ConfigurationServerUtilsJobs
             {
                 Application.Idle -= answer;
                 string folder = Path.GetDirectoryName(ApplicationPathHelper.GetConnectionStringFilePath(app));
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+            }
+        }
+    
+
+        // The start's connection string from the site configuration: the store serves the SQL Server database from a file named after it.
+        [Fact]
+        public void SqlServerDatabaseIsKeptInTheDataFolderUnderItsName()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            AppDomain.CurrentDomain.SetData("DataDirectory", folder);
+            try
+            {
+                const string connection = "Data Source=.\\SQLEXPRESS;Initial Catalog=Cases;Integrated Security=True";
+                var first = new VeldeLorWindowsFormsApplication { ConnectionString = connection };
+                first.Prepare();
+                Assert.True(File.Exists(Path.Combine(folder, "Cases.xml")));
+                Assert.IsType<System.Data.SqlClient.SqlConnection>(((XPObjectSpace)first.CreateObjectSpace()).Session.DataLayer.Connection);
+                var administrator = DevExpress.Data.Filtering.CriteriaOperator.Parse("UserName = 'Administrator'");
+                Guid seeded = first.CreateObjectSpace().FindObject<Staff>(administrator).Oid;
+                var second = new VeldeLorWindowsFormsApplication { ConnectionString = connection };
+                second.Prepare();
+                Assert.Equal(seeded, second.CreateObjectSpace().FindObject<Staff>(administrator).Oid);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("DataDirectory", null);
                 if (Directory.Exists(folder))
                     Directory.Delete(folder, true);
             }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Win;
@@ -13,11 +12,14 @@ namespace DALMERO.Win
 {
     /// <summary>
     /// The application: its modules, the security strategy with the program's own user and role
-    /// classes, and the data file in the program's data folder.
+    /// classes.
     /// </summary>
     public class VeldeLorWindowsFormsApplication : WinApplication, IOnlineConfigurationApplication
     {
-        public VeldeLorWindowsFormsApplication() : this(Path.Combine(ApplicationPathHelper.GetModelDifferencesPath("DALMERO"), "Data.xml"))
+        /// <summary>
+        /// The program's start sets the connection string from the site configuration.
+        /// </summary>
+        public VeldeLorWindowsFormsApplication() : this(null)
         {
         }
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using DevExpress.Xpo.DB;
 using DevExpress.Xpo.DB.Helpers;
 using DevExpress.Xpo.Metadata;
@@ -14,7 +15,9 @@ namespace DevExpress.Xpo
         XPDictionary Dictionary { get; }
     }
 
-    /// <summary>A data layer over one in-memory store; its connection answers to the kind of database named.</summary>
+    /// <summary>A data layer over one in-memory store; its connection answers to the kind of database named. A SQL Server
+    /// database is served by the store itself, kept in the file named after the database in the folder that the
+    /// application domain's DataDirectory names.</summary>
     public class SimpleDataLayer : IDataLayer
     {
         internal readonly DataStore Store;
@@ -24,8 +27,10 @@ namespace DevExpress.Xpo
             var parser = new ConnectionStringParser(connectionString ?? "");
             var provider = parser.GetPartByName("XpoProvider");
             string file = provider.Equals("InMemoryDataStore", StringComparison.OrdinalIgnoreCase) ? parser.GetPartByName("Data Source") : "";
-            Store = new DataStore(file.Length > 0 ? file : null);
             Connection = CreateConnection(connectionString ?? "", provider, parser);
+            if (Connection is System.Data.SqlClient.SqlConnection && Connection.Database.Length > 0)
+                file = Path.Combine(AppDomain.CurrentDomain.GetData("DataDirectory") as string ?? AppDomain.CurrentDomain.BaseDirectory, Connection.Database + ".xml");
+            Store = new DataStore(file.Length > 0 ? file : null);
         }
 
         static IDbConnection CreateConnection(string connectionString, string provider, ConnectionStringParser parser)
