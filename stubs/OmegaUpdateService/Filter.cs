@@ -1,5 +1,6 @@
 // Part of the replacement for the vendor's online update service: the OData $filter expressions that 016's
-// queries send (and, or, not, comparisons, toupper, member paths, literals), evaluated over the stored rows.
+// queries send (and, or, comparisons, toupper, member paths, string and date literals, null), evaluated over the
+// stored rows.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +13,7 @@ namespace OmegaUpdateService
     {
         public static readonly IComparer<object> Comparer = Comparer<object>.Create((a, b) =>
             a == null ? (b == null ? 0 : -1) : b == null ? 1 : a is string s && b is string t ? string.CompareOrdinal(s, t)
-            : System.Collections.Comparer.DefaultInvariant.Compare(Normalize(a), Normalize(b)));
+            : System.Collections.Comparer.DefaultInvariant.Compare(a, b));
 
         readonly UpdateServer server;
         readonly List<string> tokens;
@@ -21,7 +22,7 @@ namespace OmegaUpdateService
         public Filter(UpdateServer server, string text)
         {
             this.server = server;
-            tokens = Regex.Matches(text, @"\w*'(?:[^']|'')*'|[\w$]+(?:/[\w$]+)*|-?\d+(?:\.\d+)?\w?|[(),]").Cast<Match>().Select(m => m.Value).ToList();
+            tokens = Regex.Matches(text, @"\w*'(?:[^']|'')*'|\w+(?:/\w+)*|[()]").Cast<Match>().Select(m => m.Value).ToList();
         }
 
         public Func<Row, object> Parse()
@@ -66,11 +67,6 @@ namespace OmegaUpdateService
 
         Func<Row, object> Comparison()
         {
-            if (Accept("not"))
-            {
-                var operand = Comparison();
-                return r => !Equals(operand(r), true);
-            }
             var left = Primary();
             string op = Peek;
             if (!new[] { "eq", "ne", "gt", "ge", "lt", "le" }.Contains(op)) return left;
@@ -102,7 +98,7 @@ namespace OmegaUpdateService
                 if (!Accept(")")) throw Error("Expected )");
                 return r => (argument(r) as string)?.ToUpperInvariant();
             }
-            if (token.Contains("'") || char.IsDigit(token[0]) || token[0] == '-' || token == "null" || token == "true" || token == "false")
+            if (token.Contains("'") || token == "null")
             {
                 object value = UpdateServer.Literal(token);
                 return r => value;
@@ -120,8 +116,5 @@ namespace OmegaUpdateService
             }
             return current;
         }
-
-        static object Normalize(object value) =>
-            value is int || value is long || value is decimal || value is double ? Convert.ToDecimal(value) : value;
     }
 }

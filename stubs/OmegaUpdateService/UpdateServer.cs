@@ -196,10 +196,6 @@ namespace OmegaUpdateService
                         new XElement(Atom + "id", Prefix + set), new XElement(Atom + "title", set), new XElement(Atom + "updated", Now()),
                         found.Select(r => Entry(r, expand))), "application/atom+xml;charset=utf-8");
                 }
-                else if (request.HttpMethod == "GET")
-                {
-                    Write(response, HttpStatusCode.OK, Entry(keyed, Expansions(request.QueryString["$expand"]), true), "application/atom+xml;type=entry;charset=utf-8");
-                }
                 else if (request.HttpMethod == "POST" && keyed == null)
                 {
                     var row = new Row { Set = set };
@@ -211,7 +207,7 @@ namespace OmegaUpdateService
                     response.AddHeader("Location", Prefix + set + "(guid'" + row.Oid + "')");
                     Write(response, HttpStatusCode.Created, Entry(row, null, true), "application/atom+xml;type=entry;charset=utf-8");
                 }
-                else if ((request.HttpMethod == "MERGE" || request.HttpMethod == "PUT") && keyed != null && tail.Length == 0)
+                else if (request.HttpMethod == "MERGE" && keyed != null && tail.Length == 0)
                 {
                     Guid oid = keyed.Oid;
                     Assign(keyed, XElement.Load(request.InputStream));
@@ -221,11 +217,9 @@ namespace OmegaUpdateService
                 }
                 else if (request.HttpMethod == "POST" && keyed != null && tail.StartsWith("$links/"))
                 {
-                    var member = Sets[set].FirstOrDefault(m => m.Name == tail.Substring(7) && m.Target != null) ?? throw new ServiceException(HttpStatusCode.BadRequest, "No link " + tail);
-                    var target = Regex.Match(XElement.Load(request.InputStream).Value, @"(\w+)\(guid'([^']+)'\)$");
-                    Row other = Find(member.Target, new Guid(target.Groups[2].Value));
-                    if (member.Inverse != null) other.Values[member.Inverse] = keyed.Oid;
-                    else keyed.Values[member.Name] = other.Oid;
+                    var member = Sets[set].FirstOrDefault(m => m.Name == tail.Substring(7) && m.Inverse != null) ?? throw new ServiceException(HttpStatusCode.BadRequest, "No link " + tail);
+                    var target = Regex.Match(XElement.Load(request.InputStream).Value, @"\(guid'([^']+)'\)$");
+                    Find(member.Target, new Guid(target.Groups[1].Value)).Values[member.Inverse] = keyed.Oid;
                     Save();
                     Write(response, HttpStatusCode.NoContent, null);
                 }
@@ -265,7 +259,6 @@ namespace OmegaUpdateService
                 }
                 found = ordered;
             }
-            if (query["$skip"] != null) found = found.Skip(int.Parse(query["$skip"]));
             if (query["$top"] != null) found = found.Take(int.Parse(query["$top"]));
             return found.ToList();
         }
@@ -345,7 +338,6 @@ namespace OmegaUpdateService
         internal static object Literal(string text)
         {
             if (text == null || text == "null") return null;
-            if (text == "true" || text == "false") return text == "true";
             var typed = Regex.Match(text, @"^(\w*)'((?:[^']|'')*)'$");
             if (typed.Success)
             {
@@ -354,11 +346,9 @@ namespace OmegaUpdateService
                 {
                     case "": return value;
                     case "datetime": return XmlConvert.ToDateTime(value, XmlDateTimeSerializationMode.RoundtripKind);
-                    case "guid": return new Guid(value);
-                    default: throw new ServiceException(HttpStatusCode.BadRequest, "Unsupported literal " + text);
                 }
             }
-            return decimal.Parse(text.TrimEnd('L', 'l', 'M', 'm', 'D', 'd', 'F', 'f'), CultureInfo.InvariantCulture);
+            throw new ServiceException(HttpStatusCode.BadRequest, "Unsupported literal " + text);
         }
     }
 }
