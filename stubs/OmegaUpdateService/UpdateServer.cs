@@ -74,7 +74,7 @@ namespace OmegaUpdateService
 
         readonly string file;
         readonly List<Row> rows = new List<Row>();
-        readonly Dictionary<string, string> cookies = new Dictionary<string, string>();
+        readonly HashSet<string> cookies = new HashSet<string>();
         HttpListener listener;
 
         public string Prefix { get; private set; }
@@ -158,7 +158,7 @@ namespace OmegaUpdateService
                     if (!Rows("ExternalClientSite").Any(r => string.Equals((string)r.Get("SiteID"), site, StringComparison.OrdinalIgnoreCase)))
                         throw new ServiceException(HttpStatusCode.Unauthorized, "Unauthorized access.");
                     string cookie = Guid.NewGuid().ToString("N");
-                    cookies[cookie] = site;
+                    cookies.Add(cookie);
                     Write(response, HttpStatusCode.OK, new XElement(D + "GetAuthorizationCookie", cookie), "application/xml");
                     return;
                 }
@@ -173,7 +173,7 @@ namespace OmegaUpdateService
                     response.Close();
                     return;
                 }
-                if (request.Headers["userCookie"] == null || !cookies.ContainsKey(request.Headers["userCookie"]))
+                if (request.Headers["userCookie"] == null || !cookies.Contains(request.Headers["userCookie"]))
                     throw new ServiceException(HttpStatusCode.Unauthorized, "Unauthorized access.");
 
                 var match = Regex.Match(path, @"^(\w+)(?:\((?:guid'([^']+)')?\))?(?:/(\$count|\$links/\w+))?$");
