@@ -36,6 +36,8 @@ namespace DALMERO.Win
             Modules.Add(new OmegaSecurity.Win.OmegaSecurityWin());
             Modules.Add(new OmegaLicensing.OmegaLicensingModule());
             Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
+            Modules.Add(new OmegaScheduler.OmegaSchedulerModule());
+            Modules.Add(new OmegaDrawing.OmegaDrawingModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
                 new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));
             LoggedOn += (sender, e) =>

@@ -49,7 +49,7 @@ namespace OmegaScheduler.Models {
             // Rounds the start to the half hour at or after the current minute. At 10:20 it moves
             // by 10 minutes to 10:30; at 10:07 it moves back 7 minutes to 10:00. Seconds are
             // already dropped by the StartOn setter.
-            if (now >= 15) StartOn = StartOn.AddMinutes(30 - now);
+            if (now >= 15) StartOn = StartOn.AddMinutes((now <= 30 ? 30 : 60) - now);
             else StartOn = StartOn.AddMinutes(now * -1);
             // New appointments last 30 minutes. Setting EndOn also sets the duration field to 30
             // through OnChanged.
@@ -61,12 +61,14 @@ namespace OmegaScheduler.Models {
         /// list empty.
         /// </summary>
         private void UpdateResources() {
+            // Each removal rewrites resourceIds through the collection handler, so the ids are read first.
+            string ids = resourceIds;
             while (ResourceList.Count > 0) ResourceList.Remove(ResourceList[0]);
-            if (!string.IsNullOrEmpty(resourceIds)) {
+            if (!string.IsNullOrEmpty(ids)) {
                 XmlDocument xmlDocument = new XmlDocument();
                 // With the resolver set to null, LoadXml does not fetch external entities or DTDs.
                 xmlDocument.XmlResolver = null;
-                xmlDocument.LoadXml(resourceIds);
+                xmlDocument.LoadXml(ids);
                 foreach (XmlNode resourceIdNode in xmlDocument.DocumentElement.ChildNodes) {
                     OmegaResource resource = (OmegaResource)this.Session.FindObject(
                         this.ResourceType,

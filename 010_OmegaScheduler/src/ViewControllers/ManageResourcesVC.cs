@@ -10,8 +10,6 @@ using DevExpress.Persistent.Base;
 using MilaRix.Utils;
 using DevExpress.ExpressApp.Model;
 using System.Reflection;
-using MilaRix.Model.CommonAttributes;
-using MilaRix.Model;
 namespace OmegaScheduler.ViewControllers {
     public class ManageResourcesVC : ViewController {
         /// <summary>

@@ -62,8 +62,8 @@ namespace OmegaDrawing.PropertyEditors
 			}
 			else
 			{
-				// Otherwise the edited member holds the serialized annotation data directly.
-				PropertyValue = this.panel.SaveData();
+				// Otherwise the edited member holds a DrawingObject, which takes the annotation data.
+				((DrawingObject)PropertyValue).DrawingData = this.panel.SaveData();
 				return PropertyValue;
 			}
 		}

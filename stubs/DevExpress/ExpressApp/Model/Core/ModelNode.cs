@@ -214,7 +214,7 @@ namespace DevExpress.ExpressApp.Model.Core
             foreach (var attribute in element.Attributes().Where(a => a.Name != "Id" && a.Name != "NodeType"))
             {
                 var type = FindProperty(attribute.Name.LocalName)?.PropertyType ?? typeof(string);
-                Differences[attribute.Name.LocalName] = FromText(attribute.Value, type);
+                (IsGenerating ? Generated : Differences)[attribute.Name.LocalName] = FromText(attribute.Value, type);
             }
             foreach (var child in element.Elements())
             {
@@ -226,7 +226,7 @@ namespace DevExpress.ExpressApp.Model.Core
                     if (node == null && child.Attribute("NodeType") != null)
                     {
                         node = AddNode(ReflectionHelper.GetType((string)child.Attribute("NodeType")), id);
-                        node.IsNew = true;
+                        node.IsNew = !IsGenerating;
                     }
                 }
                 else
@@ -418,6 +418,21 @@ namespace DevExpress.ExpressApp.Model.Core
 
     public class ModelXmlReader
     {
+        /// <summary>Reads a module's own differences (its embedded .xafml) into the model as part of what the modules generate.</summary>
+        internal static void ReadModuleDifferences(ModelApplicationBase model, ModuleBase module)
+        {
+            var assembly = module.GetType().Assembly;
+            var name = assembly.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith(module.ModelDifferenceResourceName + ".xafml"));
+            if (name == null) return;
+            using (var reader = new System.IO.StreamReader(assembly.GetManifestResourceStream(name)))
+            {
+                model.Generating = true;
+                new ModelXmlReader().ReadFromString(model, "", reader.ReadToEnd());
+                model.Generating = false;
+            }
+        }
+
+
         public void ReadFromString(ModelApplicationBase model, string aspect, string xml)
         {
             if (string.IsNullOrWhiteSpace(xml)) return;
