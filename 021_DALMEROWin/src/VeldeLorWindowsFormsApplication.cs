@@ -38,6 +38,7 @@ namespace DALMERO.Win
             Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
             Modules.Add(new OmegaScheduler.OmegaSchedulerModule());
             Modules.Add(new OmegaDrawing.OmegaDrawingModule());
+            Modules.Add(new OmegaWIAWebcam.OmegaWIAWebcamModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
                 new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));
             LoggedOn += (sender, e) =>

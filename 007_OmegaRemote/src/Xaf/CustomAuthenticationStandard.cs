@@ -70,13 +70,13 @@ namespace OmegaRemote.Xaf
                     (user as OmegaUser).SetPassword(pass);
                 else if (user == null)
                 {
-                    omegaUser = os.CreateObject<OmegaUser>();
+                    omegaUser = (OmegaUser)os.CreateObject(SecuritySystem.UserType);
                     omegaUser.UserName = uid;
                     omegaUser.SetPassword(pass);
                     role = os.FindObject<OmegaRole>(new BinaryOperator("Name", "Users"));
                     if (role == null)
                     {
-                        role = os.CreateObject<OmegaRole>();
+                        role = (OmegaRole)os.CreateObject(((SecurityStrategyComplex)SecuritySystem.Instance).RoleType);
                         role.Name = "Users";
                     }
                     omegaUser.Roles.Add(role);

@@ -33,9 +33,9 @@ namespace OmegaWebcamIntegration.Components
             try
             {                
                 ICommonDialog dialog = new CommonDialogClass();            
-                // With CancelError false, cancelling the acquire dialog returns null instead of
-                // throwing, so a null image here means the user cancelled.
-                ImageFile file = dialog.ShowAcquireImage(WiaDeviceType.ScannerDeviceType, WiaImageIntent.ColorIntent, WiaImageBias.MaximizeQuality, FormatID.wiaFormatJPEG, false, true, false);
+                // Acquires from the picked device. With CancelError false, cancelling the transfer
+                // returns null instead of throwing, so a null image here means the user cancelled.
+                ImageFile file = (ImageFile)dialog.ShowTransfer(device.Items[1], FormatID.wiaFormatJPEG, false);
                 Image img = null;
                 if (file != null)
                 {

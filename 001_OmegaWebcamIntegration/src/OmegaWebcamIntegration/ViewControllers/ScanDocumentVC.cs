@@ -10,6 +10,7 @@ using OmegaWebcamIntegration.Components;
 using System.Drawing;
 
 using MilaRix.Win.CustomControls;
+using ListView = DevExpress.ExpressApp.ListView;
 
 namespace OmegaWebcamIntegration.ViewControllers
 {
@@ -34,6 +35,8 @@ namespace OmegaWebcamIntegration.ViewControllers
             // other controllers' reasons for deactivating.
             actionImportFromScanner.Active[Name] = !SystemInformation.TerminalServerSession;
             actionImportFromWebcam.Active[Name] = !SystemInformation.TerminalServerSession;  
+            // No webcam branch fills the image yet, so the webcam action would do nothing.
+            actionImportFromWebcam.Active["NoWebcam"] = false;
         }
 		
 		private void actionImportFromScanner_Execute(object sender, SimpleActionExecuteEventArgs e)
@@ -55,6 +58,8 @@ namespace OmegaWebcamIntegration.ViewControllers
 				WIAManager man = new WIAManager();
 
 				var dev = man.GetDevice();
+				// No device picked: nothing to scan.
+				if (dev == null) return;
 				img = man.ScanImage(ref dev);
 			}
 
