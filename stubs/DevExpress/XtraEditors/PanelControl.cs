@@ -1,5 +1,7 @@
-// Stand-in for the framework: a panel, holding only what the program calls.
+// Stand-in for the framework: its panel, a plain Windows Forms panel.
+using System.Windows.Forms;
+
 namespace DevExpress.XtraEditors
 {
-    public class PanelControl : System.Windows.Forms.Panel { }
+    public class PanelControl : Panel { }
 }
