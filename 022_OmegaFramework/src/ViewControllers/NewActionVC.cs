@@ -20,9 +20,12 @@ namespace OmegaFramework.Module.ViewControllers
                 types.Add(type);
         }
 
-        protected override void OnActivated()
+        /// <summary>
+        /// Runs once every controller of the view is active, so the New action's items are there.
+        /// </summary>
+        protected override void OnViewControllersActivated()
         {
-            base.OnActivated();
+            base.OnViewControllersActivated();
             NewObjectViewController controller = Frame.GetController<NewObjectViewController>();
             if (controller == null)
                 return;
