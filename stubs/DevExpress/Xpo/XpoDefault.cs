@@ -38,14 +38,14 @@ namespace DevExpress.Xpo
             if (provider.Length == 0 && parser.GetPartByName("Provider").Length > 0) return new System.Data.OleDb.OleDbConnection(connectionString);
             if (provider.Length == 0 && (parser.GetPartByName("initial catalog").Length > 0 || parser.GetPartByName("database").Length > 0))
                 return new System.Data.SqlClient.SqlConnection(connectionString);
-            return provider.Equals("InMemoryDataStore", StringComparison.OrdinalIgnoreCase) || connectionString.Length == 0 ? null : new StoreConnection(connectionString, parser);
+            return new StoreConnection(connectionString, parser);
         }
 
         public IDbConnection Connection { get; }
         public XPDictionary Dictionary { get; } = new XPDictionary();
     }
 
-    /// <summary>The connection of a database kind that has no client here: it only names its database.</summary>
+    /// <summary>The connection of the in-memory store or of a database kind that has no client here: it only names its database.</summary>
     sealed class StoreConnection : IDbConnection
     {
         public StoreConnection(string connectionString, ConnectionStringParser parser)

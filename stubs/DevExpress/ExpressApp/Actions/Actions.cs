@@ -40,15 +40,22 @@ namespace DevExpress.ExpressApp.Actions
 
     public class ChoiceActionItemCollection : List<ChoiceActionItem>
     {
+        readonly ChoiceActionItem owner;
+
+        public ChoiceActionItemCollection() { }
+        internal ChoiceActionItemCollection(ChoiceActionItem owner) { this.owner = owner; }
+
+        /// <summary>Adds an item under the collection's owner (its ParentItem).</summary>
+        public new void Add(ChoiceActionItem item) { item.ParentItem = owner; base.Add(item); }
         public ChoiceActionItem Find(object data) => this.FirstOrDefault(i => Equals(i.Data, data));
         public ChoiceActionItem FindItemByID(string id) => this.FirstOrDefault(i => i.Id == id);
     }
 
     public class ChoiceActionItem
     {
-        public ChoiceActionItem() { }
-        public ChoiceActionItem(string caption, object data) { Caption = caption; Data = data; Id = caption; }
-        public ChoiceActionItem(string id, string caption, object data) { Id = id; Caption = caption; Data = data; }
+        public ChoiceActionItem() { Items = new ChoiceActionItemCollection(this); }
+        public ChoiceActionItem(string caption, object data) : this() { Caption = caption; Data = data; Id = caption; }
+        public ChoiceActionItem(string id, string caption, object data) : this() { Id = id; Caption = caption; Data = data; }
 
         public string Id { get; set; }
         public string Caption { get; set; }
@@ -60,7 +67,7 @@ namespace DevExpress.ExpressApp.Actions
         public BoolList Enabled { get; } = new BoolList();
         public BoolList Active { get; } = new BoolList();
         public ChoiceActionItem ParentItem { get; internal set; }
-        public ChoiceActionItemCollection Items { get; } = new ChoiceActionItemCollection();
+        public ChoiceActionItemCollection Items { get; }
         public override string ToString() => Caption;
     }
 

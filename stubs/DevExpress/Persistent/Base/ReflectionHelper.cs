@@ -12,6 +12,7 @@ namespace DevExpress.Persistent.Base
 
         public static Type GetType(string fullName)
         {
+            if (string.IsNullOrEmpty(fullName)) return null;
             var type = Type.GetType(fullName, false);
             if (type != null) return type;
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())

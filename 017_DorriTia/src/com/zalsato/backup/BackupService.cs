@@ -7,19 +7,14 @@ using System.Web.Services.Protocols;
 namespace DorriTia.com.zalsato.backup
 {
     /// <summary>
-    /// Client of the offsite backup web service (SOAP): a session is opened for a number of parts,
-    /// each part is uploaded with its index, and the service joins them, checks the checksum and
-    /// sends the notice.
+    /// Client of the offsite backup web service (SOAP) at Url (a destination's Address): a session
+    /// is opened for a number of parts, each part is uploaded with its index, and the service joins
+    /// them, checks the checksum and sends the notice.
     /// </summary>
     [WebServiceBinding(Name = "BackupServiceSoap", Namespace = BackupService.ServiceNamespace)]
     public class BackupService : SoapHttpClientProtocol
     {
         public const string ServiceNamespace = "http://backup.zalsato.com/";
-
-        public BackupService()
-        {
-            Url = DorriTia.Properties.Settings.Default.DorriTia_com_zalsato_backup_BackupService;
-        }
 
         [SoapDocumentMethod(ServiceNamespace + "Open", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void Open()

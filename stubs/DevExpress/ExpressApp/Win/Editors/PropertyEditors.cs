@@ -9,14 +9,19 @@ using DevExpress.XtraEditors;
 
 namespace DevExpress.ExpressApp.Win.Editors
 {
-    /// <summary>Chooses a member's editor: the model's, else one declared the default for its type, else the plain one for its kind.</summary>
+    /// <summary>Chooses a member's editor: the model's (of the class or a base class), else one declared the default for its type, else the plain one for its kind.</summary>
     public class MemberEditorInfoCalculator
     {
         public Type GetEditorType(IModelMemberViewItem item)
         {
             if (item.PropertyEditorType != null) return item.PropertyEditorType;
             var member = item.ModelMember;
-            if (member?.PropertyEditorType != null) return member.PropertyEditorType;
+            // A member's settings in a base class's node hold for the subclasses too.
+            for (var owner = (member?.Parent?.Parent as IModelClass)?.TypeInfo?.Type; owner != null; owner = owner.BaseType)
+            {
+                var editor = member.Application.BOModel.GetClass(owner).AllMembers[member.Name]?.PropertyEditorType;
+                if (editor != null) return editor;
+            }
             var type = member?.Type ?? typeof(string);
             var declared = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
                 .FirstOrDefault(t => typeof(PropertyEditor).IsAssignableFrom(t) && t.GetCustomAttributes(typeof(PropertyEditorAttribute), false)
