@@ -858,8 +858,8 @@ namespace DALMERO.Module.Models.Clients {
     }
 
     [VisibleInDetailView(false), VisibleInListView(false), VisibleInLookupListView(false)]
-    public SexualOrientation SexualOrientation {
-      get { return (SexualOrientation)GetPropertyValue("SexualOrientation"); }
+    public Generic.SexualOrientation SexualOrientation {
+      get { return (Generic.SexualOrientation)GetPropertyValue("SexualOrientation"); }
       set { SetPropertyValue("SexualOrientation", value); }
     }
 

@@ -5,20 +5,16 @@ using DevExpress.Data.Filtering;
 using DevExpress.Persistent.Base;
 using DevExpress.ExpressApp.Model;
 using DevExpress.Persistent.BaseImpl;
-using DevExpress.Persistent.Persistency;
-using DevExpress.Persistent.Persistency.ImplementationHelpers;
 using DevExpress.Persistent.Validation;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model.Core;
-using DevExpress.ExpressApp.Model.CreateDelete;
 using DevExpress.ExpressApp.Model.NodeGenerators;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Utils;
 using DevExpress.ExpressApp.DC;
 using DevExpress.Xpo.Metadata;
-using DALMERO.Module.Util;
 using DALMERO.Module.Models.Stays;
 using DALMERO.Module.Models.Staffing;
 using DALMERO.Module.Models.Generic;
@@ -43,7 +39,6 @@ namespace DALMERO.Module.Models.HUDObjects
             try
             {
                 ct = (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromString(value.ToString());
-                ct = default(T);
             }
             catch
             {
@@ -464,7 +459,7 @@ namespace DALMERO.Module.Models.HUDObjects
             }
         }
 
-        [RuleFromBoolProperty("DateOfBirthEmptyValid", DefaultContexts.Save, "Date of Birth Type selection is invalid since a Date of Birth is entered", UsedProperties = "DateOfBirthType")]
+        [RuleFromBoolProperty("DateOfBirthEmptyValid", DefaultContexts.Save, "Date of Birth Type selection is invalid since a Date of Birth is not entered", UsedProperties = "DateOfBirthType")]
         private bool DateOfBirthEmptyValid
         {
             get
@@ -514,7 +509,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (this.Race != enum4.Unknown && this.Race != enum4.ClientDoesNotKnow && this.Race != enum4.ClientRefused && this.RaceType != enum1.DataCollected)
+                if (this.Race != enum4.Missing && this.Race != enum4.ClientDoesNotKnow && this.Race != enum4.ClientRefused && this.RaceType != enum1.DataCollected)
                     return false;
 
                 return true;
@@ -528,7 +523,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 // This is the opposite case. A race that is not chosen must not be marked
                 // DataCollected.
-                if ((this.Race == enum4.Unknown || this.Race == enum4.ClientDoesNotKnow || this.Race == enum4.ClientRefused) && this.RaceType == enum1.DataCollected)
+                if ((this.Race == enum4.Missing || this.Race == enum4.ClientDoesNotKnow || this.Race == enum4.ClientRefused) && this.RaceType == enum1.DataCollected)
                     return false;
 
                 return true;
@@ -560,7 +555,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (this.Ethnicity != enum5.Unknown && this.Ethnicity != enum5.ClientDoesNotKnow && this.Ethnicity != enum5.ClientRefused && this.EthnicityType != enum1.DataCollected)
+                if (this.Ethnicity != enum5.Missing && this.Ethnicity != enum5.ClientDoesNotKnow && this.Ethnicity != enum5.ClientRefused && this.EthnicityType != enum1.DataCollected)
                     return false;
 
                 return true;
@@ -572,7 +567,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if ((this.Ethnicity == enum5.Unknown || this.Ethnicity == enum5.ClientDoesNotKnow || this.Ethnicity == enum5.ClientRefused) && this.EthnicityType == enum1.DataCollected)
+                if ((this.Ethnicity == enum5.Missing || this.Ethnicity == enum5.ClientDoesNotKnow || this.Ethnicity == enum5.ClientRefused) && this.EthnicityType == enum1.DataCollected)
                     return false;
 
                 return true;
@@ -609,7 +604,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (this.Gender != enum6.Unknown && this.Gender != enum6.ClientDoesNotKnow && this.Gender != enum6.ClientRefused && this.GenderType != enum1.DataCollected)
+                if (this.Gender != enum6.Missing && this.Gender != enum6.ClientDoesNotKnow && this.Gender != enum6.ClientRefused && this.GenderType != enum1.DataCollected)
                     return false;
 
                 return true;

@@ -17,7 +17,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             get {
                 // NotNull is one of the "no answer" values here. An unset Gender combined with
                 // DataCollected is rejected just like a refusal would be.
-                if ((this.Gender == enum6.NotNull || this.Gender == enum6.ClientDoesNotKnow || this.Gender == enum6.ClientRefused) && (this.GenderType == enum1.DataCollected)) {
+                if ((this.Gender == enum6.Missing || this.Gender == enum6.ClientDoesNotKnow || this.Gender == enum6.ClientRefused) && (this.GenderType == enum1.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -65,7 +65,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             get {
                 // This returns false only when a substantive answer is paired with a type other
                 // than DataCollected.
-                if ((this.DisablingCondition != enum7.NotNull && this.DisablingCondition != enum7.ClientDoesNotKnow && this.DisablingCondition != enum7.ClientRefused) && (this.DisablingConditionType != enum1.DataCollected)) {
+                if ((this.DisablingCondition != enum7.Missing && this.DisablingCondition != enum7.ClientDoesNotKnow && this.DisablingCondition != enum7.ClientRefused) && (this.DisablingConditionType != enum1.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -79,7 +79,7 @@ namespace DALMERO.Module.Models.HUDObjects {
         [RuleFromBoolProperty("Disabling ConditionNotSelectedValid", DefaultContexts.Save, "Disabling Condition Type selection is invalid since a Disabling Condition is not chosen", UsedProperties = "DisablingConditionType")]
         bool DisablingConditionNotSelectedValid {
             get {
-                if ((this.DisablingCondition == enum7.NotNull || this.DisablingCondition == enum7.ClientDoesNotKnow || this.DisablingCondition == enum7.ClientRefused) && (this.DisablingConditionType == enum1.DataCollected)) {
+                if ((this.DisablingCondition == enum7.Missing || this.DisablingCondition == enum7.ClientDoesNotKnow || this.DisablingCondition == enum7.ClientRefused) && (this.DisablingConditionType == enum1.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -109,7 +109,7 @@ namespace DALMERO.Module.Models.HUDObjects {
         /// </summary>
         bool ResidencePriorToProjectEntrySelectedValid {
             get {
-                if ((this.ResidencePriorToProjectEntry != TypeOfResidence.NotNull && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType != enum1.DataCollected)) {
+                if ((this.ResidencePriorToProjectEntry != TypeOfResidence.Missing && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType != enum1.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -126,7 +126,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             get {
                 // Each failure condition needs both halves. A non-answer with any type other than
                 // DataCollected passes.
-                if ((this.ResidencePriorToProjectEntry == TypeOfResidence.NotNull || this.ResidencePriorToProjectEntry == Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow || this.ResidencePriorToProjectEntry == Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType == enum1.DataCollected)) {
+                if ((this.ResidencePriorToProjectEntry == TypeOfResidence.Missing || this.ResidencePriorToProjectEntry == Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow || this.ResidencePriorToProjectEntry == Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType == enum1.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -150,7 +150,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             // This rule uses ResultType Information, so the user sees a notice but the save still
             // goes ahead. It applies only to intake-at-project-entry records where DVVictim is
             // still NotNull; every other collection type passes silently.
-            get { if (this.DVVictim == enum7.NotNull && this.CollectionType == Module.Models.HUDObjects.CollectionType.IntakeAtProjectEntry) { return false; } else { return true; } }
+            get { if (this.DVVictim == enum7.Missing && this.CollectionType == Module.Models.HUDObjects.CollectionType.ProjectEntry) { return false; } else { return true; } }
         }
 
         [RuleFromBoolProperty("DestinationIsRequired", DefaultContexts.Save, "Destination is required", UsedProperties = "Destination")]
@@ -159,120 +159,120 @@ namespace DALMERO.Module.Models.HUDObjects {
                 // Only exit assessments dated on or after 1 October 2015 are held to this rule. An
                 // exit with Destination left at NotNull and an InformationDate of 30 September
                 // 2015 still saves, while the same record dated 1 October 2015 is rejected.
-                if (this.CollectionType == Module.Models.HUDObjects.CollectionType.ProjectExit && this.Destination == Module.Models.HUDObjects.Destination.NotNull && this.InformationDate >= new DateTime(2015, 10, 1)) { return false; } else { return true; }
+                if (this.CollectionType == Module.Models.HUDObjects.CollectionType.ProjectExit && this.Destination == Module.Models.HUDObjects.Destination.Missing && this.InformationDate >= new DateTime(2015, 10, 1)) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("EICheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingEI")]
         bool EICheck {
             get {
-                // Any nonzero amount fails while ReceivingEI is Null, including a negative one,
+                // Any nonzero amount fails while ReceivingEI is No, including a negative one,
                 // even though the message speaks of "greater than 0". An amount of exactly zero
-                // passes whatever the flag is. A Yes or No flag never fails this check, so an
-                // amount entered with No still saves. The income checks below all follow this same
-                // pattern, each pairing its own flag with its own amount.
-                if (this.ReceivingEI == enumYesNo.Null && this.EIAmount != Decimal.Zero) { return false; } else { return true; }
+                // passes whatever the flag is, and a Yes flag never fails this check. The income
+                // checks below all follow this same pattern, each pairing its own flag with its own
+                // amount.
+                if (this.ReceivingEI == enumYesNo.No && this.EIAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("UICheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingUI")]
         bool UICheck {
             get {
-                // Any nonzero UIAmount is rejected while ReceivingUI is Null.
-                if (this.ReceivingUI == enumYesNo.Null && this.UIAmount != Decimal.Zero) { return false; } else { return true; }
+                // Any nonzero UIAmount is rejected while ReceivingUI is No.
+                if (this.ReceivingUI == enumYesNo.No && this.UIAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("SSICheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingSSI")]
         bool SSICheck {
             get {
-                // Any nonzero SSIAmount is rejected while ReceivingSSI is Null.
-                if (this.ReceivingSSI == enumYesNo.Null && this.SSIAmount != Decimal.Zero) { return false; } else { return true; }
+                // Any nonzero SSIAmount is rejected while ReceivingSSI is No.
+                if (this.ReceivingSSI == enumYesNo.No && this.SSIAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("SSDICheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingSSDI")]
         bool SSDICheck {
             get {
-                // Any nonzero SSDIAmount is rejected while ReceivingSSDI is Null.
-                if (this.ReceivingSSDI == enumYesNo.Null && this.SSDIAmount != Decimal.Zero) { return false; } else { return true; }
+                // Any nonzero SSDIAmount is rejected while ReceivingSSDI is No.
+                if (this.ReceivingSSDI == enumYesNo.No && this.SSDIAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("VAServiceCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingVAService")]
         bool VAServiceCheck {
             get {
-                if (this.ReceivingVAService == enumYesNo.Null && this.VAServiceAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingVAService == enumYesNo.No && this.VAServiceAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("VANonServiceCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingVANonService")]
         bool VANonServiceCheck {
             get {
-                if (this.ReceivingVANonService == enumYesNo.Null && this.VANonServiceAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingVANonService == enumYesNo.No && this.VANonServiceAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("PrivateDisabilityInsuranceCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingPrivateDisabilityInsurance")]
         bool PrivateDisabilityInsuranceCheck {
             get {
-                if (this.ReceivingPrivateDisabilityInsurance == enumYesNo.Null && this.PrivateDisabilityInsuranceAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingPrivateDisabilityInsurance == enumYesNo.No && this.PrivateDisabilityInsuranceAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("WorkersCompensationCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingWorkersCompensation")]
         bool WorkersCompensationCheck {
             get {
-                if (this.ReceivingWorkersCompensation == enumYesNo.Null && this.WorkersCompensationAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingWorkersCompensation == enumYesNo.No && this.WorkersCompensationAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("TANFCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingTANF")]
         bool TANFCheck {
             get {
-                if (this.ReceivingTANF == enumYesNo.Null && this.TANFAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingTANF == enumYesNo.No && this.TANFAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("GACheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingGA")]
         bool GACheck {
             get {
-                if (this.ReceivingGA == enumYesNo.Null && this.GAAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingGA == enumYesNo.No && this.GAAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("RetirementIncomeFromSSCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingRetirementIncomeFromSS")]
         bool RetirementIncomeFromSSCheck {
             get {
-                if (this.ReceivingRetirementIncomeFromSS == enumYesNo.Null && this.RetirementIncomeFromSSAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingRetirementIncomeFromSS == enumYesNo.No && this.RetirementIncomeFromSSAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("VeteransPensionCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingVeteransPension")]
         bool VeteransPensionCheck {
             get {
-                if (this.ReceivingVeteransPension == enumYesNo.Null && this.VeteransPensionAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingVeteransPension == enumYesNo.No && this.VeteransPensionAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("PensionFromFormerJobCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingPensionFromFormerJob")]
         bool PensionFromFormerJobCheck {
             get {
-                if (this.ReceivingPensionFromFormerJob == enumYesNo.Null && this.PensionFromFormerJobAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingPensionFromFormerJob == enumYesNo.No && this.PensionFromFormerJobAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("ChildSupportCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingChildSupport")]
         bool ChildSupportCheck {
             get {
-                if (this.ReceivingChildSupport == enumYesNo.Null && this.ChildSupportAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingChildSupport == enumYesNo.No && this.ChildSupportAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
         [RuleFromBoolProperty("AlimonyOrOtherSpousalSupportCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingAlimonyOrOtherSpousalSupport")]
         bool AlimonyOrOtherSpousalSupportCheck {
             get {
-                if (this.ReceivingAlimonyOrOtherSpousalSupport == enumYesNo.Null && this.AlimonyOrOtherSpousalSupportAmount != Decimal.Zero) { return false; } else { return true; }
+                if (this.ReceivingAlimonyOrOtherSpousalSupport == enumYesNo.No && this.AlimonyOrOtherSpousalSupportAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 
@@ -280,8 +280,8 @@ namespace DALMERO.Module.Models.HUDObjects {
         [RuleFromBoolProperty("OtherSourceCheck", DefaultContexts.Save, "Client should be receiving this funding since the amount is greater than 0", UsedProperties = "ReceivingOtherSource")]
         bool OtherSourceCheck {
             get {
-                // OtherSourceAmount has to be zero whenever ReceivingOtherSource is Null.
-                if (this.ReceivingOtherSource == enumYesNo.Null && this.OtherSourceAmount != Decimal.Zero) { return false; } else { return true; }
+                // OtherSourceAmount has to be zero whenever ReceivingOtherSource is No.
+                if (this.ReceivingOtherSource == enumYesNo.No && this.OtherSourceAmount != Decimal.Zero) { return false; } else { return true; }
             }
         }
 

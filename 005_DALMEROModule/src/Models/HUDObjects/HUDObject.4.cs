@@ -9,8 +9,6 @@ using DevExpress.ExpressApp.Editors;
 using DevExpress.Persistent.Validation;
 using LandaTec.Module;
 using OmegaSecurity;
-using OmegaPhones;
-using OmegaAddresses;
 using DevExpress.ExpressApp.ConditionalAppearance;
 using OmegaScheduler;
 using System.Drawing.Imaging;

@@ -4,14 +4,6 @@ using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.Xpo;
 using DevExpress.ExpressApp.ConditionalAppearance;
-using ExpressApp.Addresses;
-using ExpressApp.FieldSets;
-using ExpressApp.Names;
-using DALMERO.Module.Models.BusinessObjects;
-using DALMERO.Module.Models.Databases;
-using DALMERO.Module.Models.HUDExportObjects;
-using DALMERO.Module.Models.HUDObjects.Validation;
-using DALMERO.Module.Models.HUDSystemPoint;
 
 namespace DALMERO.Module.Models.HUDObjects {
     public partial class HUDObject {

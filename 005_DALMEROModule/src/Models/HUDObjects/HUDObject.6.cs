@@ -10,45 +10,19 @@ using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.Persistent.Validation;
 
-using Omega;
-using OmegaAddresses;
-using OmegaPhones;
 
 using DevExpress.ExpressApp.ConditionalAppearance;
 
 using DevExpress.ExpressApp.Model;
 
 using DevExpress.ExpressApp;
-using DevExpress.ExpressApp.CloneObject;
 
-using DALMERO.Module.Forms;
 
-using OmegaFramework.Module.Models;
 
 using LorveRel.Module;
-using DevExpress.ExpressApp.AuditTrail;
 
 namespace DALMERO.Module.Models.HUDObjects
 {
-    // Each Appearance rule below disables its target items until the trigger property holds the
-    // named value. The criteria compare enum values by name as strings, so renaming an enum member
-    // silently leaves its targets disabled or enabled. Target names are plain strings and are not
-    // checked against the properties.
-    [Appearance("MoveInDate", Criteria = "ResidentialMoveInDateInPermanentHousing != 'Yes'", TargetItems = "ResidentialMoveInDate", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("IncomeSource", Criteria = "FinancialResources != 'Yes'", TargetItems = "ReceivingEI,EIAmount,EIDate,EIEndDate,ReceivingUI,UIAmount,UIDate,UIEndDate,ReceivingSSI,SSIAmount,SSIDate,SSIEndDate,ReceivingSSDI,SSDIAmount,SSDIDate,SSDIEndDate,ReceivingVAService,VAServiceAmount,VAServiceDate,VAServiceEndDate,ReceivingVANonService,VANonServiceAmount,VANonServiceDate,VAServiceEndDate,ReceivingPrivateDisabilityInsurance,PrivateDisabilityInsuranceAmount,PrivateDisabilityInsuranceDate,PrivateDisabilityInsuranceEndDate,ReceivingWorkersCompensation,WorkersCompensationAmount,WorkersCompensationDate,WorkersCompensationEndDate,ReceivingTANF,TANFAmount,TANFDate,TANFEndDate,ReceivingGA,GAAmount,GADate,VANonServiceEndDate,ReceivingRetirementIncomeFromSS,RetirementIncomeFromSSAmount,RetirementIncomeFromSSDate,GAEndDate,ReceivingVeteransPension,VeteransPensionAmount,VeteransPensionDate,RetirementIncomeFromSSEndDate,ReceivingPensionFromFormerJob,PensionFromFormerJobAmount,PensionFromFormerJobDate,VeteransPensionEndDate,ReceivingChildSupport,ChildSupportAmount,ChildSupportDate,PensionFromFormerJobEndDate,ReceivingAlimonyOrOtherSpousalSupport,AlimonyOrOtherSpousalSupportAmount,AlimonyOrOtherSpousalSupportDate,ChildSupportEndDate,ReceivingOtherSource,OtherSourceDescription,OtherSourceAmount,OtherSourceDate,AlimonyOrOtherSpousalSupportEndDate,OtherSourceEndDate,ReceivingCaption,AmountCaption,StartDateCaption,EndDateCaption", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("Pregnancy", Criteria = "PregnancyStatus != 'Yes'", TargetItems = "DueDate", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("EnteredFromHomelessDate", Criteria = "EnteringFromStreetsESorSH != 'Yes'", TargetItems = "ApproximateDateStarted", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("HousingAssessmentDispositionAppearance", Criteria = "HousingAssessmentDisposition != 'Other'", TargetItems = "HousingAssessmentDispositionOther", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("HealthInsurance", Criteria = "CoveredByHealthInsurance != 'Yes' && CoveredByHealthInsurance != 'No'", TargetItems = "ReceiveMEDICAIDInsurance,MEDICAIDInsuranceDate,MEDICAIDInsuranceEndDate,MEDICAIDInsuranceReason,ReceiveMEDICAREInsurance,MEDICAREInsuranceDate,MEDICAREInsuranceEndDate,MEDICAREInsuranceReason,ReceiveStateChildrensHealthInsurance,StateChildrensHealthInsuranceDate,StateChildrensHealthInsuranceEndDate,StateChildrensHealthInsuranceReason,ReceiveVAInsurance,VAInsuranceDate,VAInsuranceEndDate,VAInsuranceReason,ReceiveEmployerInsurance,EmployerInsuranceDate,EmployerInsuranceEndDate,EmployerInsuranceReason,ReceiveCOBRAInsurance,COBRAInsuranceDate,COBRAInsuranceEndDate,COBRAInsuranceReason,ReceiveStateAdultsHealthInsurance,StateAdultsHealthInsuranceDate,StateAdultsHealthInsuranceEndDate,StateAdultsHealthInsuranceReason,ReceivePrivateInsurance,PrivateInsuranceDate,PrivateInsuranceEndDate,PrivateInsuranceReason", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("OtherResidence", Criteria = "ResidencePriorToProjectEntry != 'Other'", TargetItems = "OtherResidencePriorToProjectEntry", AppearanceItemType = "ViewItem", Enabled = false)]
-    [VisibleInReports(true)]
-    [Appearance("VeteranInformation", Criteria = "VeteranStatus != 'Yes'", TargetItems = "YearEnteredMilitaryService,YearSeparatedFromMilitaryService,ServedInATheaterOfOperations,TheaterOfOperations,BranchOfMilitary,DischargeStatus", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("MultipleRaceAppearance", Criteria = @"Race != 'MultipleRaces'", TargetItems = "MultipleRaceSelection", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("NonCashBenefits", Criteria = "NonCashBenefit != 'Yes'", TargetItems = "OtherNonCashBenefitSource,ReceiveSNAPBenefit,SNAPBenefitDate,SNAPBenefitEndDate,SNAPBenefitReason,ReceiveWICBenefit,WICBenefitDate,WICBenefitEndDate,WICBenefitReason,ReceiveTANFChildBenefit,TANFChildBenefitDate,TANFChildBenefitEndDate,TANFChildBenefitReason,ReceiveTANFTransportBenefit,TANFTransportBenefitDate,TANFTransportBenefitEndDate,TANFTransportBenefitReason,ReceiveOtherTANFBenefit,OtherTANFBenefitDate,OtherTANFBenefitEndDate,OtherTANFBenefitReason,ReceiveSection8Benefit,Section8BenefitDate,Section8BenefitEndDate,Section8BenefitReason,ReceiveOtherSourceBenefit,OtherSourceBenefitDate,OtherSourceBenefitEndDate,OtherSourceBenefitReason,ReceiveTempRentalBenefit,TempRentalBenefitDate,TempRentalBenefitEndDate,TempRentalBenefitReason", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("ChildWelfare", Criteria = "FormerlyAWardOfChildWelfare != 'Yes'", TargetItems = "NumberOfYearsInChildWelfare,NumberOfMonthsInChildWelfare,", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("JuvenileJustice", Criteria = "FormerlyAWardOfJuvenileJusticeSystem != 'Yes'", TargetItems = "NumberOfYearsInJuvenileJusticeSystem,NumberOfMonthsInJuvenileJusticeSystem", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("DomesticViolence", Criteria = "DVVictim != 'Yes'", TargetItems = "WhenDidDVExperienceOccur", AppearanceItemType = "ViewItem", Enabled = false)]
-    [Appearance("OtherGender", Criteria = "Gender != 'Other'", TargetItems = "OtherGender", AppearanceItemType = "ViewItem", Enabled = false)]
     public partial class HUDObject : BaseObject
     {
         #region InsuranceInformation
@@ -217,7 +191,7 @@ namespace DALMERO.Module.Models.HUDObjects
                 {
                     // Every follow-up value except DataNotCollected satisfies the rule, including
                     // No.
-                    if (CurrentlyReceivingServicesForPhysicalDisability != enum7.DataNotCollected)
+                    if (CurrentlyReceivingServicesForPhysicalDisability != enum7.Missing)
                         return true;
                     else
                         return false;
@@ -258,7 +232,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 if (DevelopmentalDisability == enum7.Yes)
                 {
-                    if (CurrentlyReceivingServicesForDevelopmentalDisability != enum7.DataNotCollected)
+                    if (CurrentlyReceivingServicesForDevelopmentalDisability != enum7.Missing)
                         return true;
                     else
                         return false;
@@ -297,7 +271,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 if (ChronicHealth == enum7.Yes)
                 {
-                    if (CurrentlyReceivingServicesForChronicHealth != enum7.DataNotCollected)
+                    if (CurrentlyReceivingServicesForChronicHealth != enum7.Missing)
                         return true;
                     else
                         return false;
@@ -336,7 +310,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 if (HIVAIDS == enum7.Yes)
                 {
-                    if (CurrentlyReceivingServicesForHIVAIDS != enum7.DataNotCollected)
+                    if (CurrentlyReceivingServicesForHIVAIDS != enum7.Missing)
                         return true;
                     else
                         return false;
@@ -382,7 +356,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 if (MentalHealth == enum7.Yes)
                 {
-                    if (CurrentlyReceivingServicesForMentalHealth != enum7.DataNotCollected)
+                    if (CurrentlyReceivingServicesForMentalHealth != enum7.Missing)
                         return true;
                     else
                         return false;
@@ -427,7 +401,7 @@ namespace DALMERO.Module.Models.HUDObjects
                 {
                     // The follow-up is still an enum7, so DataNotCollected is the only value that
                     // fails.
-                    if (CurrentlyReceivingServicesForSubstanceAbuse != enum7.DataNotCollected)
+                    if (CurrentlyReceivingServicesForSubstanceAbuse != enum7.Missing)
                         return true;
                     else
                         return false;

@@ -7,47 +7,11 @@ using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.Persistent.Validation;
 using DevExpress.ExpressApp.Editors;
-using DALMERO.Module.Models.LookUpTables;
 using DevExpress.ExpressApp.ConditionalAppearance;
-using DALMERO.Module.Models.FieldSets;
 
 namespace DALMERO.Module.Models.HUDObjects
 {
     #region FinancialAssistance
-
-    /// <summary>
-    /// Enum values are stored by position, so a new member goes at the end. Inserting or reordering
-    /// members changes the meaning of saved rows. A field of this type starts at Yes (position 0)
-    /// unless it is assigned.
-    /// </summary>
-    public enum enumYesNo {Yes, No, DataNotCollected };
-
-    /// <summary>
-    /// Stored by position like the other enums here. Rename a member only together with any
-    /// criteria strings that name it.
-    /// </summary>
-    public enum BranchOfMilitary {AirForce, Armi, Navy, MarineCorps, CoastGuard, DataNotCollected };
-
-    /// <summary>
-    /// Stored by position. Append new members rather than insert them.
-    /// </summary>
-    public enum DischargeStatus { OtherThanDishonorableDischarge, DishonorableDischarge, UnderaOtherthanHonorableCondition, BadConductDischarge, DeclinetoAnswer, DataNotCollected };
-    /// <summary>
-    /// Member names are not the stored numbers. Each value is its position in this list, so _28 is
-    /// stored as 13 and _14 as 14. Reading the digits in a name as the stored code gives wrong
-    /// results from _28 onward.
-    /// </summary>
-    public enum FundingSource { _1, _2, _3, _4, _5, _6, _7, _8, _9, _10, _11, _12, _13, _28, _14, _15, _30, _16, _17, _31, _18, _19, _20, _21, _22, _23, _24, _25, _26, _29, _27 };
-    /// <summary>
-    /// Stored by position. DataNotCollected is last (14), so adding an agency code before it shifts
-    /// DataNotCollected.
-    /// </summary>
-    public enum FundingSourceOther { AGRICULTURE, COMMERCE, EDUCATION, ENERGY, HEALTH, HOUSING, INTERIOR, LABOR, TRANSPORTATION, TREASURY, MOREXX, MOREVA, MOREXO, MORENO, DataNotCollected};
-    
-    /// <summary>
-    /// Stored by position. DataNotCollected is last (12).
-    /// </summary>
-    public enum FAServiceType {OnetimePaymentOfrent, monthlyRental, fullRentalPayment, SecurityDeposit, UtilityDeposit, Mortgage, Other, GeneralCostOfMovingInCovered, Child, UtilityBills, SupplyCharges, ProjectFeeByHMISLeadAgency, DataNotCollected };
 
     /// <summary>
     /// Stored by position. A new field of this type starts at Heterosexual (0) unless assigned.
@@ -100,76 +64,10 @@ namespace DALMERO.Module.Models.HUDObjects
     /// </summary>
     public enum NumberOfYearsInChildWelfare { UnderOneYear, OneYear, TwoYear, ThreeYear, FourYear, FiveYear, SixYear, SevenYear, EightYear, NineYear, TenYear, ElevenYear, TwelveYear, ThirteenYear, FourteenYear, FifteenYear, SixteenYear, SeventeenYear, EighteenYear, NineteenYear, TwentyYear, TwentyOneYear, TwentyTwoYear, TwentyThreeYear, TwentyFourYear, MoreThenTwentyFourYear, DataNotCollected };
 
-    /// <summary>
-    /// Position equals whole months for OneMonth through ElevenMonths (ElevenMonths is 11).
-    /// MoreThanOneYear is 12. Both month fields for child welfare and juvenile justice use this
-    /// type.
-    /// </summary>
-    public enum enumMonths { UnderOneMonth, OneMonth, TwoMonths, ThreeMonths, FourMonths, FiveMonths, SixMonths, SevenMonths, EightMonths, NineMonths, TenMonths, ElevenMonths, MoreThanOneYear, DateNotCollected };
-  
-
     //Disposition
     public enum Disposition { PermanentSupportiveHousing, OtherProjecttypeSupportiveHousing, RapidReHousingProject, HomelessPreventionProject, PermanentHousingForHomelessPerson, HousingWithOtherPermanentHousingSupport, PermanentHousingWithoutSupport, TemporaryHousingForHomelessPerson, TemporaryHousingWithSupport, TemporaryHousingWithoutSupport, institutionalHousing, OtherHousing, Reunited, Others };
     #endregion
 
-
-    // Each Appearance rule below disables its target view items while its criteria hold. The
-    // criteria compare enum values by member name, so a renamed member or property has to be
-    // changed in these strings as well. Target names are matched as text and are not checked at
-    // compile time.
-    [VisibleInReports(true)]
-    [Appearance("MoveInDate", Criteria = "ResidentialMoveInDateInPermanentHousing != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "ResidentialMoveInDate", Enabled = false)]
-    [Appearance("IncomeSource", Criteria = "FinancialResources != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "ReceivingEI,EIAmount,EIDate,EIEndDate," +
-                                                                                                                      "ReceivingUI,UIAmount,UIDate,UIEndDate," +
-                                                                                                                      "ReceivingSSI,SSIAmount,SSIDate,SSIEndDate," +
-                                                                                                                      "ReceivingSSDI,SSDIAmount,SSDIDate,SSDIEndDate," +
-                                                                                                                      "ReceivingVAService,VAServiceAmount,VAServiceDate,VAServiceEndDate," +
-                                                                                                                      "ReceivingVANonService,VANonServiceAmount,VANonServiceDate,VAServiceEndDate," +
-                                                                                                                      "ReceivingPrivateDisabilityInsurance,PrivateDisabilityInsuranceAmount,PrivateDisabilityInsuranceDate,PrivateDisabilityInsuranceEndDate," +
-                                                                                                                      "ReceivingWorkersCompensation,WorkersCompensationAmount,WorkersCompensationDate,WorkersCompensationEndDate," +
-                                                                                                                      "ReceivingTANF,TANFAmount,TANFDate,TANFEndDate," +
-                                                                                                                      "ReceivingGA,GAAmount,GADate,VANonServiceEndDate," +
-                                                                                                                      "ReceivingRetirementIncomeFromSS,RetirementIncomeFromSSAmount,RetirementIncomeFromSSDate,GAEndDate," +
-                                                                                                                      "ReceivingVeteransPension,VeteransPensionAmount,VeteransPensionDate,RetirementIncomeFromSSEndDate," +
-                                                                                                                      "ReceivingPensionFromFormerJob,PensionFromFormerJobAmount,PensionFromFormerJobDate,VeteransPensionEndDate," +
-                                                                                                                      "ReceivingChildSupport,ChildSupportAmount,ChildSupportDate,PensionFromFormerJobEndDate," +
-                                                                                                                      "ReceivingAlimonyOrOtherSpousalSupport,AlimonyOrOtherSpousalSupportAmount,AlimonyOrOtherSpousalSupportDate,ChildSupportEndDate," +
-                                                                                                                      "ReceivingOtherSource,OtherSourceDescription,OtherSourceAmount,OtherSourceDate,AlimonyOrOtherSpousalSupportEndDate,OtherSourceEndDate,"+
-                                                                                                                      "ReceivingCaption,AmountCaption,StartDateCaption,EndDateCaption", Enabled = false)]
-    [Appearance("Pregnancy", Criteria = "PregnancyStatus != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "DueDate", Enabled = false)]
-    [Appearance("EnteredFromHomelessDate", Criteria = "EnteringFromStreetsESorSH != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "ApproximateDateStarted", Enabled = false)]
-    [Appearance("HousingAssessmentDispositionAppearance", Criteria = "HousingAssessmentDisposition != 'Other'", AppearanceItemType = "ViewItem", TargetItems = "HousingAssessmentDispositionOther", Enabled = false)]
-        [Appearance("HealthInsurance", Criteria = "CoveredByHealthInsurance != 'Yes' && CoveredByHealthInsurance != 'No'", AppearanceItemType = "ViewItem", TargetItems = "ReceiveMEDICAIDInsurance,MEDICAIDInsuranceDate,MEDICAIDInsuranceEndDate,MEDICAIDInsuranceReason," +
-                                                                                                                                                                "ReceiveMEDICAREInsurance,MEDICAREInsuranceDate,MEDICAREInsuranceEndDate,MEDICAREInsuranceReason," +
-                                                                                                                                                                "ReceiveStateChildrensHealthInsurance,StateChildrensHealthInsuranceDate,StateChildrensHealthInsuranceEndDate,StateChildrensHealthInsuranceReason," +
-                                                                                                                                                                "ReceiveVAInsurance,VAInsuranceDate,VAInsuranceEndDate,VAInsuranceReason," +
-                                                                                                                                                                "ReceiveEmployerInsurance,EmployerInsuranceDate,EmployerInsuranceEndDate,EmployerInsuranceReason," +
-                                                                                                                                                                "ReceiveCOBRAInsurance,COBRAInsuranceDate,COBRAInsuranceEndDate,COBRAInsuranceReason," +
-                                                                                                                                                                "ReceiveStateAdultsHealthInsurance,StateAdultsHealthInsuranceDate,StateAdultsHealthInsuranceEndDate,StateAdultsHealthInsuranceReason," +
-                                                                                                                                                                "ReceivePrivateInsurance,PrivateInsuranceDate,PrivateInsuranceEndDate,PrivateInsuranceReason", Enabled = false)]
-
-    [Appearance("OtherResidence", Criteria = "ResidencePriorToProjectEntry != 'Other'", AppearanceItemType = "ViewItem", TargetItems = "OtherResidencePriorToProjectEntry", Enabled = false)]
-    #region veteran information
-    [Appearance("VeteranInformation", Criteria = "VeteranStatus != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "YearEnteredMilitaryService,YearSeparatedFromMilitaryService,ServedInATheaterOfOperations,TheaterOfOperations,BranchOfMilitary,DischargeStatus", Enabled = false)]
-    #endregion
-    [Appearance("MultipleRaceAppearance", Criteria = "Race != 'MultipleRaces'", AppearanceItemType = "ViewItem", TargetItems = "MultipleRaceSelection", Enabled = false)]
-
-
-    #region aa
-    [Appearance("NonCashBenefits", Criteria = "NonCashBenefit != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "OtherNonCashBenefitSource," +
-                                                                                                                        "ReceiveSNAPBenefit,SNAPBenefitDate,SNAPBenefitEndDate,SNAPBenefitReason," +
-                                                                                                                        "ReceiveWICBenefit,WICBenefitDate,WICBenefitEndDate,WICBenefitReason," +
-                                                                                                                        "ReceiveTANFChildBenefit,TANFChildBenefitDate,TANFChildBenefitEndDate,TANFChildBenefitReason," +
-                                                                                                                        "ReceiveTANFTransportBenefit,TANFTransportBenefitDate,TANFTransportBenefitEndDate,TANFTransportBenefitReason," +
-                                                                                                                        "ReceiveOtherTANFBenefit,OtherTANFBenefitDate,OtherTANFBenefitEndDate,OtherTANFBenefitReason," +
-                                                                                                                        "ReceiveSection8Benefit,Section8BenefitDate,Section8BenefitEndDate,Section8BenefitReason," +
-                                                                                                                        "ReceiveOtherSourceBenefit,OtherSourceBenefitDate,OtherSourceBenefitEndDate,OtherSourceBenefitReason," +
-                                                                                                                        "ReceiveTempRentalBenefit,TempRentalBenefitDate,TempRentalBenefitEndDate,TempRentalBenefitReason", Enabled = false)]
-    [Appearance("ChildWelfare", Criteria = "FormerlyAWardOfChildWelfare != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "NumberOfYearsInChildWelfare,NumberOfMonthsInChildWelfare,", Enabled = false)]
-    [Appearance("JuvenileJustice", Criteria = "FormerlyAWardOfJuvenileJusticeSystem != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "NumberOfYearsInJuvenileJusticeSystem,NumberOfMonthsInJuvenileJusticeSystem", Enabled = false)]
-    [Appearance("DomesticViolence", Criteria = "DVVictim != 'Yes'", AppearanceItemType = "ViewItem", TargetItems = "WhenDidDVExperienceOccur", Enabled = false)]
-    #endregion
-    [Appearance("OtherGender", Criteria = "Gender != 'Other'", AppearanceItemType = "ViewItem", TargetItems = "OtherGender", Enabled = false)]
     public partial class HUDObject : BaseObject
     {
         // Runs on save. It passes when FinancialResources is anything but Yes, so No and
@@ -184,8 +82,8 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 return
-                    (this.FinancialResources != YesNo.Yes) ||
-                    ((this.FinancialResources == YesNo.Yes) && (ReceivingEI == enumYesNo.Yes || ReceivingUI == enumYesNo.Yes || ReceivingSSI == enumYesNo.Yes || ReceivingSSDI == enumYesNo.Yes || ReceivingVAService == enumYesNo.Yes || ReceivingVANonService == enumYesNo.Yes || ReceivingWorkersCompensation == enumYesNo.Yes || ReceivingTANF == enumYesNo.Yes || ReceivingGA == enumYesNo.Yes || ReceivingRetirementIncomeFromSS == enumYesNo.Yes || ReceivingVeteransPension == enumYesNo.Yes || ReceivingPensionFromFormerJob == enumYesNo.Yes || ReceivingChildSupport == enumYesNo.Yes || ReceivingAlimonyOrOtherSpousalSupport == enumYesNo.Yes || ReceivingOtherSource == enumYesNo.Yes || ReceivingPrivateDisabilityInsurance==enumYesNo.Yes));
+                    (this.FinancialResources != enum7.Yes) ||
+                    ((this.FinancialResources == enum7.Yes) && (ReceivingEI == enumYesNo.Yes || ReceivingUI == enumYesNo.Yes || ReceivingSSI == enumYesNo.Yes || ReceivingSSDI == enumYesNo.Yes || ReceivingVAService == enumYesNo.Yes || ReceivingVANonService == enumYesNo.Yes || ReceivingWorkersCompensation == enumYesNo.Yes || ReceivingTANF == enumYesNo.Yes || ReceivingGA == enumYesNo.Yes || ReceivingRetirementIncomeFromSS == enumYesNo.Yes || ReceivingVeteransPension == enumYesNo.Yes || ReceivingPensionFromFormerJob == enumYesNo.Yes || ReceivingChildSupport == enumYesNo.Yes || ReceivingAlimonyOrOtherSpousalSupport == enumYesNo.Yes || ReceivingOtherSource == enumYesNo.Yes || ReceivingPrivateDisabilityInsurance==enumYesNo.Yes));
             }
                
         }
@@ -199,8 +97,8 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 return
-                    (this.NonCashBenefit != YesNo.Yes) ||
-                    ((this.NonCashBenefit == YesNo.Yes) && (ReceiveSNAPBenefit == enumYesNo.Yes || ReceiveWICBenefit == enumYesNo.Yes || ReceiveTANFChildBenefit == enumYesNo.Yes || ReceiveOtherTANFBenefit == enumYesNo.Yes || ReceiveSection8Benefit == enumYesNo.Yes || ReceiveOtherSourceBenefit == enumYesNo.Yes || ReceiveTempRentalBenefit == enumYesNo.Yes || ReceiveTANFTransportBenefit == enumYesNo.Yes));
+                    (this.NonCashBenefit != enum7.Yes) ||
+                    ((this.NonCashBenefit == enum7.Yes) && (ReceiveSNAPBenefit == enumYesNo.Yes || ReceiveWICBenefit == enumYesNo.Yes || ReceiveTANFChildBenefit == enumYesNo.Yes || ReceiveOtherTANFBenefit == enumYesNo.Yes || ReceiveSection8Benefit == enumYesNo.Yes || ReceiveOtherSourceBenefit == enumYesNo.Yes || ReceiveTempRentalBenefit == enumYesNo.Yes || ReceiveTANFTransportBenefit == enumYesNo.Yes));
                                          
             }
         }
@@ -214,9 +112,8 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 return
-                    (this.CoveredByHealthInsurance != YesNo.Yes) ||
-                    ((this.CoveredByHealthInsurance == YesNo.Yes) && (ReceiveMEDICAIDInsurance == enumYesNo.Yes || ReceiveMEDICAREInsurance == enumYesNo.Yes || ReceiveStateChildrensHealthInsurance == enumYesNo.Yes || ReceiveVAInsurance == enumYesNo.Yes || ReceiveEmployerInsurance == enumYesNo.Yes || ReceiveCOBRAInsurance == enumYesNo.Yes || ReceivePrivateInsurance == enumYesNo.Yes || ReceiveRyanWhiteInsurance == enumYesNo.Yes || ReceiveADAPInsurance == enumYesNo.Yes || ReceiveStateAdultsHealthInsurance == enumYesNo.Yes));
-                                                      
+                    (this.CoveredByHealthInsurance != enum7.Yes) ||
+                    ((this.CoveredByHealthInsurance == enum7.Yes) && (ReceiveMEDICAIDInsurance == enumYesNo.Yes || ReceiveMEDICAREInsurance == enumYesNo.Yes || ReceiveStateChildrensHealthInsurance == enumYesNo.Yes || ReceiveVAInsurance == enumYesNo.Yes || ReceiveEmployerInsurance == enumYesNo.Yes || ReceiveCOBRAInsurance == enumYesNo.Yes || ReceivePrivateInsurance == enumYesNo.Yes || ReceiveRyanWhiteInsurance == enumYesNo.Yes || ReceiveADAPInsurance == enumYesNo.Yes || ReceiveStateAdultsHealthInsurance == enumYesNo.Yes));
 
             }
         }
@@ -259,7 +156,6 @@ namespace DALMERO.Module.Models.HUDObjects
         }
         #endregion
 
-        
         // DateTime is a value type, so an unset date holds DateTime.MinValue rather than null.
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
@@ -318,7 +214,6 @@ namespace DALMERO.Module.Models.HUDObjects
             set { SetPropertyValue<SexualOrientation>("SexualOrientation", ref _SexualOrientation, value); }
         }
 
-
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
         public LastGradeCompleted LastGradeCompleted
@@ -366,7 +261,6 @@ namespace DALMERO.Module.Models.HUDObjects
         }
         #endregion
 
-       
         #region Funding Source Prior to Project
 
         [VisibleInLookupListView(false)]
@@ -610,7 +504,6 @@ namespace DALMERO.Module.Models.HUDObjects
             get { return _MentalDisabilityFamily; }
             set { SetPropertyValue<enumYesNo>("MentalDisabilityFamily", ref _MentalDisabilityFamily, value); }
         }
-
 
         // Abuse and neglect is kept as separate youth and family answers, like the other risk
         // factors.

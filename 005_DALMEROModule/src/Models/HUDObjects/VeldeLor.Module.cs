@@ -5,29 +5,7 @@ namespace DALMERO.Module.Models.HUDObjects
     using DevExpress.Persistent.Base;
     using DevExpress.Persistent.BaseImpl;
     using DevExpress.Xpo;
-    using DALMERO.Module.DataProcessing;
-    using DALMERO.Module.Models.OrganizationModels;
-    using DALMERO.Module.Models.PersonModels;
-    using DALMERO.Module.Models.UtilityModels;
-    // Each Appearance rule disables its target fields while the criteria string is true. Criteria
-    // and target names are plain strings, not checked at compile time, so renaming a property or
-    // an enum value without editing these strings leaves the rule silently inactive for that
-    // field.
-    [Appearance("MoveInDate", TargetItems = "ResidentialMoveInDate", Criteria = "ResidentialMoveInDateInPermanentHousing != 'Yes'", Enabled = false)]
-    [Appearance("IncomeSource", TargetItems = "ReceivingEI,EIAmount,EIDate,EIEndDate,ReceivingUI,UIAmount,UIDate,UIEndDate,ReceivingSSI,SSIAmount,SSIDate,SSIEndDate,ReceivingSSDI,SSDIAmount,SSDIDate,SSDIEndDate,ReceivingVAService,VAServiceAmount,VAServiceDate,VAServiceEndDate,ReceivingVANonService,VANonServiceAmount,VANonServiceDate,VAServiceEndDate,ReceivingPrivateDisabilityInsurance,PrivateDisabilityInsuranceAmount,PrivateDisabilityInsuranceDate,PrivateDisabilityInsuranceEndDate,ReceivingWorkersCompensation,WorkersCompensationAmount,WorkersCompensationDate,WorkersCompensationEndDate,ReceivingTANF,TANFAmount,TANFDate,TANFEndDate,ReceivingGA,GAAmount,GADate,VANonServiceEndDate,ReceivingRetirementIncomeFromSS,RetirementIncomeFromSSAmount,RetirementIncomeFromSSDate,GAEndDate,ReceivingVeteransPension,VeteransPensionAmount,VeteransPensionDate,RetirementIncomeFromSSEndDate,ReceivingPensionFromFormerJob,PensionFromFormerJobAmount,PensionFromFormerJobDate,VeteransPensionEndDate,ReceivingChildSupport,ChildSupportAmount,ChildSupportDate,PensionFromFormerJobEndDate,ReceivingAlimonyOrOtherSpousalSupport,AlimonyOrOtherSpousalSupportAmount,AlimonyOrOtherSpousalSupportDate,ChildSupportEndDate,ReceivingOtherSource,OtherSourceDescription,OtherSourceAmount,OtherSourceDate,AlimonyOrOtherSpousalSupportEndDate,OtherSourceEndDate,ReceivingCaption,AmountCaption,StartDateCaption,EndDateCaption", Criteria = "FinancialResources != 'Yes'", Enabled = false)]
-    [Appearance("Pregnancy", TargetItems = "DueDate", Criteria = "PregnancyStatus != 'Yes'", Enabled = false)]
-    [Appearance("EnteredFromHomelessDate", TargetItems = "ApproximateDateStarted", Criteria = "EnteringFromStreetsESorSH != 'Yes'", Enabled = false)]
-    [Appearance("HousingAssessmentDispositionAppearance", TargetItems = "HousingAssessmentDispositionOther", Criteria = "HousingAssessmentDisposition != 'Other'", Enabled = false)]
-    [Appearance("HealthInsurance", TargetItems = "ReceiveMEDICAIDInsurance,MEDICAIDInsuranceDate,MEDICAIDInsuranceEndDate,MEDICAIDInsuranceReason,ReceiveMEDICAREInsurance,MEDICAREInsuranceDate,MEDICAREInsuranceEndDate,MEDICAREInsuranceReason,ReceiveStateChildrensHealthInsurance,StateChildrensHealthInsuranceDate,StateChildrensHealthInsuranceEndDate,StateChildrensHealthInsuranceReason,ReceiveVAInsurance,VAInsuranceDate,VAInsuranceEndDate,VAInsuranceReason,ReceiveEmployerInsurance,EmployerInsuranceDate,EmployerInsuranceEndDate,EmployerInsuranceReason,ReceiveCOBRAInsurance,COBRAInsuranceDate,COBRAInsuranceEndDate,COBRAInsuranceReason,ReceiveStateAdultsHealthInsurance,StateAdultsHealthInsuranceDate,StateAdultsHealthInsuranceEndDate,StateAdultsHealthInsuranceReason,ReceivePrivateInsurance,PrivateInsuranceDate,PrivateInsuranceEndDate,PrivateInsuranceReason", Criteria = "CoveredByHealthInsurance != 'Yes' && CoveredByHealthInsurance != 'No'", Enabled = false)]
-    [Appearance("OtherResidence", TargetItems = "OtherResidencePriorToProjectEntry", Criteria = "ResidencePriorToProjectEntry != 'Other'", Enabled = false)]
-    [VisibleInReports(true)]
-    [Appearance("VeteranInformation", TargetItems = "YearEnteredMilitaryService,YearSeparatedFromMilitaryService,ServedInATheaterOfOperations,TheaterOfOperations,BranchOfMilitary,DischargeStatus", Criteria = "VeteranStatus != 'Yes'", Enabled = false)]
-    [Appearance("MultipleRaceAppearance", TargetItems = "MultipleRaceSelection", Criteria = "Race != 'MultipleRaces'", Enabled = false)]
-    [Appearance("NonCashBenefits", TargetItems = "OtherNonCashBenefitSource,ReceiveSNAPBenefit,SNAPBenefitDate,SNAPBenefitEndDate,SNAPBenefitReason,ReceiveWICBenefit,WICBenefitDate,WICBenefitEndDate,WICBenefitReason,ReceiveTANFChildBenefit,TANFChildBenefitDate,TANFChildBenefitEndDate,TANFChildBenefitReason,ReceiveTANFTransportBenefit,TANFTransportBenefitDate,TANFTransportBenefitEndDate,TANFTransportBenefitReason,ReceiveOtherTANFBenefit,OtherTANFBenefitDate,OtherTANFBenefitEndDate,OtherTANFBenefitReason,ReceiveSection8Benefit,Section8BenefitDate,Section8BenefitEndDate,Section8BenefitReason,ReceiveOtherSourceBenefit,OtherSourceBenefitDate,OtherSourceBenefitEndDate,OtherSourceBenefitReason,ReceiveTempRentalBenefit,TempRentalBenefitDate,TempRentalBenefitEndDate,TempRentalBenefitReason", Criteria = "NonCashBenefit != 'Yes'", Enabled = false)]
-    [Appearance("ChildWelfare", TargetItems = "NumberOfYearsInChildWelfare,NumberOfMonthsInChildWelfare,", Criteria = "FormerlyAWardOfChildWelfare != 'Yes'", Enabled = false)]
-    [Appearance("JuvenileJustice", TargetItems = "NumberOfYearsInJuvenileJusticeSystem,NumberOfMonthsInJuvenileJusticeSystem", Criteria = "FormerlyAWardOfJuvenileJusticeSystem != 'Yes'", Enabled = false)]
-    [Appearance("DomesticViolence", TargetItems = "WhenDidDVExperienceOccur", Criteria = "DVVictim != 'Yes'", Enabled = false)]
-    [Appearance("OtherGender", TargetItems = "OtherGender", Criteria = "Gender != 'Other'", Enabled = false)]
+
     public partial class HUDObject : BaseObject
     {
         // Several properties of this class and their backing fields are declared elsewhere in the
