@@ -41,6 +41,8 @@ namespace DALMERO.Win
             Modules.Add(new OmegaScheduler.OmegaSchedulerModule());
             Modules.Add(new OmegaDrawing.OmegaDrawingModule());
             Modules.Add(new OmegaWIAWebcam.OmegaWIAWebcamModule());
+            Modules.Add(new LandaTec.Module.LandaTecModule());
+            Modules.Add(new DorriTia.DorriTiaModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
                 new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));
             LoggedOn += (sender, e) =>

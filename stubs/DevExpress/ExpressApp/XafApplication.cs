@@ -200,6 +200,9 @@ namespace DevExpress.ExpressApp
 
         // ---- views ----
 
+        /// <summary>The visible control of a view shown outside a window (the windows layer makes one).</summary>
+        protected internal virtual object CreateViewControl(View view) => null;
+
         public string GetListViewId(Type type) => type.Name + "_ListView";
         public string FindListViewId(Type type) => type == null ? null : GetListViewId(type);
         public string FindLookupListViewId(Type type) => type == null ? null : type.Name + "_LookupListView";
@@ -283,7 +286,7 @@ namespace DevExpress.ExpressApp
         {
             var view = parameters.CreatedView;
             if (view == null) return;
-            bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
+            bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.TargetWindow == TargetWindow.NewWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
                 || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow;
             if (modal)
             {
