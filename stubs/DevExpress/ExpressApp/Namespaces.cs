@@ -2,3 +2,5 @@
 namespace DevExpress.ExpressApp.DetailViewProcessing { internal static class NamespaceMarker { } }
 namespace DevExpress.ExpressApp.Analysis { internal static class NamespaceMarker { } }
 namespace DevExpress.ExpressApp.Localization { internal static class NamespaceMarker { } }
+namespace DevExpress.ExpressApp.Validation { internal static class NamespaceMarker { } }
+namespace DevExpress.ExpressApp.Win.Utils { internal static class NamespaceMarker { } }

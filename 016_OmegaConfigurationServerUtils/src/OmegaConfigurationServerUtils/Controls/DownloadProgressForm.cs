@@ -17,6 +17,7 @@ namespace OmegaConfigurationServerUtils.Controls
         private readonly Button btnCancel = new Button { Text = "Cancel", Location = new Point(313, 70) };
         private WebClient client;
         private DialogResult? finished;
+        private readonly Timer poll = new Timer { Interval = 100 };
 
         public DownloadProgressForm()
         {
@@ -26,6 +27,16 @@ namespace OmegaConfigurationServerUtils.Controls
             MinimizeBox = MaximizeBox = false;
             Controls.AddRange(new Control[] { lblFileName, progressBar, btnCancel });
             CancelButton = btnCancel;
+            // The download's end may come on another thread, before or while the dialog shows: the dialog's own loop picks it up.
+            poll.Tick += (s, e) =>
+            {
+                if (finished.HasValue && Visible)
+                {
+                    poll.Stop();
+                    DialogResult = finished.Value;
+                }
+            };
+            poll.Start();
             btnCancel.Click += (s, e) =>
             {
                 client?.CancelAsync();
@@ -48,20 +59,6 @@ namespace OmegaConfigurationServerUtils.Controls
         private void Finish(DialogResult result)
         {
             finished = result;
-            if (Visible)
-            {
-                DialogResult = result;
-            }
-        }
-
-        // A download that ends before the dialog is shown closes it as soon as it appears.
-        protected override void OnShown(EventArgs e)
-        {
-            base.OnShown(e);
-            if (finished.HasValue)
-            {
-                DialogResult = finished.Value;
-            }
         }
 
         private void OnUIThread(Action action)

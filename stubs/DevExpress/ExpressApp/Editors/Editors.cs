@@ -41,7 +41,7 @@ namespace DevExpress.ExpressApp.Editors
         protected virtual void OnControlCreated() { }
 
         public virtual void BreakLinksToControl(bool unwireEventsOnly) { if (!unwireEventsOnly) Control = null; }
-        public void Dispose() => Dispose(true);
+        public virtual void Dispose() => Dispose(true);
         protected virtual void Dispose(bool disposing) { }
     }
 
