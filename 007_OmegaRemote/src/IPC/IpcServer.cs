@@ -40,10 +40,10 @@ namespace OmegaRemote.IPC
             CommonSecurityDescriptor sd = null;
             
             //Create the channel head for the server.
-            serverChannel = new IpcServerChannel(properties, null, sd);
+            // Mono has no constructor that takes a security descriptor; with none, both give the same channel.
+            serverChannel = new IpcServerChannel(properties, null);
             System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(serverChannel, false);
-            //Listen on the channel
-            serverChannel.StartListening(null);           
+            //The channel listens from its creation (on Mono, listening again fails).
         }
 
 

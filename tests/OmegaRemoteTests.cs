@@ -1,0 +1,116 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using DALMERO.Module.Models.Staffing;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp.Security;
+using MilaRix.Utils;
+using OmegaRemote;
+using OmegaRemote.IPC;
+using OmegaRemote.Xaf;
+using Xunit;
+
+namespace Tests.Remote
+{
+    /// <summary>The launched program's side (no program of the shipment has it): reads the token from its command line and
+    /// fetches its logon from the launcher over remoting.</summary>
+    public class LaunchedProgram : LaunchedApplicationHelper
+    {
+        public static void FetchLogon()
+        {
+            string[] args = ((string)AppDomain.CurrentDomain.GetData("args")).Split(' ');
+            var client = new AuthenticationClient();
+            client.OpenConnection();
+            client.ClientToken.TokenID = new Guid(new RijndaelEnhanced(passPhrase, initVector).Decrypt(args[1]));
+            client.ClientToken.ValidateToken();
+            AppDomain.CurrentDomain.SetData("logon", client.ClientToken.UserName + "/" + client.ClientToken.Password);
+            AppDomain.CurrentDomain.SetData("token", client.ClientToken.TokenID);
+            client.CloseConnection();
+        }
+    }
+
+    public class Installer : MarshalByRefObject, IServiceInstaller
+    {
+        public string Install(string path, string hash) => AppDomain.CurrentDomain.FriendlyName + ":" + path + ":" + hash;
+        public void RunProgram(string path, Process process) { }
+    }
+
+    public class OmegaRemoteTests
+    {
+        /// <summary>Runs a callback in a new application domain, which has its own remoting channels as another process would.</summary>
+        static (object, object) RunElsewhere(CrossAppDomainDelegate callback, string name, object value, string result, string other = null)
+        {
+            var domain = AppDomain.CreateDomain("elsewhere", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(OmegaRemoteTests).Assembly.Location) });
+            try
+            {
+                domain.SetData(name, value);
+                domain.DoCallBack(callback);
+                return (domain.GetData(result), other == null ? null : domain.GetData(other));
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        // J007-01: the launcher starts a program with an encrypted token on its command line; the program fetches the user
+        // name and password for it over TCP remoting.
+        [Fact]
+        public void LaunchedProgramFetchesItsLogonWithTheToken()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "launch-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string program = Path.Combine(dir, "program.sh");
+            File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/args.tmp\" && mv \"$(dirname \"$0\")/args.tmp\" \"$(dirname \"$0\")/args.txt\"\n");
+            Process.Start("chmod", "+x \"" + program + "\"").WaitForExit();
+            ApplicationLauncher.LaunchApplication(program, "caseworker", "Secret#1");
+            string args = Path.Combine(dir, "args.txt");
+            for (int i = 0; i < 200 && !File.Exists(args); i++) Thread.Sleep(50);
+            Assert.StartsWith("/token ", File.ReadAllText(args));
+            var (logon, token) = RunElsewhere(LaunchedProgram.FetchLogon, "args", File.ReadAllText(args).Trim(), "logon", "token");
+            Assert.Equal("caseworker/Secret#1", logon);
+            // Removing the token closes the launcher's channel (on Mono, closing it inside a remote call aborts that call).
+            TokenController.Instance.RemoveToken((Guid)token);
+            Assert.Null(TokenController.Instance.GetDetails((Guid)token));
+            Directory.Delete(dir, true);
+        }
+
+        static void CallInstaller()
+        {
+            using (var client = new IPCClient((string)AppDomain.CurrentDomain.GetData("service")))
+            {
+                client.Connect();
+                AppDomain.CurrentDomain.SetData("result", client.CreateInstance<IServiceInstaller>("Installer").Install("setup.exe", "abc"));
+            }
+        }
+
+        // J007-02: a named-pipe server offers a type; a client elsewhere gets the server's instance and calls it.
+        [Fact]
+        public void NamedPipeClientCallsTheServersInstance()
+        {
+            string service = "omega-" + Guid.NewGuid().ToString("N");
+            var server = new IPCServer(service);
+            server.Connect();
+            try
+            {
+                server.RegisterType(typeof(Installer), "Installer");
+                Assert.Equal(AppDomain.CurrentDomain.FriendlyName + ":setup.exe:abc", RunElsewhere(CallInstaller, "service", service, "result").Item1);
+            }
+            finally { server.Disconnect(); }
+        }
+
+        // J007-03: a logon from outside the program creates the user, in the role Users, and logs on without asking.
+        [Fact]
+        public void LogonFromOutsideCreatesTheUser()
+        {
+            var app = new ProgramApplication();
+            var authentication = new CustomAuthenticationStandard("outreach", "Secret#1", true);
+            ((SecurityStrategy)app.Security).Authentication = authentication;
+            Assert.False(authentication.AskLogonParametersViaUI);
+            app.Logon();
+            Assert.Equal("outreach", app.Security.UserName);
+            var user = app.CreateObjectSpace().FindObject<Staff>(new BinaryOperator("UserName", "outreach"));
+            Assert.True(user.ComparePassword("Secret#1"));
+            Assert.Equal(new[] { "Users" }, user.Roles.Cast<StaffRole>().Select(r => r.Name));
+        }
+    }
+}
