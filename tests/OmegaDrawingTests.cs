@@ -12,6 +12,26 @@ using Xunit;
 
 namespace Tests.Drawing
 {
+    /// <summary>A class with a drawing as one of its members, as 005's stays have.</summary>
+    public class Injury : DevExpress.Persistent.BaseImpl.BaseObject
+    {
+        public Injury(DevExpress.Xpo.Session session) : base(session) { }
+        public DrawingObject Annotation { get => GetPropertyValue<DrawingObject>("Annotation"); set => SetPropertyValue("Annotation", value); }
+    }
+
+    public class InjuryModule : ModuleBase { }
+
+    public class InjuryApplication : DevExpress.ExpressApp.Win.WinApplication
+    {
+        public InjuryApplication()
+        {
+            Modules.Add(new OmegaDrawing.OmegaDrawingModule());
+            Modules.Add(new InjuryModule());
+            ObjectSpaceProvider = new DevExpress.ExpressApp.Xpo.XPObjectSpaceProvider((string)null);
+            Setup();
+        }
+    }
+
     public class OmegaDrawingTests
     {
         /// <summary>Runs a blocking call while a timer answers the forms it shows; gives up (closing every form) after 10 seconds.</summary>
@@ -110,6 +130,30 @@ namespace Tests.Drawing
             finally { app.Exit(); }
             var stored = app.CreateObjectSpace().GetObjects<DrawingObject>().Single();
             Assert.Contains("LineAnnotationItem", stored.DrawingData);
+        }
+
+        // J018-02 on a member of another class that holds a drawing: the editor shows the drawing's image and writes what is
+        // drawn into that drawing.
+        [Fact]
+        public void DrawingEditorOnADrawingMemberWritesIntoThatDrawing()
+        {
+            var app = new InjuryApplication();
+            app.Model.BOModel.GetClass(typeof(Injury)).OwnMembers["Annotation"].PropertyEditorType = typeof(OmegaDrawing.PropertyEditors.DrawingPropertyEditor);
+            var os = app.CreateObjectSpace();
+            var injury = os.CreateObject<Injury>();
+            injury.Annotation = os.CreateObject<DrawingObject>();
+            injury.Annotation.TracingImage = new Bitmap(60, 90);
+            app.ShowMainWindow();
+            try
+            {
+                app.ShowViewStrategy.ShowView(new ShowViewParameters(app.CreateDetailView(os, injury)), new ShowViewSource(app.MainWindow, null));
+                var canvas = Find<DoubleBufferPanel>((Form)app.MainWindow.Template);
+                Assert.Equal(new Size(60, 90), canvas.Helper.DrawingImage.Size);
+                canvas.Helper.Toolbox.SelectedTool = canvas.Helper.Toolbox.LineTool;
+                Drag(canvas, new Point(5, 5), new Point(40, 30));
+            }
+            finally { app.Exit(); }
+            Assert.Contains("AnnotationItem", injury.Annotation.DrawingData);
         }
 
         // J018-04: RenderImage burns the annotations into a copy of the tracing image.
