@@ -62,7 +62,10 @@ namespace Tests.Remote
             string program = Path.Combine(dir, "program.sh");
             File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/args.tmp\" && mv \"$(dirname \"$0\")/args.tmp\" \"$(dirname \"$0\")/args.txt\"\n");
             Process.Start("chmod", "+x \"" + program + "\"").WaitForExit();
-            ApplicationLauncher.LaunchApplication(program, "caseworker", "Secret#1");
+            // The launcher's port is fixed (9955): while another run of the tests holds it, try again.
+            for (int i = 0; ; i++)
+                try { ApplicationLauncher.LaunchApplication(program, "caseworker", "Secret#1"); break; }
+                catch (System.Net.Sockets.SocketException) when (i < 100) { Thread.Sleep(100); }
             string args = Path.Combine(dir, "args.txt");
             for (int i = 0; i < 200 && !File.Exists(args); i++) Thread.Sleep(50);
             Assert.StartsWith("/token ", File.ReadAllText(args));

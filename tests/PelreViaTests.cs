@@ -31,9 +31,9 @@ namespace Tests.Printing
         {
             Directory.CreateDirectory(Folder);
             string pem = Path.Combine(Folder, "server.pem"), key = Path.Combine(Folder, "server.key"), pfx = Path.Combine(Folder, "server.pfx");
-            OpenSsl($"req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1 -keyout \"{key}\" -out \"{pem}\"");
+            OpenSsl($"req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=127.0.0.1/O=test-{Guid.NewGuid():N} -addext subjectAltName=IP:127.0.0.1 -keyout \"{key}\" -out \"{pem}\"");
             OpenSsl($"pkcs12 -export -in \"{pem}\" -inkey \"{key}\" -out \"{pfx}\" -passout pass:test -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
-            // Mono's TLS trusts the certificates of this folder, filed under their subject hash.
+            // Mono's TLS trusts the certificates of this folder, filed under their subject hash (the subject is new each run).
             string trust = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust");
             Directory.CreateDirectory(trust);
             trusted = Path.Combine(trust, OpenSsl($"x509 -noout -subject_hash -in \"{pem}\"") + ".0");
