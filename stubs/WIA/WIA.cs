@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace WIA
 {
-    public enum WiaDeviceType { UnspecifiedDeviceType, ScannerDeviceType }
+    public enum WiaDeviceType { ScannerDeviceType }
 
     public static class FormatID
     {
