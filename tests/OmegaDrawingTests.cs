@@ -160,7 +160,8 @@ namespace Tests.Drawing
         [Fact]
         public void RenderImageBurnsTheAnnotationsIn()
         {
-            var tracing = new Bitmap(NewImage("Body"));
+            var tracing = new Bitmap(120, 80);
+            using (var g = Graphics.FromImage(tracing)) g.Clear(Color.White);
             var panel = new DoubleBufferPanel { Size = new Size(120, 80) };
             panel.SetImage(tracing);
             panel.Helper.Toolbox.SelectedTool = panel.Helper.Toolbox.RectangleTool;
