@@ -51,7 +51,8 @@ namespace Tests.Scheduler
             Assert.Equal(SchedulerGroupType.Resource, settings.GroupType);
         }
 
-        // J010-02: Manage Resources opens the ResourceDashboard popup with the resource list, added to the model once.
+        // J010-02: Manage Resources opens the ResourceDashboard popup with the resource list, added to the model once; closing it
+        // refreshes the calendar.
         [Fact]
         public void ManageResourcesShowsTheResourceDashboardWithTheResourceList()
         {
@@ -73,7 +74,12 @@ namespace Tests.Scheduler
             var list = (ListView)shown[1].Items.Single();
             Assert.Equal(typeof(Room), list.ObjectType);
             Assert.Equal("Blue", ((Room)list.CollectionSource.List[0]).Caption);
+            Assert.Empty(view.CollectionSource.List);
+            var other = app.CreateObjectSpace();
+            other.CreateObject<Meeting>();
+            other.CommitChanges();
             Assert.True(shown[1].Close());
+            Assert.Single(view.CollectionSource.List);
         }
 
         // J010-03: a new event starts at the nearest half hour at or after now (or back to the full hour before a quarter past), lasts
