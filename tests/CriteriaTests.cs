@@ -27,7 +27,7 @@ namespace CriteriaTestObjects
 
     class Fixed : ICustomFunctionOperator
     {
-        public string Name => "StartDate";
+        public string Name => "FixedDate";
         public object Evaluate(params object[] operands) => operands.Length == 0 ? (object)new DateTime(2020, 1, 1) : operands.Length;
         public Type ResultType(params Type[] operands) => typeof(DateTime);
     }
@@ -159,17 +159,17 @@ namespace CriteriaTests
         public void CustomFunctionsResolveThroughTheRegistryAtEvaluation()
         {
             var p = Ann();
-            var parsed = CriteriaOperator.Parse("startdate() = #2020-01-01# And StartDate(1, 'x') = 2");  // parses before registration
-            Assert.Null(CriteriaOperator.GetCustomFunction("StartDate"));
+            var parsed = CriteriaOperator.Parse("fixeddate() = #2020-01-01# And FixedDate(1, 'x') = 2");  // parses before registration
+            Assert.Null(CriteriaOperator.GetCustomFunction("FixedDate"));
             Assert.Throws<InvalidOperationException>(() => Fit(parsed, p));
             CriteriaOperator.RegisterCustomFunction(new Fixed());
             try
             {
-                Assert.IsType<Fixed>(CriteriaOperator.GetCustomFunction("STARTDATE"));
+                Assert.IsType<Fixed>(CriteriaOperator.GetCustomFunction("FIXEDDATE"));
                 Assert.True(Fit(parsed, p));
             }
-            finally { Assert.True(CriteriaOperator.UnregisterCustomFunction("StartDate")); }
-            Assert.Null(CriteriaOperator.GetCustomFunction("StartDate"));
+            finally { Assert.True(CriteriaOperator.UnregisterCustomFunction("FixedDate")); }
+            Assert.Null(CriteriaOperator.GetCustomFunction("FixedDate"));
 
             var old = ExpressionEvaluator.IsNewObject;
             ExpressionEvaluator.IsNewObject = o => o == p;

@@ -4,6 +4,7 @@ using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Win;
 using DALMERO.Module.Models.Staffing;
+using LorveRel.Module.CriteriaFunctions;
 using MilaRix;
 using MilaRix.Utils;
 using OmegaConfigurationServerUtils.Interfaces;
@@ -36,6 +37,7 @@ namespace DALMERO.Win
             Modules.Add(new OmegaSecurity.Win.OmegaSecurityWin());
             Modules.Add(new OmegaLicensing.OmegaLicensingModule());
             Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
+            Modules.Add(new LorveRel.Module.Win.LorveRelWindowsFormsModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
                 new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));
             LoggedOn += (sender, e) =>
@@ -55,6 +57,11 @@ namespace DALMERO.Win
         public void Prepare()
         {
             AppHelper.Application = this;
+            CustomCriteriaFunction.Register(typeof(StartDateCriteriaFunction));
+            CustomCriteriaFunction.Register(typeof(EndDateCriteriaFunction));
+            CustomCriteriaFunction.Register(typeof(BlackoutDateCriteriaFunction));
+            CustomCriteriaFunction.Register(typeof(CustomParameterFunction));
+            CustomCriteriaFunction.Register(typeof(IifNullCriteriaFunction));
             AppHelper.ConfigurationManager = new ConfigManager();
             Setup();
             using (IObjectSpace space = ObjectSpaceProvider.CreateUpdatingObjectSpace(true))

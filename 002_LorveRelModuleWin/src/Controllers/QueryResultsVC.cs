@@ -14,6 +14,7 @@ using DevExpress.ExpressApp.Utils;
 using DevExpress.ExpressApp.Xpo;
 using LorveRel.Module.BusinessObjects;
 using LorveRel.Module.Win.Editors;
+using ListView = DevExpress.ExpressApp.ListView;
 
 namespace LorveRel.Module.Win.Controllers {
     /// <summary>

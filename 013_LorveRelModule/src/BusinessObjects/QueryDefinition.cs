@@ -10,6 +10,7 @@ using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using System.Xml.Serialization;
 using DevExpress.ExpressApp.Utils;
+using LorveRel.Module.Utils;
 namespace LorveRel.Module.BusinessObjects {
     /// <summary>
     /// A saved analysis: data type, filters, dimension list and pivot/chart layout for one query.

@@ -15,7 +15,7 @@ namespace DevExpress.ExpressApp
         public XafApplication Application { get; private set; }
         public List<Type> RequiredModuleTypes { get; } = new List<Type>();
         public List<Type> AdditionalExportedTypes { get; } = new List<Type>();
-        public string ModelDifferenceResourceName { get; set; }
+        public string ModelDifferenceResourceName { get; set; } = "Model.DesignedDiffs";
 
         public virtual void Setup(XafApplication application) { Application = application; }
 

@@ -72,6 +72,7 @@ namespace DevExpress.ExpressApp
         }
 
         public virtual void Refresh() { }
+        public virtual void RefreshDataSource() { }
         public void SaveModel() { }
 
         public bool Close()
@@ -140,7 +141,7 @@ namespace DevExpress.ExpressApp
             RaiseSelectionChanged();
         }
 
-        public void RefreshDataSource() => CollectionSource.Reload();
+        public override void RefreshDataSource() => CollectionSource.Reload();
         public override void Refresh() => RefreshDataSource();
     }
 

@@ -99,6 +99,10 @@ namespace DevExpress.ExpressApp
             var extenders = new ModelInterfaceExtenders();
             foreach (var module in Modules) module.ExtendModelInterfaces(extenders);
             Model = (IModelApplication)ModelApplicationBase.CreateApplicationModel(extenders, BusinessTypes);
+            foreach (var module in Modules) ModelXmlReader.ReadModuleDifferences((ModelApplicationBase)Model, module);
+            foreach (var editor in Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetTypes()))
+                foreach (var registration in editor.GetCustomAttributes(typeof(Editors.PropertyEditorAttribute), false).Cast<Editors.PropertyEditorAttribute>().Where(r => r.IsDefaultEditor))
+                    ((ModelApplicationBase)Model).DefaultPropertyEditors[registration.PropertyType] = editor;
             var types = Modules.SelectMany(m => m.ControllerTypes).Concat(typeof(XafApplication).Assembly.GetTypes()
                 .Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && t.IsPublic && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null))
                 .Where(t => !typeof(SystemModule.DialogController).IsAssignableFrom(t)).Distinct().ToList();
@@ -108,9 +112,10 @@ namespace DevExpress.ExpressApp
 
         public IEnumerable<Type> BusinessTypes => Modules.SelectMany(m => m.GetExportedTypes()).Distinct();
 
-        /// <summary>The exported classes that are meant to be shown in the navigation.</summary>
+        /// <summary>The exported classes that are meant to be shown in the navigation, and those of the model's navigation items.</summary>
         public IEnumerable<Type> NavigationTypes => BusinessTypes.Where(t => t.GetCustomAttributes(true)
-            .Any(a => a.GetType().Name == "DefaultClassOptionsAttribute" || (a.GetType().Name == "NavigationItemAttribute" && !Equals(a.GetType().GetProperty("IsNavigationItem")?.GetValue(a), false))));
+            .Any(a => a.GetType().Name == "DefaultClassOptionsAttribute" || (a.GetType().Name == "NavigationItemAttribute" && !Equals(a.GetType().GetProperty("IsNavigationItem")?.GetValue(a), false))))
+            .Concat(Model.NavigationItems.Select(i => (i.View as IModelObjectView)?.ModelClass?.TypeInfo?.Type).Where(t => t != null)).Distinct();
 
         /// <summary>Runs every module's updaters in one object space, then commits it.</summary>
         public virtual void UpdateDatabase()
@@ -249,8 +254,14 @@ namespace DevExpress.ExpressApp
             return view;
         }
 
-        public DashboardView CreateDashboardView(IObjectSpace objectSpace, string dashboardViewId, bool isRoot) =>
-            new DashboardView(objectSpace, isRoot) { Id = dashboardViewId, Model = Model.Views[dashboardViewId], Application = this };
+        /// <summary>A dashboard with a list view for each of its model's list view items.</summary>
+        public DashboardView CreateDashboardView(IObjectSpace objectSpace, string dashboardViewId, bool isRoot)
+        {
+            var view = new DashboardView(objectSpace, isRoot) { Id = dashboardViewId, Model = Model.Views[dashboardViewId], Application = this };
+            foreach (var item in ((IModelDashboardView)view.Model).Items.OfType<IModelDashboardViewItem>())
+                if (item.View is IModelListView list) view.Items.Add(CreateListView(list, new CollectionSource(objectSpace, list.ModelClass.TypeInfo.Type), false));
+            return view;
+        }
 
         public virtual void Dispose() { }
     }

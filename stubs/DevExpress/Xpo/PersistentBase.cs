@@ -119,6 +119,7 @@ namespace DevExpress.Xpo
         protected object GetDelayedPropertyValue(string propertyName) => GetPropertyValue(propertyName);
         protected T GetDelayedPropertyValue<T>(string propertyName) => GetPropertyValue<T>(propertyName);
         protected bool SetDelayedPropertyValue(string propertyName, object value) => SetPropertyValue(propertyName, value);
+        protected bool SetDelayedPropertyValue<T>(string propertyName, T value) => SetPropertyValue(propertyName, value);
 
         public object GetMemberValue(string propertyName)
         {

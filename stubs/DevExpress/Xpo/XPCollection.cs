@@ -56,7 +56,8 @@ namespace DevExpress.Xpo
             Sorting.Changed += (s, e) => Invalidate();
         }
 
-        public Session Session { get; }
+        Session session;
+        public Session Session { get => session; set { session = value; Invalidate(); } }
         public Type ObjectType { get; }
         public XPClassInfo ObjectClassInfo => XPClassInfo.Get(ObjectType);
         public bool LoadingEnabled { get; set; } = true;

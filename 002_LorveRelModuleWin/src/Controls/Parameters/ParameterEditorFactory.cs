@@ -10,8 +10,8 @@ namespace LorveRel.Module.Win.Controls.Parameters {
             { SpreadsheetReportParameter.SpreadsheetReportParameterType.Decimal, typeof(NumericParameterEditor) },
             { SpreadsheetReportParameter.SpreadsheetReportParameterType.Integer, typeof(NumericParameterEditor) },
             { SpreadsheetReportParameter.SpreadsheetReportParameterType.String, typeof(StringParameterEditor) },
-            { SpreadsheetReportParameter.SpreadsheetReportParameterType.Object, typeof(LookupParameterEditor) },
-            { SpreadsheetReportParameter.SpreadsheetReportParameterType.CustomValues, typeof(CustomValuesParameterEditor) },
+            { SpreadsheetReportParameter.SpreadsheetReportParameterType.Other, typeof(LookupParameterEditor) },
+            { SpreadsheetReportParameter.SpreadsheetReportParameterType.PredefinedList, typeof(CustomValuesParameterEditor) },
         };
 
         public static ParameterEditor CreateEditor(SpreadsheetReportParameter parameter) {

@@ -41,7 +41,8 @@ namespace DevExpress.ExpressApp.Editors
         protected virtual void OnControlCreated() { }
 
         public virtual void BreakLinksToControl(bool unwireEventsOnly) { if (!unwireEventsOnly) Control = null; }
-        public virtual void Dispose() { }
+        public void Dispose() => Dispose(true);
+        protected virtual void Dispose(bool disposing) { }
     }
 
     public abstract class PropertyEditor : ViewItem

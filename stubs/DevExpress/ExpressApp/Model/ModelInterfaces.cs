@@ -28,6 +28,7 @@ namespace DevExpress.ExpressApp.Model
         T this[string id] { get; }
         T this[int index] { get; }
         int Count { get; }
+        void ClearNodes();
     }
 
     public interface IModelApplication : IModelNode
@@ -36,7 +37,11 @@ namespace DevExpress.ExpressApp.Model
         IModelViews Views { get; }
         IModelBOModel BOModel { get; }
         IModelOptions Options { get; }
+        IModelNavigationItems NavigationItems { get; }
     }
+
+    public interface IModelNavigationItems : IModelList<IModelNavigationItem> { }
+    public interface IModelNavigationItem : IModelNode { IModelView View { get; set; } }
 
     public interface IModelOptions : IModelNode { }
 
@@ -88,12 +93,12 @@ namespace DevExpress.ExpressApp.Model
     }
 
     public interface IModelDashboardViewItems : IModelList<IModelViewItem> { }
-    public interface IModelViewItem : IModelNode { string Id { get; } }
+    public interface IModelViewItem : IModelNode { string Id { get; set; } }
     public interface IModelDashboardViewItem : IModelViewItem { IModelView View { get; set; } }
     public interface IModelViewLayout : IModelList<IModelNode> { }
     public interface IModelLayoutElementWithCaption : IModelNode { string Caption { get; set; } }
     public interface IModelLayoutGroup : IModelLayoutElementWithCaption, IModelList<IModelNode> { }
-    public interface IModelTabbedGroup : IModelList<IModelNode> { string Id { get; } }
+    public interface IModelTabbedGroup : IModelLayoutElementWithCaption, IModelList<IModelNode> { string Id { get; } }
     public interface IModelLayoutViewItem : IModelNode { IModelViewItem ViewItem { get; set; } }
     public interface IModelControlDetailItem : IModelViewItem { }
 
@@ -132,6 +137,7 @@ namespace DevExpress.ExpressApp.Model
         string Caption { get; set; }
         Type Type { get; }
         IMemberInfo MemberInfo { get; }
+        Type PropertyEditorType { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = true)]

@@ -214,7 +214,7 @@ namespace DevExpress.ExpressApp.Model.Core
             foreach (var attribute in element.Attributes().Where(a => a.Name != "Id" && a.Name != "NodeType"))
             {
                 var type = FindProperty(attribute.Name.LocalName)?.PropertyType ?? typeof(string);
-                Differences[attribute.Name.LocalName] = FromText(attribute.Value, type);
+                (IsGenerating ? Generated : Differences)[attribute.Name.LocalName] = FromText(attribute.Value, type);
             }
             foreach (var child in element.Elements())
             {
@@ -226,7 +226,7 @@ namespace DevExpress.ExpressApp.Model.Core
                     if (node == null && child.Attribute("NodeType") != null)
                     {
                         node = AddNode(ReflectionHelper.GetType((string)child.Attribute("NodeType")), id);
-                        node.IsNew = true;
+                        node.IsNew = !IsGenerating;
                     }
                 }
                 else
@@ -261,6 +261,7 @@ namespace DevExpress.ExpressApp.Model.Core
         public virtual T this[string id] => (T)GetNode(id);
         public T this[int index] => (T)GetNode(index);
         public int Count => NodeCount;
+        public void ClearNodes() { EnsureNodes(); Nodes.Clear(); }
         IEnumerator<T> IEnumerable<T>.GetEnumerator() { EnsureNodes(); return Nodes.Cast<T>().ToList().GetEnumerator(); }
     }
 
@@ -269,6 +270,8 @@ namespace DevExpress.ExpressApp.Model.Core
         internal readonly List<KeyValuePair<Type, Type>> Extenders = new List<KeyValuePair<Type, Type>>();
         internal bool Generating = true;
         internal IEnumerable<Type> BusinessTypes = Type.EmptyTypes;
+        /// <summary>The property editor each module registers as the default for a member type.</summary>
+        internal readonly Dictionary<Type, Type> DefaultPropertyEditors = new Dictionary<Type, Type>();
 
         public IModelViews Views => GetChild<IModelViews>("Views");
         public IModelBOModel BOModel => GetChild<IModelBOModel>("BOModel");
@@ -400,6 +403,7 @@ namespace DevExpress.ExpressApp.Model.Core
                 case "Caption": return DevExpress.ExpressApp.Utils.CaptionHelper.GetMemberCaption(typeof(object), Id);
                 case "Type": return MemberInfo?.MemberType;
                 case "MemberInfo": return MemberInfo;
+                case "PropertyEditorType": return MemberInfo == null ? null : App.DefaultPropertyEditors.TryGetValue(MemberInfo.MemberType, out var editor) ? editor : null;
                 default: return null;
             }
         }
@@ -418,6 +422,21 @@ namespace DevExpress.ExpressApp.Model.Core
 
     public class ModelXmlReader
     {
+        /// <summary>Reads a module's own differences (its embedded .xafml) into the model as part of what the modules generate.</summary>
+        internal static void ReadModuleDifferences(ModelApplicationBase model, ModuleBase module)
+        {
+            var assembly = module.GetType().Assembly;
+            var name = assembly.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith(module.ModelDifferenceResourceName + ".xafml"));
+            if (name == null) return;
+            using (var reader = new System.IO.StreamReader(assembly.GetManifestResourceStream(name)))
+            {
+                model.Generating = true;
+                new ModelXmlReader().ReadFromString(model, "", reader.ReadToEnd());
+                model.Generating = false;
+            }
+        }
+
+
         public void ReadFromString(ModelApplicationBase model, string aspect, string xml)
         {
             if (string.IsNullOrWhiteSpace(xml)) return;

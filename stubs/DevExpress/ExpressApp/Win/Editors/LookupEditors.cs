@@ -17,10 +17,42 @@ namespace DevExpress.ExpressApp.Win.Editors
         protected virtual object CreateControlsCore() => null;
     }
 
-    /// <summary>The drop-down of a lookup: a list view to pick from.</summary>
+    /// <summary>The drop-down of a lookup (a list view to pick from), or a popup hosting a control with buttons for its actions.</summary>
     public class PopupForm : Form
     {
+        public PopupForm() { ButtonsContainer = new PopupButtonsContainer(this); }
         public ListView ListView { get; set; }
+        public bool AutoShrink { get; set; }
+        public PopupButtonsContainer ButtonsContainer { get; }
+
+        public void AddControl(Control control, string caption)
+        {
+            Text = caption;
+            control.Dock = DockStyle.Fill;
+            Controls.Add(control);
+            control.BringToFront();
+        }
+    }
+
+    /// <summary>A button per registered action; an Accept or Cancel action closes the form with OK or Cancel.</summary>
+    public class PopupButtonsContainer
+    {
+        readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
+        internal PopupButtonsContainer(Form form) { form.Controls.Add(panel); }
+
+        public void Register(DevExpress.ExpressApp.Actions.ActionBase action)
+        {
+            var button = new Button { Text = action.Caption, DialogResult = action.ActionMeaning == DevExpress.ExpressApp.Actions.ActionMeaning.Accept ? DialogResult.OK
+                : action.ActionMeaning == DevExpress.ExpressApp.Actions.ActionMeaning.Cancel ? DialogResult.Cancel : DialogResult.None };
+            panel.Controls.Add(button);
+        }
+    }
+
+    /// <summary>Offers the members of the object space's types to a filter editor.</summary>
+    public class FilterEditorControlHelper
+    {
+        public FilterEditorControlHelper(XafApplication application, IObjectSpace objectSpace) { }
+        public void Attach(DevExpress.XtraFilterEditor.FilterEditorControl editor) { }
     }
 
     public class LookupEdit : ComboBox

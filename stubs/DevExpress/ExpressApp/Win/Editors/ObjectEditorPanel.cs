@@ -19,7 +19,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         readonly IObjectSpace objectSpace;
         bool reading;
 
-        public ObjectEditorPanel(object obj, IObjectSpace objectSpace, bool allowEdit)
+        public ObjectEditorPanel(object obj, IObjectSpace objectSpace, bool allowEdit, DetailView view = null)
         {
             this.objectSpace = objectSpace;
             ColumnCount = 2;
@@ -30,7 +30,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             if (obj != null)
                 foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType())))
                 {
-                    var editor = CreateEditor(member, allowEdit);
+                    var editor = CreateModelEditor(view, member) ?? CreateEditor(member, allowEdit);
                     editor.Name = member.Name;
                     editor.Anchor = AnchorStyles.Left | AnchorStyles.Right;
                     RowStyles.Add(new RowStyle(SizeType.AutoSize));
@@ -61,6 +61,20 @@ namespace DevExpress.ExpressApp.Win.Editors
         void SetValue(IMemberInfo member, object value)
         {
             if (!reading && EditedObject != null && !Equals(Value(member), value)) member.SetValue(EditedObject, value);
+        }
+
+        /// <summary>The control of the property editor that the model names for a member; the editor becomes an item of the view.</summary>
+        static Control CreateModelEditor(DetailView view, IMemberInfo member)
+        {
+            var model = view?.Application?.Model.BOModel.GetClass(view.ObjectType)?.OwnMembers[member.Name];
+            if (model?.PropertyEditorType == null) return null;
+            var item = DevExpress.ExpressApp.Model.Core.ModelNode.Create(typeof(DevExpress.ExpressApp.Model.IModelMemberViewItem), member.Name, null, (DevExpress.ExpressApp.Model.Core.ModelApplicationBase)view.Application.Model);
+            var editor = (DevExpress.ExpressApp.Editors.PropertyEditor)Activator.CreateInstance(model.PropertyEditorType, view.ObjectType, item);
+            view.AddItem(editor);
+            editor.CreateControl();
+            var control = (Control)editor.Control;
+            control.Height = 400;
+            return control;
         }
 
         Control CreateEditor(IMemberInfo member, bool allowEdit)

@@ -11,12 +11,6 @@ namespace DevExpress.ExpressApp.Win.Editors
 
         public new System.Windows.Forms.Control Control => base.Control as System.Windows.Forms.Control;
 
-        protected virtual void Dispose(bool disposing) { if (disposing) Control?.Dispose(); }
-
-        public override void Dispose()
-        {
-            Dispose(true);
-            base.Dispose();
-        }
+        protected override void Dispose(bool disposing) { if (disposing) Control?.Dispose(); }
     }
 }

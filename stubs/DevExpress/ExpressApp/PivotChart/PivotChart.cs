@@ -1,0 +1,73 @@
+// Stand-in for the framework's analysis module: the module, the analysis editor's base (it builds
+// the data source of an IAnalysisInfo's data type and criteria) and the controller that binds it.
+using System;
+using System.Collections;
+using System.Linq;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.Model;
+using DevExpress.Persistent.Base;
+
+namespace DevExpress.ExpressApp.PivotChart
+{
+    public class PivotChartModuleBase : ModuleBase { }
+
+    public class DataSourceCreatingEventArgs : EventArgs
+    {
+        public DataSourceCreatingEventArgs(IAnalysisInfo analysisInfo) { AnalysisInfo = analysisInfo; }
+        public IAnalysisInfo AnalysisInfo { get; }
+        public object DataSource { get; set; }
+    }
+
+    public class DataSourceCreatedEventArgs : EventArgs
+    {
+        public DataSourceCreatedEventArgs(object dataSource, IAnalysisInfo analysisInfo) { DataSource = dataSource; AnalysisInfo = analysisInfo; }
+        public object DataSource { get; }
+        public IAnalysisInfo AnalysisInfo { get; }
+    }
+
+    /// <summary>Shows an IAnalysisInfo member; binding fills it with the objects of its data type that fit its criteria.</summary>
+    public abstract class AnalysisEditorBase : PropertyEditor
+    {
+        protected AnalysisEditorBase(Type objectType, IModelMemberViewItem model) : base(objectType, model) { }
+
+        public IAnalysisInfo AnalysisInfo => PropertyValue as IAnalysisInfo;
+        public event EventHandler<DataSourceCreatingEventArgs> DataSourceCreating;
+        public event EventHandler<DataSourceCreatedEventArgs> DataSourceCreated;
+
+        protected override object GetControlValueCore() => PropertyValue;
+
+        public void BindData()
+        {
+            var info = AnalysisInfo;
+            if (info?.DataType == null) { UnbindData(); return; }
+            var creating = new DataSourceCreatingEventArgs(info);
+            DataSourceCreating?.Invoke(this, creating);
+            var dataSource = creating.DataSource ?? new ProxyCollection(View.ObjectSpace.CreateCollection(info.DataType, CriteriaOperator.Parse(info.Criteria)));
+            DataSourceCreated?.Invoke(this, new DataSourceCreatedEventArgs(dataSource, info));
+            SetDataSource(dataSource);
+        }
+
+        public void UnbindData() => SetDataSource(null);
+        public bool IsDataBound { get; private set; }
+        protected virtual void SetDataSource(object dataSource) { IsDataBound = dataSource != null; }
+    }
+
+    public class AnalysisDataBindController : ViewController
+    {
+        public AnalysisDataBindController()
+        {
+            TargetViewType = ViewType.DetailView;
+            BindDataAction = new SimpleAction(this, "BindAnalysisData", "View");
+            UnbindDataAction = new SimpleAction(this, "UnbindAnalysisData", "View");
+            BindDataAction.Execute += (s, e) => { foreach (var editor in Editors) editor.BindData(); };
+            UnbindDataAction.Execute += (s, e) => { foreach (var editor in Editors) editor.UnbindData(); };
+        }
+
+        System.Collections.Generic.IEnumerable<AnalysisEditorBase> Editors => ((DetailView)View).GetItems<AnalysisEditorBase>().Where(e => e.Control != null).ToList();
+
+        public SimpleAction BindDataAction { get; }
+        public SimpleAction UnbindDataAction { get; }
+    }
+}

@@ -1,0 +1,95 @@
+// Stand-in for the framework's Windows analysis module: the analysis editor shows a pivot grid over
+// the bound data source (its fields from the stored layout, else the dimension properties in the
+// filter area), and the helper that stores a pivot grid's layout in the analysis object.
+using System;
+using System.IO;
+using System.Windows.Forms;
+using DevExpress.ExpressApp.Model;
+using DevExpress.ExpressApp.PivotGrid.Win;
+using DevExpress.Persistent.Base;
+using DevExpress.XtraPivotGrid;
+using DevExpress.XtraTab;
+
+namespace DevExpress.ExpressApp.PivotChart.Win
+{
+    public sealed class PivotChartWindowsFormsModule : ModuleBase
+    {
+        public PivotChartWindowsFormsModule() { RequiredModuleTypes.Add(typeof(PivotChartModuleBase)); }
+    }
+
+    public class AnalysisControlWin : UserControl
+    {
+        public AnalysisControlWin()
+        {
+            var page = new TabPage("Pivot Grid");
+            page.Controls.Add(PivotGrid);
+            TabControl.TabPages.Add(page);
+            Controls.Add(TabControl);
+        }
+
+        public XtraTabControl TabControl { get; } = new XtraTabControl { Dock = DockStyle.Fill };
+        public PivotGridControl PivotGrid { get; } = new PivotGridControl { Dock = DockStyle.Fill };
+    }
+
+    public class AnalysisEditorWin : AnalysisEditorBase
+    {
+        public AnalysisEditorWin(Type objectType, IModelMemberViewItem model) : base(objectType, model) { }
+
+        public new AnalysisControlWin Control => (AnalysisControlWin)base.Control;
+
+        protected override object CreateControlCore() => new AnalysisControlWin();
+
+        protected override void SetDataSource(object dataSource)
+        {
+            base.SetDataSource(dataSource);
+            var grid = Control.PivotGrid;
+            var layout = AnalysisInfo?.PivotGridSettingsContent;
+            if (dataSource != null && layout != null) grid.Fields.Restore(new MemoryStream(layout));
+            else if (dataSource != null && grid.Fields.Count == 0)
+                foreach (var property in AnalysisInfo.DimensionProperties) grid.Fields.Add(property, PivotArea.FilterArea);
+            grid.DataSource = dataSource;
+        }
+    }
+
+    public static class PivotGridSettingsHelper
+    {
+        public static void SavePivotGridSettings(PivotGridControlSettingsStore store, IAnalysisInfo analysisInfo) =>
+            analysisInfo.PivotGridSettingsContent = store.SaveSettings();
+    }
+}
+
+namespace DevExpress.ExpressApp.PivotGrid.Win
+{
+    public class PivotGridControlSettingsStore
+    {
+        readonly PivotGridControl pivotGrid;
+        public PivotGridControlSettingsStore(PivotGridControl pivotGrid) { this.pivotGrid = pivotGrid; }
+
+        internal byte[] SaveSettings()
+        {
+            var stream = new MemoryStream();
+            pivotGrid.SaveLayoutToStream(stream);
+            return stream.ToArray();
+        }
+    }
+
+    /// <summary>The pivot grid's fields in a table: name, caption, area and whether shown; the grid is rebuilt on close.</summary>
+    public class XafPivotGridDesignerForm : Form
+    {
+        PivotGridControl pivotGrid;
+        readonly DataGridView fields = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+
+        public XafPivotGridDesignerForm(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel)
+        {
+            Text = "Pivot Grid Designer";
+            Controls.Add(fields);
+            FormClosed += (s, e) => pivotGrid?.RefreshData();
+        }
+
+        public void InitEditingObject(PivotGridControl pivotGrid)
+        {
+            this.pivotGrid = pivotGrid;
+            fields.DataSource = pivotGrid.Fields;
+        }
+    }
+}
