@@ -122,7 +122,7 @@ namespace LorveRel.Module.Win.Controllers {
                 && View.ObjectSpace.IsNewObject(View.CurrentObject)) {
                 List<PivotGridField> columns = analysis.Control.PivotGrid.GetFieldsByArea(PivotArea.FilterArea);
                 for (int i = 0; i < columns.Count; i++) {
-                    analysis.Control.PivotGrid.Fields[i].Visible = false;
+                    columns[i].Visible = false;
                 }
             }
 
@@ -239,11 +239,12 @@ namespace LorveRel.Module.Win.Controllers {
                         IModelColumn listColumn = listViewModel.Columns.AddNode<IModelColumn>(field.FieldName);
                         listColumn.PropertyName = field.FieldName;
                         // Dotted paths take the pivot field's caption. Plain names take the
-                        // caption from the class's own members.
+                        // caption from the class's members, inherited ones included.
                         if (field.FieldName.Contains('.')) {
                             listColumn.Caption = field.Caption;
                         } else {
-                            listColumn.Caption = objectMV.OwnMembers[field.FieldName].Caption;
+                            IModelMember fieldMember = objectMV.AllMembers[field.FieldName];
+                            listColumn.Caption = fieldMember != null ? fieldMember.Caption : field.Caption;
                         }
                         listColumn.Index = i++;
                     }

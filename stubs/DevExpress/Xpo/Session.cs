@@ -285,8 +285,9 @@ namespace DevExpress.Xpo
             return GetObjectByKey(p.GetType(), p.Key);
         }
 
+        /// <summary>An expression over the stored objects (not those that are new in this session).</summary>
         public object Evaluate(Type type, CriteriaOperator expression, CriteriaOperator criteria) =>
-            new ExpressionEvaluator(expression).Evaluate(GetObjects(type, criteria, false));
+            new ExpressionEvaluator(expression).Evaluate(GetObjects(type, criteria, false).Where(o => !IsNewObject(o)).ToList());
 
 
         // ---- raw SQL: SQL Server can't be had, so the in-memory store answers with no rows ----

@@ -71,7 +71,7 @@ namespace DevExpress.Xpo.Metadata
                             if (!(m is PropertyInfo) && !(m is FieldInfo)) continue;
                             if (m is PropertyInfo pi && pi.GetIndexParameters().Length > 0) continue;
                             if (m is FieldInfo && !m.IsDefined(typeof(PersistentAttribute), true)) continue;
-                            if (m is PropertyInfo p2 && !(p2.GetGetMethod(true)?.IsPublic ?? false) && !m.IsDefined(typeof(PersistentAttribute), true)) continue;
+                            if (m is PropertyInfo p2 && !(p2.GetGetMethod(true)?.IsPublic ?? false) && !m.IsDefined(typeof(PersistentAttribute), true) && !m.IsDefined(typeof(AssociationAttribute), true)) continue;
                             if (!seen.Add(m.Name)) continue;
                             list.Add(new XPMemberInfo(this, m));
                         }

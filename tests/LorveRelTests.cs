@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DALMERO.Module.Models.Staffing;
+using DevExpress.Data.Filtering;
+using DevExpress.Data.Filtering.Helpers;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.ExpressApp.Xpo;
+using DevExpress.Spreadsheet;
+using DevExpress.Spreadsheet.Functions;
+using LorveRel.Module.BusinessObjects;
+using LorveRel.Module.Controllers;
+using LorveRel.Module.Interfaces;
+using LorveRel.Module.Utils;
+using MilaRix.Models;
+using Xunit;
+
+namespace Tests.LorveRelJobs
+{
+    /// <summary>The program's application with three more users (two of them active) and a query over the users.</summary>
+    static class Queries
+    {
+        public static ProgramApplication App()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            foreach (var (name, active) in new[] { ("Ann", true), ("Bob", true), ("Cid", false) })
+            {
+                var user = os.CreateObject<Staff>();
+                user.UserName = name;
+                user.IsActive = active;
+            }
+            os.CommitChanges();
+            return app;
+        }
+
+        /// <summary>A committed definition over the users with a count result.</summary>
+        public static (QueryDefinition definition, QueryResult result) Define(IObjectSpace os, string additionalCriteria = "IsActive = true")
+        {
+            var definition = os.CreateObject<QueryDefinition>();
+            definition.Name = "Users";
+            definition.DataType = typeof(Staff);
+            definition.AdditionalCriteria = additionalCriteria;
+            var result = os.CreateObject<QueryResult>();
+            result.Name = "Count";
+            result.DataType = typeof(Staff);
+            definition.Results.Add(result);
+            os.CommitChanges();
+            return (definition, result);
+        }
+
+        public static Window Show(XafApplication app, View view)
+        {
+            var window = app.CreateWindow(TemplateContext.View, null, false);
+            window.SetView(view);
+            return window;
+        }
+
+        public static T Action<T>(Window window, string id) where T : ActionBase =>
+            (T)window.Controllers.SelectMany(c => c.Actions).Single(a => a.Id == id);
+
+        /// <summary>Runs an action whose modal popup is answered by the given handler.</summary>
+        public static void WithPopup(XafApplication app, Action<Window> answer, Action run)
+        {
+            EventHandler<ShownWindowEventArgs> handler = (s, e) => { e.Handled = true; answer(e.Window); };
+            app.ShowViewStrategy.ModalWindowShowing += handler;
+            try { run(); }
+            finally { app.ShowViewStrategy.ModalWindowShowing -= handler; }
+        }
+
+        public static object Eval(string criteria) => new ExpressionEvaluator(CriteriaOperator.Parse(criteria)).Evaluate(new object());
+    }
+
+    [Collection("Application")]
+    public class LorveRelModuleTests
+    {
+        // J013-01: at logon the report dates default to the previous month and 1 January of last year;
+        // a changed date is saved into the user's model.
+        [Fact]
+        public void LogonLoadsReportDatesAndSavesChangesToTheModel()
+        {
+            var app = Queries.App();
+            var first = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            Assert.Equal(first.AddMonths(-1), CustomCriteriaParametersHelper.Instance.StartDate);
+            Assert.Equal(first.AddTicks(-1), CustomCriteriaParametersHelper.Instance.EndDate);
+            Assert.Equal(new DateTime(DateTime.Today.Year - 1, 1, 1), CustomCriteriaParametersHelper.Instance.BlackoutDate);
+            CustomCriteriaParametersHelper.Instance.StartDate = new DateTime(2020, 5, 1);
+            Assert.Equal(new DateTime(2020, 5, 1), ((IModelAnalysisOptions)app.Model.Options).StartDate);
+        }
+
+        // J013-02: the start runs the module's script that sets GlobalID on the report items, and logs it.
+        [Fact]
+        public void StartRunsTheGlobalIdScript()
+        {
+            var app = Queries.App();
+            var log = app.CreateObjectSpace().FindObject<AutomaticUpdateScript>(new BinaryOperator("UpdateID", "ed8ef6ff-dbfb-4494-b35f-ba3b697601f5"));
+            Assert.NotNull(log);
+            Assert.Equal("", log.Result);
+        }
+
+        // J013-03: saving gives an analytics object its GlobalID once and a new LastModifiedOn each time.
+        [Fact]
+        public void SavingKeepsTheGlobalIdAndStampsTheTime()
+        {
+            var os = Queries.App().CreateObjectSpace();
+            var category = os.CreateObject<QueryCategory>();
+            os.CommitChanges();
+            var id = category.GlobalID;
+            var stamp = category.LastModifiedOn;
+            Assert.NotEqual(Guid.Empty, id);
+            System.Threading.Thread.Sleep(20);
+            category.Name = "Monthly";
+            os.CommitChanges();
+            Assert.Equal(id, category.GlobalID);
+            Assert.True(category.LastModifiedOn > stamp);
+        }
+
+        // J013-04: a definition over a data type takes its dimensions, stores them and reads them back.
+        [Fact]
+        public void DefinitionStoresItsTypeAndDimensions()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, _) = Queries.Define(os);
+            Assert.Contains("UserName", definition.DimensionProperties);
+            Assert.True(definition.ShowRowGrandTotal && definition.ShowColumnHeaders);
+            Assert.Equal(100, definition.MaxRowsForDesigner);
+            Assert.Equal(10, definition.SortOrder);
+            Assert.Equal(20, os.CreateObject<QueryDefinition>().SortOrder);
+            var loaded = app.CreateObjectSpace().GetObject(definition);
+            Assert.Equal(typeof(Staff), loaded.DataType);
+            Assert.Equal(definition.DimensionProperties, loaded.DimensionProperties);
+            Assert.Equal(3, ((System.Collections.IList)loaded.CreateDataSource()).Count);
+        }
+
+        // J013-05: a result's value is the number of the definition's objects; saving describes its fields.
+        [Fact]
+        public void CalculateResultCountsTheDefinitionsObjects()
+        {
+            var os = Queries.App().CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            result.AdditionalCriteria = "UserName <> 'Administrator'";
+            result.CalculateResult(definition);
+            Assert.Equal("2", result.Value);
+            var field = os.CreateObject<QueryResultField>();
+            field.FieldName = "IsActive";
+            field.Group = true;
+            result.QueryFields.Add(field);
+            result.CalculateResult(definition);
+            Assert.Equal("1", result.Value);
+            os.CommitChanges();
+            Assert.Equal("Based on Staff (Grouped by IsActive)", result.QueryFieldDescription);
+        }
+
+        // J013-06: a definition's criteria join its filters and additional criteria, with each custom
+        // parameter's name replaced by its value (a|b becomes a list).
+        [Fact]
+        public void CriteriaCombineFiltersAndCustomParameters()
+        {
+            var os = Queries.App().CreateObjectSpace();
+            var (definition, result) = Queries.Define(os, "UserName In ('@Names')");
+            var filter = os.CreateObject<CriteriaDefinition>();
+            filter.Criteria = "IsActive = true";
+            filter.TargetObjectType = typeof(Staff);
+            definition.CriteriaCollection.Add(filter);
+            var names = os.CreateObject<CustomParameter>();
+            names.Name = "@Names";
+            names.Value = "Ann|Cid";
+            definition.CustomParameter.Add(names);
+            Assert.Equal("(IsActive = true) And (UserName In ('Ann', 'Cid'))", definition.Criteria);
+            result.CalculateResult(definition);
+            Assert.Equal("1", result.Value);
+        }
+
+        // J013-07: the criteria functions registered at the start read the shared report dates and values.
+        [Fact]
+        public void CriteriaFunctionsReadTheSharedDatesAndValues()
+        {
+            Queries.App();
+            var helper = CustomCriteriaParametersHelper.Instance;
+            helper.StartDate = new DateTime(2021, 3, 1);
+            helper.EndDate = new DateTime(2021, 3, 31);
+            helper.BlackoutDate = new DateTime(2020, 1, 1);
+            helper["Region"] = "North";
+            Assert.Equal(new DateTime(2021, 3, 1), Queries.Eval("StartDate()"));
+            Assert.Equal(new DateTime(2021, 4, 1).AddTicks(-1), Queries.Eval("EndDate()"));
+            Assert.Equal(new DateTime(2020, 1, 1), Queries.Eval("BlackoutDate()"));
+            Assert.Equal("North", Queries.Eval("CustomParameter('Region')"));
+            Assert.Equal("none", Queries.Eval("IifNull(CustomParameter('Missing'), 'none')"));
+        }
+
+        // J013-08: reusable filters keep their type, and an expression tells how many results use it.
+        [Fact]
+        public void FiltersAndExpressionsAreReusable()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (_, result) = Queries.Define(os);
+            var expression = os.CreateObject<QueryExpression>();
+            expression.Name = "Users";
+            expression.TargetObjectTypeName = typeof(Staff).FullName;
+            expression.Expression = "Count()";
+            result.QueryExpression = expression;
+            var filter = os.CreateObject<CriteriaDefinition>();
+            filter.TargetObjectTypeName = typeof(Staff).FullName;
+            os.CommitChanges();
+            Assert.Equal("Users (Attached to 1 Results)", expression.Description);
+            Assert.Equal(typeof(Staff), app.CreateObjectSpace().GetObject(filter).TargetObjectType);
+        }
+
+        // J013-09: a report gets its id on saving; its parameters are ordered in steps of ten.
+        [Fact]
+        public void SpreadsheetReportGetsIdAndOrderedParameters()
+        {
+            var os = Queries.App().CreateObjectSpace();
+            var report = os.CreateObject<SpreadsheetReport>();
+            report.Name = "Monthly";
+            var a = os.CreateObject<SpreadsheetReportParameter>();
+            a.SpreadsheetReport = report;
+            var b = os.CreateObject<SpreadsheetReportParameter>();
+            b.SpreadsheetReport = report;
+            os.CommitChanges();
+            Assert.NotEqual(Guid.Empty, report.ReportID);
+            Assert.Equal(new[] { 20, 30 }, new[] { a.SortOrder, b.SortOrder });
+        }
+
+        // J013-10: the comparison tool opens a comparison of two queries in a popup.
+        [Fact]
+        public void ComparisonToolOpensAComparison()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var window = Queries.Show(app, app.CreateListView(os, typeof(QueryDefinition), true));
+            View shown = null;
+            Queries.WithPopup(app, popup => shown = popup.View, () => Queries.Action<SimpleAction>(window, "actionQueryComparisonTool").DoExecute());
+            Assert.IsType<QueryComparison>(((DetailView)shown).CurrentObject);
+        }
+    }
+}
