@@ -70,6 +70,23 @@ namespace Tests.LorveRelJobs
             finally { app.ShowViewStrategy.ModalWindowShowing -= handler; }
         }
 
+        /// <summary>Shows a view in the main window, so its editors are created as on the screen.</summary>
+        public static Window ShowInMain(XafApplication app, View view)
+        {
+            if (app.MainWindow == null) app.ShowMainWindow();
+            app.ShowViewStrategy.ShowView(new ShowViewParameters(view), new ShowViewSource(app.MainWindow, null));
+            return app.MainWindow;
+        }
+
+        /// <summary>The results list of a definition's detail view, in its own window.</summary>
+        public static (Window window, ListView list) ResultsOf(XafApplication app, IObjectSpace os, QueryDefinition definition)
+        {
+            app.CreateDetailView(os, definition);
+            var member = DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(typeof(QueryDefinition)).FindMember("Results");
+            var list = app.CreateListView("QueryDefinition_Results_ListView", new PropertyCollectionSource(os, typeof(QueryDefinition), definition, member), false);
+            return (Show(app, list), list);
+        }
+
         public static object Eval(string criteria) => new ExpressionEvaluator(CriteriaOperator.Parse(criteria)).Evaluate(new object());
     }
 
@@ -236,6 +253,157 @@ namespace Tests.LorveRelJobs
             View shown = null;
             Queries.WithPopup(app, popup => shown = popup.View, () => Queries.Action<SimpleAction>(window, "actionQueryComparisonTool").DoExecute());
             Assert.IsType<QueryComparison>(((DetailView)shown).CurrentObject);
+        }
+    
+        // J013-11: opening a definition binds its analysis to the definition's objects, and another
+        // current definition rebinds it.
+        [Fact]
+        public void DetailViewBindsTheAnalysisData()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (active, _) = Queries.Define(os);
+            var (all, _) = Queries.Define(os, null);
+            var view = app.CreateDetailView(os, active);
+            Queries.ShowInMain(app, view);
+            var analysis = (DevExpress.ExpressApp.PivotChart.Win.AnalysisEditorWin)view.FindItem("Self");
+            Assert.Equal(3, ((System.Collections.IList)analysis.Control.PivotGrid.DataSource).Count);
+            view.CurrentObject = all;
+            Assert.Equal(4, ((System.Collections.IList)analysis.Control.PivotGrid.DataSource).Count);
+        }
+
+        // J013-12: the categories action filters the root definitions list by category.
+        [Fact]
+        public void CategoriesFilterTheDefinitions()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, _) = Queries.Define(os);
+            Queries.Define(os);
+            definition.Category = os.CreateObject<QueryCategory>();
+            definition.Category.Name = "Monthly";
+            os.CommitChanges();
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(QueryDefinition), true);
+            var categories = Queries.Action<SingleChoiceAction>(Queries.Show(app, list), "actionQueryCategories");
+            Assert.Equal(new[] { "(All Items)", "Monthly" }, categories.Items.Select(i => i.Caption));
+            categories.DoExecute(categories.Items[1]);
+            Assert.Equal(1, list.CollectionSource.GetCount());
+            categories.DoExecute(categories.Items[0]);
+            Assert.Equal(2, list.CollectionSource.GetCount());
+        }
+
+        // J013-13: copying definitions makes uncommitted copies named with a star.
+        [Fact]
+        public void CopyDefinitionsAddsStarredCopies()
+        {
+            var app = Queries.App();
+            Queries.Define(app.CreateObjectSpace());
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(QueryDefinition), true);
+            var window = Queries.Show(app, list);
+            list.SetSelection(list.CollectionSource.List);
+            Queries.Action<SimpleAction>(window, "actionCopyQueryDefinitions").DoExecute();
+            var copy = list.ObjectSpace.GetObjects<QueryDefinition>().Single(d => d.Name == "Users*");
+            Assert.Equal(typeof(Staff), copy.DataType);
+            Assert.True(list.ObjectSpace.IsNewObject(copy));
+        }
+
+        // J013-14: importing results of the definition's data type links copies of them to it.
+        [Fact]
+        public void ImportAddsCopiesOfResultsOfTheSameType()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (other, otherResult) = Queries.Define(os);
+            otherResult.Name = "Elsewhere";
+            var definition = os.CreateObject<QueryDefinition>();
+            definition.DataType = typeof(Staff);
+            os.CommitChanges();
+            var (window, list) = Queries.ResultsOf(app, os, definition);
+            Queries.WithPopup(app, popup =>
+            {
+                var lookup = (ListView)popup.View;
+                Assert.Equal(1, lookup.CollectionSource.GetCount());
+                lookup.SetSelection(lookup.CollectionSource.List);
+                popup.GetController<DialogController>().AcceptAction.DoExecute();
+            }, () => Queries.Action<PopupWindowShowAction>(window, "actionAddExistingResults").DoExecute());
+            var copy = definition.Results.Single();
+            Assert.Equal("Elsewhere", copy.Name);
+            Assert.NotSame(otherResult, copy);
+        }
+
+        // J013-15: Add Column adds the entered field to each selected result, once.
+        [Fact]
+        public void AddColumnAddsTheFieldToSelectedResults()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var (window, list) = Queries.ResultsOf(app, os, definition);
+            list.SetSelection(new[] { result });
+            for (int i = 0; i < 2; i++)
+                Queries.WithPopup(app, popup =>
+                {
+                    var field = (QueryResultFieldParams)popup.View.CurrentObject;
+                    field.Name = "Active";
+                    field.PropertyName = "IsActive";
+                    field.Group = true;
+                    popup.GetController<DialogController>().AcceptAction.DoExecute();
+                }, () => Queries.Action<PopupWindowShowAction>(window, "actionAddColumn").DoExecute());
+            var column = result.QueryFields.Single();
+            Assert.Equal(new object[] { "IsActive", "Active", true }, new object[] { column.FieldName, column.DisplayName, column.Group });
+        }
+
+        // J013-16: copying selected results makes starred copies.
+        [Fact]
+        public void CopySelectedResultsAddsStarredCopies()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var (window, list) = Queries.ResultsOf(app, os, definition);
+            list.SetSelection(new[] { result });
+            Queries.Action<SimpleAction>(window, "actionCopySelected").DoExecute();
+            Assert.Contains(os.GetObjects<QueryResult>(), r => r.Name == "Count*" && r.DataType == typeof(Staff));
+        }
+
+        // J013-17: New adds a result of the definition's type; Delete takes only results used by fewer
+        // than two definitions.
+        [Fact]
+        public void NewAndDeleteResultsOfADefinition()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, shared) = Queries.Define(os);
+            Queries.Define(os).definition.Results.Add(shared);
+            var (window, list) = Queries.ResultsOf(app, os, definition);
+            Queries.Action<SimpleAction>(window, "actionNewQueryDefinition").DoExecute();
+            var added = (QueryResult)list.CurrentObject;
+            Assert.Equal(typeof(Staff), added.DataType);
+            Assert.Contains(added, definition.Results);
+            var delete = Queries.Action<SimpleAction>(window, "actionDeleteQueryDefinition");
+            list.SetSelection(new[] { shared });
+            Assert.False(delete.Available);
+            list.SetSelection(new[] { added });
+            Assert.True(delete.Available);
+            delete.DoExecute();
+            Assert.True(added.IsDeleted);
+        }
+
+        // J013-18: a cell's QUERYRESULT formula gives the query's value when the sheet is calculated.
+        [Fact]
+        public void QueryResultFunctionCalculatesACell()
+        {
+            var os = Queries.App().CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var details = new QueryResultDetails();
+            details.PopulateDetails(definition, result);
+            var book = new Workbook();
+            book.CustomFunctions.Add(new QueryResultFunction());
+            var cell = book.Worksheets[0][1, 2];
+            cell.Formula = QueryResultFunction.CreateResultString(details);
+            book.CalculateFull();
+            Assert.Equal(3.0, cell.Value);
+            Assert.Equal(details.Save(), QueryResultFunction.CreateResultDetails(cell.Formula).Save());
         }
     }
 }
