@@ -1,0 +1,137 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DALMERO.Module.Models.Staffing;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.PivotChart.Win;
+using DevExpress.ExpressApp.Reports;
+using DevExpress.ExpressApp.Reports.Win;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.Persistent.BaseImpl;
+using DevExpress.Spreadsheet;
+using DevExpress.XtraBars;
+using DevExpress.XtraPivotGrid;
+using DevExpress.XtraSpreadsheet;
+using LorveRel.Module.BusinessObjects;
+using LorveRel.Module.Controllers;
+using LorveRel.Module.Utils;
+using LorveRel.Module.Win;
+using LorveRel.Module.Win.Controls;
+using LorveRel.Module.Win.Controls.Parameters;
+using LorveRel.Module.Win.Helpers;
+using LorveRel.Module.Win.Reporting;
+using Xunit;
+using ListView = DevExpress.ExpressApp.ListView;
+using View = DevExpress.ExpressApp.View;
+
+namespace Tests.LorveRelJobs
+{
+    [Collection("Application")]
+    public class LorveRelWinTests
+    {
+        /// <summary>Runs a blocking call while a timer offers every open form to the handler; gives up (closing every form) after 10 seconds.</summary>
+        static void Drive(Action<Form> tick, Action blockingCall)
+        {
+            int ticks = 0;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var forms = Application.OpenForms.Cast<Form>().ToList();
+                    if (++ticks < 200) { foreach (var form in forms) tick(form); return; }
+                    timer.Stop();
+                    foreach (var form in forms) form.Close();
+                };
+                timer.Start();
+                blockingCall();
+            }
+        }
+
+        static T Find<T>(Control parent, string name = null) where T : Control =>
+            parent.Controls.Cast<Control>().Select(c => c is T t && (name == null || c.Name == name) ? t : Find<T>(c, name)).FirstOrDefault(c => c != null);
+
+        static void DoubleClick(DataGridView grid, int column, int row) =>
+            typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(column, row) });
+
+        static SpreadsheetReport Report(IObjectSpace os, QueryDefinition definition, QueryResult result)
+        {
+            var details = new QueryResultDetails();
+            details.PopulateDetails(definition, result);
+            var book = new Workbook();
+            book.Worksheets[0][0, 0].Value = "Users";
+            book.Worksheets[0][0, 1].Formula = QueryResultFunction.CreateResultString(details);
+            var report = os.CreateObject<SpreadsheetReport>();
+            report.Name = "Monthly";
+            report.Data = book.SaveDocument(DocumentFormat.Xlsx);
+            os.CommitChanges();
+            return report;
+        }
+
+        // J002-01: the application's module brings the query module and the analysis modules, and the
+        // main window lists the query and report screens.
+        [Fact]
+        public void ModuleJoinsTheQueryAndAnalysisModules()
+        {
+            var app = Queries.App();
+            var modules = app.Modules.Select(m => m.GetType()).ToList();
+            Assert.Contains(typeof(LorveRelWindowsFormsModule), modules);
+            Assert.Contains(typeof(LorveRel.Module.LorveRelModule), modules);
+            Assert.Contains(typeof(PivotChartWindowsFormsModule), modules);
+            Assert.Contains(typeof(QueryDefinition), app.NavigationTypes);
+            Assert.Contains(typeof(SpreadsheetReport), app.NavigationTypes);
+        }
+    
+        // J002-02: the pivot designer's layout is saved into the definition; the Show flags are mirrored.
+        [Fact]
+        public void PivotDesignerSavesTheLayoutIntoTheDefinition()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, _) = Queries.Define(os);
+            var view = app.CreateDetailView(os, definition);
+            var window = Queries.ShowInMain(app, view);
+            var pivot = ((AnalysisEditorWin)view.FindItem("Self")).Control.PivotGrid;
+            definition.ShowRowGrandTotal = false;
+            Assert.False(pivot.OptionsView.ShowRowGrandTotals);
+            bool designed = false;
+            Drive(form =>
+            {
+                if (!(form is DevExpress.ExpressApp.PivotGrid.Win.XafPivotGridDesignerForm) || designed) return;
+                designed = true;
+                pivot.Fields.Single(f => f.FieldName == "IsActive").Area = PivotArea.RowArea;
+                form.Close();
+            }, () => Queries.Action<SimpleAction>(window, "actionRunQueryDesigner").DoExecute());
+            var stored = new PivotGridControl();
+            stored.RestoreLayoutFromStream(new MemoryStream(definition.PivotGridSettingsContent));
+            Assert.Equal(PivotArea.RowArea, stored.Fields.Single(f => f.FieldName == "IsActive").Area);
+        }
+
+        // J002-03 (S002-03): a pivot cell's drill-down lists the cell's rows in the _DrillDown list view,
+        // with the row fields (an inherited member too) as columns.
+        [Fact]
+        public void PivotCellDrillDownListsItsRows()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, _) = Queries.Define(os, null);
+            var view = app.CreateDetailView(os, definition);
+            Queries.ShowInMain(app, view);
+            var pivot = ((AnalysisEditorWin)view.FindItem("Self")).Control.PivotGrid;
+            pivot.Fields.Single(f => f.FieldName == "IsActive").Area = PivotArea.RowArea;
+            pivot.RefreshData();
+            var table = Find<DataGridView>(pivot);
+            int row = Enumerable.Range(0, table.Rows.Count).Single(r => Equals(table[0, r].Value, false));
+            View shown = null;
+            Queries.WithPopup(app, popup => shown = popup.View, () => DoubleClick(table, 1, row));
+            var list = (ListView)shown;
+            Assert.Equal("Staff_ListView_DrillDown", list.Id);
+            Assert.Equal("Cid", ((Staff)list.CollectionSource.List.Cast<object>().Single()).UserName);
+            Assert.Contains(list.Model.Columns, c => c.PropertyName == "IsActive");
+        }
+    }
+}
