@@ -84,7 +84,9 @@ namespace Tests.LorveRelJobs
             app.CreateDetailView(os, definition);
             var member = DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(typeof(QueryDefinition)).FindMember("Results");
             var list = app.CreateListView("QueryDefinition_Results_ListView", new PropertyCollectionSource(os, typeof(QueryDefinition), definition, member), false);
-            return (Show(app, list), list);
+            var window = Show(app, list);
+            list.CreateControls();
+            return (window, list);
         }
 
         public static object Eval(string criteria) => new ExpressionEvaluator(CriteriaOperator.Parse(criteria)).Evaluate(new object());

@@ -133,5 +133,95 @@ namespace Tests.LorveRelJobs
             Assert.Equal("Cid", ((Staff)list.CollectionSource.List.Cast<object>().Single()).UserName);
             Assert.Contains(list.Model.Columns, c => c.PropertyName == "IsActive");
         }
+    
+        // J002-04: Run Query Result in a definition's results list calculates the selected results.
+        [Fact]
+        public void RunQueryResultCalculatesTheSelectedResults()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var (window, list) = Queries.ResultsOf(app, os, definition);
+            list.SetSelection(new[] { result });
+            var run = Queries.Action<SingleChoiceAction>(window, "actionRunQueryResult");
+            Assert.Equal("Users", run.Items.Single().Caption);
+            run.DoExecute(run.Items[0]);
+            Assert.Equal("3", result.Value);
+        }
+
+        // J002-17: in a result's detail view the run fills the Self editor's grid with the result's rows.
+        [Fact]
+        public void ResultViewEditorShowsTheResultsRows()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var field = os.CreateObject<QueryResultField>();
+            field.FieldName = "UserName";
+            result.QueryFields.Add(field);
+            var view = app.CreateDetailView(os, result);
+            var window = Queries.ShowInMain(app, view);
+            var run = Queries.Action<SingleChoiceAction>(window, "actionRunQueryResult");
+            run.DoExecute(run.Items.Single());
+            var grid = (DevExpress.XtraGrid.GridControl)((LorveRel.Module.Win.Editors.QueryResultViewPropertyEditor)view.FindItem("Self")).Control;
+            var rows = ((IList)grid.DataSource).Cast<DevExpress.Xpo.ViewRecord>().Select(r => r["UserName"]);
+            Assert.Equal(new[] { "Administrator", "Ann", "Bob" }, rows.OrderBy(n => n));
+        }
+
+        static ReportData StoredReport(IObjectSpace os, params DevExpress.XtraReports.UI.XRControl[] controls)
+        {
+            var report = new XafReport { ObjectSpace = os };
+            foreach (var control in controls) report.AddControl(control);
+            var data = os.CreateObject<ReportData>();
+            data.SaveReport(report);
+            os.CommitChanges();
+            return data;
+        }
+
+        // J002-05: the report designer of a stored report offers the two query controls in its toolbox.
+        [Fact]
+        public void ReportDesignerToolboxOffersTheQueryControls()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var data = StoredReport(os);
+            var window = Queries.Show(app, app.CreateListView(os, typeof(ReportData), true));
+            XRDesignForm designer = null;
+            var service = window.GetController<WinReportServiceController>();
+            service.DesignFormCreated += (s, e) => designer = e.DesignForm;
+            service.ShowDesigner(data);
+            var toolbox = (System.Drawing.Design.IToolboxService)((IServiceProvider)designer).GetService(typeof(System.Drawing.Design.IToolboxService));
+            Assert.Equal(new[] { "Query Result", "Query Pivot Grid" }, toolbox.GetToolboxItems("Analytics").Cast<System.Drawing.Design.ToolboxItem>().Select(i => i.DisplayName));
+            designer.Close();
+        }
+
+        // J002-06: Update Query Definitions refreshes each query control of the selected reports from
+        // its definition and saves the reports.
+        [Fact]
+        public void UpdateQueryDefinitionsRefreshesStoredReports()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var details = new QueryResultDetails();
+            details.PopulateDetails(definition, result);
+            var data = StoredReport(os, new XRQueryResult { QueryDetailsString = details.Save() },
+                new XRQueryPivotGrid { QueryOid = definition.GlobalID, QueryDataType = typeof(Staff) });
+            definition.AdditionalCriteria = "IsActive = false";
+            var layout = new PivotGridControl();
+            layout.Fields.Add("UserName", PivotArea.RowArea);
+            PivotGridSettingsHelper.SavePivotGridSettings(new DevExpress.ExpressApp.PivotGrid.Win.PivotGridControlSettingsStore(layout), definition);
+            os.CommitChanges();
+            var list = app.CreateListView(os, typeof(ReportData), true);
+            var window = Queries.Show(app, list);
+            list.SetSelection(new[] { data });
+            Queries.Action<SimpleAction>(window, "actionUpdateQueryDefinitions").DoExecute();
+            var report = app.CreateObjectSpace().GetObject(data).LoadReport(os);
+            var label = report.AllControls<XRQueryResult>().Single();
+            var loaded = new QueryResultDetails();
+            loaded.Load(label.QueryDetailsString);
+            Assert.Equal("(IsActive = false)", loaded.DefinitionCriteria);
+            Assert.Equal("(IsActive = false)", report.AllControls<XRQueryPivotGrid>().Single().QueryCriteria);
+        }
     }
 }

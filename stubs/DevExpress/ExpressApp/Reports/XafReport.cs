@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.Base.General;
+using DevExpress.Persistent.BaseImpl;
 using DevExpress.Xpo;
 using DevExpress.XtraReports.UI;
 
@@ -25,7 +26,7 @@ namespace DevExpress.Persistent.Base.General
     }
 }
 
-namespace DevExpress.Persistent.BaseImpl
+namespace DevExpress.ExpressApp.Reports
 {
     public class ReportData : BaseObject, IReportData
     {
