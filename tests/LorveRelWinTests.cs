@@ -223,5 +223,100 @@ namespace Tests.LorveRelJobs
             Assert.Equal("(IsActive = false)", loaded.DefinitionCriteria);
             Assert.Equal("(IsActive = false)", report.AllControls<XRQueryPivotGrid>().Single().QueryCriteria);
         }
+    
+        static QueryResultDetails Details(QueryDefinition definition, QueryResult result)
+        {
+            var details = new QueryResultDetails();
+            details.PopulateDetails(definition, result);
+            return details;
+        }
+
+        static ListView MainList(XafApplication app) => (ListView)app.MainWindow.View;
+
+        // J002-07 (J002-18 from the preview): a report label computes its query value when printed; a
+        // double-click on it in the preview lists the rows behind it.
+        [Fact]
+        public void QueryResultLabelPrintsItsValueAndDrillsDown()
+        {
+            var app = Queries.App();
+            app.ShowMainWindow();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var label = new XRQueryResult { QueryDetailsString = Details(definition, result).Save(), AdditionalCriteria = "UserName <> 'Ann'" };
+            var report = new XafReport { ObjectSpace = os };
+            report.AddControl(label);
+            Drive(form =>
+            {
+                var shown = Find<Label>(form);
+                if (form.Text != "Preview" || shown == null || shown.Text != "2") return;
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown, new object[] { EventArgs.Empty });
+                form.Close();
+            }, report.ShowPreviewDialog);
+            Assert.Equal("2", label.Text);
+            Assert.Equal("Staff_ListView_DrillDown", MainList(app).Id);
+            Assert.Equal(2, MainList(app).CollectionSource.GetCount());
+        }
+
+        // J002-08: a report pivot takes its definition's criteria and layout, and prints the rows that
+        // also fit its additional criteria.
+        [Fact]
+        public void QueryPivotGridPrintsTheDefinitionsRows()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, _) = Queries.Define(os);
+            var layout = new PivotGridControl();
+            layout.Fields.Add("UserName", PivotArea.RowArea);
+            PivotGridSettingsHelper.SavePivotGridSettings(new DevExpress.ExpressApp.PivotGrid.Win.PivotGridControlSettingsStore(layout), definition);
+            os.CommitChanges();
+            var grid = new XRQueryPivotGrid { QueryOid = definition.GlobalID, QueryDataType = typeof(Staff), AdditionalCriteria = "UserName <> 'Ann'" };
+            new XafReport { ObjectSpace = os }.AddControl(grid);
+            grid.UpdateQueryDefinitionInfo(os);
+            grid.Report.CreateDocument();
+            Assert.Equal("Users", grid.QueryDetails);
+            Assert.Equal(PivotArea.RowArea, grid.Fields.Single().Area);
+            Assert.Equal(new[] { "Administrator", "Bob" }, ((IList)grid.DataSource).Cast<Staff>().Select(u => u.UserName).OrderBy(n => n));
+        }
+
+        class Context : System.ComponentModel.ITypeDescriptorContext
+        {
+            public object Instance { get; set; }
+            public System.ComponentModel.IContainer Container => null;
+            public System.ComponentModel.PropertyDescriptor PropertyDescriptor => null;
+            public void OnComponentChanged() { }
+            public bool OnComponentChanging() => true;
+            public object GetService(Type serviceType) => null;
+        }
+
+        // J002-09: the filter editor of a query control edits its additional criteria in a popup.
+        [Fact]
+        public void FilterEditorEditsTheAdditionalCriteria()
+        {
+            var app = Queries.App();
+            var label = new XRQueryResult { QueryDataType = typeof(Staff) };
+            new XafReport { ObjectSpace = app.CreateObjectSpace(), DataType = typeof(Staff) }.AddControl(label);
+            object value = null;
+            Drive(form =>
+            {
+                var editor = Find<DevExpress.XtraFilterEditor.FilterEditorControl>(form);
+                if (editor == null || !form.Visible) return;
+                Assert.Equal("IsActive = true", editor.FilterString);
+                editor.FilterString = "UserName = 'Ann'";
+                Find<Button>(form, "").PerformClick();
+            }, () => value = new XRQueryFilterEditor().EditValue(new Context { Instance = label }, null, "IsActive = true"));
+            Assert.Equal("UserName = 'Ann'", value);
+        }
+
+        // J002-18: the drill-down helper lists a value's rows (with extra criteria) in the main window.
+        [Fact]
+        public void DrillDownHelperListsTheRows()
+        {
+            var app = Queries.App();
+            app.ShowMainWindow();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            ShowDrillDownViewHelper.ShowView(Details(definition, result), "UserName <> 'Bob'");
+            Assert.Equal(new[] { "Administrator", "Ann" }, MainList(app).CollectionSource.List.Cast<Staff>().Select(u => u.UserName).OrderBy(n => n));
+        }
     }
 }
