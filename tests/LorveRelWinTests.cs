@@ -22,6 +22,7 @@ using LorveRel.Module.Controllers;
 using LorveRel.Module.Utils;
 using LorveRel.Module.Win;
 using LorveRel.Module.Win.Controls;
+using LorveRel.Module.Win.Controllers;
 using LorveRel.Module.Win.Controls.Parameters;
 using LorveRel.Module.Win.Helpers;
 using LorveRel.Module.Win.Reporting;
@@ -317,6 +318,207 @@ namespace Tests.LorveRelJobs
             var (definition, result) = Queries.Define(os);
             ShowDrillDownViewHelper.ShowView(Details(definition, result), "UserName <> 'Bob'");
             Assert.Equal(new[] { "Administrator", "Ann" }, MainList(app).CollectionSource.List.Cast<Staff>().Select(u => u.UserName).OrderBy(n => n));
+        }
+    
+        static System.Collections.Generic.IEnumerable<Control> All(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        // J002-10: opening a report shows its preview with the query values calculated; the designer
+        // is off for update-only reports.
+        [Fact]
+        public void OpeningAReportShowsItsCalculatedPreview()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var report = Report(os, definition, result);
+            var locked = os.CreateObject<SpreadsheetReport>();
+            locked.Name = "Locked";
+            locked.UpdateOnly = true;
+            os.CommitChanges();
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(SpreadsheetReport), true);
+            var window = Queries.ShowInMain(app, list);
+            var designer = Queries.Action<SimpleAction>(window, "actionShowReportDesigner");
+            list.SetSelection(new[] { list.ObjectSpace.GetObject(locked) });
+            Assert.False(designer.Enabled);
+            list.SetSelection(new[] { list.ObjectSpace.GetObject(report) });
+            Assert.True(designer.Enabled);
+            object shown = null;
+            Drive(form =>
+            {
+                if (!(form is SpreadsheetPrintPreviewForm) || !form.Visible) return;
+                shown = Find<DataGridView>(Find<SpreadsheetControl>(form))[1, 0].Value;
+                form.Close();
+            }, () => window.GetController<ListViewProcessCurrentObjectController>().ProcessCurrentObjectAction.DoExecute());
+            Assert.Equal("3", shown);
+        }
+
+        // J002-11: New opens the designer on the new report; a cell given a definition's result gets
+        // its QUERYRESULT formula, Update calculates it and Save stores the workbook.
+        [Fact]
+        public void DesignerWritesQueryFormulasAndSavesTheWorkbook()
+        {
+            var app = Queries.App();
+            var (definition, result) = Queries.Define(app.CreateObjectSpace());
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(SpreadsheetReport), true);
+            var window = Queries.ShowInMain(app, list);
+            Queries.WithPopup(app, popup =>
+            {
+                ((SpreadsheetReport)popup.View.CurrentObject).Name = "New";
+                popup.GetController<DialogController>().AcceptAction.DoExecute();
+            }, () => window.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null));
+            var designer = Application.OpenForms.OfType<SpreadsheetReportDesigner>().Single();
+            try
+            {
+                Assert.Equal("New", designer.ReportObject.Name);
+                var sheet = Find<SpreadsheetControl>(designer);
+                var grid = Find<DataGridView>(sheet);
+                grid.CurrentCell = grid[1, 2];
+                Find<DevExpress.XtraEditors.LookUpEdit>(designer, "cmbDefinition").EditValue = definition.GlobalID;
+                Find<DevExpress.XtraEditors.LookUpEdit>(designer, "cmbResult").EditValue = result.GlobalID;
+                Assert.StartsWith("=QUERYRESULT(", sheet.ActiveWorksheet[2, 1].Formula);
+                Find<Button>(designer, "btnUpdateParameters").PerformClick();
+                Assert.Equal(3.0, sheet.ActiveWorksheet[2, 1].Value);
+                designer.Ribbon.Items.OfType<BarButtonItem>().Single(b => b.Name == "btnSave").PerformClick();
+            }
+            finally { designer.Close(); }
+            var stored = new Workbook();
+            stored.LoadDocument(app.CreateObjectSpace().FindObject<SpreadsheetReport>(new BinaryOperator("Name", "New")).Data, DocumentFormat.Xlsx);
+            Assert.Equal(QueryResultFunction.CreateResultString(Details(definition, result)), stored.Worksheets[0][2, 1].Formula);
+        }
+
+        // J002-12: export never overwrites a file; import adds a report under an unused name with its
+        // parameters and workbook.
+        [Fact]
+        public void ReportsExportAndImportAsRepsFiles()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var report = Report(os, definition, result);
+            var parameter = os.CreateObject<SpreadsheetReportParameter>();
+            parameter.Name = "user";
+            parameter.ParameterType = SpreadsheetReportParameter.SpreadsheetReportParameterType.Other;
+            parameter.ObjectType = typeof(Staff);
+            parameter.SpreadsheetReport = report;
+            os.CommitChanges();
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                SpreadsheetReportImportExportHelper.ExportReport(Path.Combine(folder, "Monthly.reps"), report);
+                SpreadsheetReportImportExportHelper.ExportReport(Path.Combine(folder, "Monthly.reps"), report);
+                Assert.True(File.Exists(Path.Combine(folder, "Monthly (2).reps")));
+                var imported = SpreadsheetReportImportExportHelper.ImportReport(Path.Combine(folder, "Monthly.reps"), app.CreateObjectSpace());
+                Assert.Equal("Monthly (2)", imported.Name);
+                Assert.Equal(report.Data, imported.Data);
+                var copy = imported.Parameters.Single();
+                Assert.Equal(new object[] { "user", typeof(Staff) }, new object[] { copy.Name, copy.ObjectType });
+            }
+            finally { Directory.Delete(folder, true); }
+        }
+
+        // J002-13: Copy Report asks a name until an unused one is given, then stores the copy.
+        [Fact]
+        public void CopyReportAsksForAnUnusedName()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var report = Report(os, definition, result);
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(SpreadsheetReport), true);
+            var window = Queries.Show(app, list);
+            list.SetSelection(new[] { list.ObjectSpace.GetObject(report) });
+            var answers = new System.Collections.Generic.Queue<string>(new[] { "Monthly", "Copy" });
+            var prompts = new System.Collections.Generic.List<string>();
+            Drive(form =>
+            {
+                var text = Find<TextBox>(form);
+                if (text == null || !form.Visible || form.Tag != null || !form.Text.Contains("the new report")) return;
+                form.Tag = prompts.Count;
+                prompts.Add(form.Text);
+                text.Text = answers.Dequeue();
+                ((Button)form.AcceptButton).PerformClick();
+            }, () => Queries.Action<SimpleAction>(window, "actionCopySpreadsheetReport").DoExecute());
+            Assert.Equal(2, prompts.Count);
+            Assert.StartsWith("A report with that name already exists", prompts[1]);
+            Assert.Equal(report.Data, app.CreateObjectSpace().FindObject<SpreadsheetReport>(new BinaryOperator("Name", "Copy")).Data);
+        }
+
+        // J002-14 (S002-01): the parameters panel has an editor for each parameter type and stores the
+        // entered values by name for CustomParameter('name').
+        [Fact]
+        public void ParametersPanelStoresTheEnteredValues()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var report = os.CreateObject<SpreadsheetReport>();
+            foreach (var type in Enum.GetValues(typeof(SpreadsheetReportParameter.SpreadsheetReportParameterType)).Cast<SpreadsheetReportParameter.SpreadsheetReportParameterType>())
+            {
+                var parameter = os.CreateObject<SpreadsheetReportParameter>();
+                parameter.Name = type.ToString();
+                parameter.ParameterType = type;
+                parameter.CustomValues = "North;South";
+                parameter.ObjectType = typeof(Staff);
+                parameter.DisplayMember = parameter.ValueMember = "UserName";
+                parameter.SpreadsheetReport = report;
+            }
+            var panel = new SpreadsheetReportParametersPanel();
+            panel.SetReport(report);
+            var editors = All(panel).ToList();
+            editors.OfType<DevExpress.XtraEditors.TextEdit>().Single(e => e.GetType() == typeof(DevExpress.XtraEditors.TextEdit)).Text = "Ann";
+            editors.OfType<DevExpress.XtraEditors.LookUpEdit>().Single().EditValue = "Bob";
+            var combos = editors.OfType<DevExpress.XtraEditors.ComboBoxEdit>().ToList();
+            Assert.Equal(new object[] { "North", "South" }, combos.Single(c => c.Properties.Items.Contains("North")).Properties.Items);
+            combos.Single(c => c.Properties.Items.Contains("North")).EditValue = "South";
+            panel.UpdateParameters();
+            var values = CustomCriteriaParametersHelper.Instance;
+            Assert.Equal(new object[] { "Ann", "Bob", "South", false }, new[] { values["String"], values["Other"], values["PredefinedList"], values["Boolean"] });
+            var (definition, result) = Queries.Define(os, "UserName = CustomParameter('Other')");
+            result.CalculateResult(definition);
+            Assert.Equal("1", result.Value);
+        }
+
+        // J002-15: a comparison's view shows each query's picked results with their values side by side.
+        [Fact]
+        public void ComparisonViewShowsBothQueriesResults()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (active, activeCount) = Queries.Define(os);
+            var (all, allCount) = Queries.Define(os, null);
+            var comparison = os.CreateObject<QueryComparison>();
+            comparison.QueryOne = active;
+            comparison.QueryTwo = all;
+            comparison.QueryOneResults.Add(activeCount);
+            comparison.QueryTwoResults.Add(allCount);
+            var view = app.CreateDetailView(os, comparison);
+            Queries.ShowInMain(app, view);
+            var grid = Find<DataGridView>((Control)((DevExpress.ExpressApp.Editors.PropertyEditor)view.FindItem("Self")).Control);
+            Assert.Equal(new object[] { "Count", "3", "Count", "4" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+        }
+
+        // J002-19: a definition exported to an .oqd file is listed as existing and merged by GlobalID on
+        // import, with no second copy.
+        [Fact]
+        public void QueryDefinitionsExportAndMergeOnImport()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, _) = Queries.Define(os);
+            var file = Path.GetTempFileName();
+            try
+            {
+                Assert.True(QueryDefinitionImportExportHelper.ExportQueryDefinition(definition, app, file));
+                definition.Name = "Renamed";
+                os.CommitChanges();
+                Assert.Contains(QueryDefinitionImportExportHelper.ImportItemsAlreadyExist(file, app), line => line.Contains("Renamed"));
+                Assert.True(QueryDefinitionImportExportHelper.ImportQueryDefinitions(file, app));
+                var stored = app.CreateObjectSpace().GetObjects<QueryDefinition>().Single();
+                Assert.Equal("Users", stored.Name);
+                Assert.Equal("IsActive = true", stored.AdditionalCriteria);
+            }
+            finally { File.Delete(file); }
         }
     }
 }

@@ -26,9 +26,10 @@ namespace DevExpress.ExpressApp
 
         public virtual void ExtendModelInterfaces(ModelInterfaceExtenders extenders) { }
 
-        /// <summary>The persistent classes of the module's assembly.</summary>
+        /// <summary>The business classes of the module's assembly: its persistent classes and its public non-persistent ones.</summary>
         protected virtual IEnumerable<Type> GetDeclaredExportedTypes() =>
-            GetType().Assembly.GetTypes().Where(XPClassInfo.IsPersistentType);
+            GetType().Assembly.GetTypes().Where(t => XPClassInfo.IsPersistentType(t)
+                || t.IsPublic && !t.IsAbstract && XPClassInfo.IsPersistentTypeOrBase(t) && t.IsDefined(typeof(DevExpress.Xpo.NonPersistentAttribute), false));
 
         public IEnumerable<Type> GetExportedTypes() => GetDeclaredExportedTypes().Concat(AdditionalExportedTypes).Distinct();
 
