@@ -520,5 +520,20 @@ namespace Tests.LorveRelJobs
             }
             finally { File.Delete(file); }
         }
+    
+        // J002-16: the definitions list shows its grid inside the query parameters control, whose dates
+        // are the shared report dates.
+        [Fact]
+        public void DefinitionsListShowsTheQueryParameters()
+        {
+            var app = Queries.App();
+            Queries.Define(app.CreateObjectSpace());
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(QueryDefinition), true);
+            Queries.ShowInMain(app, list);
+            var control = Assert.IsType<QueryParametersControl>(list.Control);
+            Assert.Equal(1, Find<DataGridView>(control).Rows.Count);
+            Find<DevExpress.XtraEditors.DateEdit>(control, "StartDate").EditValue = new DateTime(2022, 2, 1);
+            Assert.Equal(new DateTime(2022, 2, 1), CustomCriteriaParametersHelper.Instance.StartDate);
+        }
     }
 }

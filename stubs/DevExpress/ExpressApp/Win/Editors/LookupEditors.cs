@@ -12,9 +12,22 @@ namespace DevExpress.ExpressApp.Win.Editors
 
     public class GridListEditor : ListEditor, ILookupListEditor
     {
+        Control grid;
+
         public GridListEditor(IModelListView model) : base(model) { }
         public bool ProcessSelectedItemBySingleClick { get; set; }
-        protected virtual object CreateControlsCore() => null;
+        protected virtual object CreateControlsCore() => grid;
+
+        /// <summary>A list view's control: its grid, or what the grid editor its model names makes of it.</summary>
+        internal static Control CreateControls(ListView view, Control grid)
+        {
+            var type = view.Model?.EditorType;
+            if (type == null || !typeof(GridListEditor).IsAssignableFrom(type)) return grid;
+            var editor = (GridListEditor)System.Activator.CreateInstance(type, view.Model);
+            editor.grid = grid;
+            view.Editor = editor;
+            return (Control)(editor.Control = editor.CreateControlsCore());
+        }
     }
 
     /// <summary>The drop-down of a lookup (a list view to pick from), or a popup hosting a control with buttons for its actions.</summary>

@@ -59,7 +59,7 @@ namespace DevExpress.ExpressApp.Win.Templates
         {
             switch (view)
             {
-                case ListView list: return new ListViewGrid(list, OpenCurrentObject);
+                case ListView list: return GridListEditor.CreateControls(list, new ListViewGrid(list, OpenCurrentObject));
                 case DetailView detail: return new ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit, detail);
                 default: return new Label { Text = view.Caption, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
             }
