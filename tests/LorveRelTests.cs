@@ -272,6 +272,11 @@ namespace Tests.LorveRelJobs
             Assert.Equal(3, ((System.Collections.IList)analysis.Control.PivotGrid.DataSource).Count);
             view.CurrentObject = all;
             Assert.Equal(4, ((System.Collections.IList)analysis.Control.PivotGrid.DataSource).Count);
+            var created = os.CreateObject<QueryDefinition>();
+            view.CurrentObject = created;
+            created.DataType = typeof(Staff);
+            var table = (System.Windows.Forms.DataGridView)analysis.Control.PivotGrid.Controls[0];
+            Assert.Equal("4", System.Convert.ToString(table[0, 0].Value));
         }
 
         // J013-12: the categories action filters the root definitions list by category.

@@ -38,6 +38,18 @@ namespace DevExpress.ExpressApp.PivotChart
 
         protected override object GetControlValueCore() => PropertyValue;
 
+        /// <summary>A change of the shown analysis object's type, dimensions or filter binds it again.</summary>
+        protected override void OnCurrentObjectChanged()
+        {
+            if (info != null) info.InfoChanged -= InfoChanged;
+            info = AnalysisInfo;
+            if (info != null) info.InfoChanged += InfoChanged;
+            base.OnCurrentObjectChanged();
+        }
+
+        IAnalysisInfo info;
+        void InfoChanged(object sender, AnalysisInfoChangedEventEventArgs e) { if (Control != null) BindData(); }
+
         public void BindData()
         {
             var info = AnalysisInfo;

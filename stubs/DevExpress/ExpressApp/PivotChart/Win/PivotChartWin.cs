@@ -3,6 +3,7 @@
 // filter area), and the helper that stores a pivot grid's layout in the analysis object.
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.ExpressApp.Model;
 using DevExpress.ExpressApp.PivotGrid.Win;
@@ -45,8 +46,11 @@ namespace DevExpress.ExpressApp.PivotChart.Win
             var grid = Control.PivotGrid;
             var layout = AnalysisInfo?.PivotGridSettingsContent;
             if (dataSource != null && layout != null) grid.Fields.Restore(new MemoryStream(layout));
-            else if (dataSource != null && grid.Fields.Count == 0)
+            else if (dataSource != null && !grid.Fields.Select(f => f.FieldName).SequenceEqual(AnalysisInfo.DimensionProperties))
+            {
+                grid.Fields.Clear();
                 foreach (var property in AnalysisInfo.DimensionProperties) grid.Fields.Add(property, PivotArea.FilterArea);
+            }
             grid.DataSource = dataSource;
         }
     }

@@ -94,10 +94,12 @@ namespace DevExpress.ExpressApp.Win.Editors
                 editors.Add((member, () => check.Checked = Value(member) as bool? ?? false, null));
                 return check;
             }
-            if (type.IsEnum || (MemberValues.IsReference(type) && objectSpace != null))
+            if (type.IsEnum || type == typeof(Type) || (MemberValues.IsReference(type) && objectSpace != null))
             {
                 var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-                var values = type.IsEnum ? Enum.GetValues(type).Cast<object>() : objectSpace.CreateCollection(type).Cast<object>();
+                var values = type.IsEnum ? Enum.GetValues(type).Cast<object>()
+                    : type == typeof(Type) ? XafTypesInfo.Instance.PersistentTypes.Select(t => t.Type).OrderBy(t => t.FullName).Cast<object>()
+                    : objectSpace.CreateCollection(type).Cast<object>();
                 if (nullable) combo.Items.Add(new Choice(null));
                 foreach (var value in values) combo.Items.Add(new Choice(value));
                 combo.SelectionChangeCommitted += (s, e) => SetValue(member, (combo.SelectedItem as Choice)?.Value);
