@@ -387,8 +387,8 @@ namespace Tests.LorveRelJobs
             Assert.Equal(QueryResultFunction.CreateResultString(Details(definition, result)), stored.Worksheets[0][2, 1].Formula);
         }
 
-        // J002-12: export never overwrites a file; import adds a report under an unused name with its
-        // parameters and workbook.
+        // J002-12: export never overwrites a file; the import action adds a report under an unused name
+        // with its parameters and workbook, and selects it.
         [Fact]
         public void ReportsExportAndImportAsRepsFiles()
         {
@@ -409,7 +409,10 @@ namespace Tests.LorveRelJobs
                 SpreadsheetReportImportExportHelper.ExportReport(Path.Combine(folder, "Monthly.reps"), report);
                 SpreadsheetReportImportExportHelper.ExportReport(Path.Combine(folder, "Monthly.reps"), report);
                 Assert.True(File.Exists(Path.Combine(folder, "Monthly (2).reps")));
-                var imported = SpreadsheetReportImportExportHelper.ImportReport(Path.Combine(folder, "Monthly.reps"), app.CreateObjectSpace());
+                var list = app.CreateListView(app.CreateObjectSpace(), typeof(SpreadsheetReport), true);
+                var action = Queries.Action<SingleChoiceAction>(Queries.Show(app, list), "actionImportExportSpreadsheetReport");
+                OpenFile(Path.Combine(folder, "Monthly.reps"), () => action.DoExecute(action.Items.Find("IMPORT")));
+                var imported = (SpreadsheetReport)list.CurrentObject;
                 Assert.Equal("Monthly (2)", imported.Name);
                 Assert.Equal(report.Data, imported.Data);
                 var copy = imported.Parameters.Single();
@@ -498,29 +501,56 @@ namespace Tests.LorveRelJobs
             Assert.Equal(new object[] { "Count", "3", "Count", "4" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
         }
 
-        // J002-19: a definition exported to an .oqd file is listed as existing and merged by GlobalID on
-        // import, with no second copy.
-        [Fact]
-        public void QueryDefinitionsExportAndMergeOnImport()
+        /// <summary>The program's application answering its questions with a given button.</summary>
+        class AnsweringApplication : ProgramApplication
         {
-            var app = Queries.App();
+            public DialogResult Answer;
+            public override DialogResult GetUserChoice(string message, MessageBoxButtons buttons)
+            {
+                base.GetUserChoice(message, buttons);
+                return Answer;
+            }
+        }
+
+        /// <summary>Picks a file in the open-file dialog that the call shows.</summary>
+        static void OpenFile(string path, Action call) => Drive(form =>
+        {
+            if (form.Text != "Open" || !form.Visible || form.Tag != null) return;
+            form.Tag = path;
+            form.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            form.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+        }, call);
+
+        // J002-19: a definition exported to an .oqd file is imported through the action: existing items
+        // are listed in a Yes/No question; No imports nothing, Yes merges by GlobalID with no second copy.
+        [Fact]
+        public void QueryDefinitionsImportMergesAfterTheQuestion()
+        {
+            var app = new AnsweringApplication();
+            app.LogOnAs();
             var os = app.CreateObjectSpace();
             var (definition, _) = Queries.Define(os);
-            var file = Path.GetTempFileName();
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".oqd");
             try
             {
                 Assert.True(QueryDefinitionImportExportHelper.ExportQueryDefinition(definition, app, file));
                 definition.Name = "Renamed";
                 os.CommitChanges();
-                Assert.Contains(QueryDefinitionImportExportHelper.ImportItemsAlreadyExist(file, app), line => line.Contains("Renamed"));
-                Assert.True(QueryDefinitionImportExportHelper.ImportQueryDefinitions(file, app));
+                var list = app.CreateListView(app.CreateObjectSpace(), typeof(QueryDefinition), true);
+                var import = Queries.Action<SingleChoiceAction>(Queries.Show(app, list), "actionImportExportQueryDefinitions");
+                app.Answer = DialogResult.No;
+                OpenFile(file, () => import.DoExecute(import.Items.Find("IMPORT")));
+                Assert.Contains("Renamed", app.Messages.Single());
+                Assert.Equal("Renamed", app.CreateObjectSpace().GetObjects<QueryDefinition>().Single().Name);
+                app.Answer = DialogResult.Yes;
+                OpenFile(file, () => import.DoExecute(import.Items.Find("IMPORT")));
+                Assert.Equal("Import Completed Successfully.", app.Messages.Last());
                 var stored = app.CreateObjectSpace().GetObjects<QueryDefinition>().Single();
-                Assert.Equal("Users", stored.Name);
-                Assert.Equal("IsActive = true", stored.AdditionalCriteria);
+                Assert.Equal(new[] { "Users", "IsActive = true" }, new[] { stored.Name, stored.AdditionalCriteria });
             }
             finally { File.Delete(file); }
         }
-    
+
         // J002-16: the definitions list shows its grid inside the query parameters control, whose dates
         // are the shared report dates.
         [Fact]
