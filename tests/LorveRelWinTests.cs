@@ -565,5 +565,49 @@ namespace Tests.LorveRelJobs
             Find<DevExpress.XtraEditors.DateEdit>(control, "StartDate").EditValue = new DateTime(2022, 2, 1);
             Assert.Equal(new DateTime(2022, 2, 1), CustomCriteriaParametersHelper.Instance.StartDate);
         }
+    
+        class EditorService : System.Windows.Forms.Design.IWindowsFormsEditorService, IServiceProvider
+        {
+            public object GetService(Type serviceType) => this;
+            public void CloseDropDown() { }
+            public void DropDownControl(Control control) { }
+            public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
+        }
+
+        // J002-07, J002-08 (their editors): the query pickers set a report control's query from the chosen
+        // definition and result.
+        [Fact]
+        public void QueryPickersSetTheReportControlsQuery()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            result.DisplayFormat = "n0";
+            os.CommitChanges();
+            var label = new XRQueryResult();
+            var grid = new XRQueryPivotGrid();
+            var report = new XafReport { ObjectSpace = os };
+            report.AddControl(label);
+            report.AddControl(grid);
+            Action<Form> pick = form =>
+            {
+                if (!form.Visible || form.Tag != null) return;
+                var lists = All(form).OfType<ListControl>().ToList();
+                if (lists.Count == 0) return;
+                form.Tag = 1;
+                foreach (var list in lists) list.SelectedIndex = 0;
+                All(form).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            };
+            object value = null;
+            Drive(pick, () => value = new XRQueryResultEditor().EditValue(new Context { Instance = label }, new EditorService(), null));
+            Assert.Equal("Users - Count", value);
+            Assert.Equal(typeof(Staff), label.QueryDataType);
+            report.CreateDocument();
+            Assert.Equal("3", label.Text);
+            Assert.Equal("n0", label.QueryDetailsString.Split(',')[8].Trim('"'));
+            Drive(pick, () => value = new XRQueryPivotGridEditor().EditValue(new Context { Instance = grid }, new EditorService(), null));
+            Assert.Equal("Users", value);
+            Assert.Equal(definition.GlobalID, grid.QueryOid);
+        }
     }
 }

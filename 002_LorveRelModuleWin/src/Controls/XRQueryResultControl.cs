@@ -40,6 +40,7 @@ namespace LorveRel.Module.Win.Controls
                 if (SelectedQueryDefinition != null)
                     cmbResult.Items.AddRange(SelectedQueryDefinition.Results.OrderBy(x => x.Name).ToArray());
             };
+            cmbResult.SelectedIndexChanged += (s, e) => txtFormat.Text = SelectedQueryResult == null ? null : SelectedQueryResult.DisplayFormat;
         }
 
         public QueryDefinition SelectedQueryDefinition
