@@ -240,9 +240,11 @@ namespace Tests.LorveRelJobs
             a.SpreadsheetReport = report;
             var b = os.CreateObject<SpreadsheetReportParameter>();
             b.SpreadsheetReport = report;
+            report.IncreaseVersionNumber();
             os.CommitChanges();
             Assert.NotEqual(Guid.Empty, report.ReportID);
             Assert.Equal(new[] { 20, 30 }, new[] { a.SortOrder, b.SortOrder });
+            Assert.Equal(System.Windows.Forms.Application.ProductVersion, report.VersionNumber);
         }
 
         // J013-10: the comparison tool opens a comparison of two queries in a popup.

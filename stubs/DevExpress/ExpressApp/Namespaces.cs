@@ -4,3 +4,5 @@ namespace DevExpress.ExpressApp.Core { internal static class NamespaceMarker { }
 namespace DevExpress.Data.PivotGrid { internal static class NamespaceMarker { } }
 namespace DevExpress.PivotGrid { internal static class NamespaceMarker { } }
 namespace DevExpress.ExpressApp.Win.Layout { internal static class NamespaceMarker { } }
+namespace DevExpress.ExpressApp.Analysis { internal static class NamespaceMarker { } }
+namespace DevExpress.ExpressApp.Localization { internal static class NamespaceMarker { } }
