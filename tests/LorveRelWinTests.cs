@@ -324,7 +324,7 @@ namespace Tests.LorveRelJobs
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         // J002-10: opening a report shows its preview with the query values calculated; the designer
-        // is off for update-only reports.
+        // is off for update-only reports; Edit edits the report in its own object space.
         [Fact]
         public void OpeningAReportShowsItsCalculatedPreview()
         {
@@ -351,6 +351,13 @@ namespace Tests.LorveRelJobs
                 form.Close();
             }, () => window.GetController<ListViewProcessCurrentObjectController>().ProcessCurrentObjectAction.DoExecute());
             Assert.Equal("3", shown);
+            Queries.WithPopup(app, popup =>
+            {
+                Assert.NotSame(list.ObjectSpace, popup.View.ObjectSpace);
+                ((SpreadsheetReport)popup.View.CurrentObject).Description = "Edited";
+                popup.GetController<DialogController>().AcceptAction.DoExecute();
+            }, () => Queries.Action<PopupWindowShowAction>(window, "actionSpreadsheetReportEdit").DoExecute());
+            Assert.Equal("Edited", ((SpreadsheetReport)list.CurrentObject).Description);
         }
 
         // J002-11: New opens the designer on the new report; a cell given a definition's result gets
