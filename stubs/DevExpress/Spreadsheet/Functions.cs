@@ -23,8 +23,6 @@ namespace DevExpress.Spreadsheet.Functions
         public object Value { get; }
         public static implicit operator ParameterValue(string value) => new ParameterValue(value);
         public static implicit operator ParameterValue(double value) => new ParameterValue(value);
-        public static implicit operator ParameterValue(DateTime value) => new ParameterValue(value);
-        public override string ToString() => Convert.ToString(Value, CultureInfo.CurrentCulture);
     }
 
     public class EvaluationContext

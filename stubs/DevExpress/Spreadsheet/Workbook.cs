@@ -32,7 +32,7 @@ namespace DevExpress.Spreadsheet
     }
 
     /// <summary>A rectangle of cells, by rows.</summary>
-    public class CellRange : IEnumerable<Cell>
+    public class CellRange
     {
         readonly Worksheet sheet;
         readonly int top, left;
@@ -42,8 +42,6 @@ namespace DevExpress.Spreadsheet
         public int RowCount { get; }
         public int ColumnCount { get; }
         public Cell this[int index] => sheet[top + index / ColumnCount, left + index % ColumnCount];
-        public IEnumerator<Cell> GetEnumerator() => Enumerable.Range(0, RowCount * ColumnCount).Select(i => this[i]).GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public class LineCollection

@@ -15,7 +15,6 @@ namespace DevExpress.Xpo
         readonly Dictionary<string, object> values;
         internal ViewRecord(Dictionary<string, object> values) { this.values = values; }
         public object this[string name] => values[name];
-        public object this[int index] => values.Values.ElementAt(index);
     }
 
     public class XPView : IList, ITypedList, IDisposable

@@ -17,7 +17,7 @@ namespace DevExpress.XtraEditors
             Controls.Add(buttons);
             Properties.Buttons.Added += button =>
             {
-                var view = new Button { Text = button.Kind == ButtonPredefines.Ellipsis ? "..." : "v", Width = 24, Height = 20, Margin = Padding.Empty };
+                var view = new Button { Text = "...", Width = 24, Height = 20, Margin = Padding.Empty };
                 view.Click += (s, e) => PerformClick(button);
                 buttons.Controls.Add(view);
             };

@@ -13,7 +13,7 @@ using DevExpress.Persistent.Base;
 
 namespace DevExpress.XtraPivotGrid
 {
-    public enum PivotArea { RowArea, ColumnArea, FilterArea, DataArea }
+    public enum PivotArea { RowArea, ColumnArea, FilterArea }
     public enum PivotGridScrolling { CellsArea, Control }
 
     public class PivotGridField

@@ -10,7 +10,7 @@ using DevExpress.XtraSpreadsheet.Menu;
 
 namespace DevExpress.XtraSpreadsheet
 {
-    public enum SpreadsheetMenuType { Cell, Row, Column }
+    public enum SpreadsheetMenuType { Cell }
 
     public class PopupMenuShowingEventArgs : EventArgs
     {

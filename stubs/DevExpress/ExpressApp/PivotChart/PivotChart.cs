@@ -62,8 +62,7 @@ namespace DevExpress.ExpressApp.PivotChart
         }
 
         public void UnbindData() => SetDataSource(null);
-        public bool IsDataBound { get; private set; }
-        protected virtual void SetDataSource(object dataSource) { IsDataBound = dataSource != null; }
+        protected virtual void SetDataSource(object dataSource) { }
     }
 
     public class AnalysisDataBindController : ViewController

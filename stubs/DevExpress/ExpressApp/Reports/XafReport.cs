@@ -32,8 +32,6 @@ namespace DevExpress.ExpressApp.Reports
     {
         public ReportData(Session session) : base(session) { }
 
-        public string ReportName { get => GetPropertyValue<string>("ReportName"); set => SetPropertyValue("ReportName", value); }
-
         [Size(SizeAttribute.Unlimited)]
         public string DataTypeName { get => GetPropertyValue<string>("DataTypeName"); set => SetPropertyValue("DataTypeName", value); }
 

@@ -18,11 +18,10 @@ namespace DevExpress.Persistent.Base
 
     public interface IAnalysisInfo
     {
-        Type DataType { get; set; }
-        string Criteria { get; set; }
+        Type DataType { get; }
+        string Criteria { get; }
         IList<string> DimensionProperties { get; }
         byte[] PivotGridSettingsContent { get; set; }
-        byte[] ChartSettingsContent { get; set; }
         event EventHandler<AnalysisInfoChangedEventEventArgs> InfoChanged;
     }
 

@@ -42,7 +42,6 @@ namespace DevExpress.ExpressApp.PivotChart.Win
 
         protected override void SetDataSource(object dataSource)
         {
-            base.SetDataSource(dataSource);
             var grid = Control.PivotGrid;
             var layout = AnalysisInfo?.PivotGridSettingsContent;
             if (dataSource != null && layout != null) grid.Fields.Restore(new MemoryStream(layout));
