@@ -361,7 +361,8 @@ namespace Tests.LorveRelJobs
         }
 
         // J002-11: New opens the designer on the new report; a cell given a definition's result gets
-        // its QUERYRESULT formula, Update calculates it and Save stores the workbook.
+        // its QUERYRESULT formula, Update calculates it, Update Queries takes the definition's new
+        // criteria, the parameters are edited in their own view, and Save stores the workbook.
         [Fact]
         public void DesignerWritesQueryFormulasAndSavesTheWorkbook()
         {
@@ -386,12 +387,27 @@ namespace Tests.LorveRelJobs
                 Assert.StartsWith("=QUERYRESULT(", sheet.ActiveWorksheet[2, 1].Formula);
                 Find<Button>(designer, "btnUpdateParameters").PerformClick();
                 Assert.Equal(3.0, sheet.ActiveWorksheet[2, 1].Value);
+                designer.ObjectSpace.GetObject(definition).AdditionalCriteria = "UserName = 'Ann'";
+                designer.Ribbon.Items.OfType<BarButtonItem>().Single(b => b.Name == "btnUpdateQueries").PerformClick();
+                Assert.Contains("UserName = 'Ann'", sheet.ActiveWorksheet[2, 1].Formula);
+                var parameters = Find<DevExpress.XtraEditors.ButtonEdit>(designer, "btnManageParameters");
+                Queries.WithPopup(app, popup =>
+                {
+                    Assert.Equal("SpreadsheetReport_DetailView_ParameterEditing", popup.View.Id);
+                    var parameter = popup.View.ObjectSpace.CreateObject<SpreadsheetReportParameter>();
+                    parameter.Name = "user";
+                    parameter.SpreadsheetReport = (SpreadsheetReport)popup.View.CurrentObject;
+                    popup.GetController<DialogController>().AcceptAction.DoExecute();
+                }, () => parameters.PerformClick(parameters.Properties.Buttons[0]));
+                Assert.Equal("1 Parameters", parameters.Text);
                 designer.Ribbon.Items.OfType<BarButtonItem>().Single(b => b.Name == "btnSave").PerformClick();
             }
             finally { designer.Close(); }
+            var saved = app.CreateObjectSpace().FindObject<SpreadsheetReport>(new BinaryOperator("Name", "New"));
             var stored = new Workbook();
-            stored.LoadDocument(app.CreateObjectSpace().FindObject<SpreadsheetReport>(new BinaryOperator("Name", "New")).Data, DocumentFormat.Xlsx);
-            Assert.Equal(QueryResultFunction.CreateResultString(Details(definition, result)), stored.Worksheets[0][2, 1].Formula);
+            stored.LoadDocument(saved.Data, DocumentFormat.Xlsx);
+            Assert.Contains("UserName = 'Ann'", stored.Worksheets[0][2, 1].Formula);
+            Assert.Equal("user", saved.Parameters.Single().Name);
         }
 
         // J002-12: export never overwrites a file; the import action adds a report under an unused name
