@@ -361,7 +361,7 @@ namespace Tests.LorveRelJobs
         }
 
         // J002-11: New opens the designer on the new report; a cell given a definition's result gets
-        // its QUERYRESULT formula, Update calculates it, Update Queries takes the definition's new
+        // its QUERYRESULT formula, Update calculates it, Save As writes the values, Update Queries takes the definition's new
         // criteria, the parameters are edited in their own view, and Save stores the workbook.
         [Fact]
         public void DesignerWritesQueryFormulasAndSavesTheWorkbook()
@@ -387,6 +387,12 @@ namespace Tests.LorveRelJobs
                 Assert.StartsWith("=QUERYRESULT(", sheet.ActiveWorksheet[2, 1].Formula);
                 Find<Button>(designer, "btnUpdateParameters").PerformClick();
                 Assert.Equal(3.0, sheet.ActiveWorksheet[2, 1].Value);
+                var copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+                OpenFile(copy, () => designer.Ribbon.Items.OfType<BarButtonItem>().Single(b => b.Name == "btnSaveAs").PerformClick(), "Save As", "Save");
+                var values = new Workbook();
+                values.LoadDocument(copy);
+                File.Delete(copy);
+                Assert.Equal(new object[] { false, 3.0 }, new[] { values.Worksheets[0][2, 1].HasFormula, values.Worksheets[0][2, 1].Value });
                 designer.ObjectSpace.GetObject(definition).AdditionalCriteria = "UserName = 'Ann'";
                 designer.Ribbon.Items.OfType<BarButtonItem>().Single(b => b.Name == "btnUpdateQueries").PerformClick();
                 Assert.Contains("UserName = 'Ann'", sheet.ActiveWorksheet[2, 1].Formula);
@@ -535,13 +541,13 @@ namespace Tests.LorveRelJobs
             }
         }
 
-        /// <summary>Picks a file in the open-file dialog that the call shows.</summary>
-        static void OpenFile(string path, Action call) => Drive(form =>
+        /// <summary>Picks a file in the open-file (or save-file) dialog that the call shows.</summary>
+        static void OpenFile(string path, Action call, string title = "Open", string button = "Open") => Drive(form =>
         {
-            if (form.Text != "Open" || !form.Visible || form.Tag != null) return;
+            if (form.Text != title || !form.Visible || form.Tag != null) return;
             form.Tag = path;
             form.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-            form.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+            form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
         }, call);
 
         // J002-19: a definition exported to an .oqd file is imported through the action: existing items
