@@ -361,7 +361,7 @@ namespace Tests.LorveRelJobs
         }
 
         // J002-11: New opens the designer on the new report; a cell given a definition's result gets
-        // its QUERYRESULT formula, Update calculates it, Save As writes the values, Update Queries takes the definition's new
+        // its QUERYRESULT formula, View Results lists its rows, Update calculates it, Save As writes the values, Update Queries takes the definition's new
         // criteria, the parameters are edited in their own view, and Save stores the workbook.
         [Fact]
         public void DesignerWritesQueryFormulasAndSavesTheWorkbook()
@@ -385,6 +385,13 @@ namespace Tests.LorveRelJobs
                 Find<DevExpress.XtraEditors.LookUpEdit>(designer, "cmbDefinition").EditValue = definition.GlobalID;
                 Find<DevExpress.XtraEditors.LookUpEdit>(designer, "cmbResult").EditValue = result.GlobalID;
                 Assert.StartsWith("=QUERYRESULT(", sheet.ActiveWorksheet[2, 1].Formula);
+                ContextMenuStrip menu = null;
+                sheet.PopupMenuShowing += (s, e) => menu = e.Menu;
+                typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(1, 2, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)) });
+                menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "View Results").PerformClick();
+                menu.Close();
+                Assert.Equal(3, MainList(app).CollectionSource.GetCount());
                 Find<Button>(designer, "btnUpdateParameters").PerformClick();
                 Assert.Equal(3.0, sheet.ActiveWorksheet[2, 1].Value);
                 var copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
