@@ -229,11 +229,13 @@ namespace Tests.LorveRelJobs
             Assert.Equal(typeof(Staff), app.CreateObjectSpace().GetObject(filter).TargetObjectType);
         }
 
-        // J013-09: a report gets its id on saving; its parameters are ordered in steps of ten.
+        // J013-09: a report gets its id on saving and its version; its parameters are ordered in steps of
+        // ten, and one of type Other needs its binding details.
         [Fact]
         public void SpreadsheetReportGetsIdAndOrderedParameters()
         {
-            var os = Queries.App().CreateObjectSpace();
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
             var report = os.CreateObject<SpreadsheetReport>();
             report.Name = "Monthly";
             var a = os.CreateObject<SpreadsheetReportParameter>();
@@ -245,6 +247,13 @@ namespace Tests.LorveRelJobs
             Assert.NotEqual(Guid.Empty, report.ReportID);
             Assert.Equal(new[] { 20, 30 }, new[] { a.SortOrder, b.SortOrder });
             Assert.Equal(System.Windows.Forms.Application.ProductVersion, report.VersionNumber);
+            var unbound = os.CreateObject<SpreadsheetReportParameter>();
+            unbound.Name = "staff";
+            unbound.ParameterType = SpreadsheetReportParameter.SpreadsheetReportParameterType.Other;
+            unbound.SpreadsheetReport = report;
+            Queries.Show(app, app.CreateDetailView(os, report));
+            var error = Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => os.CommitChanges());
+            Assert.Contains("binding details", error.Message);
         }
 
         // J013-10: the comparison tool opens a comparison of two queries in a popup.
