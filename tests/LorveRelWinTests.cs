@@ -73,8 +73,8 @@ namespace Tests.LorveRelJobs
             return report;
         }
 
-        // J002-01: the application's module brings the query module and the analysis modules, and the
-        // main window lists the query and report screens.
+        // J002-01: the application's module brings the query module and the analysis modules; the main
+        // window lists the query and report screens, and a new query over the users there counts them.
         [Fact]
         public void ModuleJoinsTheQueryAndAnalysisModules()
         {
@@ -83,8 +83,17 @@ namespace Tests.LorveRelJobs
             Assert.Contains(typeof(LorveRelWindowsFormsModule), modules);
             Assert.Contains(typeof(LorveRel.Module.LorveRelModule), modules);
             Assert.Contains(typeof(PivotChartWindowsFormsModule), modules);
-            Assert.Contains(typeof(QueryDefinition), app.NavigationTypes);
-            Assert.Contains(typeof(SpreadsheetReport), app.NavigationTypes);
+            app.ShowMainWindow();
+            var navigation = app.MainWindow.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+            Assert.Contains(navigation.Items, i => Equals(i.Data, typeof(SpreadsheetReport)));
+            navigation.DoExecute(navigation.Items.Single(i => Equals(i.Data, typeof(QueryDefinition))));
+            app.MainWindow.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null);
+            var view = (DetailView)app.MainWindow.View;
+            var type = Find<ComboBox>((Control)view.Control, "DataType");
+            type.SelectedItem = type.Items.Cast<object>().Single(i => i.ToString() == typeof(Staff).FullName);
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(type, new object[] { EventArgs.Empty });
+            var table = Find<DataGridView>(((AnalysisEditorWin)view.FindItem("Self")).Control.PivotGrid);
+            Assert.Equal("4", Convert.ToString(table[0, 0].Value));
         }
     
         // J002-02: the pivot designer's layout is saved into the definition; the Show flags are mirrored.
