@@ -1,4 +1,5 @@
-// Stand-in for the framework: a text editor with a button beside it, holding only what the program calls.
+// Stand-in for the framework: a text editor with buttons beside it, holding only what the program calls.
+using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 
@@ -6,23 +7,39 @@ namespace DevExpress.XtraEditors
 {
     public class ButtonEdit : TextEdit
     {
-        public ButtonEdit()
+        readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false };
+
+        public ButtonEdit() : this(new RepositoryItemButtonEdit()) { }
+
+        protected ButtonEdit(RepositoryItemButtonEdit properties)
         {
-            var button = new Button { Text = "...", Dock = DockStyle.Right, Width = 24 };
-            button.Click += (s, e) => PerformClick();
-            Controls.Add(button);
+            Properties = properties;
+            Controls.Add(buttons);
+            Properties.Buttons.Added += button =>
+            {
+                var view = new Button { Text = "...", Width = 24, Height = 20, Margin = Padding.Empty };
+                view.Click += (s, e) => PerformClick(button);
+                buttons.Controls.Add(view);
+            };
         }
 
+        public new RepositoryItemButtonEdit Properties { get; }
         public event ButtonPressedEventHandler ButtonClick;
 
-        /// <summary>Clicks the editor's button.</summary>
-        public void PerformClick() => ButtonClick?.Invoke(this, new ButtonPressedEventArgs());
+        /// <summary>Clicks one of the editor's buttons.</summary>
+        public void PerformClick(EditorButton button) => ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
     }
-}
 
-namespace DevExpress.XtraEditors.Controls
-{
-    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+    public class EditorButtonCollection : List<EditorButton>
+    {
+        internal event System.Action<EditorButton> Added;
+        public new void Add(EditorButton button) { base.Add(button); Added?.Invoke(button); }
+    }
 
-    public class ButtonPressedEventArgs : System.EventArgs { }
+    public class RepositoryItemButtonEdit : Repository.RepositoryItemTextEdit
+    {
+        public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
+        public TextEditStyles TextEditStyle { get; set; }
+        public string NullText { get; set; }
+    }
 }
