@@ -3,6 +3,7 @@ using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Win;
 using DALMERO.Module.Models.Staffing;
+using LorveRel.Module.CriteriaFunctions;
 using MilaRix;
 using MilaRix.Utils;
 using OmegaConfigurationServerUtils.Interfaces;
@@ -38,6 +39,7 @@ namespace DALMERO.Win
             Modules.Add(new OmegaSecurity.Win.OmegaSecurityWin());
             Modules.Add(new OmegaLicensing.OmegaLicensingModule());
             Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
+            Modules.Add(new LorveRel.Module.Win.LorveRelWindowsFormsModule());
             Modules.Add(new OmegaScheduler.OmegaSchedulerModule());
             Modules.Add(new OmegaDrawing.OmegaDrawingModule());
             Modules.Add(new OmegaWIAWebcam.OmegaWIAWebcamModule());
@@ -62,6 +64,11 @@ namespace DALMERO.Win
         public void Prepare()
         {
             AppHelper.Application = this;
+            CustomCriteriaFunction.Register(typeof(StartDateCriteriaFunction));
+            CustomCriteriaFunction.Register(typeof(EndDateCriteriaFunction));
+            CustomCriteriaFunction.Register(typeof(BlackoutDateCriteriaFunction));
+            CustomCriteriaFunction.Register(typeof(CustomParameterFunction));
+            CustomCriteriaFunction.Register(typeof(IifNullCriteriaFunction));
             AppHelper.ConfigurationManager = new ConfigManager();
             Setup();
             using (IObjectSpace space = ObjectSpaceProvider.CreateUpdatingObjectSpace(true))

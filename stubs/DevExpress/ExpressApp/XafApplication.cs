@@ -100,6 +100,9 @@ namespace DevExpress.ExpressApp
             foreach (var module in Modules) module.ExtendModelInterfaces(extenders);
             Model = (IModelApplication)ModelApplicationBase.CreateApplicationModel(extenders, BusinessTypes);
             foreach (var module in Modules) ModelXmlReader.ReadModuleDifferences((ModelApplicationBase)Model, module);
+            foreach (var editor in Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetTypes()))
+                foreach (var registration in editor.GetCustomAttributes(typeof(Editors.PropertyEditorAttribute), false).Cast<Editors.PropertyEditorAttribute>().Where(r => r.IsDefaultEditor))
+                    ((ModelApplicationBase)Model).DefaultPropertyEditors[registration.PropertyType] = editor;
             var types = Modules.SelectMany(m => m.ControllerTypes).Concat(typeof(XafApplication).Assembly.GetTypes()
                 .Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && t.IsPublic && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null))
                 .Where(t => !typeof(SystemModule.DialogController).IsAssignableFrom(t)).Distinct().ToList();
