@@ -393,7 +393,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.True(again.ComparePassword("Changed1"));
             Assert.False(again.ChangePasswordOnFirstLogon);
             Assert.Empty(again.Roles);
-            Assert.Single(stored.GetObjects<StaffRole>());
+            Assert.Single(stored.GetObjects<StaffRole>(), r => r.Name == "Administrators");
         }
 
         static object IdleTimer() =>

@@ -7,7 +7,6 @@ using DevExpress.ExpressApp.Updating;
 using DevExpress.Data.Filtering;
 using DALMERO.Module.Models.Activities;
 using DALMERO.Module.Models.CheckLists;
-using DALMERO.Module.Models.Goals;
 using DALMERO.Module.Models.Staffing;
 using MilaRix.Interfaces.UpdateScripting;
 using DALMERO.Module.Models.Stays;
@@ -19,11 +18,7 @@ using DALMERO.Module.Models.Options;
 using DALMERO.Module.Models;
 using DevExpress.Persistent.Validation;
 using MilaRix;
-using DALMERO.Module.Models.ProgramRequests;
-using MilaRix.Models.Options;
-using DALMERO.Module.Models.Security;
 using MilaRix.Interfaces;
-using DALMERO.Module.Models.General;
 
 
 namespace DALMERO.Module {

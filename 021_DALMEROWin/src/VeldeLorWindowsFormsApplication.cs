@@ -45,6 +45,7 @@ namespace DALMERO.Win
             Modules.Add(new OmegaWIAWebcam.OmegaWIAWebcamModule());
             Modules.Add(new LandaTec.Module.LandaTecModule());
             Modules.Add(new DorriTia.DorriTiaModule());
+            Modules.Add(new DALMERO.Module.VeldeLorModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
                 new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));
             LoggedOn += (sender, e) =>

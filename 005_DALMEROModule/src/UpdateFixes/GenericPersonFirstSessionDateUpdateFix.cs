@@ -2,7 +2,6 @@ using MilaRix.Interfaces.UpdateScripting;
 using DevExpress.Xpo;
 using DevExpress.ExpressApp.Updating;
 using DALMERO.Module.Models.Generic;
-using DALMERO.Module.Models.Household;
 
 namespace DALMERO.Module.UpdateFixes
 {

@@ -2,8 +2,6 @@ using MilaRix.Interfaces.UpdateScripting;
 using DevExpress.Xpo;
 using DevExpress.ExpressApp.Updating;
 using DALMERO.Module.Models.Generic;
-using DALMERO.Module.Models.Household;
-using DALMERO.Module.Models.Folders;
 
 namespace DALMERO.Module.UpdateFixes
 {

@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using System.Security.Cryptography;
 using DALMERO.Module.Models.Staffing;
-using DALMERO.Module.Models.Security;
 using DALMERO.Module.Models.Activities;
 using MilaRix.Interfaces.UpdateScripting;
 using MilaRix;
@@ -99,10 +98,10 @@ namespace DALMERO.Module.Updates
             {
                 // No existence check is made, so running this twice adds a second XPObjectType row
                 // with the same TypeName.
-                session.ExecuteNonQuery("insert into XPObjectType (TypeName, AssemblyName) values ('WS.Module.Models.Staffing.StaffRole', 'VeldeLor.Module')");
+                session.ExecuteNonQuery("insert into XPObjectType (TypeName, AssemblyName) values ('DALMERO.Module.Models.Staffing.StaffRole', 'DALMERO.Module')");
                 // This has no WHERE clause, so every SecuritySystemRole row becomes a StaffRole,
                 // whatever type it had before.
-                session.ExecuteNonQuery("update SecuritySystemRole set ObjectType = (select oid from XPObjectType where TypeName = 'WS.Module.Models.Staffing.StaffRole')");
+                session.ExecuteNonQuery("update SecuritySystemRole set ObjectType = (select oid from XPObjectType where TypeName = 'DALMERO.Module.Models.Staffing.StaffRole')");
                 return null;
             }
             catch (Exception e)

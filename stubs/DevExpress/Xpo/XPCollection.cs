@@ -76,13 +76,16 @@ namespace DevExpress.Xpo
 
         protected void Invalidate() { items = null; }
 
+        /// <summary>What was added to a collection that does not load; its criteria, sorting and top apply to these.</summary>
+        readonly List<object> added = new List<object>();
+
         protected List<object> Items
         {
             get
             {
                 if (items == null)
                 {
-                    var source = LoadingEnabled ? LoadSource() : Enumerable.Empty<object>();
+                    var source = LoadingEnabled ? LoadSource() : added.ToList();
                     if (!ReferenceEquals(criteria, null))
                     {
                         var evaluator = new ExpressionEvaluator(criteria);
@@ -133,6 +136,7 @@ namespace DevExpress.Xpo
             if (!Items.Contains(newObject))
             {
                 Items.Add(newObject);
+                if (!LoadingEnabled) added.Add(newObject);
                 RaiseChanged(XPCollectionChangedType.AfterAdd, newObject);
             }
             return Items.IndexOf(newObject);
@@ -141,6 +145,7 @@ namespace DevExpress.Xpo
         public virtual bool BaseRemove(object theObject)
         {
             if (!Items.Remove(theObject)) return false;
+            added.Remove(theObject);
             RaiseChanged(XPCollectionChangedType.AfterRemove, theObject);
             return true;
         }

@@ -45,7 +45,8 @@ namespace DevExpress.Xpo
             get
             {
                 if (rows != null) return rows;
-                var objects = Session.GetObjects(ObjectType, Criteria, false).Cast<object>().ToList();
+                // A view reads the store, so objects not yet committed are not in it.
+                var objects = Session.GetObjects(ObjectType, Criteria, false).Where(o => !Session.IsNewObject(o)).Cast<object>().ToList();
                 object Value(KeyValuePair<string, CriteriaOperator> p, IEnumerable<object> set) => new ExpressionEvaluator(p.Value).Evaluate(set.ToList());
                 if (groups.Count > 0)
                     rows = objects.GroupBy(o => string.Join("\u0001", properties.Where(p => groups.Contains(p.Key)).Select(p => new ExpressionEvaluator(p.Value).Evaluate(o))))

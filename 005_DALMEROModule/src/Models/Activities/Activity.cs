@@ -287,7 +287,7 @@ namespace DALMERO.Module.Models.Activities {
             int mins = DateTime.Now.Minute;
             if (mins >= 15)
             {
-                StartOn = StartOn.AddMinutes(30 - mins);
+                StartOn = StartOn.AddMinutes((mins <= 30 ? 30 : 60) - mins);
             } else
             {
                 StartOn = StartOn.AddMinutes(mins * -1);

@@ -20,14 +20,9 @@ using DevExpress.Persistent.Validation;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Helpers;
 
-using DALMERO.Module.Lookups.Clients;
-using DALMERO.Module.Models.AreasOfInterest;
 using DALMERO.Module.Models.Clients;
 using DALMERO.Module.Models.Generic;
-using DALMERO.Module.Models.Resources;
 using DALMERO.Module.Models.Staffing;
-using DALMERO.Module.Models.Stakeholders;
-using DALMERO.Module.Utility;
 using DALMERO.Module.Models.IntermediateObjects;
 using DevExpress.Persistent.BaseImpl;
 using LandaTec.Module.Interfaces;
@@ -439,7 +434,7 @@ namespace DALMERO.Module.Models.Activities
                         string.Format("{0}: ",CaptionHelper.GetFullMemberCaption(typeInfo, "NoShow")) : null;
             // Argument order differs from placeholder order: {3} is the no-show prefix, {0} the
             // type, {2} the room, {1} the client names.
-            returnString = string.Format("{3} {0} {2} - {1}", SessionType, clientName, Room, noShow);
+            returnString = string.Format("{3}{0} {2} - {1}", SessionType, clientName, Room, noShow);
 
             return returnString;
         }

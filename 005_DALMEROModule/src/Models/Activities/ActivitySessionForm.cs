@@ -6,12 +6,9 @@ using DevExpress.Persistent.Validation;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Helpers;
 
-using DALMERO.Module.Lookups.Clients;
 using DALMERO.Module.Models.Clients;
 using DALMERO.Module.Models.Generic;
-using DALMERO.Module.Models.Resources;
 using DALMERO.Module.Models.Staffing;
-using DALMERO.Module.Models.Stakeholders;
 using DALMERO.Module.Models.IntermediateObjects;
 using DevExpress.Persistent.BaseImpl;
 using LandaTec.Module.Models.ResponseSets;

@@ -1,5 +1,6 @@
 using System;
 using DevExpress.Xpo;
+using DevExpress.Xpo.Helpers;
 using DevExpress.ExpressApp;  
 using DevExpress.Xpo.DB;  
 using DevExpress.Data.Filtering;  

@@ -1,4 +1,5 @@
 using DevExpress.Xpo;
+using DevExpress.Xpo.Helpers;
 using DevExpress.ExpressApp;  
 using DevExpress.Xpo.DB;  
 using DevExpress.Data.Filtering;  

@@ -9,7 +9,6 @@ namespace DALMERO.Module.Models.Activities {
 	using DevExpress.Xpo.DB;
 	using DevExpress.Persistent.BaseImpl;
 	using DevExpress.ExpressApp.Model;
-	using MilaRix.Types;
 
 	/// <summary>
 	/// Name is indexed for lookups but is neither required nor unique; several types may share one

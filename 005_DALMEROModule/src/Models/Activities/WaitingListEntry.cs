@@ -14,7 +14,6 @@ namespace DALMERO.Module.Models.Activities {
 	using DALMERO.Module.Models.Staffing;
 	using DALMERO.Module.Models.Generic;
 	using DALMERO.Module.Models.Calls;
-	using MilaRix.Types;
 
 	[ImageName("WaitingList")]
 	public class WaitingListEntry : BaseObject {

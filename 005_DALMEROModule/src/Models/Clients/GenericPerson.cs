@@ -10,7 +10,6 @@ using DALMERO.Module.Models.Incidents;
 using DALMERO.Module.Models.LegalServices;
 using DALMERO.Module.Models.Stays;
 using DALMERO.Module.Models.Enumerations;
-using DALMERO.Module.Models.Assessment;
 using DALMERO.Module.Models.Options;
 using DALMERO.Module.Models.Staffing;
 using DALMERO.Module.Models.Calls;
@@ -39,7 +38,6 @@ using MilaRix.Attributes;
 using System.Drawing;
 using DALMERO.Module.Models.HUDObjects;
 using OmegaFramework.Module.Attributes;
-using DALMERO.Module.Models.Scatter;
 
 namespace DALMERO.Module.Models.Clients {
 

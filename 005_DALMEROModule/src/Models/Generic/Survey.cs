@@ -4,17 +4,14 @@ using DALMERO.Module.Models.Clients;
 using DevExpress.Xpo;
 using DevExpress.ExpressApp.DC;
 using DevExpress.Data.Filtering;
-using LandaTec.Module.Models.GenericFieldSets;
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.Validation;
 using DevExpress.Persistent.BaseImpl;
 using LandaTec.Module.Models.ResponseSets;
 using LandaTec.Module.Models.FieldSets;
-using DALMERO.Module.Models.Common;
 using LandaTec.Module.Interfaces;
 using DALMERO.Module.Models.Activities;
 using DALMERO.Module.Models.IntermediateObjects;
-using DALMERO.Module.Models.Reporting;
 using MilaRix.Models;
 using DALMERO.Module.Models.LegalServices;
 

@@ -15,24 +15,14 @@ namespace DALMERO.Module.Models.Generic {
     using DevExpress.ExpressApp;
     using DevExpress.ExpressApp.ConditionalAppearance;
     using DevExpress.ExpressApp.Editors;
-    using DevExpress.ExpressApp.Filtering;
-    using DevExpress.ExpressApp.Layout;
     using DevExpress.ExpressApp.Model.NodeGenerators;
-    using DevExpress.ExpressApp.PivotGrid;
-    using DevExpress.Persistent.AuditTrail;
-    using DevExpress.Persistent.AuditTrail.Services;
     using DevExpress.Persistent.Base.Diagnostics;
     using DevExpress.Persistent.Base.ReportsV2;
-    using DevExpress.ExpressApp.Scheduler;
     // ReSharper disable once RedundantUsingDirective
     using DevExpress.ExpressApp.Utils;
 
     using OmegaFramework.Module;
-    using OmegaFramework.Module.Models.Calendar;
-    using OmegaFramework.Module.Models.Hud;
     using DALMERO.Module.Models.IntermediateObjects;
-    using DALMERO.Module.Models.Other;
-    using DALMERO.Module.Models.Projects;
 
     #endregion
     /// <summary>

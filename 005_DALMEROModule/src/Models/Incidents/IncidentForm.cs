@@ -9,7 +9,6 @@ using DevExpress.Persistent.BaseImpl;
 using DevExpress.Persistent.Validation;
 
 using DALMERO.Module.Models.Clients;
-using DALMERO.Module.Models.Talks;
 using DALMERO.Module.Models.Generic;
 using DALMERO.Module.Models.IntermediateObjects;
 

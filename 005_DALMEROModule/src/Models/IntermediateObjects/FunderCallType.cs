@@ -12,7 +12,6 @@ using DALMERO.Module.Models.Generic;
 using DALMERO.Module.Models.Clients;
 using DALMERO.Module.Models.Activities;
 using DALMERO.Module.Models.Calls;
-using DALMERO.Module.Models.Talks;
 
 namespace DALMERO.Module.Models.IntermediateObjects
 {

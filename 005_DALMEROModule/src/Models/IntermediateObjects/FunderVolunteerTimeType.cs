@@ -11,7 +11,6 @@ using DALMERO.Module.Models.Staffing;
 using DALMERO.Module.Models.Generic;
 using DALMERO.Module.Models.Clients;
 using DALMERO.Module.Models.Activities;
-using DALMERO.Module.Models.Talks;
 
 namespace DALMERO.Module.Models.IntermediateObjects
 {

@@ -1,7 +1,6 @@
 using DevExpress.Xpo;
 using DevExpress.Persistent.Validation;
 using MilaRix;
-using MilaRix.Logging;
 using DALMERO.Module.Models.Generic;
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;

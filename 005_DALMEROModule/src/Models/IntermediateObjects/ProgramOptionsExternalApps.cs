@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using DevExpress.Data.Filtering;

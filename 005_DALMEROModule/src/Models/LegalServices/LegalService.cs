@@ -1,7 +1,6 @@
 using System;
 using DevExpress.Xpo;
 using MilaRix;
-using MilaRix.Logging;
 using DevExpress.ExpressApp;
 using DevExpress.Xpo.DB;
 using DevExpress.ExpressApp.Xpo;
@@ -10,12 +9,9 @@ using DevExpress.ExpressApp.Model;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.Persistent.Base;
 using OmegaSecurity;
-using OmegaSecurity.Security;
 using DALMERO.Module.Models.Generic;
 using DALMERO.Module.Models.Clients;
 using DALMERO.Module.Models.Staffing;
-using OmegaFramework.Module.BusinessObjects.Faceted;
-using OmegaFramework.Module.BusinessObjects;
 using DevExpress.ExpressApp.I18n;
 using DevExpress.ExpressApp.Localization;
 

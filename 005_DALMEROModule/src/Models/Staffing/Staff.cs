@@ -1,6 +1,14 @@
 using System.ComponentModel;
 using DevExpress.Xpo;
+using DevExpress.Xpo.Helpers;
+using MilaRix.Utils;
 using OmegaSecurity.Models;
+using DALMERO.Module.Models.Activities;
+using DALMERO.Module.Models.Clients;
+using DALMERO.Module.Models.Incidents;
+using DALMERO.Module.Models.IntermediateObjects;
+using DALMERO.Module.Models.LegalServices;
+using DALMERO.Module.Models.Stays;
 
 namespace DALMERO.Module.Models.Staffing
 {
@@ -32,6 +40,65 @@ namespace DALMERO.Module.Models.Staffing
         public object Id
         {
             get { return Oid; }
+        }
+
+        /// <summary>
+        /// The program a new call of this staff member is for.
+        /// </summary>
+        public ProgramType ProgramType
+        {
+            get { return GetPropertyValue<ProgramType>("ProgramType"); }
+            set { SetPropertyValue<ProgramType>("ProgramType", value); }
+        }
+
+        /// <summary>
+        /// True when the activity overlaps another activity of this staff member.
+        /// </summary>
+        public bool CheckForConflict(Activity activity)
+        {
+            if (ConflictChecker.AllowConflicts) { return false; }
+            XPCollection<Activity> activities = new XPCollection<Activity>(Session, false);
+            foreach (ActivitySession_Staff link in ActivityLinks) { activities.Add(link.ActivitySession); }
+            return ConflictChecker.CheckForConflict(activity, activities, typeof(Activity));
+        }
+
+        [Association("ActivitySession_Staff-Staff", typeof(ActivitySession_Staff))]
+        protected XPCollection<ActivitySession_Staff> ActivityLinks { get { return GetCollection<ActivitySession_Staff>("ActivityLinks"); } }
+
+        [ManyToManyAlias("CategoryLinks", "ActivitySessionTypeCategory")]
+        public XPManyToManyAliasList<ActivitySessionTypeCategory> ActivitySessionTypeCategory
+        {
+            get { return (XPManyToManyAliasList<ActivitySessionTypeCategory>)GetList<ActivitySessionTypeCategory>("ActivitySessionTypeCategory"); }
+        }
+
+        [Association("Staff_ASCategory-Staff", typeof(Staff_ASCategory))]
+        protected XPCollection<Staff_ASCategory> CategoryLinks { get { return GetCollection<Staff_ASCategory>("CategoryLinks"); } }
+
+        [Association("StaffProgramTypes-Staff", typeof(StaffProgramTypes))]
+        protected XPCollection<StaffProgramTypes> ProgramTypeLinks { get { return GetCollection<StaffProgramTypes>("ProgramTypeLinks"); } }
+
+        [Association("Staff-GenericPerson", typeof(GenericPerson))]
+        public XPCollection<GenericPerson> Clients
+        {
+            get { return GetCollection<GenericPerson>("Clients"); }
+        }
+
+        [Association("Staff-Stay", typeof(Stay))]
+        public XPCollection<Stay> Stays
+        {
+            get { return GetCollection<Stay>("Stays"); }
+        }
+
+        [Association("Incident-Staff", typeof(Incident))]
+        public XPCollection<Incident> Incidents
+        {
+            get { return GetCollection<Incident>("Incidents"); }
+        }
+
+        [Association("LegalService-Staff", typeof(LegalService))]
+        public XPCollection<LegalService> LegalServices
+        {
+            get { return GetCollection<LegalService>("LegalServices"); }
         }
     }
 }

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using LandaTec.Module.Models.FieldSets;
 using LandaTec.Module.Models.ResponseSets;
 using MilaRix.Enumerations;
-using DALMERO.Module.Models.Folders;
 using DALMERO.Module.Models.Staffing;
 using DALMERO.Module.Models.Generic;
 using DevExpress.ExpressApp.Model;

@@ -12,7 +12,6 @@ using DALMERO.Module.Models.Generic;
 using DevExpress.ExpressApp.ConditionalAppearance;
 using DevExpress.Persistent.BaseImpl;
 using DALMERO.Module.Models.Staffing;
-using DALMERO.Module.Models.Folders;
 using MilaRix.Utils;
 using DevExpress.ExpressApp.Utils;
 using DevExpress.Data.Filtering;

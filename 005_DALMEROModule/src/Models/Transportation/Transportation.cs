@@ -7,7 +7,6 @@ using DevExpress.ExpressApp.ConditionalAppearance;
 using DALMERO.Module.Models.Generic;
 using DevExpress.Persistent.BaseImpl;
 using DALMERO.Module.Models.Staffing;
-using DALMERO.Module.Models.Folders;
 
 namespace DALMERO.Module.Models.Transportation 
 {

@@ -87,13 +87,40 @@ namespace DevExpress.ExpressApp.DC
                 int dot = name.IndexOf('.');
                 if (dot < 0) return Members.FirstOrDefault(m => m.Name == name);
                 var first = FindMember(name.Substring(0, dot));
-                return first?.MemberTypeInfo.FindMember(name.Substring(dot + 1));
+                var rest = first?.MemberTypeInfo.FindMember(name.Substring(dot + 1));
+                return rest == null ? null : new PathMemberInfo(this, name, first, rest);
             }
             public bool Implements<T>() => typeof(T).IsAssignableFrom(Type);
             public bool IsAssignableFrom(ITypeInfo typeInfo) => Type.IsAssignableFrom(typeInfo.Type);
             public T FindAttribute<T>() where T : Attribute => Type.GetCustomAttributes(typeof(T), true).OfType<T>().FirstOrDefault();
             public IEnumerable<ITypeInfo> Descendants => Instance.PersistentTypes.Where(t => t.Type != Type && Type.IsAssignableFrom(t.Type));
             public override string ToString() => FullName;
+        }
+
+        /// <summary>A member reached through a reference ("CheckList.Entries"): read and written from the path's start.</summary>
+        sealed class PathMemberInfo : IMemberInfo
+        {
+            readonly IMemberInfo first, rest;
+            public PathMemberInfo(ITypeInfo owner, string name, IMemberInfo first, IMemberInfo rest) { Owner = owner; Name = name; this.first = first; this.rest = rest; }
+            public string Name { get; }
+            public ITypeInfo Owner { get; }
+            public Type MemberType => rest.MemberType;
+            public ITypeInfo MemberTypeInfo => rest.MemberTypeInfo;
+            public bool IsProperty => true;
+            public bool IsPublic => rest.IsPublic;
+            public bool IsReadOnly => rest.IsReadOnly;
+            public bool IsPersistent => false;
+            public bool IsList => rest.IsList;
+            public bool IsReferenceToOwner => false;
+            public bool IsAssociation => false;
+            public bool IsAggregated => false;
+            public bool IsVisible => rest.IsVisible;
+            public ITypeInfo ListElementTypeInfo => rest.ListElementTypeInfo;
+            public Type ListElementType => rest.ListElementType;
+            public T FindAttribute<T>() where T : Attribute => rest.FindAttribute<T>();
+            public object GetValue(object obj) { var owner = first.GetValue(obj); return owner == null ? null : rest.GetValue(owner); }
+            public void SetValue(object obj, object value) { var owner = first.GetValue(obj); if (owner != null) rest.SetValue(owner, value); }
+            public override string ToString() => Name;
         }
 
         sealed class MemberInfo : IMemberInfo

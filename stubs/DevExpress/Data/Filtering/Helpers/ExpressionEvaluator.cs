@@ -46,7 +46,10 @@ namespace DevExpress.Data.Filtering.Helpers
             {
                 case null: return null;
                 case OperandValue value: return value.Value;
-                case OperandProperty property: return GetPath(obj, property.PropertyName);
+                case OperandProperty property:
+                    // An unset date (DateTime.MinValue) is stored, and so compared, as null.
+                    var member = GetPath(obj, property.PropertyName);
+                    return member is DateTime date && date == DateTime.MinValue ? null : member;
                 case BinaryOperator binary: return Compare(binary.OperatorType, Eval(binary.LeftOperand, obj), Eval(binary.RightOperand, obj));
                 case GroupOperator group:
                     bool and = group.OperatorType == GroupOperatorType.And;

@@ -75,7 +75,7 @@ namespace DevExpress.ExpressApp.Security.Strategy
 
         /// <summary>One item per persistent type, with the role's permission object for it where there is one.</summary>
         public IList<PermissionMatrix.TypePermissionMatrixItem> TypePermissionMatrix =>
-            XafTypesInfo.Instance.PersistentTypes.Select(t => new PermissionMatrix.TypePermissionMatrixItem(t.Type, TypePermissions.FirstOrDefault(p => p.TargetType == t.Type))).ToList();
+            XafTypesInfo.Instance.PersistentTypes.Select(t => new PermissionMatrix.TypePermissionMatrixItem(this, t.Type, TypePermissions.FirstOrDefault(p => p.TargetType == t.Type))).ToList();
     }
 
     public class SecuritySystemTypePermissionObject : BaseObject
@@ -136,16 +136,30 @@ namespace DevExpress.ExpressApp.Security.Strategy
 
 namespace DevExpress.ExpressApp.Security.Strategy.PermissionMatrix
 {
+    /// <summary>A type's rights in a role; setting a right gives the role a permission object for the type when it holds none.</summary>
     public class TypePermissionMatrixItem
     {
-        public TypePermissionMatrixItem(Type targetType, SecuritySystemTypePermissionObject source) { TargetType = targetType; Source = source; }
+        readonly SecuritySystemRole role;
+        public TypePermissionMatrixItem(SecuritySystemRole role, Type targetType, SecuritySystemTypePermissionObject source) { this.role = role; TargetType = targetType; Source = source; }
         public Type TargetType { get; }
-        public SecuritySystemTypePermissionObject Source { get; }
-        public bool AllowRead { get => Source?.AllowRead ?? false; set { if (Source != null) Source.AllowRead = value; } }
-        public bool AllowWrite { get => Source?.AllowWrite ?? false; set { if (Source != null) Source.AllowWrite = value; } }
-        public bool AllowCreate { get => Source?.AllowCreate ?? false; set { if (Source != null) Source.AllowCreate = value; } }
-        public bool AllowDelete { get => Source?.AllowDelete ?? false; set { if (Source != null) Source.AllowDelete = value; } }
-        public bool AllowNavigate { get => Source?.AllowNavigate ?? false; set { if (Source != null) Source.AllowNavigate = value; } }
+        public SecuritySystemTypePermissionObject Source { get; private set; }
+        SecuritySystemTypePermissionObject Target
+        {
+            get
+            {
+                if (Source == null || !role.TypePermissions.Contains(Source))
+                {
+                    Source = new SecuritySystemTypePermissionObject(role.Session) { TargetType = TargetType };
+                    role.TypePermissions.Add(Source);
+                }
+                return Source;
+            }
+        }
+        public bool AllowRead { get => Source?.AllowRead ?? false; set => Target.AllowRead = value; }
+        public bool AllowWrite { get => Source?.AllowWrite ?? false; set => Target.AllowWrite = value; }
+        public bool AllowCreate { get => Source?.AllowCreate ?? false; set => Target.AllowCreate = value; }
+        public bool AllowDelete { get => Source?.AllowDelete ?? false; set => Target.AllowDelete = value; }
+        public bool AllowNavigate { get => Source?.AllowNavigate ?? false; set => Target.AllowNavigate = value; }
         public IList<SecuritySystemObjectPermissionsObject> ObjectPermissions => Source?.ObjectPermissions.ToList() ?? new List<SecuritySystemObjectPermissionsObject>();
     }
 }

@@ -77,6 +77,28 @@ namespace DevExpress.ExpressApp.Win.Editors
             return control;
         }
 
+        /// <summary>The objects a lookup offers: its data source property's collection, or those that fit its data source criteria.</summary>
+        IEnumerable<object> LookupValues(IMemberInfo member, Type type)
+        {
+            var dataSource = member.FindAttribute<DevExpress.Persistent.Base.DataSourcePropertyAttribute>();
+            if (dataSource != null && EditedObject != null)
+            {
+                if (DevExpress.Persistent.Base.ReflectionHelper.GetMemberValue(EditedObject, dataSource.DataSourceProperty) is IEnumerable list) return list.Cast<object>().ToList();
+                if (dataSource.Mode == DevExpress.Persistent.Base.DataSourcePropertyIsNullMode.SelectNothing) return new object[0];
+            }
+            var all = objectSpace.CreateCollection(type).Cast<object>();
+            var criteria = member.FindAttribute<DevExpress.Persistent.Base.DataSourceCriteriaAttribute>();
+            if (criteria == null || EditedObject == null) return all;
+            var parameters = new List<object>();
+            var text = System.Text.RegularExpressions.Regex.Replace(criteria.DataSourceCriteria, @"'@This\.([\w.]+)'", m =>
+            {
+                parameters.Add(DevExpress.Persistent.Base.ReflectionHelper.GetMemberValue(EditedObject, m.Groups[1].Value));
+                return "?";
+            });
+            var evaluator = new DevExpress.Data.Filtering.Helpers.ExpressionEvaluator(DevExpress.Data.Filtering.CriteriaOperator.Parse(text, parameters.ToArray()));
+            return all.Where(evaluator.Fit).ToList();
+        }
+
         Control CreateEditor(IMemberInfo member, bool allowEdit)
         {
             var type = Nullable.GetUnderlyingType(member.MemberType) ?? member.MemberType;
@@ -97,14 +119,15 @@ namespace DevExpress.ExpressApp.Win.Editors
             if (type.IsEnum || type == typeof(Type) || (MemberValues.IsReference(type) && objectSpace != null))
             {
                 var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-                var values = type.IsEnum ? Enum.GetValues(type).Cast<object>()
-                    : type == typeof(Type) ? XafTypesInfo.Instance.PersistentTypes.Select(t => t.Type).OrderBy(t => t.FullName).Cast<object>()
-                    : objectSpace.CreateCollection(type).Cast<object>();
-                if (nullable) combo.Items.Add(new Choice(null));
-                foreach (var value in values) combo.Items.Add(new Choice(value));
                 combo.SelectionChangeCommitted += (s, e) => SetValue(member, (combo.SelectedItem as Choice)?.Value);
                 editors.Add((member, () =>
                 {
+                    combo.Items.Clear();
+                    if (nullable) combo.Items.Add(new Choice(null));
+                    var values = type.IsEnum ? Enum.GetValues(type).Cast<object>()
+                        : type == typeof(Type) ? XafTypesInfo.Instance.PersistentTypes.Select(t => t.Type).OrderBy(t => t.FullName).Cast<object>()
+                        : LookupValues(member, type);
+                    foreach (var offered in values) combo.Items.Add(new Choice(offered));
                     var value = Value(member);
                     var choice = combo.Items.Cast<Choice>().FirstOrDefault(c => Equals(c.Value, value));
                     if (choice == null && value != null) combo.Items.Add(choice = new Choice(value));

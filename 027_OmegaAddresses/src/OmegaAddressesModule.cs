@@ -1,0 +1,11 @@
+using DevExpress.ExpressApp;
+
+namespace OmegaAddresses
+{
+    /// <summary>
+    /// The addresses module: addresses and their counties, cities, states and countries.
+    /// </summary>
+    public sealed class OmegaAddressesModule : ModuleBase
+    {
+    }
+}
