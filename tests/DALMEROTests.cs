@@ -437,6 +437,17 @@ namespace Tests.DALMEROJobs
             session.NoShow = true;
             os.CommitChanges();
             Assert.EndsWith(" - Doe, Jane", session.Subject);
+            var state = Named<Funder>(os, "State");
+            session.SessionType.ShowInActivity = true;
+            session.SessionType.Funder.Add(state);
+            Named<ActivitySessionType>(os, "Group").ShowInActivity = true;
+            session.Funder = state;
+            os.CommitChanges();
+            app.ShowMainWindow();
+            var view = app.CreateDetailView(os, session);
+            app.ShowViewStrategy.ShowView(new ShowViewParameters(view), new ShowViewSource(app.MainWindow, null));
+            var types = FindControl<System.Windows.Forms.ComboBox>((System.Windows.Forms.Control)view.Control, "SessionType");
+            Assert.Equal(new object[] { null, session.SessionType }, types.Items.Cast<object>().Select(i => i.GetType().GetProperty("Value").GetValue(i)));
             Assert.StartsWith("No Show: Intake", session.Subject);
         }
 

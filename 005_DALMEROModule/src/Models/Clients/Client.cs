@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using DevExpress.Xpo;
 using DALMERO.Module.Models.Enumerations;
 
@@ -10,6 +12,14 @@ namespace DALMERO.Module.Models.Clients
         public override PersonType PersonType
         {
             get { return PersonType.Client; }
+        }
+
+        /// <summary>
+        /// The children among the client's family members.
+        /// </summary>
+        public IList<Child> Children
+        {
+            get { return FamilyMembers.Cast<GenericPerson>().OfType<Child>().ToList(); }
         }
     }
 }
