@@ -1,5 +1,8 @@
 // Stand-in for the framework: conditional appearance rules (declared on classes and members).
 using System;
+using System.Linq;
+using DevExpress.Data.Filtering;
+using DevExpress.Data.Filtering.Helpers;
 using DevExpress.ExpressApp.Editors;
 
 namespace DevExpress.ExpressApp.ConditionalAppearance
@@ -17,5 +20,15 @@ namespace DevExpress.ExpressApp.ConditionalAppearance
         public string Context { get; set; }
         public bool Enabled { get; set; } = true;
         public ViewItemVisibility Visibility { get; set; } = ViewItemVisibility.Show;
+    }
+
+    /// <summary>Evaluates the class-level view item rules of an object's type.</summary>
+    static class AppearanceRules
+    {
+        /// <summary>False when a rule with Enabled = false names the item and its criteria fit the object.</summary>
+        public static bool IsEnabled(object obj, string itemId) =>
+            obj == null || !obj.GetType().GetCustomAttributes(typeof(AppearanceAttribute), true).Cast<AppearanceAttribute>().Any(rule =>
+                !rule.Enabled && rule.AppearanceItemType == "ViewItem" && (rule.TargetItems ?? "").Split(',').Any(t => t.Trim() == itemId)
+                && (string.IsNullOrEmpty(rule.Criteria) || new ExpressionEvaluator(CriteriaOperator.Parse(rule.Criteria)).Fit(obj)));
     }
 }

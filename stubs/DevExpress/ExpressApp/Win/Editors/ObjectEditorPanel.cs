@@ -16,6 +16,7 @@ namespace DevExpress.ExpressApp.Win.Editors
     class ObjectEditorPanel : DevExpress.XtraLayout.LayoutControl
     {
         readonly List<(IMemberInfo member, Action read, Action write)> editors = new List<(IMemberInfo, Action, Action)>();
+        readonly List<(IMemberInfo member, Control editor)> memberEditors = new List<(IMemberInfo, Control)>();
         readonly IObjectSpace objectSpace;
         bool reading;
 
@@ -32,6 +33,7 @@ namespace DevExpress.ExpressApp.Win.Editors
                 {
                     var editor = CreateEditor(member, allowEdit);
                     editor.Name = member.Name;
+                    memberEditors.Add((member, editor));
                     editor.Anchor = AnchorStyles.Left | AnchorStyles.Right;
                     RowStyles.Add(new RowStyle(SizeType.AutoSize));
                     Controls.Add(new Label { Text = CaptionHelper.GetMemberCaption(obj.GetType(), member.Name) + ":", AutoSize = true, Anchor = AnchorStyles.Left, Margin = new Padding(3, 3, 8, 3) });
@@ -40,6 +42,12 @@ namespace DevExpress.ExpressApp.Win.Editors
             RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             RowCount = RowStyles.Count;
             Bind(obj);
+            if (objectSpace != null)
+            {
+                EventHandler<ObjectChangedEventArgs> changed = (s, e) => { if (e.Object == EditedObject) ApplyAppearance(); };
+                objectSpace.ObjectChanged += changed;
+                Disposed += (s, e) => objectSpace.ObjectChanged -= changed;
+            }
         }
 
         public object EditedObject { get; private set; }
@@ -51,6 +59,13 @@ namespace DevExpress.ExpressApp.Win.Editors
             reading = true;
             try { foreach (var editor in editors) editor.read(); }
             finally { reading = false; }
+            ApplyAppearance();
+        }
+
+        /// <summary>Enables each editor as the object's conditional appearance rules say.</summary>
+        void ApplyAppearance()
+        {
+            foreach (var (member, editor) in memberEditors) editor.Enabled = ConditionalAppearance.AppearanceRules.IsEnabled(EditedObject, member.Name);
         }
 
         /// <summary>Writes what is typed into text boxes (their other edits are written at once).</summary>
