@@ -68,10 +68,12 @@ namespace DevExpress.ExpressApp
         {
             if (IsControlCreated) return;
             IsControlCreated = true;
+            if (Control == null) Control = Application?.CreateViewControl(this);
             ControlsCreated?.Invoke(this, EventArgs.Empty);
         }
 
         public virtual void Refresh() { }
+        public virtual void RefreshDataSource() { }
         public void SaveModel() { }
 
         public bool Close()
@@ -140,7 +142,7 @@ namespace DevExpress.ExpressApp
             RaiseSelectionChanged();
         }
 
-        public void RefreshDataSource() => CollectionSource.Reload();
+        public override void RefreshDataSource() => CollectionSource.Reload();
         public override void Refresh() => RefreshDataSource();
     }
 

@@ -28,6 +28,7 @@ namespace DevExpress.ExpressApp.Model
         T this[string id] { get; }
         T this[int index] { get; }
         int Count { get; }
+        void ClearNodes();
     }
 
     public interface IModelApplication : IModelNode

@@ -261,6 +261,7 @@ namespace DevExpress.ExpressApp.Model.Core
         public virtual T this[string id] => (T)GetNode(id);
         public T this[int index] => (T)GetNode(index);
         public int Count => NodeCount;
+        public void ClearNodes() { EnsureNodes(); Nodes.Clear(); }
         IEnumerator<T> IEnumerable<T>.GetEnumerator() { EnsureNodes(); return Nodes.Cast<T>().ToList().GetEnumerator(); }
     }
 
@@ -269,6 +270,8 @@ namespace DevExpress.ExpressApp.Model.Core
         internal readonly List<KeyValuePair<Type, Type>> Extenders = new List<KeyValuePair<Type, Type>>();
         internal bool Generating = true;
         internal IEnumerable<Type> BusinessTypes = Type.EmptyTypes;
+        /// <summary>The property editor each module registers as the default for a member type.</summary>
+        internal readonly Dictionary<Type, Type> DefaultPropertyEditors = new Dictionary<Type, Type>();
 
         public IModelViews Views => GetChild<IModelViews>("Views");
         public IModelBOModel BOModel => GetChild<IModelBOModel>("BOModel");
@@ -400,6 +403,7 @@ namespace DevExpress.ExpressApp.Model.Core
                 case "Caption": return DevExpress.ExpressApp.Utils.CaptionHelper.GetMemberCaption(typeof(object), Id);
                 case "Type": return MemberInfo?.MemberType;
                 case "MemberInfo": return MemberInfo;
+                case "PropertyEditorType": return MemberInfo == null ? null : App.DefaultPropertyEditors.TryGetValue(MemberInfo.MemberType, out var editor) ? editor : null;
                 default: return null;
             }
         }
