@@ -38,6 +38,15 @@ namespace DevExpress.XtraLayout
         /// <summary>Every item and group, the root included.</summary>
         public List<BaseLayoutItem> Items { get; } = new List<BaseLayoutItem>();
 
+        /// <summary>Adds a row: the caption, then the control.</summary>
+        public LayoutControlItem AddItem(string text, Control control)
+        {
+            var item = Root.AddItem();
+            item.Text = text;
+            item.Control = control;
+            return item;
+        }
+
         public void BeginInit() { }
         public void EndInit() { }
         public void BeginUpdate() => SuspendLayout();

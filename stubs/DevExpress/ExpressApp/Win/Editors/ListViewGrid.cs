@@ -17,6 +17,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         {
             this.view = view;
             ReadOnly = true;
+            MainView = new DevExpress.XtraGrid.Views.Grid.GridView();
             AllowUserToAddRows = AllowUserToDeleteRows = false;
             SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             RowHeadersVisible = false;

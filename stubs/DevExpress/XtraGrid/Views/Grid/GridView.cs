@@ -1,16 +1,32 @@
-// Stand-in for the framework: the view of a grid control: its rows in the order shown; only what the program calls.
+// Stand-in for the framework: the grid's table view and its options; only what the program calls.
+using DevExpress.Utils;
+using DevExpress.XtraGrid.Views.Base;
+
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public class GridView
+    public class GridView : BaseView
     {
-        readonly GridControl grid;
+        public GridOptionsView OptionsView { get; } = new GridOptionsView();
+        public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+        public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
 
-        internal GridView(GridControl grid) { this.grid = grid; }
+        /// <summary>One column per member of the data source's rows.</summary>
+        public void PopulateColumns()
+        {
+            GridControl.AutoGenerateColumns = true;
+            var dataSource = GridControl.DataSource;
+            GridControl.DataSource = null;
+            GridControl.DataSource = dataSource;
+        }
+    }
 
-        public int RowCount => grid.Rows.Count;
-        /// <summary>The object shown in the row at the given position.</summary>
-        public object GetRow(int rowHandle) => grid.Rows[rowHandle].Tag;
-        public void BeginDataUpdate() => grid.SuspendLayout();
-        public void EndDataUpdate() => grid.ResumeLayout();
+    public class GridOptionsView { public bool ShowFooter { get; set; } }
+    public class GridOptionsMenu { public bool EnableFooterMenu { get; set; } }
+
+    public class GridOptionsBehavior
+    {
+        public bool Editable { get; set; } = true;
+        public DefaultBoolean AllowAddRows { get; set; }
+        public DefaultBoolean AllowDeleteRows { get; set; }
     }
 }
