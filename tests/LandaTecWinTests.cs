@@ -16,6 +16,8 @@ using LandaTec.Module.Win.Editors;
 using MilaRix.Win.Utils;
 using OmegaWizard.Win.ViewControllers;
 using Xunit;
+using ListView = DevExpress.ExpressApp.ListView;
+using View = DevExpress.ExpressApp.View;
 using static Tests.LandaTecJobs.LandaTecTests;
 
 namespace Tests.LandaTecWinJobs
@@ -66,6 +68,171 @@ namespace Tests.LandaTecWinJobs
             Assert.NotNull(((LabelControl)control.Controls["lblAddComments"]).Appearance.Image);
             ((MemoEdit)control.Controls["memoComment"]).Text = "called back";
             Assert.Equal("called back", response.Comment);
+        }
+
+        // J004-02: the answer sheet editor shows one captioned editor per answer; an answer with a shortcut shows the fields it names.
+        [Fact]
+        public void AnswerSheetEditorFollowsShortcuts()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var set = CreateFieldSet(os);
+            var income = set.FieldDetails.Single(d => d.Field.Text == "Income");
+            income.VisibleByDefault = false;
+            var shortcut = os.CreateObject<LandaTec.Module.Models.FieldShortcuts.FieldShortcut>();
+            shortcut.FieldSet = set;
+            shortcut.FieldDetails = set.FieldDetails.Single(d => d.Field.Text == "Name");
+            shortcut.FieldResponseValue = "Ann";
+            shortcut.FieldDetailShortcuts.Add(income);
+            var form = os.CreateObject<Tests.LandaTecJobs.TestForm>();
+            ResponseSet responses = null;
+            ResponseSetGenerator.PopulateResponseSet(form, set, ref responses);
+            form.Responses = responses;
+            app.Model.BOModel.GetClass(typeof(Tests.LandaTecJobs.TestForm));
+            var view = app.CreateDetailView(os, form);
+            var model = view.Model.AddNode<DevExpress.ExpressApp.Model.IModelMemberViewItem>("Responses");
+            model.PropertyName = "Responses";
+            var editor = new ResponseSetPropertyEditor(typeof(Tests.LandaTecJobs.TestForm), model);
+            view.AddItem(editor);
+            editor.Setup(os, app);
+            editor.CreateControl();
+            using (var host = new Form())
+            {
+                host.Controls.Add(editor.Control);
+                host.Show();
+                var items = ((DevExpress.XtraLayout.LayoutControl)editor.Control.Controls[0]).Items.OfType<DevExpress.XtraLayout.LayoutControlItem>().ToList();
+                Assert.Equal(new[] { "Name", "Income", "Seen on" }, items.Select(i => i.Text));
+                var incomeItem = items.Single(i => i.Text == "Income");
+                Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, incomeItem.Visibility);
+                ((BaseEdit)items.Single(i => i.Text == "Name").Control).EditValue = "Ann";
+                Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Always, incomeItem.Visibility);
+                Assert.True((bool)((Response)incomeItem.Tag).Visible);
+            }
+        }
+
+        // J004-03: an answer's editor formats numbers with the field's format and takes a drop-down answer from its stored text.
+        [Fact]
+        public void AnswerEditorFollowsTheFieldKind()
+        {
+            var app = new ProgramApplication();
+            var os = app.CreateObjectSpace();
+            var responses = Sheet(app, os);
+            var income = (ResponseDecimal)responses.Response[1];
+            income.AnswerValue = 1234.5m;
+            var edit = (TextEdit)LandaTec.Module.Win.Utils.ResponseControlFactory.GenerateControl(income, app, os).Control;
+            Assert.Equal("N2", edit.Properties.Mask.EditMask);
+            edit.EditValue = "99";
+            Assert.Equal(99m, income.AnswerValue);
+
+            var list = os.CreateObject<FieldDropDown>();
+            list.Text = "Often?";
+            var option = os.CreateObject<FieldDropDownResponseOption>();
+            option.Name = "Yes - partly";
+            option.Score = 3;
+            list.Options.Add(option);
+            var details = os.CreateObject<FieldDetails>();
+            details.Field = list;
+            os.CommitChanges();
+            var choice = (ResponseDropDown)ResponseSetGenerator.CreateResponse(details);
+            choice.FieldDetails = details;
+            choice.Answer = "Yes";
+            LandaTec.Module.Win.Utils.ResponseControlFactory.GenerateControl(choice, app, os);
+            Assert.Same(option, choice.AnswerValue);
+            Assert.Equal(3, choice.Score);
+            choice.AnswerValue = null;
+            choice.Answer = "Maybe";
+            LandaTec.Module.Win.Utils.ResponseControlFactory.GenerateControl(choice, app, os);
+            Assert.Equal("Maybe", choice.Answer);
+        }
+
+        // J004-04, J004-06: a caption is shown as a label, a Likert answer as a track bar.
+        [Fact]
+        public void CaptionIsALabelAndLikertATrackBar()
+        {
+            var app = new ProgramApplication();
+            var os = app.CreateObjectSpace();
+            var label = ControlFactory.GenerateControl(os.CreateObject<ResponseCaption>(), "AnswerValue", app, os);
+            Assert.IsType<CaptionLabelPropertyEditor>(label);
+            Assert.Equal(LabelAutoSizeMode.Vertical, ((LabelControl)label.Control).AutoSizeMode);
+            var likert = os.CreateObject<ResponseLikert>();
+            var bar = ControlFactory.GenerateControl(likert, "AnswerValue", app, os);
+            Assert.IsType<LikertPropertyEditor>(bar);
+            ((TrackBarControl)bar.Control).Value = 3;
+            Assert.Equal(3, likert.AnswerValue);
+        }
+
+        // J004-07: a record with additional info gets its answer sheet and one editor per field of its additional-info field set.
+        [Fact]
+        public void AdditionalInfoGetsItsFieldsEditors()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var row = os.CreateObject<AdditionalInfoFieldSet>();
+            row.AttachedTo = typeof(Tests.LandaTecJobs.TestForm);
+            row.FieldSet = CreateFieldSet(os);
+            os.CommitChanges();
+            app.Model.BOModel.GetClass(typeof(Tests.LandaTecJobs.TestForm));
+            var space = app.CreateObjectSpace();
+            var view = app.CreateDetailView(space, space.CreateObject<Tests.LandaTecJobs.TestForm>());
+            Show(app, view);
+            var form = (Tests.LandaTecJobs.TestForm)view.CurrentObject;
+            Assert.Equal(3, form.AdditionalInfo.Response.Count);
+            var holders = view.GetItems<DevExpress.ExpressApp.Layout.ControlDetailItem>().Select(i => i.Control).OfType<FieldHolderControlDetailItem>().ToList();
+            Assert.Equal(3, holders.Count);
+            Assert.All(holders, h => Assert.Single(h.Controls.Cast<Control>()));
+        }
+
+        // J004-08: the selected questions join the field set.
+        [Fact]
+        public void SelectedQuestionsJoinTheFieldSet()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var set = os.CreateObject<FieldSet>();
+            set.Name = "Exit";
+            foreach (var text in new[] { "Reason", "Date", "Notes" }) os.CreateObject<Field>().Text = text;
+            os.CommitChanges();
+            var window = Nested(app, set, "AllFieldDetails", out var owner);
+            var list = (ListView)window.View;
+            list.SetSelection(list.CollectionSource.Collection.Cast<Field>().Where(f => f.Text != "Notes").ToList());
+            ((DevExpress.ExpressApp.Actions.SimpleAction)window.GetController<LandaTec.Module.Win.ViewControllers.AddFieldDetailsVC>().Actions["actionAddSelectedQuestions"]).DoExecute();
+            var stored = app.CreateObjectSpace().GetObject(set);
+            Assert.Equal(new[] { "Date", "Reason" }, stored.FieldDetails.Select(d => d.Field.Text).OrderBy(t => t));
+        }
+
+        // J004-09, J004-16: the selected questions leave the field set's list; linking and unlinking are not offered there.
+        [Fact]
+        public void SelectedQuestionsAreRemoved()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var set = CreateFieldSet(os);
+            os.CommitChanges();
+            var window = Nested(app, set, "FieldDetails", out var owner);
+            var list = (ListView)window.View;
+            Assert.False(window.GetController<LinkUnlinkController>().LinkAction.Active);
+            Assert.False(window.GetController<LinkUnlinkController>().UnlinkAction.Active);
+            list.SetSelection(list.CollectionSource.Collection.Cast<FieldDetails>().Where(d => d.Field.Text == "Income").ToList());
+            ((DevExpress.ExpressApp.Actions.SimpleAction)window.GetController<LandaTec.Module.Win.ViewControllers.RemoveFieldDetailsVC>().Actions["actionRemoveSelectedQuestions"]).DoExecute();
+            Assert.Equal(new[] { "Name", "Seen on" }, ((FieldSet)owner.CurrentObject).FieldDetails.Select(d => d.Field.Text));
+            list.ObjectSpace.CommitChanges();
+            Assert.Equal(2, app.CreateObjectSpace().GetObject(set).FieldDetails.Count);
+        }
+
+        // J004-10: the questions are numbered by tens in the order the list shows them.
+        [Fact]
+        public void QuestionsAreNumberedInListOrder()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var set = CreateFieldSet(os);
+            foreach (var details in set.FieldDetails) details.Order = 100 - details.Order;
+            os.CommitChanges();
+            var window = Nested(app, set, "FieldDetails", out var owner);
+            var list = (ListView)window.View;
+            var shown = list.CollectionSource.Collection.Cast<FieldDetails>().ToList();
+            ((DevExpress.ExpressApp.Actions.SimpleAction)window.GetController<LandaTec.Module.Win.ViewControllers.AutoOrderFieldDetailsVC>().Actions["actionAutoOrderFieldDetails"]).DoExecute();
+            Assert.Equal(new[] { 10, 20, 30 }, shown.Select(d => d.Order));
         }
     }
 }

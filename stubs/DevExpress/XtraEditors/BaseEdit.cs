@@ -21,13 +21,18 @@ namespace DevExpress.XtraEditors
             get { return editValue; }
             set
             {
-                if (Equals(editValue, value)) return;
-                var args = new Controls.ChangingEventArgs(editValue, value);
-                EditValueChanging?.Invoke(this, args);
-                if (args.Cancel) return;
+                if (Equals(editValue, value) || !OnEditValueChanging(editValue, value)) return;
                 editValue = value;
                 OnEditValueChanged();
             }
+        }
+
+        /// <summary>Raises EditValueChanging; false when a handler cancels the change.</summary>
+        protected bool OnEditValueChanging(object oldValue, object newValue)
+        {
+            var args = new Controls.ChangingEventArgs(oldValue, newValue);
+            EditValueChanging?.Invoke(this, args);
+            return !args.Cancel;
         }
 
         protected void OnEditValueChanged()

@@ -27,7 +27,7 @@ namespace DevExpress.XtraEditors
         public override object EditValue
         {
             get { return box.Text; }
-            set { box.Text = Convert.ToString(value); }
+            set { if (OnEditValueChanging(box.Text, value)) box.Text = Convert.ToString(value); }
         }
 
         protected bool Multiline { set => box.Multiline = value; }
