@@ -234,5 +234,77 @@ namespace Tests.LandaTecWinJobs
             ((DevExpress.ExpressApp.Actions.SimpleAction)window.GetController<LandaTec.Module.Win.ViewControllers.AutoOrderFieldDetailsVC>().Actions["actionAutoOrderFieldDetails"]).DoExecute();
             Assert.Equal(new[] { 10, 20, 30 }, shown.Select(d => d.Order));
         }
+
+        static Button Find(Control parent, string name) => (Button)parent.Controls.Find(name, true).Single();
+
+        // J004-12, J004-13: New on the field set's questions opens the new-field wizard; Next makes the chosen kind of field,
+        // Back drops it, Finish adds the field to the field set.
+        [Fact]
+        public void NewFieldWizardAddsTheChosenKindOfField()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var set = os.CreateObject<FieldSet>();
+            set.Name = "Exit";
+            os.CommitChanges();
+            var window = Nested(app, set, "AllFieldDetails", out var owner);
+            Window wizard = null;
+            app.ShowViewStrategy.ModalWindowShowing += (s, e) => { e.Handled = true; wizard = e.Window; };
+            var newAction = window.GetController<NewObjectViewController>().NewObjectAction;
+            newAction.DoExecute(newAction.Items.FirstOrDefault());
+            var wrapper = (FieldWrapper)wizard.View.CurrentObject;
+            wrapper.Name = "Income";
+            wrapper.Type = FieldWrapper.FieldTypes.NumberWithDecimals;
+            using (var form = wizard.GetController<WizardController>().WizardForm)
+            {
+                form.Show();
+                Find(form, "btnNext").PerformClick();
+                var page = (XafWizardPage)form.WizardControl.SelectedPage;
+                Assert.IsType<FieldDecimal>(page.View.CurrentObject);
+                Assert.Equal("Income", ((Field)page.View.CurrentObject).Text);
+                Find(form, "btnPrevious").PerformClick();
+                Find(form, "btnNext").PerformClick();
+                Find(form, "btnFinish").PerformClick();
+            }
+            var details = ((FieldSet)owner.CurrentObject).FieldDetails.Single();
+            Assert.IsType<FieldDecimal>(details.Field);
+            window.View.ObjectSpace.CommitChanges();
+            Assert.Equal("Income", app.CreateObjectSpace().GetObject(set).FieldDetails.Single().Field.Text);
+            // The field made before going back is not kept.
+            Assert.Single(app.CreateObjectSpace().GetObjects<Field>());
+        }
+
+        // J004-14, J004-13: the field set wizard names its shortcuts page, and its review page shows the answer sheet of the questions.
+        [Fact]
+        public void FieldSetWizardPreviewsTheAnswerSheet()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var window = Show(app, app.CreateListView(app.CreateObjectSpace(), typeof(FieldSet), true));
+            Window wizard = null;
+            app.ShowViewStrategy.ModalWindowShowing += (s, e) => { e.Handled = true; wizard = e.Window; };
+            var newAction = window.GetController<NewObjectViewController>().NewObjectAction;
+            newAction.DoExecute(newAction.Items[0]);
+            var set = (FieldSet)wizard.View.CurrentObject;
+            set.Name = "Exit";
+            var field = wizard.View.ObjectSpace.CreateObject<Field>();
+            field.Text = "Reason";
+            var details = wizard.View.ObjectSpace.CreateObject<FieldDetails>();
+            details.Field = field;
+            details.FieldSet = set;
+            using (var form = wizard.GetController<WizardController>().WizardForm)
+            {
+                form.Show();
+                var pages = form.WizardControl.Pages;
+                for (int i = 0; i < 5; i++) Find(form, "btnNext").PerformClick();
+                Assert.Equal("Create Shortcuts", pages[3].Text);
+                Assert.Equal("FieldSetWizardFlowPage3", ((XafWizardPage)pages[3]).View.Id);
+                Assert.Equal("FieldSetWizardReviewPage", ((XafWizardPage)form.WizardControl.SelectedPage).View.Id);
+                Assert.Equal("Reason", set.ResponseSet.Response.Single().FieldText);
+                Find(form, "btnFinish").PerformClick();
+            }
+            var stored = app.CreateObjectSpace().GetObjects<FieldSet>().Single();
+            Assert.Equal("Reason", stored.FieldDetails.Single().Field.Text);
+            Assert.Empty(app.CreateObjectSpace().GetObjects<ResponseSet>());
+        }
     }
 }

@@ -87,6 +87,12 @@ namespace DevExpress.Xpo
 
         public ICollection GetObjectsToSave() => identity.Values.Where(IsChanged).ToList();
 
+        /// <summary>A new object left out of what the session saves.</summary>
+        internal void RemoveFromSave(object obj)
+        {
+            if (obj is PersistentBase p && newObjects.Remove(p)) identity.Remove(p.Key);
+        }
+
         /// <summary>This session's object for a stored record; an object unchanged here takes the values stored since it was loaded.</summary>
         PersistentBase Load(ObjectRecord record)
         {

@@ -61,7 +61,11 @@ namespace DevExpress.ExpressApp.Xpo
         public bool IsNewObject(object obj) => Session.IsNewObject(obj);
         public bool IsModified => modified.Count > 0 || Session.InTransaction;
         public void SetModified(object obj) { modified.Add(obj); if (obj is PersistentBase p) Session.MarkChanged(p); }
-        public void RemoveFromModifiedObjects(object obj) => modified.Remove(obj);
+        public void RemoveFromModifiedObjects(object obj)
+        {
+            modified.Remove(obj);
+            Session.RemoveFromSave(obj);
+        }
         public object ReloadObject(object obj) { Session.Reload(obj); return obj; }
         public void Delete(object obj) { if (obj is IEnumerable list && !(obj is PersistentBase)) Session.Delete(list.Cast<object>().ToList()); else Session.Delete(obj); modified.Add(obj); }
 
