@@ -19,6 +19,7 @@ using LandaTec.Module.Models.FieldSets;
 using LandaTec.Module.Models.FieldShortcuts;
 using MilaRix;
 using MilaRix.Utils;
+using MilaRix.Win.Utils;
 using OmegaConfigurationServerUtils.Utils;
 using Xunit;
 
@@ -335,6 +336,55 @@ namespace Tests.DorriTiaJobs
             Assert.Contains("Field Set", cells);
             Assert.Equal(cells.OrderBy(c => c, StringComparer.CurrentCulture), cells);
             book.Close();
+        }
+
+        /// <summary>Clicks the editor's button, answering the dialog that opens with the given file name; returns the dialog's kind.</summary>
+        static string ChooseWith(DevExpress.XtraEditors.ButtonEdit edit, string path)
+        {
+            string dialog = null;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        dialog = form.GetType().Name;
+                        var all = Descendants(form).ToList();
+                        var name = all.OfType<ComboBox>().LastOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                        if (name != null) name.Text = path;
+                        var ok = all.OfType<Button>().FirstOrDefault(b => new[] { "Save", "Open", "OK" }.Contains(b.Text.Replace("&", "")));
+                        if (ok != null) ok.PerformClick();
+                        else form.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                edit.PerformClick(null);
+            }
+            return dialog;
+        }
+
+        static IEnumerable<Control> Descendants(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        // J017-11, J017-12: the file and folder editors of the wizard fill their text from the dialog their button opens.
+        [Fact]
+        public void FileAndFolderEditorsTakeTheChosenPath()
+        {
+            var app = new ProgramApplication();
+            var os = app.CreateObjectSpace();
+            var item = ImportExportWizardItem.GetInstance(os);
+            item.Operation = ImportExportOperation.Export;
+            var file = ControlFactory.GenerateControl(item, "FilePath", app, os);
+            Assert.IsType<DorriTia.PropertyEditors.OpenFileDialogPropertyEditor>(file);
+            string folder = NewFolder();
+            ChooseWith((DevExpress.XtraEditors.ButtonEdit)file.Control, Path.Combine(folder, "out.xls"));
+            Assert.Equal(Path.Combine(folder, "out.xls"), ((DevExpress.XtraEditors.ButtonEdit)file.Control).EditValue);
+            var binary = ControlFactory.GenerateControl(item, "BinaryDataPath", app, os);
+            Assert.IsType<DorriTia.PropertyEditors.FolderSelectionDialogPropertyEditor>(binary);
+            // The folder dialog's choice (its selected folder) is taken when it is accepted.
+            Assert.Equal("DialogForm", ChooseWith((DevExpress.XtraEditors.ButtonEdit)binary.Control, folder));
+            Assert.IsType<string>(((DevExpress.XtraEditors.ButtonEdit)binary.Control).EditValue);
+            Directory.Delete(folder, true);
         }
     }
 }
