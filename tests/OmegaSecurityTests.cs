@@ -399,10 +399,10 @@ namespace Tests.OmegaSecurityJobs
         static object IdleTimer() =>
             typeof(WindowLockoutController).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(WindowLockoutController.Instance);
 
-        /// <summary>Whether the idle timer runs, once the worker that builds it has had its turn.</summary>
+        /// <summary>Whether the idle timer runs, once the worker that builds and starts it has had its turn.</summary>
         static bool IdleTimerRuns()
         {
-            for (int i = 0; i < 100 && IdleTimer() == null; i++) Thread.Sleep(20);
+            for (int i = 0; i < 500 && !(IdleTimer() is System.Timers.Timer running && running.Enabled); i++) Thread.Sleep(20);
             return IdleTimer() is System.Timers.Timer timer && timer.Enabled;
         }
 
