@@ -43,7 +43,7 @@ namespace DALMERO.Win
             Modules.Add(new OmegaScheduler.OmegaSchedulerModule());
             Modules.Add(new OmegaDrawing.OmegaDrawingModule());
             Modules.Add(new OmegaWIAWebcam.OmegaWIAWebcamModule());
-            Modules.Add(new LandaTec.Module.LandaTecModule());
+            Modules.Add(new LandaTec.Module.Win.LandaTecWindowsFormsModule());
             Modules.Add(new DorriTia.DorriTiaModule());
             Modules.Add(new DALMERO.Module.VeldeLorModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),

@@ -30,5 +30,11 @@ namespace DevExpress.XtraGrid.Views.Base
     public abstract class BaseView
     {
         public GridControl GridControl { get; internal set; }
+
+        public int RowCount => GridControl.Rows.Count;
+        /// <summary>The object shown in the row at the given position.</summary>
+        public object GetRow(int rowHandle) => GridControl.Rows[rowHandle].DataBoundItem ?? GridControl.Rows[rowHandle].Tag;
+        public void BeginDataUpdate() => GridControl.SuspendLayout();
+        public void EndDataUpdate() => GridControl.ResumeLayout();
     }
 }

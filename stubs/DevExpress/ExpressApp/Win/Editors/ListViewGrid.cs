@@ -8,7 +8,7 @@ using DevExpress.ExpressApp.Utils;
 namespace DevExpress.ExpressApp.Win.Editors
 {
     /// <summary>A read-only grid over ListView.CollectionSource.Collection; the selected rows are the view's selection.</summary>
-    class ListViewGrid : DataGridView
+    class ListViewGrid : DevExpress.XtraGrid.GridControl
     {
         readonly ListView view;
         readonly IMemberInfo[] members;
@@ -17,6 +17,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         {
             this.view = view;
             ReadOnly = true;
+            MainView = new DevExpress.XtraGrid.Views.Grid.GridView();
             AllowUserToAddRows = AllowUserToDeleteRows = false;
             SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             RowHeadersVisible = false;
