@@ -344,21 +344,26 @@ namespace Tests.DorriTiaJobs
             string dialog = null;
             using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        dialog = form.GetType().Name;
-                        var all = Descendants(form).ToList();
-                        var name = all.OfType<ComboBox>().LastOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                        if (name != null) name.Text = path;
-                        var ok = all.OfType<Button>().FirstOrDefault(b => new[] { "Save", "Open", "OK" }.Contains(b.Text.Replace("&", "")));
-                        if (ok != null) ok.PerformClick();
-                        else form.DialogResult = DialogResult.OK;
-                    }
-                };
+                timer.Tick += (s, e) => dialog = Answer(path) ?? dialog;
                 timer.Start();
                 edit.PerformClick(null);
+            }
+            return dialog;
+        }
+
+        /// <summary>Answers the open dialog (if any) with the given file name and OK; returns its kind.</summary>
+        static string Answer(string path)
+        {
+            string dialog = null;
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+            {
+                dialog = form.GetType().Name;
+                var all = Descendants(form).ToList();
+                var name = all.OfType<ComboBox>().LastOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                if (name != null) name.Text = path;
+                var ok = all.OfType<Button>().FirstOrDefault(b => new[] { "Save", "Open", "OK" }.Contains(b.Text.Replace("&", "")));
+                if (ok != null) ok.PerformClick();
+                else form.DialogResult = DialogResult.OK;
             }
             return dialog;
         }
@@ -385,6 +390,40 @@ namespace Tests.DorriTiaJobs
             Assert.Equal("DialogForm", ChooseWith((DevExpress.XtraEditors.ButtonEdit)binary.Control, folder));
             Assert.IsType<string>(((DevExpress.XtraEditors.ButtonEdit)binary.Control).EditValue);
             Directory.Delete(folder, true);
+        }
+
+        // J004-11: the selected field sets are exported to the .xls file chosen in the save dialog.
+        [Fact]
+        public void SelectedFieldSetsAreExported()
+        {
+            OnUiThread(() =>
+            {
+                var app = new ProgramApplication().LogOnAs();
+                app.ShowMainWindow();
+                var os = app.CreateObjectSpace();
+                Tests.LandaTecJobs.LandaTecTests.CreateFieldSet(os);
+                os.CreateObject<FieldSet>().Name = "Other";
+                os.CommitChanges();
+                var list = app.CreateListView(app.CreateObjectSpace(), typeof(FieldSet), true);
+                var window = Tests.LandaTecJobs.LandaTecTests.Show(app, list);
+                list.SetSelection(list.CollectionSource.Collection.Cast<FieldSet>().Where(f => f.Name == "Intake").ToList());
+                var action = (SingleChoiceAction)window.GetController<LandaTec.Module.Win.ViewControllers.ImportExportFieldSetsVC>().Actions["actionImportExportFieldSets"];
+                string folder = NewFolder();
+                string file = Path.Combine(folder, "sets.xls");
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) => Answer(file);
+                    timer.Start();
+                    action.DoExecute(action.Items.Single(i => i.Data as string == "EXPORT"));
+                }
+                RunUntil(shown => shown.Count > 0);
+                var book = new ExcelWorkbook(file, FileAccess.Read);
+                book.GoToSheet("FieldSet");
+                Assert.Equal("Intake", book.ReadCellValue(2, book.FindColumn("Name")));
+                Assert.Null(book.ReadCellValue(3, book.FindColumn("Name")));
+                book.Close();
+                Directory.Delete(folder, true);
+            });
         }
     }
 }
