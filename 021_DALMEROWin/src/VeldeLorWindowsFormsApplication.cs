@@ -36,7 +36,7 @@ namespace DALMERO.Win
             Modules.Add(new OmegaSecurity.Win.OmegaSecurityWin());
             Modules.Add(new OmegaLicensing.OmegaLicensingModule());
             Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
-            Modules.Add(new OmegaScheduler.OmegaSchedulerModule());
+            Modules.Add(new OmegaScheduler.Win.OmegaSchedulerWinModule());
             Modules.Add(new OmegaDrawing.OmegaDrawingModule());
             Modules.Add(new OmegaWIAWebcam.OmegaWIAWebcamModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),

@@ -9,6 +9,7 @@ using DevExpress.Persistent.BaseImpl;
 using DevExpress.Persistent.Base.General;
 using DevExpress.ExpressApp.Scheduler.Win;
 using System.Windows.Forms;
+using ListView = DevExpress.ExpressApp.ListView;
 
 namespace OmegaScheduler.Win.ViewControllers
 {

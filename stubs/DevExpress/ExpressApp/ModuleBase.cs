@@ -37,6 +37,9 @@ namespace DevExpress.ExpressApp
                 && t.IsPublic && t.GetConstructor(Type.EmptyTypes) != null);
 
         internal IEnumerable<Type> ControllerTypes => GetDeclaredControllerTypes();
+
+        /// <summary>The list editors the module brings; a list view takes the default one for its object type.</summary>
+        internal virtual IEnumerable<Type> ListEditorTypes => Type.EmptyTypes;
     }
 
     public abstract class ModelDifferenceStore

@@ -68,6 +68,7 @@ namespace DevExpress.ExpressApp
         {
             if (IsControlCreated) return;
             IsControlCreated = true;
+            (this as ListView)?.Editor?.CreateControls();
             ControlsCreated?.Invoke(this, EventArgs.Empty);
         }
 
@@ -128,7 +129,8 @@ namespace DevExpress.ExpressApp
 
         public new IModelListView Model { get => (IModelListView)base.Model; set => base.Model = value; }
         public CollectionSourceBase CollectionSource { get; }
-        public ListEditor Editor { get; set; }
+        ListEditor editor;
+        public ListEditor Editor { get => editor; set { editor = value; if (value != null) value.View = this; } }
         public DetailView EditView { get; set; }
         public override IList SelectedObjects => selection;
 

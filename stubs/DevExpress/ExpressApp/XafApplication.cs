@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model;
 using DevExpress.ExpressApp.Model.Core;
 using DevExpress.ExpressApp.Security;
@@ -246,6 +247,10 @@ namespace DevExpress.ExpressApp
         ListView CreateListView(IModelListView model, CollectionSourceBase collectionSource, bool isRoot, string id)
         {
             var view = new ListView(collectionSource, isRoot) { Id = id ?? GetListViewId(collectionSource.ObjectTypeInfo.Type), Model = model, Application = this };
+            var objectType = collectionSource.ObjectTypeInfo.Type;
+            var editorType = model?.EditorType ?? Modules.SelectMany(m => m.ListEditorTypes).FirstOrDefault(t => t.GetCustomAttributes(typeof(ListEditorAttribute), true)
+                .Cast<ListEditorAttribute>().Any(a => a.IsDefault && a.ListElementType.IsAssignableFrom(objectType)));
+            if (editorType != null) view.Editor = (ListEditor)Activator.CreateInstance(editorType, model);
             view.Caption = model?.Caption ?? DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(collectionSource.ObjectTypeInfo.FullName);
             if (isRoot) collectionSource.ObjectSpace.Owner = view;
             return view;

@@ -73,7 +73,9 @@ namespace DevExpress.Xpo
         /// <summary>The elements before criteria, sorting and top are applied.</summary>
         protected abstract IEnumerable<object> LoadSource();
 
-        protected void Invalidate() { items = null; }
+        /// <summary>Raised when the collection is to be loaded again.</summary>
+        internal event EventHandler Invalidated;
+        protected void Invalidate() { items = null; Invalidated?.Invoke(this, EventArgs.Empty); }
 
         protected List<object> Items
         {

@@ -3,5 +3,11 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-    public class PanelControl : Panel { }
+    public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
+        public PanelControl() { Appearance = new DevExpress.Utils.AppearanceObject(this); }
+        public DevExpress.Utils.AppearanceObject Appearance { get; }
+    }
 }

@@ -107,6 +107,13 @@ namespace DevExpress.ExpressApp.Editors
         public IModelListView Model { get; }
         public object Control { get; protected set; }
         public IList List { get; set; }
+        /// <summary>The list view that shows its objects through this editor.</summary>
+        internal ListView View { get; set; }
+        /// <summary>Raised when the user opens the selected object.</summary>
+        public event EventHandler ProcessSelectedItem;
+        protected void OnProcessSelectedItem() => ProcessSelectedItem?.Invoke(this, EventArgs.Empty);
+        /// <summary>Creates the editor's control once (none by default, where the window shows its own grid).</summary>
+        internal virtual object CreateControls() => null;
         public virtual void Dispose() { }
     }
 

@@ -5,8 +5,11 @@ namespace DevExpress.ExpressApp.Model.NodeGenerators
 {
     public abstract class ModelNodesGeneratorBase { }
     public class ModelViewsNodesGenerator : ModelNodesGeneratorBase { }
+}
 
-    public abstract class ModelNodesGeneratorUpdater<T> where T : ModelNodesGeneratorBase
+namespace DevExpress.ExpressApp.Model
+{
+    public abstract class ModelNodesGeneratorUpdater<T> where T : DevExpress.ExpressApp.Model.NodeGenerators.ModelNodesGeneratorBase
     {
         public abstract void UpdateNode(ModelNode node);
     }

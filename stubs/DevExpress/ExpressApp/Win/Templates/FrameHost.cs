@@ -59,6 +59,9 @@ namespace DevExpress.ExpressApp.Win.Templates
         {
             switch (view)
             {
+                case ListView list when list.Editor?.CreateControls() is Control control:
+                    list.Editor.ProcessSelectedItem += (s, e) => OpenCurrentObject();
+                    return control;
                 case ListView list: return new ListViewGrid(list, OpenCurrentObject);
                 case DetailView detail: return new ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit, detail);
                 default: return new Label { Text = view.Caption, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
