@@ -1,4 +1,4 @@
-// Stand-in for the framework: its splitter, button and label, plain Windows Forms controls; only what the program calls.
+// Stand-in for the framework: its splitter and button, plain Windows Forms controls; only what the program calls.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
@@ -6,6 +6,4 @@ namespace DevExpress.XtraEditors
     public class SplitterControl : Splitter { }
 
     public class SimpleButton : Button { }
-
-    public class LabelControl : Label { }
 }
