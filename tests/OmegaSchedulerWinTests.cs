@@ -104,6 +104,7 @@ namespace Tests.Scheduler
 
                 var start = calendar.Editor.SchedulerControl.ActiveView.GetVisibleIntervals().Start;
                 var weeks = ((Control)calendar.Editor.Control).Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<ChangeWeekControl>()).Single();
+                Assert.Equal("Change Week", weeks.panelControl1.Controls.OfType<Label>().Single().Text);
                 weeks.btnNextWeek.PerformClick();
                 Assert.Equal(start.AddDays(7), calendar.Editor.SchedulerControl.ActiveView.GetVisibleIntervals().Start);
                 weeks.btnPreviousWeek.PerformClick();

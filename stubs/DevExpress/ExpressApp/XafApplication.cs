@@ -101,6 +101,7 @@ namespace DevExpress.ExpressApp
             foreach (var module in Modules) module.ExtendModelInterfaces(extenders);
             Model = (IModelApplication)ModelApplicationBase.CreateApplicationModel(extenders, BusinessTypes);
             foreach (var module in Modules) ModelXmlReader.ReadModuleDifferences((ModelApplicationBase)Model, module);
+            DevExpress.ExpressApp.Utils.CaptionHelper.ApplicationModel = Model;
             var types = Modules.SelectMany(m => m.ControllerTypes).Concat(typeof(XafApplication).Assembly.GetTypes()
                 .Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && t.IsPublic && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null))
                 .Where(t => !typeof(SystemModule.DialogController).IsAssignableFrom(t)).Distinct().ToList();

@@ -36,6 +36,7 @@ namespace DevExpress.ExpressApp.Model
         IModelViews Views { get; }
         IModelBOModel BOModel { get; }
         IModelOptions Options { get; }
+        IModelLocalization Localization { get; }
         IModelNavigationItems NavigationItems { get; }
     }
 
@@ -43,6 +44,11 @@ namespace DevExpress.ExpressApp.Model
     public interface IModelNavigationItem : IModelNode { IModelView View { get; set; } }
 
     public interface IModelOptions : IModelNode { }
+
+    /// <summary>The texts that the program shows, by group and name.</summary>
+    public interface IModelLocalization : IModelList<IModelLocalizationGroup> { }
+    public interface IModelLocalizationGroup : IModelList<IModelLocalizationItem> { }
+    public interface IModelLocalizationItem : IModelNode { string Value { get; set; } }
 
     public interface IModelViews : IModelList<IModelView> { }
 

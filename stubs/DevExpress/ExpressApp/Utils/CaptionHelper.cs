@@ -1,5 +1,5 @@
-// Stand-in for the framework: captions and localized texts. The program ships no model texts, so a
-// text is its own key.
+// Stand-in for the framework: captions and localized texts. A text is the value of the application
+// model's localization item, else its own key.
 using System;
 using System.Drawing;
 using DevExpress.ExpressApp.DC;
@@ -9,8 +9,11 @@ namespace DevExpress.ExpressApp.Utils
 {
     public static class CaptionHelper
     {
-        public static string GetLocalizedText(string groupPath, string itemName) => itemName;
-        public static string GetLocalizedText(string groupPath, string itemName, params object[] args) => string.Format(itemName, args);
+        /// <summary>The model of the application that was set up last.</summary>
+        internal static DevExpress.ExpressApp.Model.IModelApplication ApplicationModel;
+
+        public static string GetLocalizedText(string groupPath, string itemName) => ApplicationModel?.Localization[groupPath]?[itemName]?.Value ?? itemName;
+        public static string GetLocalizedText(string groupPath, string itemName, params object[] args) => string.Format(GetLocalizedText(groupPath, itemName), args);
         public static string GetClassCaption(string classFullName) => SplitName(classFullName.Substring(classFullName.LastIndexOf('.') + 1));
         public static string GetMemberCaption(Type type, string memberName) => SplitName(memberName.Substring(memberName.LastIndexOf('.') + 1));
         public static string GetMemberCaption(ITypeInfo typeInfo, string memberName) => GetMemberCaption(typeInfo.Type, memberName);
