@@ -40,7 +40,7 @@ namespace DALMERO.Module.Win.ViewControllers
         }
         /// <summary>
         /// when user hits the + sign, a new record with its own activity session is created in a separate object space
-        /// for the same person, added to the person's activity sessions and shown in a detail view
+        /// for the same person (it joins the person's activity sessions when that space is saved) and shown in a detail view
         /// </summary>
         void NewObjectAction_Executing(object sender, CancelEventArgs e)
         {
@@ -62,7 +62,6 @@ namespace DALMERO.Module.Win.ViewControllers
             {
                 newGP_A.ActivitySession.StaffMember = nestedObjectSpace.GetObjectByKey<Staff>(SecuritySystem.CurrentUserId);
             }
-            (View.CurrentObject as GenericPerson_Activity).GenericPerson.ActivitySessions.Add(View.ObjectSpace.GetObject<GenericPerson_Activity>(newGP_A));
            
             // Reuses the current detail view's model, so the new record opens with the same
             // layout.

@@ -53,9 +53,9 @@ namespace DALMERO.Module.Win.ViewControllers
             if (sender is DevExpress.ExpressApp.Win.Editors.EnumPropertyEditor && (sender as DevExpress.ExpressApp.Win.Editors.EnumPropertyEditor).PropertyName == "CollectionType" && hudObj.Stay != null)
             {
                 EnumPropertyEditor enumPropEditor = sender as EnumPropertyEditor;
-                // Only Incoming and Outgoing collection types must be unique per stay; any other
-                // value may repeat.
-                if (enumPropEditor.Control.EditValue != null &&(enumPropEditor.Control.EditValue.Equals(CollectionType.Incoming) || enumPropEditor.Control.EditValue.Equals(CollectionType.Outgoing)))
+                // Only the project entry and exit collection types must be unique per stay; any
+                // other value may repeat.
+                if (enumPropEditor.Control.EditValue != null &&(enumPropEditor.Control.EditValue.Equals(CollectionType.ProjectEntry) || enumPropEditor.Control.EditValue.Equals(CollectionType.ProjectExit)))
                 {
                     BinaryOperator critOp1 = new BinaryOperator("Stay", hudObj.Stay);
                     BinaryOperator critOp2 = new BinaryOperator("CollectionType", enumPropEditor.Control.EditValue);

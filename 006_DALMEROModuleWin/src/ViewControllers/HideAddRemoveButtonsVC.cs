@@ -16,7 +16,7 @@ namespace DALMERO.Module.Win.ViewControllers
             /// Shared by every instance and read without a null check, so it must be filled before
             /// any view activates this controller.
             /// </summary>
-            public static List<string> ViewIds;
+            public static List<string> ViewIds = new List<string>();
         private System.ComponentModel.IContainer components;
         /// <summary>
         /// Initializes a new instance of this controller
