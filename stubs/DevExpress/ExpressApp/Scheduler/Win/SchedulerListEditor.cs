@@ -65,7 +65,13 @@ namespace DevExpress.ExpressApp.Scheduler.Win
 
         void Load()
         {
-            var resourceList = resources?.Cast<IResource>().Select(r => new Resource { Id = r.Id, Caption = r.Caption, Row = r }).ToList() ?? new List<Resource>();
+            // A resource class that is not an IResource gives its key and display text.
+            var resourceList = resources?.Cast<object>().Select(r => new Resource
+            {
+                Id = (r as IResource)?.Id ?? View.ObjectSpace.GetKeyValue(r),
+                Caption = (r as IResource)?.Caption ?? DevExpress.ExpressApp.Utils.CaptionHelper.GetDisplayText(r),
+                Row = r
+            }).ToList() ?? new List<Resource>();
             var appointments = View.CollectionSource.Collection.OfType<IEvent>().Select(e =>
             {
                 var appointment = new Appointment { Id = e.AppointmentId, Start = e.StartOn, End = e.EndOn, Subject = e.Subject, Row = e };
