@@ -49,7 +49,7 @@ namespace DevExpress.XtraScheduler
         public MonthView MonthView { get; } = new MonthView();
         public SchedulerViewBase ActiveView => activeView;
         public ResourceNavigator ResourceNavigator { get; } = new ResourceNavigator();
-        public SchedulerOptionsCustomization OptionsCustomization { get; set; } = new SchedulerOptionsCustomization();
+        public SchedulerOptionsCustomization OptionsCustomization { get; } = new SchedulerOptionsCustomization();
         public SchedulerOptionsView OptionsView { get; } = new SchedulerOptionsView();
         public SchedulerOptionsBehavior OptionsBehavior { get; } = new SchedulerOptionsBehavior();
 

@@ -16,7 +16,7 @@ namespace DevExpress.XtraScheduler
         public DateTime End { get => end; set => end = value < start ? start : value; }
         public TimeSpan Duration { get => end - start; set => end = start + value; }
 
-        public bool IntersectsWith(TimeInterval other) => other.Start < End && Start < other.End || Start == other.Start;
+        internal bool IntersectsWith(TimeInterval other) => other.Start < End && Start < other.End || Start == other.Start;
     }
 
     public class TimeIntervalCollection : List<TimeInterval>
