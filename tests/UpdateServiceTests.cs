@@ -134,7 +134,18 @@ namespace Tests.ConfigurationServerUtilsJobs
                 zip.AddEntry("setup.msi", "installer");
                 zip.Save(Path.Combine(service.Folder, "Downloads", "DALMERO-3.0.zip"));
             }
-            string installer = ConfigurationServiceHelper.DownloadFile(ConfigurationServiceHelper.GetUpdateURL("SITE-1", DateTime.MinValue), null);
+            // Mono's Windows Forms context marshals to the thread that first made one (an earlier test's): the download's end is left to the form.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            string installer;
+            try
+            {
+                installer = ConfigurationServiceHelper.DownloadFile(ConfigurationServiceHelper.GetUpdateURL("SITE-1", DateTime.MinValue), null);
+            }
+            finally
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+            }
             try
             {
                 Assert.Equal("setup.msi", Path.GetFileName(installer));

@@ -69,10 +69,12 @@ namespace DevExpress.ExpressApp
             if (IsControlCreated) return;
             IsControlCreated = true;
             (this as ListView)?.Editor?.CreateControls();
+            if (Control == null) Control = Application?.CreateViewControl(this);
             ControlsCreated?.Invoke(this, EventArgs.Empty);
         }
 
         public virtual void Refresh() { }
+        public virtual void RefreshDataSource() { }
         public void SaveModel() { }
 
         public bool Close()
@@ -142,7 +144,7 @@ namespace DevExpress.ExpressApp
             RaiseSelectionChanged();
         }
 
-        public void RefreshDataSource() => CollectionSource.Reload();
+        public override void RefreshDataSource() => CollectionSource.Reload();
         public override void Refresh() => RefreshDataSource();
     }
 

@@ -102,6 +102,9 @@ namespace DevExpress.ExpressApp
             Model = (IModelApplication)ModelApplicationBase.CreateApplicationModel(extenders, BusinessTypes);
             foreach (var module in Modules) ModelXmlReader.ReadModuleDifferences((ModelApplicationBase)Model, module);
             DevExpress.ExpressApp.Utils.CaptionHelper.ApplicationModel = Model;
+            foreach (var editor in Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetTypes()))
+                foreach (var registration in editor.GetCustomAttributes(typeof(Editors.PropertyEditorAttribute), false).Cast<Editors.PropertyEditorAttribute>().Where(r => r.IsDefaultEditor))
+                    ((ModelApplicationBase)Model).DefaultPropertyEditors[registration.PropertyType] = editor;
             var types = Modules.SelectMany(m => m.ControllerTypes).Concat(typeof(XafApplication).Assembly.GetTypes()
                 .Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && t.IsPublic && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null))
                 .Where(t => !typeof(SystemModule.DialogController).IsAssignableFrom(t)).Distinct().ToList();
@@ -202,6 +205,9 @@ namespace DevExpress.ExpressApp
 
         // ---- views ----
 
+        /// <summary>The visible control of a view shown outside a window (the windows layer makes one).</summary>
+        protected internal virtual object CreateViewControl(View view) => null;
+
         public string GetListViewId(Type type) => type.Name + "_ListView";
         public string FindListViewId(Type type) => type == null ? null : GetListViewId(type);
         public string FindLookupListViewId(Type type) => type == null ? null : type.Name + "_LookupListView";
@@ -251,7 +257,8 @@ namespace DevExpress.ExpressApp
             var objectType = collectionSource.ObjectTypeInfo.Type;
             var editorType = model?.EditorType ?? Modules.SelectMany(m => m.ListEditorTypes).FirstOrDefault(t => t.GetCustomAttributes(typeof(ListEditorAttribute), true)
                 .Cast<ListEditorAttribute>().Any(a => a.IsDefault && a.ListElementType.IsAssignableFrom(objectType)));
-            if (editorType != null) view.Editor = (ListEditor)Activator.CreateInstance(editorType, model);
+            // A grid editor is made with the grid, by the windows layer.
+            if (editorType != null && !typeof(Win.Editors.GridListEditor).IsAssignableFrom(editorType)) view.Editor = (ListEditor)Activator.CreateInstance(editorType, model);
             view.Caption = model?.Caption ?? DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(collectionSource.ObjectTypeInfo.FullName);
             if (isRoot) collectionSource.ObjectSpace.Owner = view;
             return view;
@@ -289,7 +296,7 @@ namespace DevExpress.ExpressApp
         {
             var view = parameters.CreatedView;
             if (view == null) return;
-            bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
+            bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.TargetWindow == TargetWindow.NewWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
                 || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow;
             if (modal)
             {

@@ -1,33 +1,43 @@
-// Stand-in for the framework: its drop-down editor around a Windows Forms combo box; only what the program calls.
-using System.ComponentModel;
+// Stand-in for the framework: a drop-down list of items with buttons, holding only what the program calls.
+using System.Collections;
+using System.Collections.Generic;
 using System.Windows.Forms;
-using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class ComboBoxEdit : BaseEdit
+    public class ComboBoxEdit : ButtonEdit
     {
-        readonly ComboBox box = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+        readonly ComboBox list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
 
-        public ComboBoxEdit()
+        public ComboBoxEdit() : base(new RepositoryItemComboBox())
         {
-            Controls.Add(box);
-            Height = box.PreferredSize.Height;
-            box.SelectionChangeCommitted += (s, e) => OnEditValueChanged();
-            box.MouseWheel += (s, e) => { if (!Properties.AllowMouseWheel && e is HandledMouseEventArgs h) h.Handled = true; };
+            Controls.Add(list);
+            list.BringToFront();
+            Properties.Items.Changed += () => { list.Items.Clear(); foreach (var item in Properties.Items) list.Items.Add(item); Show(); };
+            list.SelectionChangeCommitted += (s, e) => EditValue = list.SelectedItem;
         }
 
-        public RepositoryItemComboBox Properties { get; } = new RepositoryItemComboBox();
-        public ComboBox.ObjectCollection Items => box.Items;
-        public override object EditValue { get => box.SelectedItem; set => box.SelectedItem = value; }
-    }
-}
+        public new RepositoryItemComboBox Properties => (RepositoryItemComboBox)base.Properties;
 
-namespace DevExpress.XtraEditors.Repository
-{
-    public class RepositoryItemComboBox : RepositoryItem
+        object value;
+        public override object EditValue
+        {
+            get => value;
+            set { if (Equals(this.value, value)) return; this.value = value; Show(); OnEditValueChanged(); }
+        }
+
+        void Show() => list.SelectedItem = value != null && list.Items.Contains(value) ? value : null;
+    }
+
+    public class ComboBoxItemCollection : List<object>
     {
-        /// <summary>When cleared, the mouse wheel does not change the value.</summary>
-        public bool AllowMouseWheel { get; set; } = true;
+        internal event System.Action Changed;
+        public new void Add(object item) { base.Add(item); Changed?.Invoke(); }
+        public void AddRange(IEnumerable items) { foreach (var item in items) base.Add(item); Changed?.Invoke(); }
+    }
+
+    public class RepositoryItemComboBox : RepositoryItemButtonEdit
+    {
+        public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
     }
 }

@@ -16,7 +16,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         protected override object CreateControlCore()
         {
             var edit = new ComboBoxEdit();
-            foreach (var value in Enum.GetValues(Nullable.GetUnderlyingType(MemberInfo.MemberType) ?? MemberInfo.MemberType)) edit.Items.Add(value);
+            foreach (var value in Enum.GetValues(Nullable.GetUnderlyingType(MemberInfo.MemberType) ?? MemberInfo.MemberType)) edit.Properties.Items.Add(value);
             edit.EditValueChanged += (s, e) => OnControlValueChanged();
             return edit;
         }

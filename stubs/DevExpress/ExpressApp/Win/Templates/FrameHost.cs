@@ -62,7 +62,7 @@ namespace DevExpress.ExpressApp.Win.Templates
                 case ListView list when list.Editor?.CreateControls() is Control control:
                     list.Editor.ProcessSelectedItem += (s, e) => OpenCurrentObject();
                     return control;
-                case ListView list: return new ListViewGrid(list, OpenCurrentObject);
+                case ListView list: return GridListEditor.CreateControls(list, new ListViewGrid(list, OpenCurrentObject));
                 case DetailView detail: return new ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit, detail);
                 default: return new Label { Text = view.Caption, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
             }
