@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.Xpo;
+using DALMERO.Module.Models.Enumerations;
+
+namespace DALMERO.Module.Models.Clients
+{
+    public class Client : GenericPerson
+    {
+        public Client(Session session) : base(session) { }
+
+        public override PersonType PersonType
+        {
+            get { return PersonType.Client; }
+        }
+
+        /// <summary>
+        /// The children among the client's family members.
+        /// </summary>
+        public IList<Child> Children
+        {
+            get { return FamilyMembers.Cast<GenericPerson>().OfType<Child>().ToList(); }
+        }
+    }
+}
