@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using ListView = DevExpress.ExpressApp.ListView;
 using DevExpress.ExpressApp;
 using DevExpress.XtraScheduler;
 using DevExpress.ExpressApp.SystemModule;

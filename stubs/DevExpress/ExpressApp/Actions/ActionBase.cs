@@ -86,7 +86,7 @@ namespace DevExpress.ExpressApp.Actions
             return TargetObjectsCriteriaMode == TargetObjectsCriteriaMode.TrueForAll ? fits.All(f => f) : fits.Any(f => f);
         }
 
-        /// <summary>Runs the action: Executing (can cancel), the handler, then Executed/ExecuteCompleted and the view it asks for.</summary>
+        /// <summary>Runs the action: Executing (can cancel), the handler, Executed, the view it asks for, then ExecuteCompleted.</summary>
         protected void ExecuteCore(Func<ActionBaseEventArgs> handler)
         {
             var cancel = new CancelEventArgs();
@@ -98,10 +98,10 @@ namespace DevExpress.ExpressApp.Actions
             }
             var args = handler();
             Executed?.Invoke(this, args);
-            ExecuteCompleted?.Invoke(this, args);
             var application = Controller?.Application;
             if (args.ShowViewParameters.CreatedView != null && application != null)
                 application.ShowViewStrategy.ShowView(args.ShowViewParameters, new ShowViewSource(Controller.Frame, this));
+            ExecuteCompleted?.Invoke(this, args);
         }
 
         internal void RaiseExecuteCompleted(ActionBaseEventArgs args) => ExecuteCompleted?.Invoke(this, args);

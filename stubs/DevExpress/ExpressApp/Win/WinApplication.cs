@@ -25,7 +25,7 @@ namespace DevExpress.ExpressApp.Win
         public SplashScreen SplashScreen { get; set; } = new SplashScreen();
 
         protected internal override object CreateViewControl(View view) =>
-            view is DetailView detail ? new Editors.ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit) : null;
+            view is DetailView detail ? new Editors.ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit, detail) : null;
 
         /// <summary>Logs on (asking through a dialog when the authentication wants it), then runs the main form until exit.</summary>
         public void Start()
