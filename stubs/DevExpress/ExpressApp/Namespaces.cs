@@ -8,3 +8,4 @@ namespace DevExpress.ExpressApp.Analysis { internal static class NamespaceMarker
 namespace DevExpress.ExpressApp.Localization { internal static class NamespaceMarker { } }
 namespace DevExpress.ExpressApp.Validation { internal static class NamespaceMarker { } }
 namespace DevExpress.ExpressApp.Win.Utils { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraPivotGrid { internal static class NamespaceMarker { } }

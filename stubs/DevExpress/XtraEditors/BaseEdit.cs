@@ -9,6 +9,7 @@ namespace DevExpress.XtraEditors
         object editValue;
 
         public event EventHandler EditValueChanged;
+        public event Controls.ChangingEventHandler EditValueChanging;
 
         public BaseEdit()
         {
@@ -20,10 +21,22 @@ namespace DevExpress.XtraEditors
             get { return editValue; }
             set
             {
-                if (Equals(editValue, value)) return;
+                if (Equals(editValue, value) || !OnEditValueChanging(editValue, value)) return;
+                OldEditValue = editValue;
                 editValue = value;
                 OnEditValueChanged();
             }
+        }
+
+        /// <summary>The value before the last change.</summary>
+        public object OldEditValue { get; protected set; }
+
+        /// <summary>Raises EditValueChanging; false when a handler cancels the change.</summary>
+        protected bool OnEditValueChanging(object oldValue, object newValue)
+        {
+            var args = new Controls.ChangingEventArgs(oldValue, newValue);
+            EditValueChanging?.Invoke(this, args);
+            return !args.Cancel;
         }
 
         protected void OnEditValueChanged()
@@ -32,5 +45,17 @@ namespace DevExpress.XtraEditors
         }
 
         public virtual void SelectAll() { }
+    }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+
+    public class ChangingEventArgs : System.ComponentModel.CancelEventArgs
+    {
+        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+        public object OldValue { get; }
+        public object NewValue { get; }
     }
 }

@@ -23,7 +23,7 @@ namespace DevExpress.XtraEditors
         public override object EditValue
         {
             get => value;
-            set { if (Equals(this.value, value)) return; this.value = value; Show(); OnEditValueChanged(); }
+            set { if (Equals(this.value, value)) return; OldEditValue = this.value; this.value = value; Show(); OnEditValueChanged(); }
         }
 
         void Show() => list.SelectedItem = value != null && list.Items.Contains(value) ? value : null;

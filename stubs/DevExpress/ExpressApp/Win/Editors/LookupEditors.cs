@@ -1,4 +1,4 @@
-// Stand-in for the framework: the lookup and grid editor types the program names; only what the program calls (no job runs through them).
+// Stand-in for the framework: the lookup and grid editor types the program names; only what the program calls.
 using System.Windows.Forms;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model;
@@ -70,8 +70,19 @@ namespace DevExpress.ExpressApp.Win.Editors
 
     public class LookupEdit : ComboBox
     {
+        object current;
+
         public PopupForm PopupForm { get; } = new PopupForm();
+        /// <summary>The chosen object (none for the empty item), and the one chosen before it.</summary>
+        public object EditValue { get => SelectedItem as DevExpress.Xpo.PersistentBase; set => SelectedItem = value ?? ""; }
+        public object OldEditValue { get; private set; }
+
+        protected override void OnSelectedIndexChanged(System.EventArgs e)
+        {
+            OldEditValue = current;
+            current = EditValue;
+            base.OnSelectedIndexChanged(e);
+        }
     }
 
-    public class MemberEditorInfoCalculator { }
 }

@@ -1,0 +1,222 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DALMERO.Module.Models.Activities;
+using DALMERO.Module.Models.Calls;
+using DALMERO.Module.Models.Clients;
+using DALMERO.Module.Models.Generic;
+using DALMERO.Module.Models.Options;
+using DALMERO.Module.Models.Staffing;
+using DALMERO.Module.Models.Stays;
+using DALMERO.Module.Win;
+using DALMERO.Module.Win.ViewControllers;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Scheduler.Win;
+using DevExpress.ExpressApp.SystemModule;
+using MilaRix.Models;
+using OmegaDuplicateObjectWin.Models;
+using OmegaFramework.Module.Win.Controls;
+using OmegaFramework.Module.Win.PropertyEditors;
+using Xunit;
+using ListView = DevExpress.ExpressApp.ListView;
+using View = DevExpress.ExpressApp.View;
+
+namespace Tests.DALMEROWin
+{
+    [Collection("Application")]
+    public class DALMEROWinTests
+    {
+        static ProgramApplication Start() => new ProgramApplication().LogOnAs();
+
+        static void SetOptions(XafApplication app, Action<ProgramOptions> set)
+        {
+            var os = app.CreateObjectSpace();
+            set(ApplicationOptions.GetInstance<ProgramOptions>(os));
+            os.CommitChanges();
+        }
+
+        static Window Show(XafApplication app, View view)
+        {
+            var window = app.CreateWindow(TemplateContext.View, null, false);
+            window.SetView(view);
+            view.CreateControls();
+            return window;
+        }
+
+        /// <summary>Runs a call that shows message boxes, answering each with the given button; returns how many were shown.</summary>
+        static int AnswerMessageBoxes(DialogResult answer, Action run)
+        {
+            int shown = 0;
+            using (var timer = new Timer { Interval = 30 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                    if (box == null) return;
+                    shown++;
+                    box.DialogResult = answer;
+                };
+                timer.Start();
+                run();
+            }
+            return shown;
+        }
+
+        // J006-01: the program's application gets every module through the Windows module's required modules.
+        [Fact]
+        public void EveryModuleComesThroughTheWindowsModule()
+        {
+            var app = new ProgramApplication();
+            var types = app.Modules.Select(m => m.GetType()).ToList();
+            Assert.Contains(typeof(VeldeLorWindowsFormsModule), types);
+            Assert.All(new VeldeLorWindowsFormsModule().RequiredModuleTypes, required => Assert.Contains(required, types));
+            Assert.Contains(typeof(OmegaFramework.Module.Win.Models.InitialValue), app.BusinessTypes);
+        }
+
+        // J006-02: the updater keeps one duplicate watcher on a person's first and last name, moved from Client to GenericPerson.
+        [Fact]
+        public void UpdaterWatchesPersonsForDuplicateNames()
+        {
+            var app = new ProgramApplication();
+            var os = app.CreateObjectSpace();
+            var watcher = os.GetObjects<DuplicateWatcher>().Single();
+            Assert.Equal((typeof(GenericPerson).FullName, "FirstName;LastName;"), (watcher.ClassType, watcher.Properties));
+            watcher.ClassType = typeof(Client).FullName;
+            os.CommitChanges();
+            app.UpdateDatabase();
+            Assert.Equal(typeof(GenericPerson).FullName, app.CreateObjectSpace().GetObjects<DuplicateWatcher>().Single().ClassType);
+        }
+
+        // J006-04: a clinical note saved with no subject takes the first 50 characters of its note's text.
+        [Fact]
+        public void ClinicalNoteSubjectComesFromTheRichText()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var note = os.CreateObject<ClinicalNote>();
+            var detail = app.CreateDetailView(os, note);
+            var window = Show(app, detail);
+            var editor = detail.GetItems<RichTextPropertyEditor>().Single(e => e.Id == "Note");
+            ((RichEditWrapperControl)editor.Control).RichEdit.Text = new string('a', 40) + " and then some more words";
+            os.CommitChanges();
+            Assert.Equal(new string('a', 40) + " and then ", app.CreateObjectSpace().GetObjects<ClinicalNote>().Single().Subject);
+        }
+
+        // J006-05: converting a call with no client makes a new client from the call and sets it as the call's client.
+        [Fact]
+        public void CallConvertsToANewClient()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var call = os.CreateObject<Call>();
+            call.FirstName = "Ann"; call.LastName = "Lee";
+            os.CommitChanges();
+            var window = Show(app, app.CreateDetailView(os, call));
+            var action = (SimpleAction)window.Actions.Single(a => a.Id == "actionConvertCallToClient");
+            app.ShowViewStrategy.ModalWindowShowing += (s, e) =>
+            {
+                e.Handled = true;
+                e.Window.GetController<DialogController>().AcceptAction.DoExecute();
+            };
+            action.DoExecute();
+            Assert.Equal(("Ann", "Lee"), (call.Client.FirstName, call.Client.LastName));
+            Assert.IsType<Client>(app.CreateObjectSpace().GetObjects<Client>().Single());
+        }
+
+        // J006-09: opening a person barred from admission warns once.
+        [Fact]
+        public void BarredPersonOpensWithAWarning()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var client = os.CreateObject<Client>();
+            client.DoNotAdmitUntil = DateTime.Now.AddDays(3);
+            Assert.Equal(1, AnswerMessageBoxes(DialogResult.OK, () => Show(app, app.CreateDetailView(os, client))));
+            client.DoNotAdmitUntil = DateTime.Now.AddDays(-3);
+            Assert.Equal(0, AnswerMessageBoxes(DialogResult.OK, () => Show(app, app.CreateDetailView(os, client))));
+        }
+
+        // J006-14: a view listed in HideAddRemoveButtonsVC.ViewIds has no Link and Unlink.
+        [Fact]
+        public void ListedViewsHaveNoLinkOrUnlink()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var detail = app.CreateDetailView(os, os.CreateObject<Client>());
+            var source = new PropertyCollectionSource(os, typeof(Client), detail.CurrentObject, detail.ObjectTypeInfo.FindMember("ClinicalNotes"));
+            HideAddRemoveButtonsVC.ViewIds.Add("Client_ClinicalNotes_ListView");
+            try
+            {
+                var window = Show(app, app.CreateListView("Client_ClinicalNotes_ListView", source, false));
+                Assert.False(window.GetController<LinkUnlinkController>().UnlinkAction.Active);
+                Assert.False(window.GetController<LinkUnlinkController>().LinkAction.Active);
+            }
+            finally { HideAddRemoveButtonsVC.ViewIds.Clear(); }
+        }
+        // J006-07: on the calendar, asking to edit an empty slot in place opens a new activity session instead.
+        [Fact]
+        public void EmptySlotOpensANewActivitySession()
+        {
+            var app = Start();
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(Activity), true);
+            var window = Show(app, list);
+            View created = null;
+            window.GetController<NewObjectViewController>().NewObjectAction.Executed += (s, e) => created = e.ShowViewParameters.CreatedView;
+            var scheduler = ((SchedulerListEditor)list.Editor).SchedulerControl;
+            var grid = scheduler.Controls.OfType<DataGridView>().Single();
+            grid.CurrentCell = grid[1, 20];
+            typeof(DataGridView).GetMethod("OnCellDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 20) });
+            Assert.IsType<ActivitySession>(created.CurrentObject);
+        }
+
+        // J006-10: a staff member who may edit only their own schedule can edit an activity they are booked on, not another.
+        [Fact]
+        public void RestrictedStaffEditOnlyTheirOwnActivities()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var admin = os.FindObject<Staff>(new BinaryOperator("UserName", "Administrator"));
+            admin.AllowEditOwnScheduleOnly = true;
+            var other = os.CreateObject<Staff>();
+            other.UserName = "bsmith";
+            var own = os.CreateObject<ActivitySession>();
+            own.Resources.Add(admin);
+            var foreign = os.CreateObject<ActivitySession>();
+            foreign.Resources.Add(other);
+            os.CommitChanges();
+            Assert.True(Show(app, app.CreateDetailView(os, own)).View.AllowEdit);
+            Assert.False(Show(app, app.CreateDetailView(os, foreign)).View.AllowEdit);
+        }
+
+        // J006-13: with one person per activity, saving a session of two clients asks; OK splits it, Cancel stops the save.
+        [Fact]
+        public void SavingAGroupSessionAsksToSplitIt()
+        {
+            var app = Start();
+            SetOptions(app, o => o.AllowOnlyOnePersonPerActivity = true);
+            var os = app.CreateObjectSpace();
+            var session = os.CreateObject<ActivitySession>();
+            foreach (var name in new[] { "Ann", "Bea" }) { var c = os.CreateObject<Client>(); c.FirstName = name; session.Client = c; }
+            Show(app, app.CreateDetailView(os, session));
+            os.CommitChanges();
+            Assert.Single(app.Messages);
+            Assert.Equal(2, app.CreateObjectSpace().GetObjects<ActivitySession>().Count);
+            Assert.All(app.CreateObjectSpace().GetObjects<ActivitySession>(), s => Assert.Single(s.GenericPerson));
+        }
+
+        // J006-15: navigating to the calls opens a new call as well.
+        [Fact]
+        public void NavigatingToCallsOpensANewCall()
+        {
+            var app = Start();
+            var main = app.ShowMainWindow();
+            var navigation = main.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+            navigation.DoExecute(navigation.Items.Single(i => (Type)i.Data == typeof(Call)));
+            Assert.IsType<Call>(main.View.CurrentObject);
+            Assert.True(main.View.ObjectSpace.IsNewObject(main.View.CurrentObject));
+        }
+    }
+}
