@@ -32,20 +32,10 @@ namespace DALMERO.Win
             ApplicationName = "DALMERO";
             Title = "DALMERO";
             ConnectionString = dataFile == null ? null : "XpoProvider=InMemoryDataStore;Data Source=" + dataFile;
-            Modules.Add(new DevExpress.ExpressApp.SystemModule.SystemModule());
-            Modules.Add(new DevExpress.ExpressApp.Win.SystemModule.SystemWindowsFormsModule());
+            // The Windows module brings every module it requires; these two no module requires.
+            Modules.Add(new DALMERO.Module.Win.VeldeLorWindowsFormsModule());
             Modules.Add(new OmegaFramework.Module.OmegaFrameworkModule());
-            Modules.Add(new OmegaSecurity.OmegaSecurityModule());
-            Modules.Add(new OmegaSecurity.Win.OmegaSecurityWin());
             Modules.Add(new OmegaLicensing.OmegaLicensingModule());
-            Modules.Add(new OmegaConfigurationServerUtils.OmegaConfigurationServerUtilsModule());
-            Modules.Add(new LorveRel.Module.Win.LorveRelWindowsFormsModule());
-            Modules.Add(new OmegaScheduler.OmegaSchedulerModule());
-            Modules.Add(new OmegaDrawing.OmegaDrawingModule());
-            Modules.Add(new OmegaWIAWebcam.OmegaWIAWebcamModule());
-            Modules.Add(new LandaTec.Module.Win.LandaTecWindowsFormsModule());
-            Modules.Add(new DorriTia.DorriTiaModule());
-            Modules.Add(new DALMERO.Module.VeldeLorModule());
             Security = new SecurityStrategyComplex(typeof(Staff), typeof(StaffRole),
                 new RemoteAuthenticationStandard(typeof(Staff), typeof(AuthenticationStandardLogonParameters)));
             LoggedOn += (sender, e) =>

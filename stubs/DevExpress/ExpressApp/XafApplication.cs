@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model;
 using DevExpress.ExpressApp.Model.Core;
 using DevExpress.ExpressApp.Security;
@@ -100,6 +101,7 @@ namespace DevExpress.ExpressApp
             foreach (var module in Modules) module.ExtendModelInterfaces(extenders);
             Model = (IModelApplication)ModelApplicationBase.CreateApplicationModel(extenders, BusinessTypes);
             foreach (var module in Modules) ModelXmlReader.ReadModuleDifferences((ModelApplicationBase)Model, module);
+            DevExpress.ExpressApp.Utils.CaptionHelper.ApplicationModel = Model;
             foreach (var editor in Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetTypes()))
                 foreach (var registration in editor.GetCustomAttributes(typeof(Editors.PropertyEditorAttribute), false).Cast<Editors.PropertyEditorAttribute>().Where(r => r.IsDefaultEditor))
                     ((ModelApplicationBase)Model).DefaultPropertyEditors[registration.PropertyType] = editor;
@@ -252,6 +254,11 @@ namespace DevExpress.ExpressApp
         ListView CreateListView(IModelListView model, CollectionSourceBase collectionSource, bool isRoot, string id)
         {
             var view = new ListView(collectionSource, isRoot) { Id = id ?? GetListViewId(collectionSource.ObjectTypeInfo.Type), Model = model, Application = this };
+            var objectType = collectionSource.ObjectTypeInfo.Type;
+            var editorType = model?.EditorType ?? Modules.SelectMany(m => m.ListEditorTypes).FirstOrDefault(t => t.GetCustomAttributes(typeof(ListEditorAttribute), true)
+                .Cast<ListEditorAttribute>().Any(a => a.IsDefault && a.ListElementType.IsAssignableFrom(objectType)));
+            // A grid editor is made with the grid, by the windows layer.
+            if (editorType != null && !typeof(Win.Editors.GridListEditor).IsAssignableFrom(editorType)) view.Editor = (ListEditor)Activator.CreateInstance(editorType, model);
             view.Caption = model?.Caption ?? DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(collectionSource.ObjectTypeInfo.FullName);
             if (isRoot) collectionSource.ObjectSpace.Owner = view;
             return view;

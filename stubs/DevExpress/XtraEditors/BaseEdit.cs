@@ -22,10 +22,14 @@ namespace DevExpress.XtraEditors
             set
             {
                 if (Equals(editValue, value) || !OnEditValueChanging(editValue, value)) return;
+                OldEditValue = editValue;
                 editValue = value;
                 OnEditValueChanged();
             }
         }
+
+        /// <summary>The value before the last change.</summary>
+        public object OldEditValue { get; protected set; }
 
         /// <summary>Raises EditValueChanging; false when a handler cancels the change.</summary>
         protected bool OnEditValueChanging(object oldValue, object newValue)

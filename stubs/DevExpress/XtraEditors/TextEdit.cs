@@ -60,6 +60,8 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTextEdit : System.ComponentModel.ISupportInitialize
     {
+        /// <summary>When cleared, the mouse wheel does not change the value.</summary>
+        public bool AllowMouseWheel { get; set; } = true;
         public void BeginInit() { }
         public void EndInit() { }
 

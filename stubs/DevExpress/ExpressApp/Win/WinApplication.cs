@@ -25,8 +25,8 @@ namespace DevExpress.ExpressApp.Win
         public SplashScreen SplashScreen { get; set; } = new SplashScreen();
 
         protected internal override object CreateViewControl(View view) =>
-            view is DetailView detail ? new Editors.ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit)
-            : view is ListView list ? new Editors.ListViewGrid(list, () => { }) : (object)null;
+            view is DetailView detail ? new Editors.ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit, detail)
+            : view is ListView list ? list.Editor?.Control ?? new Editors.ListViewGrid(list, () => { }) : null;
 
         /// <summary>Logs on (asking through a dialog when the authentication wants it), then runs the main form until exit.</summary>
         public void Start()

@@ -70,7 +70,19 @@ namespace DevExpress.ExpressApp.Win.Editors
 
     public class LookupEdit : ComboBox
     {
+        object current;
+
         public PopupForm PopupForm { get; } = new PopupForm();
+        /// <summary>The chosen object (none for the empty item), and the one chosen before it.</summary>
+        public object EditValue { get => SelectedItem as DevExpress.Xpo.PersistentBase; set => SelectedItem = value ?? ""; }
+        public object OldEditValue { get; private set; }
+
+        protected override void OnSelectedIndexChanged(System.EventArgs e)
+        {
+            OldEditValue = current;
+            current = EditValue;
+            base.OnSelectedIndexChanged(e);
+        }
     }
 
 }

@@ -67,6 +67,7 @@ namespace DevExpress.ExpressApp.Win.Editors
     public class DecimalPropertyEditor : StringPropertyEditor
     {
         public DecimalPropertyEditor(Type objectType, IModelMemberViewItem model) : base(objectType, model) { }
+        public new TextEdit Control => (TextEdit)base.Control;
 
         protected override object Format(object value)
         {
@@ -86,6 +87,7 @@ namespace DevExpress.ExpressApp.Win.Editors
     public class DatePropertyEditor : StringPropertyEditor
     {
         public DatePropertyEditor(Type objectType, IModelMemberViewItem model) : base(objectType, model) { }
+        public new TextEdit Control => (TextEdit)base.Control;
     }
 
     /// <summary>A check box.</summary>
@@ -103,6 +105,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         IObjectSpace objectSpace;
 
         public LookupPropertyEditor(Type objectType, IModelMemberViewItem model) : base(objectType, model) { }
+        public new LookupEdit Control => (LookupEdit)base.Control;
 
         public void Setup(IObjectSpace objectSpace, XafApplication application) => this.objectSpace = objectSpace;
 
