@@ -33,7 +33,7 @@ namespace DevExpress.XtraEditors
     {
         public Font Font { get; set; }
         public Image Image { get; set; }
-        public ContentAlignment ImageAlign { get; set; }
+        public ContentAlignment ImageAlign { get; set; } = ContentAlignment.MiddleCenter;
         public AppearanceOptions Options { get; } = new AppearanceOptions();
     }
 

@@ -86,6 +86,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             var item = DevExpress.ExpressApp.Model.Core.ModelNode.Create(typeof(DevExpress.ExpressApp.Model.IModelMemberViewItem), member.Name, null, (DevExpress.ExpressApp.Model.Core.ModelApplicationBase)view.Application.Model);
             var editor = (DevExpress.ExpressApp.Editors.PropertyEditor)Activator.CreateInstance(model.PropertyEditorType, view.ObjectType, item);
             view.AddItem(editor);
+            (editor as DevExpress.ExpressApp.Editors.IComplexViewItem)?.Setup(view.ObjectSpace, view.Application);
             editor.CreateControl();
             var control = (Control)editor.Control;
             control.Height = 400;
