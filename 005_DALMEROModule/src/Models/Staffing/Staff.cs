@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using DevExpress.Persistent.Base.General;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Helpers;
 using MilaRix.Utils;
@@ -15,7 +16,7 @@ namespace DALMERO.Module.Models.Staffing
     /// <summary>
     /// A staff member: the program's user, and a resource of the activities in the schedule.
     /// </summary>
-    public class Staff : OmegaUser
+    public class Staff : OmegaUser, IResource
     {
         public Staff(Session session) : base(session) { }
 
@@ -40,6 +41,17 @@ namespace DALMERO.Module.Models.Staffing
         public object Id
         {
             get { return Oid; }
+        }
+
+        string IResource.Caption
+        {
+            get { return FullName; }
+            set { FullName = value; }
+        }
+
+        int IResource.OleColor
+        {
+            get { return 0; }
         }
 
         /// <summary>
