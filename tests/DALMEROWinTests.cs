@@ -218,5 +218,23 @@ namespace Tests.DALMEROWin
             Assert.IsType<Call>(main.View.CurrentObject);
             Assert.True(main.View.ObjectSpace.IsNewObject(main.View.CurrentObject));
         }
+
+        // J006-11: New on a person's activity opens, in the same window, a new activity of the same client with its own new session.
+        [Fact]
+        public void NewPersonActivityGetsItsOwnSessionForTheSameClient()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var first = os.CreateObject<GenericPerson_Activity>();
+            first.GenericPerson = os.CreateObject<Client>();
+            first.ActivitySession = os.CreateObject<ActivitySession>();
+            os.CommitChanges();
+            var window = Show(app, app.CreateDetailView(os, first));
+            window.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null);
+            var created = (GenericPerson_Activity)window.View.CurrentObject;
+            Assert.Equal((first.GenericPerson.Oid, true), (created.GenericPerson.Oid, window.View.ObjectSpace.IsNewObject(created.ActivitySession)));
+            window.View.ObjectSpace.CommitChanges();
+            Assert.Equal(2, app.CreateObjectSpace().GetObject(first.GenericPerson).ActivitySessions.Select(a => a.ActivitySession).Distinct().Count());
+        }
     }
 }

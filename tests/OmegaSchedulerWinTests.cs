@@ -88,7 +88,7 @@ namespace Tests.Scheduler
         static CheckedListBox Boxes(Calendar calendar) => ResourceSchedulerHelper.GetResourceListControl(calendar.Editor).Controls.OfType<CheckedListBox>().Single();
 
         // J008-01: the resource list beside the calendar; a check saves the checked resources and view settings to the model, the
-        // week buttons move the calendar by seven days, and a calendar opened again shows the saved resources.
+        // week buttons move the calendar by seven days, replacing the view saves its grouping, and a calendar opened again shows the saved resources.
         [Fact]
         public void ResourceFiltersSaveTheCheckedResourcesAndMoveByWeeks()
         {
@@ -110,7 +110,9 @@ namespace Tests.Scheduler
                 weeks.btnPreviousWeek.PerformClick();
                 Assert.Equal(start, calendar.Editor.SchedulerControl.ActiveView.GetVisibleIntervals().Start);
 
-                Assert.True(calendar.View.Close());
+                calendar.Editor.SchedulerControl.GroupType = SchedulerGroupType.None;
+                calendar.Window.SetView(calendar.App.CreateListView(calendar.App.CreateObjectSpace(), typeof(Room), true));
+                Assert.Equal(SchedulerGroupType.None, settings.GroupType);
                 calendar.Open<Meeting>();
                 Assert.Equal(new[] { true, false }, Enumerable.Range(0, 2).Select(i => Boxes(calendar).GetItemChecked(i)));
             }

@@ -86,11 +86,12 @@ namespace DevExpress.ExpressApp
 
         public IEnumerable<Actions.ActionBase> Actions => controllers.Where(c => c.IsActivated).SelectMany(c => c.Actions);
 
-        /// <summary>Puts a view into the frame and activates the controllers that target it.</summary>
+        /// <summary>Puts a view into the frame and activates the controllers that target it; an old view is closed first (false when it refuses).</summary>
         public virtual bool SetView(View view)
         {
             if (View != null)
             {
+                if (View != view && !View.IsDisposed && !View.Close()) return false;
                 foreach (var c in controllers.OfType<ViewController>()) c.Deactivate();
                 View.ControlsCreated -= ViewControlsCreated;
             }
