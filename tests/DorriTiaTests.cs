@@ -338,7 +338,7 @@ namespace Tests.DorriTiaJobs
             book.Close();
         }
 
-        /// <summary>Clicks the editor's button, answering the dialog that opens with the given file name; returns the dialog's kind.</summary>
+        /// <summary>Clicks the editor's one button, answering the dialog that opens with the given file name; returns the dialog's kind.</summary>
         static string ChooseWith(DevExpress.XtraEditors.ButtonEdit edit, string path)
         {
             string dialog = null;
@@ -346,7 +346,7 @@ namespace Tests.DorriTiaJobs
             {
                 timer.Tick += (s, e) => dialog = Answer(path) ?? dialog;
                 timer.Start();
-                edit.PerformClick(null);
+                typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Descendants(edit).OfType<Button>().Single(), new object[] { EventArgs.Empty });
             }
             return dialog;
         }

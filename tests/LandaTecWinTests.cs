@@ -235,6 +235,25 @@ namespace Tests.LandaTecWinJobs
             Assert.Equal(new[] { 10, 20, 30 }, shown.Select(d => d.Order));
         }
 
+        // J004-15: the field chosen for a shortcut shows its answer editor, whose text becomes the shortcut's response value.
+        [Fact]
+        public void ShortcutTakesTheAnswerOfItsField()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var shortcut = os.CreateObject<LandaTec.Module.Models.FieldShortcuts.FieldShortcut>();
+            shortcut.FieldSet = CreateFieldSet(os);
+            var view = app.CreateDetailView(os, shortcut);
+            Show(app, view);
+            view.CreateControls();
+            var field = (ComboBox)((Control)view.Control).Controls.Find("FieldDetails", true).Single();
+            field.SelectedItem = field.Items.Cast<object>().Single(c => c.ToString() == "Name");
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(field, new object[] { EventArgs.Empty });
+            var panel = (PanelControl)view.GetItems<DevExpress.ExpressApp.Layout.ControlDetailItem>().Single(i => i.Id == "ResponsePanelControl").Control;
+            ((BaseEdit)panel.Controls.Cast<Control>().Single()).EditValue = "Ann";
+            Assert.Equal("Ann", shortcut.FieldResponseValue);
+        }
+
         static Button Find(Control parent, string name) => (Button)parent.Controls.Find(name, true).Single();
 
         // J004-12, J004-13: New on the field set's questions opens the new-field wizard; Next makes the chosen kind of field,

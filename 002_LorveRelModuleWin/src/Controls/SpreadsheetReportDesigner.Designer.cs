@@ -102,7 +102,6 @@ namespace LorveRel.Module.Win.Controls
             this.chkShowQueryTime.CheckedChanged += new System.EventHandler(this.chkShowQueryTime_CheckedChanged);
             this.btnManageParameters.Name = "btnManageParameters";
             this.btnManageParameters.Width = 120;
-            this.btnManageParameters.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis));
             this.btnManageParameters.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.btnManageParameters_ButtonClick);
             this.grpDates.Controls.Add(this.CreateRow(this.dtStartDate, this.dtEndDate, this.dtBlackout, this.btnManageParameters, this.chkShowQueryTime, this.btnUpdateParameters));
             this.grpDates.Name = "grpDates";

@@ -9,7 +9,8 @@ namespace DevExpress.XtraEditors
     {
         readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false };
 
-        public ButtonEdit() : this(new RepositoryItemButtonEdit()) { }
+        /// <summary>A button editor starts with one button; the drop-down editors built on it have their list instead.</summary>
+        public ButtonEdit() : this(new RepositoryItemButtonEdit()) { Properties.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis)); }
 
         protected ButtonEdit(RepositoryItemButtonEdit properties)
         {

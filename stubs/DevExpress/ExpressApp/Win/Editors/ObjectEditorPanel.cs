@@ -18,11 +18,13 @@ namespace DevExpress.ExpressApp.Win.Editors
         readonly List<(IMemberInfo member, Action read, Action write)> editors = new List<(IMemberInfo, Action, Action)>();
         readonly List<(IMemberInfo member, Control editor)> memberEditors = new List<(IMemberInfo, Control)>();
         readonly IObjectSpace objectSpace;
+        readonly DetailView view;
         bool reading;
 
         public ObjectEditorPanel(object obj, IObjectSpace objectSpace, bool allowEdit, DetailView view = null)
         {
             this.objectSpace = objectSpace;
+            this.view = view;
             ColumnCount = 2;
             AutoScroll = true;
             Padding = new Padding(8);
@@ -38,6 +40,17 @@ namespace DevExpress.ExpressApp.Win.Editors
                     RowStyles.Add(new RowStyle(SizeType.AutoSize));
                     Controls.Add(new Label { Text = CaptionHelper.GetMemberCaption(obj.GetType(), member.Name) + ":", AutoSize = true, Anchor = AnchorStyles.Left, Margin = new Padding(3, 3, 8, 3) });
                     Controls.Add(editor);
+                }
+            if (view?.Model != null)
+                foreach (var model in ((IEnumerable<DevExpress.ExpressApp.Model.IModelNode>)view.Model).OfType<DevExpress.ExpressApp.Model.IModelControlDetailItem>().Where(m => view.FindItem(m.Id) == null).ToList())
+                {
+                    // A control item that the model declares hosts a panel, filled by the program.
+                    var item = new DevExpress.ExpressApp.Layout.ControlDetailItem(model.Id, new DevExpress.XtraEditors.PanelControl());
+                    item.CreateControl();
+                    view.AddItem(item);
+                    RowStyles.Add(new RowStyle(SizeType.AutoSize));
+                    Controls.Add((Control)item.Control);
+                    SetColumnSpan((Control)item.Control, 2);
                 }
             RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             RowCount = RowStyles.Count;
@@ -83,8 +96,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         {
             var model = view?.Application?.Model.BOModel.GetClass(view.ObjectType)?.OwnMembers[member.Name];
             if (model?.PropertyEditorType == null) return null;
-            var item = DevExpress.ExpressApp.Model.Core.ModelNode.Create(typeof(DevExpress.ExpressApp.Model.IModelMemberViewItem), member.Name, null, (DevExpress.ExpressApp.Model.Core.ModelApplicationBase)view.Application.Model);
-            var editor = (DevExpress.ExpressApp.Editors.PropertyEditor)Activator.CreateInstance(model.PropertyEditorType, view.ObjectType, item);
+            var editor = (DevExpress.ExpressApp.Editors.PropertyEditor)Activator.CreateInstance(model.PropertyEditorType, view.ObjectType, ItemModel(view, member.Name));
             view.AddItem(editor);
             (editor as DevExpress.ExpressApp.Editors.IComplexViewItem)?.Setup(view.ObjectSpace, view.Application);
             editor.CreateControl();
@@ -92,6 +104,9 @@ namespace DevExpress.ExpressApp.Win.Editors
             control.Height = 400;
             return control;
         }
+
+        static DevExpress.ExpressApp.Model.IModelMemberViewItem ItemModel(DetailView view, string id) =>
+            (DevExpress.ExpressApp.Model.IModelMemberViewItem)DevExpress.ExpressApp.Model.Core.ModelNode.Create(typeof(DevExpress.ExpressApp.Model.IModelMemberViewItem), id, null, (DevExpress.ExpressApp.Model.Core.ModelApplicationBase)view.Application.Model);
 
         /// <summary>The objects a lookup offers: its data source property's collection, or those that fit its data source criteria.</summary>
         IEnumerable<object> LookupValues(IMemberInfo member, Type type)
@@ -149,6 +164,7 @@ namespace DevExpress.ExpressApp.Win.Editors
                     if (choice == null && value != null) combo.Items.Add(choice = new Choice(value));
                     combo.SelectedItem = choice;
                 }, null));
+                if (view?.Application != null) view.AddItem(new ChoiceEditor(view.ObjectType, ItemModel(view, member.Name), combo));
                 return combo;
             }
             if (MemberValues.IsSimple(type))
@@ -168,6 +184,22 @@ namespace DevExpress.ExpressApp.Win.Editors
             var other = new Label { AutoSize = true, Margin = new Padding(3, 6, 3, 3) };
             editors.Add((member, () => other.Text = MemberValues.Format(Value(member)), null));
             return other;
+        }
+
+        /// <summary>A drop-down of the form as the view's property editor of its member.</summary>
+        class ChoiceEditor : DevExpress.ExpressApp.Editors.PropertyEditor
+        {
+            readonly ComboBox combo;
+
+            public ChoiceEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model, ComboBox combo) : base(objectType, model)
+            {
+                this.combo = combo;
+                combo.SelectionChangeCommitted += (s, e) => OnControlValueChanged();
+                CreateControl();
+            }
+
+            protected override object CreateControlCore() => combo;
+            protected override object GetControlValueCore() => (combo.SelectedItem as Choice)?.Value;
         }
 
         class Choice
