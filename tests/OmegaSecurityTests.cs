@@ -245,7 +245,7 @@ namespace Tests.OmegaSecurityJobs
             for (int i = 0; i < 3; i++)
                 Assert.False(admin.ComparePassword("wrong"));
             Assert.True(Find(app.CreateObjectSpace(), "Administrator").AccountLocked);
-            Assert.Equal("AccountLocked", Assert.Throws<AuthenticationException>(() => admin.ComparePassword("ABC123!")).Message);
+            Assert.Equal("This account is locked.", Assert.Throws<AuthenticationException>(() => admin.ComparePassword("ABC123!")).Message);
             Assert.Throws<AuthenticationException>(() => app.LogOnAs());
             var space = app.CreateObjectSpace();
             Find(space, "Administrator").AccountLockedDateTime = DateTime.Now.AddMinutes(-6);

@@ -63,7 +63,7 @@ namespace Tests.Scanning
                 OmegaDrawingTests.Drive(() =>
                 {
                     Answer("Select Device", f => f.AcceptButton.PerformClick());
-                    Answer("NamePrompt", f => { f.Controls.OfType<TextBox>().Single().Text = "Letter"; f.AcceptButton.PerformClick(); });
+                    Answer("Enter a name for the scanned document:", f => { f.Controls.OfType<TextBox>().Single().Text = "Letter"; f.AcceptButton.PerformClick(); });
                 }, () => scanner.DoExecute());
                 var scanned = view.ObjectSpace.GetObjects<ScannedDocument>().Single(d => d.FileName != null);
                 Assert.Equal(("Letter.jpg", "Scanner", new Size(64, 48)), (scanned.FileName, scanned.Source, scanned.ImageSize));
