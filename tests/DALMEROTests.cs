@@ -503,7 +503,15 @@ namespace Tests.DALMEROJobs
             call.CallNotes = "Called at night. ";
             call.CallType = type;
             Assert.Equal("Called at night. Safety plan:", call.CallNotes);
-            os.CommitChanges();
+            call.Duration = 0;
+            var save = Show(app, app.CreateDetailView(os, call)).GetController<DevExpress.ExpressApp.SystemModule.ModificationsController>().SaveAction;
+            app.Answer = System.Windows.Forms.DialogResult.Cancel;
+            save.DoExecute();
+            Assert.Contains("The duration should be longer than 0 minutes", app.Messages.Single());
+            Assert.Empty(app.CreateObjectSpace().GetObjects<DALMERO.Module.Models.Calls.Call>());
+            app.Answer = System.Windows.Forms.DialogResult.OK;
+            save.DoExecute();
+            Assert.Equal(0, app.CreateObjectSpace().GetObjects<DALMERO.Module.Models.Calls.Call>().Single().Duration);
         }
 
         [Fact]

@@ -546,17 +546,6 @@ namespace Tests.LorveRelJobs
             Assert.Equal(new object[] { "Count", "3", "Count", "4" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
         }
 
-        /// <summary>The program's application answering its questions with a given button.</summary>
-        class AnsweringApplication : ProgramApplication
-        {
-            public DialogResult Answer;
-            public override DialogResult GetUserChoice(string message, MessageBoxButtons buttons)
-            {
-                base.GetUserChoice(message, buttons);
-                return Answer;
-            }
-        }
-
         /// <summary>Picks a file in the open-file (or save-file) dialog that the call shows.</summary>
         static void OpenFile(string path, Action call, string title = "Open", string button = "Open") => Drive(form =>
         {
@@ -571,7 +560,7 @@ namespace Tests.LorveRelJobs
         [Fact]
         public void QueryDefinitionsImportMergesAfterTheQuestion()
         {
-            var app = new AnsweringApplication();
+            var app = new ProgramApplication();
             app.LogOnAs();
             var os = app.CreateObjectSpace();
             var (definition, _) = Queries.Define(os);

@@ -9,13 +9,15 @@ namespace Tests
     public class ProgramApplication : VeldeLorWindowsFormsApplication
     {
         public readonly List<string> Messages = new List<string>();
+        /// <summary>The button every question is answered with.</summary>
+        public DialogResult Answer = DialogResult.OK;
 
         public ProgramApplication() : base(null) { Prepare(); }
 
         public override DialogResult GetUserChoice(string message, MessageBoxButtons buttons)
         {
             Messages.Add(message);
-            return DialogResult.OK;
+            return Answer;
         }
 
         /// <summary>Logs on as the given user (the seeded administrator by default).</summary>

@@ -188,12 +188,17 @@ namespace DevExpress.ExpressApp
         public IObjectSpace CreateObjectSpace() => ObjectSpaceProvider.CreateObjectSpace();
         public IObjectSpace CreateObjectSpace(Type objectType) => ObjectSpaceProvider.CreateObjectSpace();
 
-        /// <summary>Validates what a view's object space is about to save.</summary>
-        internal static void Validate(IObjectSpace objectSpace)
+        /// <summary>Validates what a view's object space is about to save: broken errors throw; broken warnings and information
+        /// are shown through the application, and false means the user cancelled the save.</summary>
+        internal static bool Validate(IObjectSpace objectSpace, XafApplication application)
         {
-            if (objectSpace is XPObjectSpace xpo)
-                Validator.RuleSet.ValidateAll(objectSpace, xpo.Session.GetObjectsToSave().Cast<object>().Where(o => !((DevExpress.Xpo.PersistentBase)o).IsDeleted).ToList(), DefaultContexts.Save);
+            if (!(objectSpace is XPObjectSpace xpo)) return true;
+            var results = Validator.RuleSet.ValidateAll(objectSpace, xpo.Session.GetObjectsToSave().Cast<object>().Where(o => !((DevExpress.Xpo.PersistentBase)o).IsDeleted).ToList(), DefaultContexts.Save);
+            return results.Count == 0 || application == null || application.ShowValidationResults(results);
         }
+
+        /// <summary>Shows the broken warning and information rules of a save; false cancels it. Without a user interface the save goes on.</summary>
+        protected internal virtual bool ShowValidationResults(List<(ValidationResultType ResultType, string Message)> results) => true;
 
         // ---- frames and controllers ----
 

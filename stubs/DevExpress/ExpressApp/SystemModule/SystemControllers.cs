@@ -73,7 +73,7 @@ namespace DevExpress.ExpressApp.SystemModule
         public SimpleAction CancelAction { get; }
     }
 
-    /// <summary>A root view's object space is validated (context Save) whenever it commits.</summary>
+    /// <summary>A root view's object space is validated (context Save) whenever it commits; the user may cancel a save that breaks warning rules.</summary>
     public class PersistenceValidationController : ViewController
     {
         public PersistenceValidationController() { TargetViewNesting = Nesting.Root; }
@@ -90,7 +90,7 @@ namespace DevExpress.ExpressApp.SystemModule
             base.OnDeactivated();
         }
 
-        void Validate(object sender, CancelEventArgs e) => XafApplication.Validate(View.ObjectSpace);
+        void Validate(object sender, CancelEventArgs e) => e.Cancel = !XafApplication.Validate(View.ObjectSpace, Application);
     }
 
     public class DeleteObjectsViewController : ViewController

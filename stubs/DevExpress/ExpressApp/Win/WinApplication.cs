@@ -1,11 +1,14 @@
 // Stand-in for the framework: the Windows Forms application (logon dialogs, main form, message loop); only what the program calls.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Win.Templates;
 using DevExpress.Persistent.Base.Security;
+using DevExpress.Persistent.Validation;
 
 namespace DevExpress.ExpressApp.Win
 {
@@ -60,6 +63,15 @@ namespace DevExpress.ExpressApp.Win
             return owner != null && owner.Visible
                 ? MessageBox.Show(owner, message, Title ?? ApplicationName ?? "", buttons)
                 : MessageBox.Show(message, Title ?? ApplicationName ?? "", buttons);
+        }
+
+        /// <summary>Lists the broken rules in a message box; with a warning among them OK goes on with the save and Cancel stops it.</summary>
+        protected internal override bool ShowValidationResults(List<(ValidationResultType ResultType, string Message)> results)
+        {
+            var warning = results.Any(r => r.ResultType == ValidationResultType.Warning);
+            var message = (warning ? "Data validation warning:" : "Data validation information:") + string.Concat(results.Select(r => Environment.NewLine + " - " + r.Message));
+            if (!warning) { GetUserChoice(message, MessageBoxButtons.OK); return true; }
+            return GetUserChoice(message + Environment.NewLine + "Save anyway?", MessageBoxButtons.OKCancel) == DialogResult.OK;
         }
 
         protected override object CreateMainWindowTemplate(Window window) => mainForm = new MainForm(this, window);

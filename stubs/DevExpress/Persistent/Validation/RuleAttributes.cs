@@ -12,7 +12,7 @@ using DevExpress.Xpo.Metadata;
 
 namespace DevExpress.Persistent.Validation
 {
-    /// <summary>Warning and Information results never block.</summary>
+    /// <summary>Only Error results block a save; on saving a view, broken Warning rules let the user go on or cancel, Information ones are only shown.</summary>
     public enum ValidationResultType { Error, Warning, Information }
 
     public abstract class RuleBaseAttribute : Attribute

@@ -24,22 +24,26 @@ namespace DevExpress.Persistent.Validation
     {
         static readonly Dictionary<Type, List<(RuleBaseAttribute Rule, PropertyInfo Property)>> rules = new Dictionary<Type, List<(RuleBaseAttribute, PropertyInfo)>>();
 
-        /// <summary>Evaluates the rules of the context on the targets; throws a ValidationException naming the broken rules that block.</summary>
-        public void ValidateAll(IObjectSpace objectSpace, IEnumerable targets, string context)
+        /// <summary>Evaluates the rules of the context on the targets; throws a ValidationException naming the broken rules that block (errors),
+        /// and returns the broken warning and information rules with their messages.</summary>
+        public List<(ValidationResultType ResultType, string Message)> ValidateAll(IObjectSpace objectSpace, IEnumerable targets, string context)
         {
-            var broken = new List<string>();
+            var broken = new List<(ValidationResultType ResultType, string Message)>();
             foreach (var target in targets.Cast<object>().Distinct().ToList())
             {
                 if (target == null || target is PersistentBase p && p.IsDeleted && context != DefaultContexts.Delete) continue;
                 foreach (var (rule, property) in RulesOf(target.GetType()))
                 {
-                    if (rule.ResultType != ValidationResultType.Error || !rule.AppliesTo(context)) continue;
+                    if (!rule.AppliesTo(context)) continue;
                     var message = rule.Check(target, property, objectSpace);
-                    if (message != null) broken.Add(message);
+                    if (message != null) broken.Add((rule.ResultType, message));
                 }
             }
-            if (broken.Count > 0)
-                throw new ValidationException("Data validation error:" + string.Concat(broken.Distinct().Select(m => Environment.NewLine + " - " + m)));
+            broken = broken.Distinct().ToList();
+            var errors = broken.Where(b => b.ResultType == ValidationResultType.Error).ToList();
+            if (errors.Count > 0)
+                throw new ValidationException("Data validation error:" + string.Concat(errors.Select(b => Environment.NewLine + " - " + b.Message)));
+            return broken;
         }
 
         /// <summary>The rules declared on the type and its bases: on the classes, and on the properties (public or not).</summary>
