@@ -219,22 +219,27 @@ namespace Tests.DALMEROWin
             Assert.True(main.View.ObjectSpace.IsNewObject(main.View.CurrentObject));
         }
 
-        // J006-11: New on a person's activity opens, in the same window, a new activity of the same client with its own new session.
+        // J006-11: New on a client's (read-only) list of activities, then New on the activity it opens, each make an activity of
+        // that client with its own new session.
         [Fact]
         public void NewPersonActivityGetsItsOwnSessionForTheSameClient()
         {
             var app = Start();
+            var main = app.ShowMainWindow();
             var os = app.CreateObjectSpace();
-            var first = os.CreateObject<GenericPerson_Activity>();
-            first.GenericPerson = os.CreateObject<Client>();
-            first.ActivitySession = os.CreateObject<ActivitySession>();
+            var client = os.CreateObject<Client>();
             os.CommitChanges();
-            var window = Show(app, app.CreateDetailView(os, first));
-            window.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null);
-            var created = (GenericPerson_Activity)window.View.CurrentObject;
-            Assert.Equal((first.GenericPerson.Oid, true), (created.GenericPerson.Oid, window.View.ObjectSpace.IsNewObject(created.ActivitySession)));
-            window.View.ObjectSpace.CommitChanges();
-            Assert.Equal(2, app.CreateObjectSpace().GetObject(first.GenericPerson).ActivitySessions.Select(a => a.ActivitySession).Distinct().Count());
+            var source = new PropertyCollectionSource(os, typeof(Client), client, app.CreateDetailView(os, client).ObjectTypeInfo.FindMember("ActivitySessions"));
+            var list = Show(app, app.CreateListView("Client_ActivitySessions_ListView", source, false));
+            list.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null);
+            main.View.ObjectSpace.CommitChanges();
+            os.CommitChanges();
+            main.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null);
+            Assert.True(main.View.ObjectSpace.IsNewObject(main.View.CurrentObject));
+            main.View.ObjectSpace.CommitChanges();
+            var activities = app.CreateObjectSpace().GetObject(client).ActivitySessions;
+            Assert.All(activities, a => Assert.NotNull(a.ActivitySession));
+            Assert.Equal(2, activities.Select(a => a.ActivitySession).Distinct().Count());
         }
     }
 }

@@ -265,6 +265,7 @@ namespace DevExpress.ExpressApp
             // A grid editor is made with the grid, by the windows layer.
             if (editorType != null && !typeof(Win.Editors.GridListEditor).IsAssignableFrom(editorType)) view.Editor = (ListEditor)Activator.CreateInstance(editorType, model);
             view.Caption = model?.Caption ?? DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(collectionSource.ObjectTypeInfo.FullName);
+            if (model != null) view.AllowEdit["Model"] = model.AllowEdit;
             if (isRoot) collectionSource.ObjectSpace.Owner = view;
             return view;
         }

@@ -426,17 +426,18 @@ namespace DevExpress.Xpo
 
             public void Commit(IList<ObjectRecord> saved, IList<Guid> deleted, IList<LinkChange> links)
             {
+                // New objects are all made first, so that references between them are found.
+                foreach (var record in saved.Where(r => parent.GetObjectByKey(r.Type, r.Key) == null))
+                {
+                    parent.constructingForLoad = true;
+                    var created = Construct(record.Type, parent);
+                    parent.constructingForLoad = false;
+                    created.Key = record.Key;
+                    parent.RegisterNew(created);
+                }
                 foreach (var record in saved)
                 {
                     var obj = (PersistentBase)parent.GetObjectByKey(record.Type, record.Key);
-                    if (obj == null)
-                    {
-                        parent.constructingForLoad = true;
-                        obj = Construct(record.Type, parent);
-                        parent.constructingForLoad = false;
-                        obj.Key = record.Key;
-                        parent.RegisterNew(obj);
-                    }
                     if (!record.Deleted && obj.IsDeleted) parent.Revive(obj);
                     foreach (var member in obj.ClassInfo.PersistentProperties)
                         if (!member.IsReadOnly && !member.IsKey && record.Values.TryGetValue(member.Name, out var value))

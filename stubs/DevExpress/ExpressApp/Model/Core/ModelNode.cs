@@ -411,7 +411,7 @@ namespace DevExpress.ExpressApp.Model.Core
 
     public class ModelObjectViewNode : ModelNode
     {
-        protected override object GetDefault(string name) => name == "AllowEdit" || name == "AllowNew" || name == "AllowDelete" ? (object)true : null;
+        protected override object GetDefault(string name) => name == "AllowEdit" ? !(this is IModelListView) : name == "AllowNew" || name == "AllowDelete" ? (object)true : null;
     }
 
     public class ModelXmlWriter
