@@ -5,6 +5,7 @@ using DALMERO.Module.Models.Activities;
 using DALMERO.Module.Models.Calls;
 using DALMERO.Module.Models.Clients;
 using DALMERO.Module.Models.Generic;
+using DALMERO.Module.Models.HUDObjects;
 using DALMERO.Module.Models.Options;
 using DALMERO.Module.Models.Staffing;
 using DALMERO.Module.Models.Stays;
@@ -15,6 +16,7 @@ using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Scheduler.Win;
 using DevExpress.ExpressApp.SystemModule;
+using DevExpress.ExpressApp.Win.Editors;
 using MilaRix.Models;
 using OmegaDuplicateObjectWin.Models;
 using OmegaFramework.Module.Win.Controls;
@@ -123,6 +125,60 @@ namespace Tests.DALMEROWin
             action.DoExecute();
             Assert.Equal(("Ann", "Lee"), (call.Client.FirstName, call.Client.LastName));
             Assert.IsType<Client>(app.CreateObjectSpace().GetObjects<Client>().Single());
+        }
+
+        // J006-03: a new activity session made with New from an activity's detail view, with one resource, gets it as its staff member.
+        [Fact]
+        public void NewSessionWithOneResourceGetsItAsStaffMember()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var window = Show(app, app.CreateDetailView(os, os.CreateObject<Activity>()));
+            var action = window.GetController<NewObjectViewController>().NewObjectAction;
+            ActivitySession created = null;
+            action.Execute += (s, e) =>
+            {
+                created = (ActivitySession)e.ShowViewParameters.CreatedView.CurrentObject;
+                created.Resources.Add(created.Session.FindObject<Staff>(new BinaryOperator("UserName", "Administrator")));
+            };
+            action.DoExecute(action.Items.Single(i => (Type)i.Data == typeof(ActivitySession)));
+            Assert.Equal("Administrator", created.StaffMember.UserName);
+        }
+
+        // J006-06: a new stay of a client with two children is copied to each child on its first save only; the action copies it again.
+        [Fact]
+        public void StayIsCopiedToTheClientsChildren()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var client = os.CreateObject<Client>();
+            var children = new[] { "Ann", "Bea" }.Select(name => { var c = os.CreateObject<Child>(); c.FirstName = name; c.FamilyHead = client; return c; }).ToList();
+            os.CommitChanges();
+            var stay = os.CreateObject<Stay>();
+            stay.GenericPerson = client;
+            var window = Show(app, app.CreateDetailView(os, stay));
+            Assert.Equal(1, AnswerMessageBoxes(DialogResult.Yes, os.CommitChanges));
+            os.CommitChanges();
+            Assert.All(children, c => Assert.Same(stay, c.Stays.Single().MasterStay));
+            var action = (SimpleAction)window.Actions.Single(a => a.Id == "actionCopyStayToChildren");
+            Assert.Equal(2, AnswerMessageBoxes(DialogResult.Yes, action.DoExecute));
+            os.CommitChanges();
+            Assert.All(app.CreateObjectSpace().GetObjects<Child>(), c => Assert.Equal(2, c.Stays.Count));
+        }
+
+        // J006-08: opening a HUD record turns the mouse wheel off on its date, enum and integer editors.
+        [Fact]
+        public void HUDRecordEditorsIgnoreTheMouseWheel()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var detail = app.CreateDetailView(os, os.CreateObject<HUDObject>());
+            Show(app, detail);
+            var wheels = detail.GetItems<DatePropertyEditor>().Select(e => e.Control.Properties.AllowMouseWheel)
+                .Concat(detail.GetItems<IntegerPropertyEditor>().Select(e => e.Control.Properties.AllowMouseWheel))
+                .Concat(detail.GetItems<EnumPropertyEditor>().Select(e => e.Control.Properties.AllowMouseWheel)).ToList();
+            Assert.True(wheels.Count > 2);
+            Assert.DoesNotContain(true, wheels);
         }
 
         // J006-09: opening a person barred from admission warns once.

@@ -31,7 +31,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             if (obj != null)
                 foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType())))
                 {
-                    var editor = CreateModelEditor(view, member) ?? CreateEditor(member, allowEdit);
+                    var editor = CreateModelEditor(view, member, allowEdit) ?? CreateEditor(member, allowEdit);
                     editor.Name = member.Name;
                     memberEditors.Add((member, editor));
                     editor.Anchor = AnchorStyles.Left | AnchorStyles.Right;
@@ -78,18 +78,23 @@ namespace DevExpress.ExpressApp.Win.Editors
             if (!reading && EditedObject != null && !Equals(Value(member), value)) member.SetValue(EditedObject, value);
         }
 
-        /// <summary>The control of the property editor that the model names for a member; the editor becomes an item of the view.</summary>
-        static Control CreateModelEditor(DetailView view, IMemberInfo member)
+        /// <summary>The control of the property editor that the model names for a member, or of the typed editor of an editable date,
+        /// whole-number or enumeration member; the editor becomes an item of the view.</summary>
+        Control CreateModelEditor(DetailView view, IMemberInfo member, bool allowEdit)
         {
             var model = view?.Application?.Model.BOModel.GetClass(view.ObjectType)?.OwnMembers[member.Name];
-            if (model?.PropertyEditorType == null) return null;
+            var type = Nullable.GetUnderlyingType(member.MemberType) ?? member.MemberType;
+            var editorType = model?.PropertyEditorType ?? (view?.Application == null || !allowEdit || member.IsReadOnly ? null
+                : type == typeof(DateTime) ? typeof(DatePropertyEditor) : type == typeof(int) ? typeof(IntegerPropertyEditor) : type.IsEnum ? typeof(EnumPropertyEditor) : null);
+            if (editorType == null) return null;
             var item = DevExpress.ExpressApp.Model.Core.ModelNode.Create(typeof(DevExpress.ExpressApp.Model.IModelMemberViewItem), member.Name, null, (DevExpress.ExpressApp.Model.Core.ModelApplicationBase)view.Application.Model);
-            var editor = (DevExpress.ExpressApp.Editors.PropertyEditor)Activator.CreateInstance(model.PropertyEditorType, view.ObjectType, item);
+            var editor = (DevExpress.ExpressApp.Editors.PropertyEditor)Activator.CreateInstance(editorType, view.ObjectType, item);
             view.AddItem(editor);
             (editor as DevExpress.ExpressApp.Editors.IComplexViewItem)?.Setup(view.ObjectSpace, view.Application);
             editor.CreateControl();
+            editors.Add((member, editor.ReadValue, null));
             var control = (Control)editor.Control;
-            control.Height = 400;
+            if (model?.PropertyEditorType != null) control.Height = 400;
             return control;
         }
 
