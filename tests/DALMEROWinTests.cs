@@ -297,5 +297,24 @@ namespace Tests.DALMEROWin
             Assert.All(activities, a => Assert.NotNull(a.ActivitySession));
             Assert.Equal(2, activities.Select(a => a.ActivitySession).Distinct().Count());
         }
+
+        // J006-12: picking a collection type that the record's stay already has is refused and the editor goes back.
+        [Fact]
+        public void SecondEntryRecordOfAStayIsRefused()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var stay = os.CreateObject<Stay>();
+            var entry = os.CreateObject<HUDObject>();
+            entry.Stay = stay; entry.CollectionType = CollectionType.ProjectEntry;
+            var followUp = os.CreateObject<HUDObject>();
+            followUp.Stay = stay; followUp.CollectionType = CollectionType.ProjectFollowUp;
+            var detail = app.CreateDetailView(os, followUp);
+            Show(app, detail);
+            var editor = detail.GetItems<EnumPropertyEditor>().Single(e => e.PropertyName == "CollectionType");
+            Assert.Throws<UserFriendlyException>(() => editor.Control.EditValue = CollectionType.ProjectEntry);
+            Assert.Equal(CollectionType.ProjectFollowUp, editor.Control.EditValue);
+            Assert.Equal(CollectionType.ProjectFollowUp, followUp.CollectionType);
+        }
     }
 }
