@@ -302,18 +302,19 @@ namespace DevExpress.ExpressApp.Model.Core
             {
                 var existing = (IModelView)GetNode(id);
                 if (existing != null || id == null) return existing;
-                var parts = id.Split('_');
-                if (parts.Length < 2) return null;
-                var modelClass = (ModelClassNode)App.BOModel.FirstOrDefault(c => c.Name == parts[0]);
-                if (modelClass == null) return null;
-                Type elementType = modelClass.Type;
-                if (parts.Length == 3)
-                {
-                    elementType = modelClass.TypeInfo.FindMember(parts[1])?.ListElementType;
-                    if (elementType == null) return null;
-                }
-                string kind = parts[parts.Length - 1];
+                int last = id.LastIndexOf('_');
+                if (last < 0) return null;
+                string kind = id.Substring(last + 1), rest = id.Substring(0, last);
                 if (kind != "ListView" && kind != "LookupListView" && kind != "DetailView") return null;
+                // Class names may hold '_' themselves: the whole rest is tried as a class first, then Class_Collection splits.
+                var modelClass = FindClass(rest);
+                Type elementType = modelClass?.Type;
+                for (int i = rest.IndexOf('_'); elementType == null && i > 0; i = rest.IndexOf('_', i + 1))
+                {
+                    modelClass = FindClass(rest.Substring(0, i));
+                    elementType = modelClass?.TypeInfo.FindMember(rest.Substring(i + 1))?.ListElementType;
+                }
+                if (elementType == null) return null;
                 bool wasGenerating = App.Generating;
                 App.Generating = true;
                 var node = (IModelObjectView)AddNode(kind == "DetailView" ? typeof(IModelDetailView) : typeof(IModelListView), id);
@@ -323,6 +324,8 @@ namespace DevExpress.ExpressApp.Model.Core
                 return node;
             }
         }
+
+        ModelClassNode FindClass(string name) => (ModelClassNode)App.BOModel.FirstOrDefault(c => c.Name == name);
     }
 
     public class ModelBOModelNode : ModelListNode<IModelClass>, IModelBOModel
