@@ -159,7 +159,7 @@ namespace Tests.DALMEROJobs
             finally { app.ShowViewStrategy.ModalWindowShowing -= handler; }
         }
 
-        static Window Show(XafApplication app, View view)
+        internal static Window Show(XafApplication app, View view)
         {
             var window = app.CreateWindow(TemplateContext.View, null, false);
             window.SetView(view);

@@ -22,6 +22,7 @@ using OmegaDuplicateObjectWin.Models;
 using OmegaFramework.Module.Win.Controls;
 using OmegaFramework.Module.Win.PropertyEditors;
 using Xunit;
+using static Tests.DALMEROJobs.DALMEROTests;
 using ListView = DevExpress.ExpressApp.ListView;
 using View = DevExpress.ExpressApp.View;
 
@@ -37,14 +38,6 @@ namespace Tests.DALMEROWin
             var os = app.CreateObjectSpace();
             set(ApplicationOptions.GetInstance<ProgramOptions>(os));
             os.CommitChanges();
-        }
-
-        static Window Show(XafApplication app, View view)
-        {
-            var window = app.CreateWindow(TemplateContext.View, null, false);
-            window.SetView(view);
-            view.CreateControls();
-            return window;
         }
 
         /// <summary>Runs a call that shows message boxes, answering each with the given button; returns how many were shown.</summary>

@@ -209,11 +209,7 @@ namespace Tests.DorriTiaJobs
             var source = new ProgramApplication();
             var os = source.CreateObjectSpace();
             var set = Tests.LandaTecJobs.LandaTecTests.CreateFieldSet(os);
-            var shortcut = os.CreateObject<FieldShortcut>();
-            shortcut.FieldSet = set;
-            shortcut.FieldDetails = set.FieldDetails.Single(d => d.Field.Text == "Name");
-            shortcut.FieldResponseValue = "Ann";
-            shortcut.FieldDetailShortcuts.Add(set.FieldDetails.Single(d => d.Field.Text == "Income"));
+            Tests.LandaTecJobs.LandaTecTests.CreateShortcut(os, set);
             os.CommitChanges();
             var types = new[] { typeof(FieldSet), typeof(FieldDetails), typeof(Field), typeof(LandaTec.Module.Models.FieldSets.FieldTypes.FieldDecimal),
                 typeof(LandaTec.Module.Models.FieldSets.FieldTypes.FieldDateTime), typeof(FieldShortcut) };

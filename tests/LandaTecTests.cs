@@ -57,6 +57,16 @@ namespace Tests.LandaTecJobs
             return set;
         }
 
+        /// <summary>A shortcut of the set's "Name" field answered "Ann" that shows the "Income" field.</summary>
+        internal static void CreateShortcut(IObjectSpace os, FieldSet set)
+        {
+            var shortcut = os.CreateObject<FieldShortcut>();
+            shortcut.FieldSet = set;
+            shortcut.FieldDetails = set.FieldDetails.Single(d => d.Field.Text == "Name");
+            shortcut.FieldResponseValue = "Ann";
+            shortcut.FieldDetailShortcuts.Add(set.FieldDetails.Single(d => d.Field.Text == "Income"));
+        }
+
         // J003-01: New offers Field but none of its kinds, nor FieldDetails.
         [Fact]
         public void NewOffersFieldButNotItsKindsNorDetails()
@@ -169,11 +179,7 @@ namespace Tests.LandaTecJobs
             var app = new ProgramApplication();
             var os = app.CreateObjectSpace();
             var set = CreateFieldSet(os);
-            var shortcut = os.CreateObject<FieldShortcut>();
-            shortcut.FieldSet = set;
-            shortcut.FieldDetails = set.FieldDetails.Single(d => d.Field.Text == "Name");
-            shortcut.FieldResponseValue = "Ann";
-            shortcut.FieldDetailShortcuts.Add(set.FieldDetails.Single(d => d.Field.Text == "Income"));
+            CreateShortcut(os, set);
             os.CommitChanges();
             var income = app.CreateObjectSpace().GetObjects<FieldDetails>().Single(d => d.Field.Text == "Income");
             Assert.Equal("Ann", income.LinkedFieldShortcuts.Single().FieldResponseValue);

@@ -20,6 +20,7 @@ using OmegaSecurity.Utils;
 using OmegaSecurity.ViewControllers;
 using OmegaSecurity.WindowControllers;
 using Xunit;
+using static Tests.LandaTecJobs.LandaTecTests;
 
 namespace Tests.OmegaSecurityJobs
 {
@@ -69,13 +70,6 @@ namespace Tests.OmegaSecurityJobs
         }
 
         static void Accept(Window popup) => popup.GetController<DialogController>().AcceptAction.DoExecute();
-
-        static Window Show(XafApplication app, View view)
-        {
-            var window = app.CreateWindow(TemplateContext.View, null, false);
-            window.SetView(view);
-            return window;
-        }
 
         // J019-01, J019-12: the module puts its UserStore in place: log off writes LastLogoff and stores
         // the user's model, log on loads it again.

@@ -46,23 +46,6 @@ namespace Tests.Win
 
     public class WinApplicationTests
     {
-        /// <summary>Runs a blocking call while a timer drives the forms it shows; gives up (closing every form) after 10 seconds.</summary>
-        static void Drive(Action tick, Action blockingCall)
-        {
-            int ticks = 0;
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    if (++ticks < 200) { tick(); return; }
-                    timer.Stop();
-                    foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Close();
-                };
-                timer.Start();
-                blockingCall();
-            }
-        }
-
         /// <summary>A detail view of a new note, to be shown as a modal popup with a dialog controller.</summary>
         static (App app, DialogController dialog, ShowViewParameters parameters) Popup()
         {
@@ -83,7 +66,7 @@ namespace Tests.Win
         {
             var (app, dialog, parameters) = Popup();
             Form shown = null;
-            Drive(() =>
+            Drawing.OmegaDrawingTests.Drive(() =>
             {
                 shown = dialog.Window?.Template as Form;
                 if (shown == null || !shown.Visible) return;
@@ -102,7 +85,7 @@ namespace Tests.Win
             var (app, dialog, parameters) = Popup();
             bool cancelled = false;
             dialog.Cancelling += (s, e) => cancelled = true;
-            Drive(() => { if (dialog.Window?.Template is Form form && form.Visible) form.Close(); },
+            Drawing.OmegaDrawingTests.Drive(() => { if (dialog.Window?.Template is Form form && form.Visible) form.Close(); },
                 () => app.ShowViewStrategy.ShowView(parameters, new ShowViewSource(null, null)));
             Assert.True(cancelled);
             Assert.False(dialog.Accepted);
@@ -122,7 +105,7 @@ namespace Tests.Win
             }
             int attempts = 0;
             bool mainShown = false;
-            Drive(() =>
+            Drawing.OmegaDrawingTests.Drive(() =>
             {
                 var logon = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Log On" && f.Visible);
                 if (logon != null)
