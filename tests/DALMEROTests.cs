@@ -230,21 +230,43 @@ namespace Tests.DALMEROJobs
             os.CommitChanges();
         }
 
+        // J005-09: a stay's detail view shows its associated stays as a nested list; New there (AssociatedStayVC makes the open stay
+        // the master), Link and Unlink change the stay's own object space, and the stay's Save stores them.
         [Fact]
-        public void NewAssociatedStayTakesTheOpenStayAsItsMaster()
+        public void StaysNestedAssociatedStaysAreSavedByTheStaysSave()
         {
             var app = Start();
             var os = app.CreateObjectSpace();
             var stay = NewStay(os);
+            var other = NewStay(os, DateTime.Today.AddDays(-3));
+            var third = NewStay(os, DateTime.Today.AddDays(-3));
             os.CommitChanges();
             var detail = app.CreateDetailView(os, stay);
-            Show(app, detail);
-            var nested = ShowNested(app, detail, "AssociatedStays");
+            var window = Show(app, detail);
+            var nested = detail.GetItems<DevExpress.ExpressApp.Editors.ListPropertyEditor>().Single(e => e.Id == "AssociatedStays").Frame;
+            Assert.Equal("Stay_AssociatedStays_ListView", nested.View.Id);
             var newAction = nested.GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
-            app.ShowMainWindow();
-            newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Stay)));
-            var created = app.MainWindow.View;
-            Assert.Same(created.ObjectSpace.GetObject(stay), ((Stay)created.CurrentObject).MasterStay);
+            WithPopup(app, popup =>
+            {
+                ((Stay)popup.View.CurrentObject).GenericPerson = os.CreateObject<Client>();
+                ((Stay)popup.View.CurrentObject).DischargeDate = DateTime.Today.AddDays(-1);
+                popup.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute();
+            }, () => newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Stay))));
+            var link = nested.GetController<DevExpress.ExpressApp.SystemModule.LinkUnlinkController>();
+            WithPopup(app, popup =>
+            {
+                var list = (ListView)popup.View;
+                list.SetSelection(list.CollectionSource.List.Cast<Stay>().Where(s => s.Oid == other.Oid || s.Oid == third.Oid).ToList());
+                popup.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute();
+            }, () => link.LinkAction.DoExecute());
+            ((ListView)nested.View).SetSelection(new[] { third });
+            link.UnlinkAction.DoExecute();
+            window.GetController<DevExpress.ExpressApp.SystemModule.ModificationsController>().SaveAction.DoExecute();
+            var stored = app.CreateObjectSpace().GetObject(stay).AssociatedStays;
+            Assert.Equal(2, stored.Count);
+            Assert.Contains(stored, s => s.Oid == other.Oid);
+            Assert.Contains(stored, s => s.DischargeDate == DateTime.Today.AddDays(-1));
+            Assert.Null(app.CreateObjectSpace().GetObject(third).MasterStay);
         }
 
         [Fact]

@@ -19,6 +19,7 @@ namespace DevExpress.ExpressApp
         public static readonly TemplateContext View = new TemplateContext("View");
         public static readonly TemplateContext PopupWindow = new TemplateContext("PopupWindow");
         public static readonly TemplateContext LookupWindow = new TemplateContext("LookupWindow");
+        public static readonly TemplateContext NestedFrame = new TemplateContext("NestedFrame");
         public string Name => name;
         public override string ToString() => name;
         /// <summary>A context named by the program, such as a template's name.</summary>
@@ -122,6 +123,15 @@ namespace DevExpress.ExpressApp
             foreach (var c in controllers) c.Deactivate();
             Disposed?.Invoke(this, EventArgs.Empty);
         }
+    }
+
+    /// <summary>The frame of a view shown inside another view's item (a detail view's collection member).</summary>
+    public class NestedFrame : Frame
+    {
+        public NestedFrame(XafApplication application, TemplateContext context, Editors.ViewItem viewItem, IEnumerable<Controller> controllers)
+            : base(application, context, controllers) { ViewItem = viewItem; }
+
+        public Editors.ViewItem ViewItem { get; }
     }
 
     public class Window : Frame

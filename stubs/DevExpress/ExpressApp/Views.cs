@@ -70,6 +70,7 @@ namespace DevExpress.ExpressApp
             IsControlCreated = true;
             (this as ListView)?.Editor?.CreateControls();
             if (Control == null) Control = Application?.CreateViewControl(this);
+            (this as DetailView)?.CreateListPropertyEditors();
             ControlsCreated?.Invoke(this, EventArgs.Empty);
         }
 
@@ -118,6 +119,19 @@ namespace DevExpress.ExpressApp
         public void AddItem(ViewItem item) { items.Add(item); item.View = this; item.CurrentObject = CurrentObject; }
         public IList<T> GetItems<T>() => items.OfType<T>().ToList();
         public ViewItem FindItem(string id) => items.FirstOrDefault(i => i.Id == id);
+
+        /// <summary>A nested list view for each shown collection member that the view's control has not made.</summary>
+        internal void CreateListPropertyEditors()
+        {
+            if (Application == null || ObjectTypeInfo == null) return;
+            foreach (var member in Win.Editors.MemberValues.VisibleMembers(ObjectTypeInfo).Where(m => ListPropertyEditor.IsNestedList(m) && FindItem(m.Name) == null))
+            {
+                var editor = new ListPropertyEditor(ObjectType, Win.Editors.ObjectEditorPanel.ItemModel(this, member.Name));
+                AddItem(editor);
+                editor.Setup(ObjectSpace, Application);
+                editor.CreateControl();
+            }
+        }
     }
 
     public class ListView : ObjectView
@@ -222,12 +236,15 @@ namespace DevExpress.ExpressApp
             MasterObject = masterObject; MemberInfo = memberInfo;
         }
 
-        public object MasterObject { get; }
+        public object MasterObject { get; private set; }
         public IMemberInfo MemberInfo { get; }
+
+        /// <summary>Shows the collection of another master object (the detail view's new current object).</summary>
+        internal void SetMasterObject(object masterObject) { MasterObject = masterObject; Reload(); }
 
         protected override IList CreateCollection()
         {
-            var list = (IList)MemberInfo.GetValue(MasterObject);
+            var list = (MasterObject == null ? null : (IList)MemberInfo.GetValue(MasterObject)) ?? new object[0];
             var criteria = CombinedCriteria;
             if (ReferenceEquals(criteria, null)) return new ProxyCollection(list);
             var evaluator = new DevExpress.Data.Filtering.Helpers.ExpressionEvaluator(criteria);

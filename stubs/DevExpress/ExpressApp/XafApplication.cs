@@ -205,6 +205,13 @@ namespace DevExpress.ExpressApp
         public Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) =>
             new Window(this, context, CreateControllers().Concat(controllers ?? new Controller[0]), isMain);
 
+        /// <summary>A nested frame with the view controllers (window controllers belong to windows).</summary>
+        public NestedFrame CreateNestedFrame(ViewItem viewItem, TemplateContext context) =>
+            new NestedFrame(this, context, viewItem, CreateControllers().OfType<ViewController>().ToList());
+
+        /// <summary>The visible control of a nested frame (the windows layer makes one with the frame's actions).</summary>
+        protected internal virtual object CreateNestedFrameControl(NestedFrame frame) => null;
+
         IEnumerable<Controller> CreateControllers() => controllerTypes.Select(t => (Controller)Activator.CreateInstance(t)).ToList();
 
 

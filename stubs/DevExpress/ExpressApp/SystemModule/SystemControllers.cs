@@ -106,6 +106,12 @@ namespace DevExpress.ExpressApp.SystemModule
             };
         }
         public SimpleAction DeleteAction { get; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            DeleteAction.Active["NestedDetailView"] = !(View is DetailView && !View.IsRoot);
+        }
     }
 
     /// <summary>New: its items are the types that can be created in the list; the new object is shown in a detail view.</summary>
@@ -123,6 +129,8 @@ namespace DevExpress.ExpressApp.SystemModule
         {
             base.OnActivated();
             NewObjectAction.Items.Clear();
+            // An object opened from a detail view's collection is edited in a popup of its own; New and Delete are the list's.
+            NewObjectAction.Active["NestedDetailView"] = !(View is DetailView && !View.IsRoot);
             var type = View.ObjectTypeInfo?.Type;
             if (type == null) return;
             foreach (var t in new[] { type }.Concat(View.ObjectTypeInfo.Descendants.Select(d => d.Type)).Where(t => !t.IsAbstract))
@@ -133,6 +141,18 @@ namespace DevExpress.ExpressApp.SystemModule
         {
             var type = (e.SelectedChoiceActionItem ?? NewObjectAction.Items.FirstOrDefault())?.Data as Type;
             if (type == null) return;
+            if (!View.IsRoot && View is ListView nested && nested.CollectionSource is PropertyCollectionSource owner)
+            {
+                // A detail view's collection: the object is made in the owner's object space, added to the collection and saved by the owner's Save.
+                var created = View.ObjectSpace.CreateObject(type);
+                owner.Add(created);
+                var dialog = new DialogController { SaveOnAccept = false };
+                dialog.Cancelling += (s, a) => { owner.Remove(created); View.ObjectSpace.Delete(created); };
+                e.ShowViewParameters.Controllers.Add(dialog);
+                e.ShowViewParameters.TargetWindow = TargetWindow.NewModalWindow;
+                e.ShowViewParameters.CreatedView = Application.CreateDetailView(View.ObjectSpace, created, false);
+                return;
+            }
             var objectSpace = View.IsRoot ? Application.CreateObjectSpace() : View.ObjectSpace.CreateNestedObjectSpace();
             var obj = objectSpace.CreateObject(type);
             if (!View.IsRoot && View is ListView list && list.CollectionSource is PropertyCollectionSource source)
@@ -159,6 +179,13 @@ namespace DevExpress.ExpressApp.SystemModule
                 var args = new CustomProcessListViewSelectedItemEventArgs(e);
                 CustomProcessSelectedItem?.Invoke(this, args);
                 if (args.Handled || e.CurrentObject == null) return;
+                if (!View.IsRoot && View.CollectionSource is PropertyCollectionSource)
+                {
+                    // A detail view's collection: its object is edited in the owner's object space.
+                    e.ShowViewParameters.CreatedView = Application.CreateDetailView(View.ObjectSpace, e.CurrentObject, false);
+                    e.ShowViewParameters.TargetWindow = TargetWindow.NewModalWindow;
+                    return;
+                }
                 var objectSpace = Application.CreateObjectSpace();
                 e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, objectSpace.GetObject(e.CurrentObject));
             };
@@ -171,13 +198,44 @@ namespace DevExpress.ExpressApp.SystemModule
     {
         public LinkUnlinkController()
         {
-            LinkAction = new PopupWindowShowAction { Id = "Link", Caption = "Link" };
-            UnlinkAction = new SimpleAction(this, "Unlink", "Link") { Caption = "Unlink" };
+            LinkAction = new PopupWindowShowAction { Id = "Link", Caption = "Link", Category = "Link" };
+            UnlinkAction = new SimpleAction(this, "Unlink", "Link") { Caption = "Unlink", SelectionDependencyType = SelectionDependencyType.RequireMultipleObjects };
             Actions.Add(LinkAction);
             TargetViewNesting = Nesting.Nested;
+            LinkAction.CustomizePopupWindowParams += (s, e) =>
+            {
+                // The other objects of the element type, from an object space of their own.
+                var objectSpace = Application.CreateObjectSpace();
+                var linked = Source.Collection.Cast<object>().Select(o => objectSpace.GetKeyValue(o)).ToList();
+                var list = Application.CreateListView(objectSpace, View.ObjectTypeInfo.Type, true);
+                var key = View.ObjectTypeInfo.KeyMember;
+                if (key != null && linked.Count > 0) list.CollectionSource.Criteria["Link"] = new DevExpress.Data.Filtering.UnaryOperator(DevExpress.Data.Filtering.UnaryOperatorType.Not, new DevExpress.Data.Filtering.InOperator(key.Name, linked));
+                e.View = list;
+            };
+            LinkAction.Execute += (s, e) =>
+            {
+                foreach (var obj in e.PopupWindowViewSelectedObjects.Cast<object>().ToList()) Source.Add(View.ObjectSpace.GetObject(obj));
+                View.RefreshDataSource();
+            };
+            UnlinkAction.Execute += (s, e) =>
+            {
+                foreach (var obj in e.SelectedObjects.Cast<object>().ToList()) Source.Remove(obj);
+                View.RefreshDataSource();
+            };
         }
         public PopupWindowShowAction LinkAction { get; }
         public SimpleAction UnlinkAction { get; }
+
+        PropertyCollectionSource Source => View.CollectionSource as PropertyCollectionSource;
+
+        /// <summary>Link and Unlink are for the collections of plain (not aggregated) associations and many-to-many ones.</summary>
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            var member = Source?.MemberInfo;
+            bool linkable = member != null && !member.IsAggregated && (member.IsAssociation || member.FindAttribute<DevExpress.Xpo.ManyToManyAliasAttribute>() != null);
+            LinkAction.Active["Association"] = UnlinkAction.Active["Association"] = linkable;
+        }
     }
 
     public class RefreshController : ViewController
@@ -186,6 +244,7 @@ namespace DevExpress.ExpressApp.SystemModule
         {
             RefreshAction = new SimpleAction(this, "Refresh", "View") { Caption = "Refresh" };
             RefreshAction.Execute += (s, e) => { View.ObjectSpace.Refresh(); View.Refresh(); };
+            TargetViewNesting = Nesting.Root;
         }
         public SimpleAction RefreshAction { get; }
     }

@@ -31,6 +31,8 @@ namespace DevExpress.ExpressApp.Win
             view is DetailView detail ? new Editors.ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit, detail)
             : view is ListView list ? list.Editor?.Control ?? new Editors.ListViewGrid(list, () => { }) : null;
 
+        protected internal override object CreateNestedFrameControl(NestedFrame frame) => new NestedFrameTemplate(this, frame);
+
         /// <summary>Logs on (asking through a dialog when the authentication wants it), then runs the main form until exit.</summary>
         public void Start()
         {

@@ -8,6 +8,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Utils;
 
 namespace DevExpress.ExpressApp.Win.Editors
@@ -33,7 +34,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             if (obj != null)
                 foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType())))
                 {
-                    var editor = CreateModelEditor(view, member, allowEdit) ?? CreateEditor(member, allowEdit);
+                    var editor = CreateModelEditor(view, member, allowEdit) ?? CreateListEditor(view, member) ?? CreateEditor(member, allowEdit);
                     editor.Name = member.Name;
                     memberEditors.Add((member, editor));
                     editor.Anchor = AnchorStyles.Left | AnchorStyles.Right;
@@ -110,7 +111,19 @@ namespace DevExpress.ExpressApp.Win.Editors
             return control;
         }
 
-        static DevExpress.ExpressApp.Model.IModelMemberViewItem ItemModel(DetailView view, string id) =>
+        /// <summary>The nested frame's control of a collection member's list view; the list follows the edited object.</summary>
+        Control CreateListEditor(DetailView view, IMemberInfo member)
+        {
+            if (view?.Application == null || !ListPropertyEditor.IsNestedList(member)) return null;
+            var editor = new ListPropertyEditor(view.ObjectType, ItemModel(view, member.Name));
+            view.AddItem(editor);
+            editor.Setup(view.ObjectSpace, view.Application);
+            editor.CreateControl();
+            editors.Add((member, () => { editor.CurrentObject = EditedObject; editor.ListView.RefreshDataSource(); }, null));
+            return (Control)editor.Control;
+        }
+
+        internal static DevExpress.ExpressApp.Model.IModelMemberViewItem ItemModel(DetailView view, string id) =>
             (DevExpress.ExpressApp.Model.IModelMemberViewItem)DevExpress.ExpressApp.Model.Core.ModelNode.Create(typeof(DevExpress.ExpressApp.Model.IModelMemberViewItem), id, null, (DevExpress.ExpressApp.Model.Core.ModelApplicationBase)view.Application.Model);
 
         /// <summary>The objects a lookup offers: its data source property's collection, or those that fit its data source criteria.</summary>

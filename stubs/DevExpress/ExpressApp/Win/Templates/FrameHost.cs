@@ -158,6 +158,8 @@ namespace DevExpress.ExpressApp.Win.Templates
         void ReadValues()
         {
             if (viewControl is ObjectEditorPanel editor) editor.Bind(shownView?.CurrentObject);
+            // A nested list shows what its actions added to or took from its collection.
+            if (shownView is ListView list && list.CollectionSource is PropertyCollectionSource) list.RefreshDataSource();
             (viewControl as ListViewGrid)?.ReadValues();
         }
     }
