@@ -187,6 +187,22 @@ namespace Tests.DALMEROWin
             Assert.Equal(0, AnswerMessageBoxes(DialogResult.OK, () => Show(app, app.CreateDetailView(os, client))));
         }
 
+        // A client's address, an owned object (ExpandObjectMembers.Never), is typed inline in the client's screen and stored by its Save.
+        [Fact]
+        public void ClientsAddressIsTypedInlineAndSavedWithTheClient()
+        {
+            var app = Start();
+            app.ShowMainWindow();
+            var os = app.CreateObjectSpace();
+            var client = os.CreateObject<Client>();
+            os.CommitChanges();
+            app.ShowViewStrategy.ShowView(new ShowViewParameters(app.CreateDetailView(os, client)) { TargetWindow = TargetWindow.Current }, new ShowViewSource(app.MainWindow, null));
+            var form = (Form)app.MainWindow.Template;
+            form.Controls.Find("Address", true).Single().Controls.Find("ZipCode", true).Single().Text = "K1A 0B1";
+            form.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.Find("Save", false)).Single().PerformClick();
+            Assert.Equal("K1A 0B1", app.CreateObjectSpace().GetObject(client).Address.ZipCode);
+        }
+
         // J006-14: a view listed in HideAddRemoveButtonsVC.ViewIds has no Link and Unlink.
         [Fact]
         public void ListedViewsHaveNoLinkOrUnlink()

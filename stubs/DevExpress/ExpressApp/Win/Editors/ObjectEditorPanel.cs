@@ -34,7 +34,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             if (obj != null)
                 foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType())))
                 {
-                    var editor = CreateModelEditor(view, member, allowEdit) ?? CreateListEditor(view, member) ?? CreateEditor(member, allowEdit);
+                    var editor = CreateModelEditor(view, member, allowEdit) ?? CreateListEditor(view, member) ?? CreateOwnedEditor(member, allowEdit) ?? CreateEditor(member, allowEdit);
                     editor.Name = member.Name;
                     memberEditors.Add((member, editor));
                     editor.Anchor = AnchorStyles.Left | AnchorStyles.Right;
@@ -121,6 +121,26 @@ namespace DevExpress.ExpressApp.Win.Editors
             editor.CreateControl();
             editors.Add((member, () => { editor.CurrentObject = EditedObject; editor.ListView.RefreshDataSource(); }, null));
             return (Control)editor.Control;
+        }
+
+        /// <summary>The editors of an owned ([Aggregated]) reference's own members, inline; a new owner gets a new owned object.</summary>
+        Control CreateOwnedEditor(IMemberInfo member, bool allowEdit)
+        {
+            if (objectSpace == null || member.IsList || !member.IsAggregated || !MemberValues.IsReference(member.MemberType)) return null;
+            var host = new Panel { Margin = new Padding(0) };
+            ObjectEditorPanel inner = null;
+            editors.Add((member, () =>
+            {
+                var owned = Value(member);
+                if (owned == null && allowEdit && !member.IsReadOnly && EditedObject != null && objectSpace.IsNewObject(EditedObject))
+                    member.SetValue(EditedObject, owned = objectSpace.CreateObject(member.MemberType));
+                if (inner != null && inner.EditedObject?.GetType() == owned?.GetType()) { inner.Bind(owned); return; }
+                inner?.Dispose();
+                inner = new ObjectEditorPanel(owned, objectSpace, allowEdit) { Dock = DockStyle.Fill, Padding = new Padding(0) };
+                host.Controls.Add(inner);
+                host.Height = 28 * inner.RowStyles.Count;
+            }, () => inner?.WriteValues()));
+            return host;
         }
 
         internal static DevExpress.ExpressApp.Model.IModelMemberViewItem ItemModel(DetailView view, string id) =>
