@@ -28,7 +28,7 @@ namespace DevExpress.ExpressApp.Editors
         protected override object CreateControlCore()
         {
             source = new PropertyCollectionSource(objectSpace, ObjectType, CurrentObject, MemberInfo);
-            var id = XafTypesInfo.Instance.FindTypeInfo(ObjectType).Name + "_" + MemberInfo.Name.Replace(".", "_") + "_ListView";
+            var id = XafTypesInfo.Instance.FindTypeInfo(ObjectType).Name + "_" + MemberInfo.Name.Substring(MemberInfo.Name.LastIndexOf('.') + 1) + "_ListView";
             ListView = application.CreateListView(id, source, false);
             Frame = application.CreateNestedFrame(this, TemplateContext.NestedFrame);
             Frame.SetView(ListView);

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Utils;
+using DevExpress.Persistent.Base;
 
 namespace DevExpress.ExpressApp.Win.Editors
 {
@@ -20,10 +21,15 @@ namespace DevExpress.ExpressApp.Win.Editors
         readonly List<(IMemberInfo member, Control editor)> memberEditors = new List<(IMemberInfo, Control)>();
         readonly IObjectSpace objectSpace;
         readonly DetailView view;
+        // An owned object's panel: the owner's view, and the owner's member path when its members are expanded into that view.
+        readonly DetailView ownerView;
+        readonly string expandedPath;
         bool reading;
 
-        public ObjectEditorPanel(object obj, IObjectSpace objectSpace, bool allowEdit, DetailView view = null)
+        public ObjectEditorPanel(object obj, IObjectSpace objectSpace, bool allowEdit, DetailView view = null, DetailView ownerView = null, string expandedPath = null)
         {
+            this.ownerView = ownerView;
+            this.expandedPath = expandedPath;
             this.objectSpace = objectSpace;
             this.view = view;
             ColumnCount = 2;
@@ -34,7 +40,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             if (obj != null)
                 foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType())))
                 {
-                    var editor = CreateModelEditor(view, member, allowEdit) ?? CreateListEditor(view, member) ?? CreateOwnedEditor(member, allowEdit) ?? CreateEditor(member, allowEdit);
+                    var editor = CreateModelEditor(view, member, allowEdit) ?? CreateListEditor(obj, member) ?? CreateOwnedEditor(member, allowEdit) ?? CreateEditor(member, allowEdit);
                     editor.Name = member.Name;
                     memberEditors.Add((member, editor));
                     editor.Anchor = AnchorStyles.Left | AnchorStyles.Right;
@@ -111,15 +117,19 @@ namespace DevExpress.ExpressApp.Win.Editors
             return control;
         }
 
-        /// <summary>The nested frame's control of a collection member's list view; the list follows the edited object.</summary>
-        Control CreateListEditor(DetailView view, IMemberInfo member)
+        /// <summary>The nested frame's control of a collection member's list view; the list follows the edited object (or, in an owned
+        /// object expanded into its owner's view, the owner through the member path).</summary>
+        Control CreateListEditor(object obj, IMemberInfo member)
         {
-            if (view?.Application == null || !ListPropertyEditor.IsNestedList(member)) return null;
-            var editor = new ListPropertyEditor(view.ObjectType, ItemModel(view, member.Name));
-            view.AddItem(editor);
-            editor.Setup(view.ObjectSpace, view.Application);
+            var owner = view ?? ownerView;
+            if (owner?.Application == null || !ListPropertyEditor.IsNestedList(member)) return null;
+            bool path = expandedPath != null;
+            var editor = new ListPropertyEditor(view != null || path ? owner.ObjectType : obj.GetType(), ItemModel(owner, path ? expandedPath + "." + member.Name : member.Name));
+            if (view != null || path) owner.AddItem(editor);
+            else editor.CurrentObject = obj;
+            editor.Setup(owner.ObjectSpace, owner.Application);
             editor.CreateControl();
-            editors.Add((member, () => { editor.CurrentObject = EditedObject; editor.ListView.RefreshDataSource(); }, null));
+            editors.Add((member, () => { editor.CurrentObject = path ? owner.CurrentObject : EditedObject; editor.ListView.RefreshDataSource(); }, null));
             return (Control)editor.Control;
         }
 
@@ -128,6 +138,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         {
             if (objectSpace == null || member.IsList || !member.IsAggregated || !MemberValues.IsReference(member.MemberType)) return null;
             var host = new Panel { Margin = new Padding(0) };
+            var expand = member.FindAttribute<ExpandObjectMembersAttribute>()?.ExpandingMode;
             ObjectEditorPanel inner = null;
             editors.Add((member, () =>
             {
@@ -136,9 +147,10 @@ namespace DevExpress.ExpressApp.Win.Editors
                     member.SetValue(EditedObject, owned = objectSpace.CreateObject(member.MemberType));
                 if (inner != null && inner.EditedObject?.GetType() == owned?.GetType()) { inner.Bind(owned); return; }
                 inner?.Dispose();
-                inner = new ObjectEditorPanel(owned, objectSpace, allowEdit) { Dock = DockStyle.Fill, Padding = new Padding(0) };
+                inner = new ObjectEditorPanel(owned, objectSpace, allowEdit, null, view ?? ownerView, view == null && expandedPath == null || expand == ExpandObjectMembers.Never ? null
+                    : expandedPath == null ? member.Name : expandedPath + "." + member.Name) { Dock = DockStyle.Fill, Padding = new Padding(0) };
                 host.Controls.Add(inner);
-                host.Height = 28 * inner.RowStyles.Count;
+                host.Height = inner.Controls.Cast<Control>().Where(c => inner.GetColumn(c) == 1).Sum(c => Math.Max(c.Height, 22) + c.Margin.Vertical) + 8;
             }, () => inner?.WriteValues()));
             return host;
         }
