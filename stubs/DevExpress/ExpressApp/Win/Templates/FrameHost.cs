@@ -153,13 +153,30 @@ namespace DevExpress.ExpressApp.Win.Templates
             RefreshActions();
         }
 
-        public void WriteEdits() => (viewControl as ObjectEditorPanel)?.WriteValues();
+        public void WriteEdits()
+        {
+            OwnerPanel?.WriteValues();
+            (viewControl as ObjectEditorPanel)?.WriteValues();
+        }
+
+        /// <summary>A nested frame's outermost detail view panel, which shows again what the frame's actions changed.</summary>
+        ObjectEditorPanel OwnerPanel
+        {
+            get
+            {
+                ObjectEditorPanel owner = null;
+                if (Frame is NestedFrame)
+                    for (var parent = ViewPanel.Parent; parent != null; parent = parent.Parent) owner = parent as ObjectEditorPanel ?? owner;
+                return owner;
+            }
+        }
 
         void ReadValues()
         {
             if (viewControl is ObjectEditorPanel editor) editor.Bind(shownView?.CurrentObject);
             // A nested list shows what its actions added to or took from its collection.
             if (shownView is ListView list && list.CollectionSource is PropertyCollectionSource) list.RefreshDataSource();
+            OwnerPanel?.Bind(OwnerPanel.EditedObject);
             (viewControl as ListViewGrid)?.ReadValues();
         }
     }
