@@ -167,12 +167,9 @@ namespace Tests.DALMEROJobs
             return window;
         }
 
-        /// <summary>The list view of a detail view's collection, shown in its own frame.</summary>
-        static Window ShowNested(XafApplication app, DetailView detail, string member, string viewId = null)
-        {
-            var source = new PropertyCollectionSource(detail.ObjectSpace, detail.ObjectTypeInfo.Type, detail.CurrentObject, detail.ObjectTypeInfo.FindMember(member));
-            return Show(app, app.CreateListView(viewId ?? detail.ObjectTypeInfo.Name + "_" + member + "_ListView", source, false));
-        }
+        /// <summary>The nested frame of a shown detail view's collection member (a member path where an owned object's members are expanded).</summary>
+        static Frame ShowNested(DetailView detail, string member) =>
+            detail.GetItems<DevExpress.ExpressApp.Editors.ListPropertyEditor>().Single(e => e.Id == member).Frame;
 
         [Fact]
         public void UpdateScriptsRunAgainstTheStoreAndAreRecordedAsDone()
@@ -243,7 +240,7 @@ namespace Tests.DALMEROJobs
             os.CommitChanges();
             var detail = app.CreateDetailView(os, stay);
             var window = Show(app, detail);
-            var nested = detail.GetItems<DevExpress.ExpressApp.Editors.ListPropertyEditor>().Single(e => e.Id == "AssociatedStays").Frame;
+            var nested = ShowNested(detail, "AssociatedStays");
             Assert.Equal("Stay_AssociatedStays_ListView", nested.View.Id);
             var newAction = nested.GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
             WithPopup(app, popup =>
@@ -286,7 +283,7 @@ namespace Tests.DALMEROJobs
             os.CommitChanges();
             var detail = app.CreateDetailView(os, stay);
             Show(app, detail);
-            var entries = ShowNested(app, detail, "CheckList.CheckListEntries", "Stay_CheckListEntries_ListView");
+            var entries = ShowNested(detail, "CheckList.CheckListEntries");
             var action = (DevExpress.ExpressApp.Actions.SimpleAction)entries.GetController<DALMERO.Module.ViewControllers.CheckListTemplatesVC>().Actions["actionInsertCheckListTemplate"];
             for (int i = 0; i < 2; i++)
                 WithPopup(app, popup =>
@@ -329,7 +326,7 @@ namespace Tests.DALMEROJobs
             var session = os.CreateObject<ActivitySession>();
             var detail = app.CreateDetailView(os, session);
             Show(app, detail);
-            ShowNested(app, detail, "GenericPerson");
+            Assert.Equal("ActivitySession_GenericPerson_ListView", ShowNested(detail, "GenericPerson").View.Id);
             session.GenericPerson.Add(link);
             Assert.Equal(person.DefaultSessionType, session.SessionType);
             Assert.Equal(person.DefaultProgramType, session.ProgramType);
@@ -410,7 +407,7 @@ namespace Tests.DALMEROJobs
             os.CommitChanges();
             var detail = app.CreateDetailView(os, stay);
             Show(app, detail);
-            var records = ShowNested(app, detail, "HUDObject");
+            var records = ShowNested(detail, "HUDObject");
             var newAction = records.GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
             WithPopup(app, popup =>
             {
@@ -663,7 +660,7 @@ namespace Tests.DALMEROJobs
                 os.CommitChanges();
                 var detail = app.CreateDetailView(os, client);
                 Show(app, detail);
-                var files = ShowNested(app, detail, "FileAttachments");
+                var files = ShowNested(detail, "FileAttachments");
                 var scan = (DevExpress.ExpressApp.Actions.SimpleAction)files.GetController<OmegaWebcamIntegration.ViewControllers.ScanDocumentVC>().Actions["actionImportFromScanner"];
                 timer.Start();
                 scan.DoExecute();

@@ -133,7 +133,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             return (Control)editor.Control;
         }
 
-        /// <summary>The editors of an owned ([Aggregated]) reference's own members, inline; a new owner gets a new owned object.</summary>
+        /// <summary>The editors of an owned ([Aggregated]) reference's own members, inline.</summary>
         Control CreateOwnedEditor(IMemberInfo member, bool allowEdit)
         {
             if (objectSpace == null || member.IsList || !member.IsAggregated || !MemberValues.IsReference(member.MemberType)) return null;
@@ -143,8 +143,6 @@ namespace DevExpress.ExpressApp.Win.Editors
             editors.Add((member, () =>
             {
                 var owned = Value(member);
-                if (owned == null && allowEdit && !member.IsReadOnly && EditedObject != null && objectSpace.IsNewObject(EditedObject))
-                    member.SetValue(EditedObject, owned = objectSpace.CreateObject(member.MemberType));
                 if (inner != null && inner.EditedObject?.GetType() == owned?.GetType()) { inner.Bind(owned); return; }
                 inner?.Dispose();
                 inner = new ObjectEditorPanel(owned, objectSpace, allowEdit, null, view ?? ownerView, view == null && expandedPath == null || expand == ExpandObjectMembers.Never ? null
