@@ -6,7 +6,7 @@ namespace DevExpress.XtraEditors
 {
     public class DateEdit : BaseEdit
     {
-        readonly DateTimePicker picker = new DateTimePicker { Dock = DockStyle.Fill };
+        readonly DateTimePicker picker = new DateTimePicker { Dock = DockStyle.Fill, Format = DateTimePickerFormat.Short };
 
         public DateEdit()
         {
@@ -23,6 +23,8 @@ namespace DevExpress.XtraEditors
                 if (value is DateTime date && date >= picker.MinDate && date <= picker.MaxDate && picker.Value != date) picker.Value = date;
             }
         }
+
+        protected override System.Drawing.Size DefaultSize => new System.Drawing.Size(150, picker.PreferredHeight);
 
         public DateTime DateTime { get => EditValue as DateTime? ?? DateTime.MinValue; set => EditValue = value; }
     }

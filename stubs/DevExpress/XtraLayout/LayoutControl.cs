@@ -75,6 +75,19 @@ namespace DevExpress.XtraLayout
             item.Control.Anchor = AnchorStyles.Left | AnchorStyles.Right;
         }
 
+        /// <summary>Wide enough for the widest caption beside the widest control, tall enough for every shown row.</summary>
+        public override System.Drawing.Size GetPreferredSize(System.Drawing.Size proposedSize)
+        {
+            int captions = 0, controls = 0, height = Padding.Vertical;
+            foreach (var item in Items.OfType<LayoutControlItem>().Where(i => i.Control != null && i.Visibility != Utils.LayoutVisibility.Never))
+            {
+                captions = Math.Max(captions, item.Label.PreferredWidth + item.Label.Margin.Horizontal);
+                controls = Math.Max(controls, item.Control.Width + item.Control.Margin.Horizontal);
+                height += Math.Max(item.Label.PreferredHeight + item.Label.Margin.Vertical, item.Control.Height + item.Control.Margin.Vertical);
+            }
+            return new System.Drawing.Size(captions + controls + Padding.Horizontal, height);
+        }
+
         /// <summary>The layout as XML: each named item with its visibility.</summary>
         public void SaveLayoutToStream(Stream stream) =>
             new XElement("Layout", Items.OfType<LayoutControlItem>().Select(i => new XElement("Item", new XAttribute("Name", i.Name ?? ""), new XAttribute("Visibility", i.Visibility))))

@@ -110,9 +110,11 @@ namespace DevExpress.XtraSpreadsheet
             if (updating > 0) return;
             var sheet = ActiveWorksheet;
             int columns = Math.Max(sheet.Columns.LastUsedIndex + 2, 8), rows = Math.Max(sheet.Rows.LastUsedIndex + 2, 20);
-            grid.Columns.Clear();
-            for (int c = 0; c < columns; c++) grid.Columns.Add("C" + c, c < 26 ? ((char)('A' + c)).ToString() : "C" + c);
-            for (int r = 0; r < rows; r++) grid.Rows.Add(Enumerable.Range(0, columns).Select(c => (object)sheet[r, c].DisplayText).ToArray());
+            // The grid grows and its cells are rewritten in place, so an edit ended by Enter can still move the current cell.
+            for (int c = grid.Columns.Count; c < columns; c++) grid.Columns.Add("C" + c, c < 26 ? ((char)('A' + c)).ToString() : "C" + c);
+            if (grid.Rows.Count < rows) grid.Rows.Add(rows - grid.Rows.Count);
+            for (int r = 0; r < grid.Rows.Count; r++)
+                for (int c = 0; c < grid.Columns.Count; c++) grid[c, r].Value = sheet[r, c].DisplayText;
         }
     }
 }

@@ -10,7 +10,14 @@ namespace DevExpress.Data.Filtering
     public enum BinaryOperatorType { Equal, NotEqual, Greater, Less, LessOrEqual, GreaterOrEqual, Like }
     public enum GroupOperatorType { And, Or }
     public enum UnaryOperatorType { Not, IsNull }
-    public enum FunctionOperatorType { Custom, Iif, IsNull, LocalDateTimeNow }
+    public enum FunctionOperatorType
+    {
+        Custom, Iif, IsNull, LocalDateTimeNow, IsNullOrEmpty,
+        Len, Upper, Lower, Trim, Substring, Concat, Replace, CharIndex, ToStr, PadLeft, PadRight, StartsWith, EndsWith, Contains,
+        GetYear, GetMonth, GetDay, GetHour, GetMinute, GetSecond, GetDate, GetDayOfWeek, GetDayOfYear,
+        AddDays, AddMonths, AddYears, AddHours, AddMinutes, AddSeconds, DateDiffDay, DateDiffMonth, DateDiffYear,
+        Now, Today, UtcNow, LocalDateTimeToday, LocalDateTimeYesterday, LocalDateTimeTomorrow
+    }
     public enum Aggregate { Exists, Count }
 
     public class OperandProperty : CriteriaOperator

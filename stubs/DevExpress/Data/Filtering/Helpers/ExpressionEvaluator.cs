@@ -94,6 +94,8 @@ namespace DevExpress.Data.Filtering.Helpers
                     var first = Eval(ops[0], obj);
                     return ops.Count == 1 ? first == null : first ?? Eval(ops[1], obj);
                 case FunctionOperatorType.LocalDateTimeNow: return DateTime.Now;
+                case FunctionOperatorType.Custom: break;
+                default: return EvalStandard(function.OperatorType, ops.Select(o => Eval(o, obj)).ToArray());
             }
             var name = Convert.ToString(((OperandValue)ops[0]).Value);
             var args = ops.Skip(1).Select(o => Eval(o, obj)).ToArray();
@@ -102,6 +104,69 @@ namespace DevExpress.Data.Filtering.Helpers
             if (name.Equals("IsNewObject", StringComparison.OrdinalIgnoreCase) && args.Length == 1) return IsNewObject(args[0]);
             throw new InvalidOperationException("The criteria function '" + name + "' is not registered.");
         }
+
+        /// <summary>The criteria language's string, date and null functions; a null argument gives null.</summary>
+        static object EvalStandard(FunctionOperatorType type, object[] args)
+        {
+            switch (type)
+            {
+                case FunctionOperatorType.Now: return DateTime.Now;
+                case FunctionOperatorType.UtcNow: return DateTime.UtcNow;
+                case FunctionOperatorType.Today: case FunctionOperatorType.LocalDateTimeToday: return DateTime.Today;
+                case FunctionOperatorType.LocalDateTimeYesterday: return DateTime.Today.AddDays(-1);
+                case FunctionOperatorType.LocalDateTimeTomorrow: return DateTime.Today.AddDays(1);
+                case FunctionOperatorType.IsNullOrEmpty: return args[0] == null || Text(args[0]).Length == 0;
+                case FunctionOperatorType.Concat: return string.Concat(args.Select(Text));
+            }
+            if (args.Length == 0 || args.Any(a => a == null)) return null;
+            switch (type)
+            {
+                case FunctionOperatorType.Len: return Text(args[0]).Length;
+                case FunctionOperatorType.Upper: return Text(args[0]).ToUpperInvariant();
+                case FunctionOperatorType.Lower: return Text(args[0]).ToLowerInvariant();
+                case FunctionOperatorType.Trim: return Text(args[0]).Trim();
+                case FunctionOperatorType.ToStr: return Text(args[0]);
+                case FunctionOperatorType.Substring:
+                    return args.Length > 2 ? Text(args[0]).Substring(Number(args[1]), Number(args[2])) : Text(args[0]).Substring(Number(args[1]));
+                case FunctionOperatorType.Replace: return Text(args[0]).Replace(Text(args[1]), Text(args[2]));
+                case FunctionOperatorType.CharIndex: return Text(args[1]).IndexOf(Text(args[0]), args.Length > 2 ? Number(args[2]) : 0, StringComparison.Ordinal);
+                case FunctionOperatorType.PadLeft: return Text(args[0]).PadLeft(Number(args[1]), args.Length > 2 ? Text(args[2])[0] : ' ');
+                case FunctionOperatorType.PadRight: return Text(args[0]).PadRight(Number(args[1]), args.Length > 2 ? Text(args[2])[0] : ' ');
+                case FunctionOperatorType.StartsWith: return Text(args[0]).StartsWith(Text(args[1]), StringComparison.OrdinalIgnoreCase);
+                case FunctionOperatorType.EndsWith: return Text(args[0]).EndsWith(Text(args[1]), StringComparison.OrdinalIgnoreCase);
+                case FunctionOperatorType.Contains: return Text(args[0]).IndexOf(Text(args[1]), StringComparison.OrdinalIgnoreCase) >= 0;
+            }
+            var date = Convert.ToDateTime(args[0], CultureInfo.InvariantCulture);
+            switch (type)
+            {
+                case FunctionOperatorType.GetYear: return date.Year;
+                case FunctionOperatorType.GetMonth: return date.Month;
+                case FunctionOperatorType.GetDay: return date.Day;
+                case FunctionOperatorType.GetHour: return date.Hour;
+                case FunctionOperatorType.GetMinute: return date.Minute;
+                case FunctionOperatorType.GetSecond: return date.Second;
+                case FunctionOperatorType.GetDate: return date.Date;
+                case FunctionOperatorType.GetDayOfWeek: return (int)date.DayOfWeek;
+                case FunctionOperatorType.GetDayOfYear: return date.DayOfYear;
+                case FunctionOperatorType.AddDays: return date.AddDays(Convert.ToDouble(args[1], CultureInfo.InvariantCulture));
+                case FunctionOperatorType.AddHours: return date.AddHours(Convert.ToDouble(args[1], CultureInfo.InvariantCulture));
+                case FunctionOperatorType.AddMinutes: return date.AddMinutes(Convert.ToDouble(args[1], CultureInfo.InvariantCulture));
+                case FunctionOperatorType.AddSeconds: return date.AddSeconds(Convert.ToDouble(args[1], CultureInfo.InvariantCulture));
+                case FunctionOperatorType.AddMonths: return date.AddMonths(Number(args[1]));
+                case FunctionOperatorType.AddYears: return date.AddYears(Number(args[1]));
+            }
+            var end = Convert.ToDateTime(args[1], CultureInfo.InvariantCulture);
+            switch (type)
+            {
+                case FunctionOperatorType.DateDiffDay: return (end.Date - date.Date).Days;
+                case FunctionOperatorType.DateDiffMonth: return (end.Year - date.Year) * 12 + end.Month - date.Month;
+                case FunctionOperatorType.DateDiffYear: return end.Year - date.Year;
+            }
+            throw new NotSupportedException("Cannot evaluate the criteria function " + type);
+        }
+
+        static string Text(object value) => Convert.ToString(value, CultureInfo.InvariantCulture) ?? "";
+        static int Number(object value) => Convert.ToInt32(value, CultureInfo.InvariantCulture);
 
         static object GetPath(object obj, string path)
         {

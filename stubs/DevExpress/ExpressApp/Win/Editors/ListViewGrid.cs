@@ -39,8 +39,9 @@ namespace DevExpress.ExpressApp.Win.Editors
             Rows.Clear();
             foreach (var obj in view.CollectionSource.Collection)
             {
-                int index = Rows.Add(members.Select(m => (object)MemberValues.Format(MemberValues.Read(m, obj))).ToArray());
-                Rows[index].Tag = obj;
+                var row = new DataGridViewRow { Tag = obj };
+                row.CreateCells(this, members.Select(m => (object)MemberValues.Format(MemberValues.Read(m, obj))).ToArray());
+                Rows.Add(row);
             }
             if (Rows.Count == 0) view.SetSelection(null);
         }
