@@ -56,6 +56,25 @@ namespace Tests.LandaTecWinJobs
             Assert.Contains(typeof(FieldSet), app.NavigationTypes);
         }
 
+        // J003-04: after Refresh the field set list still opens its selected field set.
+        [Fact]
+        public void FieldSetListOpensItsFieldSetAfterRefresh()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            CreateFieldSet(os);
+            os.CommitChanges();
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(FieldSet), true);
+            var window = Tests.LorveRelJobs.Queries.ShowInMain(app, list);
+            using (var form = ((Control)list.Control).FindForm())
+            {
+                form.Show();
+                window.GetController<RefreshController>().RefreshAction.DoExecute();
+                window.GetController<ListViewProcessCurrentObjectController>().ProcessCurrentObjectAction.DoExecute();
+                Assert.Equal("Intake", ((FieldSet)window.View.CurrentObject).Name);
+            }
+        }
+
         // J004-05: a comment is an "Add comments" label with the chevrons image that opens a memo writing the comment.
         [Fact]
         public void CommentEditorWritesTheComment()

@@ -173,6 +173,29 @@ namespace Tests.LorveRelJobs
             Assert.Equal("Based on Staff (Grouped by IsActive)", result.QueryFieldDescription);
         }
 
+        // J013-05: additional criteria may use the criteria language's string, date and null functions.
+        [Fact]
+        public void CriteriaFunctionsCountTheDefinitionsObjects()
+        {
+            var os = new ProgramApplication().LogOnAs().CreateObjectSpace();
+            foreach (var name in new[] { "Crisis", "Crime", "Information", "Referral" })
+                os.CreateObject<DALMERO.Module.Models.Generic.CallType>().Name = name;
+            os.CommitChanges();
+            var definition = os.CreateObject<QueryDefinition>();
+            definition.DataType = typeof(DALMERO.Module.Models.Generic.CallType);
+            var result = os.CreateObject<QueryResult>();
+            result.DataType = definition.DataType;
+            definition.Results.Add(result);
+            var counts = new[] { "StartsWith([Name], 'Cri')", "EndsWith(Lower([Name]), 'al') Or Contains([Name], 'form')",
+                "Len(Upper([Name])) > 5 And IsNullOrEmpty([CallNotesTemplate]) And GetMonth(AddDays(LocalDateTimeToday(), 1)) > 0" }.Select(criteria =>
+            {
+                definition.AdditionalCriteria = criteria;
+                result.CalculateResult(definition);
+                return result.Value;
+            }).ToArray();
+            Assert.Equal(new[] { "2", "2", "3" }, counts);
+        }
+
         // J013-06: a definition's criteria join its filters and additional criteria, with each custom
         // parameter's name replaced by its value (a|b becomes a list).
         [Fact]

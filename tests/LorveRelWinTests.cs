@@ -369,7 +369,42 @@ namespace Tests.LorveRelJobs
             Assert.Equal("Edited", ((SpreadsheetReport)list.CurrentObject).Description);
         }
 
-        // J002-11: New opens the designer on the new report; a cell given a definition's result gets
+        // J002-14, J013-01: the preview shows the report dates and a parameter's editor whole; the values
+        // entered there change the preview's cells on Update.
+        [Fact]
+        public void PreviewTakesTheDatesAndParametersEntered()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os, "UserName = CustomParameter('ct') And StartDate() < EndDate()");
+            var report = Report(os, definition, result);
+            var parameter = os.CreateObject<SpreadsheetReportParameter>();
+            parameter.Name = "ct";
+            parameter.SpreadsheetReport = report;
+            os.CommitChanges();
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(SpreadsheetReport), true);
+            var window = Queries.ShowInMain(app, list);
+            list.SetSelection(new[] { list.ObjectSpace.GetObject(report) });
+            var shown = new System.Collections.Generic.List<object>();
+            Drive(form =>
+            {
+                if (!(form is SpreadsheetPrintPreviewForm) || !form.Visible) return;
+                var panel = Find<SpreadsheetReportParametersPanel>(form);
+                var editor = Find<DevExpress.XtraEditors.TextEdit>(panel);
+                var end = Find<DevExpress.XtraEditors.DateEdit>(form, "dtEndDate");
+                Assert.True(editor.Height > 0 && editor.Bottom <= panel.Height && editor.Right <= panel.Width && end.Height > 0);
+                editor.Text = "Ann";
+                Find<Button>(form, "btnUpdate").PerformClick();
+                shown.Add(Find<DataGridView>(Find<SpreadsheetControl>(form))[1, 0].Value);
+                end.EditValue = CustomCriteriaParametersHelper.Instance.StartDate.AddDays(-1);
+                Find<Button>(form, "btnUpdate").PerformClick();
+                shown.Add(Find<DataGridView>(Find<SpreadsheetControl>(form))[1, 0].Value);
+                form.Close();
+            }, () => window.GetController<ListViewProcessCurrentObjectController>().ProcessCurrentObjectAction.DoExecute());
+            Assert.Equal(new object[] { "1", "0" }, shown);
+        }
+
+        // J002-11: New opens the designer on the new report; a typed cell is written and Enter moves down; a cell given a definition's result gets
         // its QUERYRESULT formula, View Results lists its rows, Update calculates it, Save As writes the values, Update Queries takes the definition's new
         // criteria, the parameters are edited in their own view, and Save stores the workbook.
         [Fact]
@@ -390,6 +425,11 @@ namespace Tests.LorveRelJobs
                 Assert.Equal("New", designer.ReportObject.Name);
                 var sheet = Find<SpreadsheetControl>(designer);
                 var grid = Find<DataGridView>(sheet);
+                grid.CurrentCell = grid[0, 3];
+                grid.BeginEdit(false);
+                grid.EditingControl.Text = "Total";
+                typeof(DataGridView).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { Keys.Enter });
+                Assert.Equal(new object[] { "Total", 4 }, new[] { sheet.ActiveWorksheet[3, 0].Value, grid.CurrentCell.RowIndex });
                 grid.CurrentCell = grid[1, 2];
                 Find<DevExpress.XtraEditors.LookUpEdit>(designer, "cmbDefinition").EditValue = definition.GlobalID;
                 Find<DevExpress.XtraEditors.LookUpEdit>(designer, "cmbResult").EditValue = result.GlobalID;

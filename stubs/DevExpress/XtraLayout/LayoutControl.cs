@@ -72,7 +72,7 @@ namespace DevExpress.XtraLayout
             Controls.Add(item.Label, 0, RowStyles.Count - 1);
             Controls.Add(item.Control, 1, RowStyles.Count - 1);
             RowCount = RowStyles.Count;
-            item.Control.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+            item.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
         }
 
         /// <summary>Wide enough for the widest caption beside the widest control, tall enough for every shown row.</summary>
