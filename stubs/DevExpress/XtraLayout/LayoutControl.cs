@@ -179,7 +179,7 @@ namespace DevExpress.XtraLayout
         Control control;
         Utils.LayoutVisibility visibility;
         internal LayoutControlGroup Group;
-        internal readonly Label Label = new Label { AutoSize = true, Anchor = AnchorStyles.Left };
+        internal readonly Label Label = new Label { AutoSize = true, Anchor = AnchorStyles.Top | AnchorStyles.Left };
 
         public bool AllowHtmlStringInCaption { get; set; }
 
@@ -199,7 +199,7 @@ namespace DevExpress.XtraLayout
             {
                 control = value;
                 Label.Text = TextVisible ? Text : "";
-                Label.Margin = new Padding(3 + (Group?.Indent ?? 0), 3, 8, 3);
+                Label.Margin = new Padding(3 + (Group?.Indent ?? 0), 6, 8, 3);
                 Owner.AddRow(this);
             }
         }
