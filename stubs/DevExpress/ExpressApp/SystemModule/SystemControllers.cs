@@ -111,6 +111,8 @@ namespace DevExpress.ExpressApp.SystemModule
         {
             base.OnActivated();
             DeleteAction.Active["NestedDetailView"] = !(View is DetailView && !View.IsRoot);
+            // A pick list (Link's) picks objects; it deletes none.
+            DeleteAction.Active["LookupWindow"] = Frame.Context != TemplateContext.LookupWindow;
         }
     }
 
@@ -211,6 +213,7 @@ namespace DevExpress.ExpressApp.SystemModule
                 var key = View.ObjectTypeInfo.KeyMember;
                 if (key != null && linked.Count > 0) list.CollectionSource.Criteria["Link"] = new DevExpress.Data.Filtering.UnaryOperator(DevExpress.Data.Filtering.UnaryOperatorType.Not, new DevExpress.Data.Filtering.InOperator(key.Name, linked));
                 e.View = list;
+                e.Context = TemplateContext.LookupWindow;
             };
             LinkAction.Execute += (s, e) =>
             {
