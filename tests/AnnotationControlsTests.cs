@@ -145,6 +145,18 @@ public class AnnotationControlsTests
     }
 
     [Fact]
+    public void UndoRightAfterATextNoteRemovesIt()
+    {
+        var panel = NewPanel();
+        var toolbox = new AnnotationControls.Controls.ToolboxControl { AnnotationPanel = panel };
+        panel.Helper.Toolbox.SelectedTool = panel.Helper.Toolbox.TextTool;
+        Mouse(panel, "Down", 50, 60);
+        TypeText(panel, "Note");
+        toolbox.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Undo").PerformClick();
+        Assert.Empty(panel.Helper.AnnotationItemList);
+    }
+
+    [Fact]
     public void UndoAndRedoReplayCreateMoveAndChange()
     {
         var panel = NewPanel();

@@ -108,6 +108,7 @@ namespace Tests.DALMEROJobs
             second.EndOn = second.StartOn.AddHours(1);
             second.StaffMember = Admin(os);
             Assert.Throws<InvalidOperationException>(() => os.CommitChanges());
+            Assert.Single(app.CreateObjectSpace().GetObjects<Activity>());
         }
 
         [Fact]
@@ -224,7 +225,8 @@ namespace Tests.DALMEROJobs
             var other = app.CreateObjectSpace();
             var fourth = app.CreateDetailView(other, NewStay(other));
             Show(app, fourth);
-            Assert.Throws<InvalidOperationException>(() => other.CommitChanges());
+            var refused = Assert.Throws<InvalidOperationException>(() => other.CommitChanges());
+            Assert.Equal("The licence does not allow another current Stay.", refused.Message);
             var current = (Stay)detail.CurrentObject;
             current.AdmissionStatement = "still current";
             os.CommitChanges();

@@ -61,6 +61,9 @@ namespace AnnotationControls.Tools {
             // in Edit, so an emptied note disappears.
             if (!string.IsNullOrEmpty(textItem.Text)) {
                 aHelper.AddAnnotationItem(textItem);
+                HistoryItem created = new HistoryItem();
+                created.Create(textItem);
+                aHelper.HistoryManager.AddHistoryItem(created);
                 aHelper.InvokeItemChanged();
             }
             aHelper.SelectedAnnotationItem = textItem;

@@ -116,13 +116,13 @@ namespace AnnotationControls.Utils {
             AnnotationItemList.Add(item);
         }
         internal void RemoveAnnotationItem(AnnotationItem item) {
-            AnnotationItemList.Remove(item);
+            if (!AnnotationItemList.Remove(item)) return;
             // The backing field is set directly, so clearing the selection here raises no
             // SelectedAnnotationItemChanged and leaves the toolbox unchanged.
             if (item == SelectedAnnotationItem)
                 selectedAnnotationItem = null;
-            // Every removal is recorded as a delete in history, including the temporary removal
-            // done when a text note is opened for editing.
+            // Removing an item of the list is recorded as a delete in history; a new text note,
+            // not in the list yet, records none.
             HistoryItem historyItem = new HistoryItem();
             historyItem.Delete(item);
             HistoryManager.AddHistoryItem(historyItem);

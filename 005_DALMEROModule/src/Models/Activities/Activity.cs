@@ -53,10 +53,9 @@ namespace DALMERO.Module.Models.Activities {
         }
 
         /// <summary>
-        /// Conflict check runs after the save, so a throw here follows a save that has already gone
-        /// through; callers must roll back the unit of work themselves.
+        /// Conflict check, run from OnSaving before the save, so a refused booking is not stored.
         /// </summary>
-        protected override void OnSaved() {
+        void CheckStaffConflicts() {
 
             if (!ConflictChecker.AllowConflicts) {
 
@@ -72,8 +71,6 @@ namespace DALMERO.Module.Models.Activities {
                     }
                 }
             }
-
-            base.OnSaved();
         }
 
         #endregion
@@ -273,6 +270,7 @@ namespace DALMERO.Module.Models.Activities {
             }
             // Rewrites the XML from the current Resources just before the base save writes it.
             UpdateResourceIds();
+            CheckStaffConflicts();
             base.OnSaving();
         }
 
