@@ -200,6 +200,45 @@ namespace Tests.DorriTiaJobs
             Assert.Contains(action.Items.Single(i => i.Data as string == "OFFSITE").Items, i => i.Caption == "Offsite 2");
         }
 
+        // J017-03: New in the list of local destinations (Edit, a modal list) opens the new one in front of that list; saved, the list shows it.
+        [Fact]
+        public void NewInTheModalListOfDestinationsOpensInFrontOfIt()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            app.ShowMainWindow();
+            var action = (SingleChoiceAction)app.MainWindow.GetController<BackupDatabaseWC>().Actions["actionOffsiteBackup"];
+            var windows = new List<Window>();
+            app.ShowViewStrategy.ModalWindowShowing += (s, e) => windows.Add(e.Window);
+            bool started = false, inFront = false;
+            List<string> listed = null;
+            Drawing.OmegaDrawingTests.Drive(() =>
+            {
+                if (!started && windows.Count == 1 && windows[0].Template is Form list && list.Visible)
+                {
+                    started = true;
+                    var newAction = windows[0].GetController<NewObjectViewController>().NewObjectAction;
+                    // Run from the list's message loop: the timer does not tick while its handler runs.
+                    list.BeginInvoke((Action)(() =>
+                    {
+                        newAction.DoExecute(newAction.Items[0]);
+                        listed = ((DevExpress.ExpressApp.ListView)windows[0].View).CollectionSource.List.Cast<LocalOnlyBackupDestination>().Select(d => d.Name).ToList();
+                        list.Close();
+                    }));
+                }
+                else if (!inFront && windows.Count == 2 && windows[1].Template is Form detail && detail.Visible)
+                {
+                    inFront = detail.Modal;
+                    var destination = (LocalOnlyBackupDestination)windows[1].View.CurrentObject;
+                    destination.Name = "Here";
+                    destination.ServerBackupLocation = "/srv/backups";
+                    windows[1].GetController<ModificationsController>().SaveAction.DoExecute();
+                    detail.Close();
+                }
+            }, () => action.DoExecute(action.Items.Single(i => i.Data as string == "LOCAL").Items.Single(i => i.Data as string == "EDIT")));
+            Assert.True(inFront);
+            Assert.Equal(new[] { "Here" }, listed);
+        }
+
         // J017-05, J017-06: objects exported to .xls come back in another database with new keys, references and links.
         [Fact]
         public void ExportedObjectsAreImportedWithNewKeysAndTheirLinks()

@@ -293,12 +293,14 @@ namespace Tests.LandaTecWinJobs
             Assert.Single(app.CreateObjectSpace().GetObjects<Field>());
         }
 
-        // J004-14, J004-13: the field set wizard names its shortcuts page, and its review page shows the answer sheet of the questions.
+        // J004-14, J004-13: the field set wizard (at a usable size) names its shortcuts page, and its review page shows the answer sheet
+        // of the questions; the list it was started from shows the saved set without Refresh.
         [Fact]
         public void FieldSetWizardPreviewsTheAnswerSheet()
         {
             var app = new ProgramApplication().LogOnAs();
             var window = Show(app, app.CreateListView(app.CreateObjectSpace(), typeof(FieldSet), true));
+            window.View.CreateControls();
             Window wizard = null;
             app.ShowViewStrategy.ModalWindowShowing += (s, e) => { e.Handled = true; wizard = e.Window; };
             var newAction = window.GetController<NewObjectViewController>().NewObjectAction;
@@ -313,6 +315,7 @@ namespace Tests.LandaTecWinJobs
             using (var form = wizard.GetController<WizardController>().WizardForm)
             {
                 form.Show();
+                Assert.True(form.ClientSize.Width >= 640 && form.ClientSize.Height >= 480);
                 var pages = form.WizardControl.Pages;
                 for (int i = 0; i < 5; i++) Find(form, "btnNext").PerformClick();
                 Assert.Equal("Create Shortcuts", pages[3].Text);
@@ -323,6 +326,7 @@ namespace Tests.LandaTecWinJobs
             }
             var stored = app.CreateObjectSpace().GetObjects<FieldSet>().Single();
             Assert.Equal("Reason", stored.FieldDetails.Single().Field.Text);
+            Assert.Equal("Exit", ((ListView)window.View).CollectionSource.List.Cast<FieldSet>().Single().Name);
             Assert.Empty(app.CreateObjectSpace().GetObjects<ResponseSet>());
         }
     }

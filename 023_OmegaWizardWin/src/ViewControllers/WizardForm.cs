@@ -14,6 +14,7 @@ namespace OmegaWizard.Win.ViewControllers
             WizardControl = new WizardControl();
             Controls.Add(WizardControl);
             StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new System.Drawing.Size(640, 480);
         }
 
         public WizardControl WizardControl { get; private set; }

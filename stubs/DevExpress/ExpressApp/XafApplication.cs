@@ -303,7 +303,8 @@ namespace DevExpress.ExpressApp
             var view = parameters.CreatedView;
             if (view == null) return;
             bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.TargetWindow == TargetWindow.NewWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
-                || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow;
+                || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow
+                || parameters.TargetWindow == TargetWindow.Default && IsShownModally(source?.SourceFrame);
             if (modal)
             {
                 var window = Application.CreateWindow(parameters.Context ?? TemplateContext.PopupWindow, parameters.Controllers, false);
@@ -325,6 +326,9 @@ namespace DevExpress.ExpressApp
 
         /// <summary>Shows a modal window until it closes (creating the view's controls first); without a screen it stays open for its controllers.</summary>
         protected virtual void ShowModal(Window window) => window.View?.CreateControls();
+
+        /// <summary>True for a frame shown in a modal window: the views it opens are shown in front of it.</summary>
+        protected virtual bool IsShownModally(Frame frame) => false;
 
         protected virtual void ShowInFrame(Frame frame) { }
     }

@@ -28,6 +28,8 @@ namespace DevExpress.ExpressApp.Win
             }
         }
 
+        protected override bool IsShownModally(Frame frame) => frame?.Template is Form form && form.Modal;
+
         /// <summary>The frame's form shows the frame's new view.</summary>
         protected override void ShowInFrame(Frame frame) => (frame.Template as IFrameTemplate)?.Host.ShowView();
     }
