@@ -115,5 +115,19 @@ namespace Tests.Remote
             Assert.True(user.ComparePassword("Secret#1"));
             Assert.Equal(new[] { "Users" }, user.Roles.Cast<StaffRole>().Select(r => r.Name));
         }
+
+        // J007-03: a logon from outside with another password stores it, so the next normal logon takes it.
+        [Fact]
+        public void LogonFromOutsideStoresAnExistingUsersNewPassword()
+        {
+            var app = new ProgramApplication();
+            var authentication = ((SecurityStrategy)app.Security).Authentication;
+            ((SecurityStrategy)app.Security).Authentication = new CustomAuthenticationStandard("Administrator", "Outside#2", true);
+            app.Logon();
+            app.LogOff();
+            ((SecurityStrategy)app.Security).Authentication = authentication;
+            app.LogOnAs("Administrator", "Outside#2");
+            Assert.Equal("Administrator", app.Security.UserName);
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DALMERO.Module.Models.Generic;
 using DALMERO.Module.Models.Staffing;
 using DALMERO.Win;
 using DevExpress.Data.Filtering;
@@ -15,12 +16,15 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using MilaRix;
+using MilaRix.Enumerations;
 using MilaRix.Models;
 using MilaRix.Utils;
 using MilaRix.Win.Utils;
 using OmegaLicensing.Models;
 using OmegaLicensing.Utils;
+using OmegaFramework.Module.Win.PropertyEditors;
 using OmegaLicensing.WindowControllers;
+using OmegaSecurity.Components;
 using OmegaSecurity.Models;
 using OmegaSecurity.Win.WindowControllers;
 using OmegaSecurity.WindowControllers;
@@ -109,6 +113,79 @@ namespace Tests.Program
                 Assert.True(user.DontSaveModelOnExit);
             }
             finally { File.Delete(file); }
+        }
+
+        // Issue 17: a user of the role "Staff (Read Only)" has no navigation item for Staff Role (no read), no New for Funder
+        // (no create), sees a new Funder read-only and cannot save it.
+        [Fact]
+        public void ReadOnlyStaffCanNeitherCreateAFunderNorOpenStaffRoles()
+        {
+            var app = new ProgramApplication();
+            var os = app.CreateObjectSpace();
+            var user = os.CreateObject<Staff>();
+            user.UserName = "reader";
+            user.SetPassword("Reader1!");
+            user.Roles.Add(os.FindObject<StaffRole>(new BinaryOperator("Name", "Staff (Read Only)")));
+            os.CommitChanges();
+            app.LogOnAs("reader", "Reader1!");
+            app.ShowMainWindow();
+            var navigation = app.MainWindow.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+            Assert.DoesNotContain(navigation.Items, i => i.Data as Type == typeof(StaffRole));
+            navigation.DoExecute(navigation.Items.Single(i => i.Data as Type == typeof(Funder)));
+            Assert.Empty(app.MainWindow.GetController<NewObjectViewController>().NewObjectAction.Items);
+
+            var funders = app.CreateObjectSpace();
+            var view = app.CreateDetailView(funders, funders.CreateObject<Funder>());
+            app.ShowViewStrategy.ShowView(new ShowViewParameters(view), new ShowViewSource(app.MainWindow, null));
+            Assert.False(view.AllowEdit);
+            Assert.Throws<UserFriendlyException>(() => app.MainWindow.GetController<ModificationsController>().SaveAction.DoExecute());
+        }
+
+        // Issue 17: the options screen (one tab per options row) turns on the password rules, which the next password change obeys.
+        [Fact]
+        public void OptionsScreenTurnsOnPasswordComplexity()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            app.ShowMainWindow();
+            var navigation = app.MainWindow.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+            navigation.DoExecute(navigation.Items.Single(i => i.Caption == "Application Options"));
+            var tabs = (Control)((DetailView)app.MainWindow.View).GetItems<TabbedDetailListEditor>().Single().Control;
+            ((CheckBox)FindAll(tabs).Single(c => c.Name == "UsePasswordComplexity")).Checked = true;
+            ((CheckBox)FindAll(tabs).Single(c => c.Name == "RequireNumbers")).Checked = true;
+            app.MainWindow.GetController<ModificationsController>().SaveAction.DoExecute();
+            var user = app.CreateObjectSpace().GetObject((Staff)SecuritySystem.CurrentUser);
+            Assert.Throws<InvalidPasswordException>(() => user.SetPassword("abc"));
+        }
+
+        // Issue 17: the settings are made after the modules registered their options at setup, so those options can be changed.
+        [Fact]
+        public void OptionsThatModulesRegisterCanBeChanged()
+        {
+            // Registered anew when the application's setup makes DorriTia's module.
+            ((System.Collections.IDictionary)typeof(ConfigManager).GetField("registeredvalues", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Remove("SQLBackupConnectionTimeout");
+            new ProgramApplication();
+            AppHelper.ConfigurationManager.SetOption("SQLBackupConnectionTimeout", 300, ConfigurationLevel.Global, false);
+            Assert.Equal(300, AppHelper.ConfigurationManager["SQLBackupConnectionTimeout"]);
+        }
+
+        // Issue 17: an imported model file's views all stay in the user's model after the next logon and logoff.
+        [Fact]
+        public void ImportedModelKeepsEveryView()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            app.ShowMainWindow();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".osm");
+            File.WriteAllText(file, "<Application><Views><Node Id=\"LegalService_ListView\" Caption=\"Legal help\" /><Node Id=\"Call_ListView\" Caption=\"Phone calls\" /></Views></Application>");
+            app.Answer = DialogResult.No;
+            try { AnswerFileDialog(file, () => ((DevExpress.ExpressApp.Actions.SimpleAction)app.MainWindow.GetController<OmegaEditModelController>().Actions["actionImportModelFile"]).DoExecute()); }
+            finally { File.Delete(file); }
+            app.LogOff();
+            app.LogOnAs();
+            app.LogOff();
+            var os = app.CreateObjectSpace();
+            var store = os.FindObject<XmlStore>(new BinaryOperator("User.UserId", os.FindObject<Staff>(new BinaryOperator("UserName", "Administrator")).Oid));
+            Assert.Contains("Legal help", store.XmlData);
+            Assert.Contains("Phone calls", store.XmlData);
         }
 
         /// <summary>Types the file name into the file dialog that the call opens, then confirms it.</summary>

@@ -60,8 +60,8 @@ namespace DALMERO.Win
             CustomCriteriaFunction.Register(typeof(BlackoutDateCriteriaFunction));
             CustomCriteriaFunction.Register(typeof(CustomParameterFunction));
             CustomCriteriaFunction.Register(typeof(IifNullCriteriaFunction));
-            AppHelper.ConfigurationManager = new ConfigManager();
             Setup();
+            AppHelper.ConfigurationManager = new ConfigManager();
             using (IObjectSpace space = ObjectSpaceProvider.CreateUpdatingObjectSpace(true))
             {
                 AutomaticUpdateScriptManager.RunPreUpdateScripts(space);

@@ -67,7 +67,10 @@ namespace OmegaRemote.Xaf
             {
                 user = os.FindObject<OmegaUser>(new BinaryOperator("UserName", uid));
                 if (user != null && !user.ComparePassword(pass))
+                {
                     (user as OmegaUser).SetPassword(pass);
+                    os.CommitChanges();
+                }
                 else if (user == null)
                 {
                     omegaUser = (OmegaUser)os.CreateObject(SecuritySystem.UserType);

@@ -117,7 +117,7 @@ namespace DevExpress.ExpressApp
         /// <summary>The exported classes that are meant to be shown in the navigation, and those of the model's navigation items.</summary>
         public IEnumerable<Type> NavigationTypes => BusinessTypes.Where(t => t.GetCustomAttributes(true)
             .Any(a => a.GetType().Name == "DefaultClassOptionsAttribute" || (a.GetType().Name == "NavigationItemAttribute" && !Equals(a.GetType().GetProperty("IsNavigationItem")?.GetValue(a), false))))
-            .Concat(Model.NavigationItems.Select(i => (i.View as IModelObjectView)?.ModelClass?.TypeInfo?.Type).Where(t => t != null)).Distinct();
+            .Concat(Model.NavigationItems.Select(i => (i.View as IModelListView)?.ModelClass?.TypeInfo?.Type).Where(t => t != null)).Distinct();
 
         /// <summary>Runs every module's updaters in one object space, then commits it.</summary>
         public virtual void UpdateDatabase()
@@ -240,6 +240,9 @@ namespace DevExpress.ExpressApp
             var type = obj?.GetType() ?? model?.ModelClass?.TypeInfo?.Type;
             var view = new DetailView(objectSpace, obj, XafTypesInfo.Instance.FindTypeInfo(type), isRoot) { Id = id ?? GetDetailViewId(type), Model = model, Application = this };
             view.Caption = model?.Caption ?? DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(type.FullName);
+            // An object that the user may not write (or, when new, create) is shown read-only.
+            var operation = obj != null && objectSpace?.IsNewObject(obj) == true ? SecurityOperations.Create : SecurityOperations.Write;
+            view.AllowEdit["Security"] = Security?.IsGranted(new ClientPermissionRequest(type, null, null, operation)) ?? true;
             if (isRoot) objectSpace.Owner = view;
             return view;
         }

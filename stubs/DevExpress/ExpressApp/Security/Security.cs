@@ -146,9 +146,42 @@ namespace DevExpress.ExpressApp.Security
             {
                 case ModelOperationPermissionRequest _: return Roles.Any(r => r.CanEditModel);
                 case ClientPermissionRequest client:
-                    return Roles.SelectMany(r => r.TypePermissions).Where(p => p.TargetType != null && p.TargetType.IsAssignableFrom(client.ObjectType))
-                        .Any(p => p.Allows(client.Operation));
+                    // Only persistent classes are secured.
+                    if (DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(client.ObjectType)?.IsPersistent != true) return true;
+                    // In each role the permission of the nearest class (the type itself, else its closest base) decides.
+                    return Roles.Select(r => r.TypePermissions.Where(p => p.TargetType != null && p.TargetType.IsAssignableFrom(client.ObjectType))
+                        .OrderBy(p => p.TargetType, Comparer<Type>.Create((a, b) => a == b ? 0 : b.IsAssignableFrom(a) ? -1 : 1)).FirstOrDefault())
+                        .Any(p => p != null && p.Allows(client.Operation));
                 default: return false;
+            }
+        }
+    }
+
+    /// <summary>A root view's save is refused when its changes hold an object the user may not create, write or delete.</summary>
+    public class SavePermissionsController : ViewController
+    {
+        public SavePermissionsController() { TargetViewNesting = Nesting.Root; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            View.ObjectSpace.Committing += CheckPermissions;
+        }
+
+        protected override void OnDeactivated()
+        {
+            View.ObjectSpace.Committing -= CheckPermissions;
+            base.OnDeactivated();
+        }
+
+        void CheckPermissions(object sender, CancelEventArgs e)
+        {
+            if (!(View.ObjectSpace is DevExpress.ExpressApp.Xpo.XPObjectSpace objectSpace)) return;
+            foreach (DevExpress.Xpo.PersistentBase obj in objectSpace.Session.GetObjectsToSave())
+            {
+                var operation = obj.IsDeleted ? SecurityOperations.Delete : objectSpace.IsNewObject(obj) ? SecurityOperations.Create : SecurityOperations.Write;
+                if (!SecuritySystem.IsGranted(new ClientPermissionRequest(obj.GetType(), null, null, operation)))
+                    throw new UserFriendlyException("Saving is prohibited: the " + operation + " permission for " + DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(obj.GetType().FullName) + " is not granted.");
             }
         }
     }

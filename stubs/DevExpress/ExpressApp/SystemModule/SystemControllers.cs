@@ -4,6 +4,8 @@ using System.Collections;
 using System.ComponentModel;
 using System.Linq;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Model;
+using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Xpo;
 using DevExpress.Persistent.Validation;
 
@@ -106,6 +108,12 @@ namespace DevExpress.ExpressApp.SystemModule
             };
         }
         public SimpleAction DeleteAction { get; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            DeleteAction.Active["Security"] = View.ObjectType == null || SecuritySystem.IsGranted(new ClientPermissionRequest(View.ObjectType, null, null, SecurityOperations.Delete));
+        }
     }
 
     /// <summary>New: its items are the types that can be created in the list; the new object is shown in a detail view.</summary>
@@ -125,7 +133,8 @@ namespace DevExpress.ExpressApp.SystemModule
             NewObjectAction.Items.Clear();
             var type = View.ObjectTypeInfo?.Type;
             if (type == null) return;
-            foreach (var t in new[] { type }.Concat(View.ObjectTypeInfo.Descendants.Select(d => d.Type)).Where(t => !t.IsAbstract))
+            foreach (var t in new[] { type }.Concat(View.ObjectTypeInfo.Descendants.Select(d => d.Type))
+                .Where(t => !t.IsAbstract && SecuritySystem.IsGranted(new ClientPermissionRequest(t, null, null, SecurityOperations.Create))))
                 NewObjectAction.Items.Add(new ChoiceActionItem(DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(t.FullName), t));
         }
 
@@ -164,6 +173,13 @@ namespace DevExpress.ExpressApp.SystemModule
             };
         }
         public SimpleAction ProcessCurrentObjectAction { get; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            ProcessCurrentObjectAction.Active["Security"] = View.ObjectType == null || SecuritySystem.IsGranted(new ClientPermissionRequest(View.ObjectType, null, null, SecurityOperations.Read));
+        }
+
         public event EventHandler<CustomProcessListViewSelectedItemEventArgs> CustomProcessSelectedItem;
     }
 
@@ -211,6 +227,14 @@ namespace DevExpress.ExpressApp.SystemModule
             ShowNavigationItemAction = new SingleChoiceAction(this, "ShowNavigationItem", "ViewsNavigation") { Caption = "Navigation" };
             ShowNavigationItemAction.Execute += (s, e) =>
             {
+                if (e.SelectedChoiceActionItem?.Data is IModelDetailView detailView)
+                {
+                    // A detail view item shows a new object of its (non-persistent) class.
+                    var objectSpace = Application.CreateObjectSpace();
+                    e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, detailView, true, objectSpace.CreateObject(detailView.ModelClass.TypeInfo.Type));
+                    e.ShowViewParameters.TargetWindow = TargetWindow.Current;
+                    return;
+                }
                 var type = e.SelectedChoiceActionItem?.Data as Type;
                 if (type == null) return;
                 e.ShowViewParameters.CreatedView = Application.CreateListView(Application.CreateObjectSpace(), type, true);
@@ -224,8 +248,12 @@ namespace DevExpress.ExpressApp.SystemModule
         {
             base.OnActivated();
             ShowNavigationItemAction.Items.Clear();
-            foreach (var type in Application.NavigationTypes)
+            // Types that the user may not navigate to or read are left out.
+            foreach (var type in Application.NavigationTypes.Where(t => SecuritySystem.IsGranted(new ClientPermissionRequest(t, null, null, SecurityOperations.Navigate))
+                && SecuritySystem.IsGranted(new ClientPermissionRequest(t, null, null, SecurityOperations.Read))))
                 ShowNavigationItemAction.Items.Add(new ChoiceActionItem(DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(type.FullName), type));
+            foreach (var view in Application.Model.NavigationItems.Select(i => i.View).OfType<IModelDetailView>())
+                ShowNavigationItemAction.Items.Add(new ChoiceActionItem(view.Caption, view));
         }
     }
 }

@@ -222,7 +222,8 @@ namespace DevExpress.ExpressApp.Model.Core
                 if (child.Name == "Node")
                 {
                     string id = (string)child.Attribute("Id");
-                    node = (ModelNode)GetNode(id);
+                    // A view of a business class is made when first asked for, so the views' list is asked by id.
+                    node = (ModelNode)(this is ModelViewsNode views ? views[id] : GetNode(id));
                     if (node == null && child.Attribute("NodeType") != null)
                     {
                         node = AddNode(ReflectionHelper.GetType((string)child.Attribute("NodeType")), id);
@@ -406,7 +407,11 @@ namespace DevExpress.ExpressApp.Model.Core
                 case "Caption": return DevExpress.ExpressApp.Utils.CaptionHelper.GetMemberCaption(typeof(object), Id);
                 case "Type": return MemberInfo?.MemberType;
                 case "MemberInfo": return MemberInfo;
-                case "PropertyEditorType": return MemberInfo == null ? null : App.DefaultPropertyEditors.TryGetValue(MemberInfo.MemberType, out var editor) ? editor : null;
+                case "PropertyEditorType":
+                    // The editor that the member's ModelDefault names comes first.
+                    var named = MemberInfo?.Owner.Type.GetProperties().Where(p => p.Name == Id).SelectMany(p => p.GetCustomAttributes<ModelDefaultAttribute>(true)).FirstOrDefault(a => a.PropertyName == name);
+                    if (named != null) return ReflectionHelper.GetType(named.PropertyValue);
+                    return MemberInfo == null ? null : App.DefaultPropertyEditors.TryGetValue(MemberInfo.MemberType, out var editor) ? editor : null;
                 default: return null;
             }
         }

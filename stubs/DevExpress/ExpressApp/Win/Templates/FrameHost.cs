@@ -153,7 +153,11 @@ namespace DevExpress.ExpressApp.Win.Templates
             RefreshActions();
         }
 
-        public void WriteEdits() => (viewControl as ObjectEditorPanel)?.WriteValues();
+        /// <summary>Writes the edits of the view's form and of the forms nested in it (e.g. in tabs).</summary>
+        public void WriteEdits() { foreach (var panel in Panels(viewControl)) panel.WriteValues(); }
+
+        static IEnumerable<ObjectEditorPanel> Panels(Control control) => control == null ? Enumerable.Empty<ObjectEditorPanel>()
+            : new[] { control }.OfType<ObjectEditorPanel>().Concat(control.Controls.Cast<Control>().SelectMany(Panels));
 
         void ReadValues()
         {

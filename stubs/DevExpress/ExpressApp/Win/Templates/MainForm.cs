@@ -38,7 +38,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             Controls.Add(toolBar);
             if (!Controls.Contains(statusStrip)) Controls.Add(statusStrip);
             split.BringToFront();
-            Host = new FrameHost(application, window, split.Panel2, toolBar, a => a != navigationAction && !(a.Controller is DialogController));
+            Host = new FrameHost(application, window, split.Panel2, toolBar, a => a != navigationAction && !(a.Controller is DialogController) && a.Category != "Model");
             Host.Refreshed += (s, e) => ShowStatus();
             navigation.SelectedIndexChanged += (s, e) => { if (navigation.SelectedIndex >= 0) showNavigationItem[navigation.SelectedIndex](); };
             ShowStatus();
