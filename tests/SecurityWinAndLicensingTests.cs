@@ -130,8 +130,8 @@ namespace Tests.Program
             app.LogOnAs("reader", "Reader1!");
             app.ShowMainWindow();
             var navigation = app.MainWindow.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
-            Assert.DoesNotContain(navigation.Items, i => i.Data as Type == typeof(StaffRole));
-            navigation.DoExecute(navigation.Items.Single(i => i.Data as Type == typeof(Funder)));
+            Assert.DoesNotContain(navigation.Items, i => (Type)i.Data == typeof(StaffRole));
+            navigation.DoExecute(navigation.Items.Single(i => (Type)i.Data == typeof(Funder)));
             Assert.Empty(app.MainWindow.GetController<NewObjectViewController>().NewObjectAction.Items);
 
             var funders = app.CreateObjectSpace();

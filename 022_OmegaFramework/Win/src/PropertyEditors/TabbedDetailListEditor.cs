@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Editors;
@@ -17,6 +19,7 @@ namespace OmegaFramework.Module.Win.PropertyEditors
     {
         private IObjectSpace objectSpace;
         private XafApplication application;
+        private List<object> shown = new List<object>();
 
         public TabbedDetailListEditor(Type objectType, IModelMemberViewItem model) : base(objectType, model) { }
 
@@ -31,11 +34,17 @@ namespace OmegaFramework.Module.Win.PropertyEditors
             return new XtraTabControl();
         }
 
+        /// <summary>
+        /// The tabs are made again only when the collection holds other objects than those shown.
+        /// </summary>
         protected override void ReadValueCore()
         {
             var tabs = (XtraTabControl)Control;
+            var objects = PropertyValue is IEnumerable list ? list.Cast<object>().ToList() : new List<object>();
+            if (objects.SequenceEqual(shown)) return;
+            shown = objects;
+            tabs.SelectedIndex = -1;
             tabs.TabPages.Clear();
-            if (!(PropertyValue is IEnumerable objects)) return;
             foreach (object obj in objects)
             {
                 DetailView view = application.CreateDetailView(objectSpace, obj, false);
@@ -46,6 +55,7 @@ namespace OmegaFramework.Module.Win.PropertyEditors
                 page.Controls.Add(control);
                 tabs.TabPages.Add(page);
             }
+            if (tabs.TabPages.Count > 0) tabs.SelectedIndex = 0;
         }
 
         protected override object GetControlValueCore()

@@ -253,11 +253,12 @@ namespace DevExpress.ExpressApp.Security
         public ResetPasswordParameters ResetPasswordParameters { get; }
     }
 
-    /// <summary>Change My Password: asks the old and new passwords of the current user.</summary>
+    /// <summary>Change My Password, on the current user's detail view: asks the old and new passwords of the current user.</summary>
     public class ChangePasswordController : ViewController<DetailView>
     {
         public ChangePasswordController()
         {
+            TargetObjectType = typeof(SecuritySystemUser);
             ChangeMyPasswordAction = new PopupWindowShowAction { Id = "ChangePasswordByUser", Caption = "Change My Password" };
             Actions.Add(ChangeMyPasswordAction);
             ChangeMyPasswordAction.CustomizePopupWindowParams += (s, e) => e.View = Application.CreateDetailView(new NonPersistentObjectSpace(), new ChangePasswordParameters());
@@ -266,6 +267,12 @@ namespace DevExpress.ExpressApp.Security
 
         public PopupWindowShowAction ChangeMyPasswordAction { get; }
         public event EventHandler<CustomChangePasswordEventArgs> CustomChangePassword;
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            ChangeMyPasswordAction.Active["CurrentUser"] = Equals(View.ObjectSpace.GetKeyValue(View.CurrentObject), SecuritySystem.CurrentUserId);
+        }
 
         public void ChangePassword(ChangePasswordParameters parameters)
         {

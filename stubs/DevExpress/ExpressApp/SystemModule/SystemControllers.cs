@@ -227,11 +227,11 @@ namespace DevExpress.ExpressApp.SystemModule
             ShowNavigationItemAction = new SingleChoiceAction(this, "ShowNavigationItem", "ViewsNavigation") { Caption = "Navigation" };
             ShowNavigationItemAction.Execute += (s, e) =>
             {
-                if (e.SelectedChoiceActionItem?.Data is IModelDetailView detailView)
+                if (e.SelectedChoiceActionItem?.Id != null && Application.Model.Views[e.SelectedChoiceActionItem.Id] is IModelDetailView detailView)
                 {
                     // A detail view item shows a new object of its (non-persistent) class.
                     var objectSpace = Application.CreateObjectSpace();
-                    e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, detailView, true, objectSpace.CreateObject(detailView.ModelClass.TypeInfo.Type));
+                    e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, detailView, true, objectSpace.CreateObject((Type)e.SelectedChoiceActionItem.Data));
                     e.ShowViewParameters.TargetWindow = TargetWindow.Current;
                     return;
                 }
@@ -253,7 +253,7 @@ namespace DevExpress.ExpressApp.SystemModule
                 && SecuritySystem.IsGranted(new ClientPermissionRequest(t, null, null, SecurityOperations.Read))))
                 ShowNavigationItemAction.Items.Add(new ChoiceActionItem(DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(type.FullName), type));
             foreach (var view in Application.Model.NavigationItems.Select(i => i.View).OfType<IModelDetailView>())
-                ShowNavigationItemAction.Items.Add(new ChoiceActionItem(view.Caption, view));
+                ShowNavigationItemAction.Items.Add(new ChoiceActionItem(view.Id, view.Caption, view.ModelClass.TypeInfo.Type));
         }
     }
 }
