@@ -130,7 +130,7 @@ namespace Tests.Program
             app.LogOnAs("reader", "Reader1!");
             app.ShowMainWindow();
             var navigation = app.MainWindow.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
-            Assert.DoesNotContain(navigation.Items, i => (Type)i.Data == typeof(StaffRole));
+            Assert.DoesNotContain(navigation.Items, i => (Type)i.Data == typeof(StaffRole) || (Type)i.Data == typeof(OmegaRole));
             navigation.DoExecute(navigation.Items.Single(i => (Type)i.Data == typeof(Funder)));
             Assert.Empty(app.MainWindow.GetController<NewObjectViewController>().NewObjectAction.Items);
 

@@ -146,8 +146,13 @@ namespace DevExpress.ExpressApp.Security
             {
                 case ModelOperationPermissionRequest _: return Roles.Any(r => r.CanEditModel);
                 case ClientPermissionRequest client:
-                    // Only persistent classes are secured.
-                    if (DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(client.ObjectType)?.IsPersistent != true) return true;
+                    // Only stored classes are secured: a class outside the store answers as its stored descendants do, if it has any.
+                    var typeInfo = DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(client.ObjectType);
+                    if (typeInfo?.IsPersistent != true)
+                    {
+                        var stored = typeInfo?.Descendants.Where(d => d.IsPersistent).ToList();
+                        return stored == null || stored.Count == 0 || stored.Any(d => IsGranted(new ClientPermissionRequest(d.Type, client.MemberName, client.TargetObjectHandle, client.Operation)));
+                    }
                     // In each role the permission of the nearest class (the type itself, else its closest base) decides.
                     return Roles.Select(r => r.TypePermissions.Where(p => p.TargetType != null && p.TargetType.IsAssignableFrom(client.ObjectType))
                         .OrderBy(p => p.TargetType, Comparer<Type>.Create((a, b) => a == b ? 0 : b.IsAssignableFrom(a) ? -1 : 1)).FirstOrDefault())
