@@ -72,7 +72,20 @@ namespace DevExpress.XtraLayout
             Controls.Add(item.Label, 0, RowStyles.Count - 1);
             Controls.Add(item.Control, 1, RowStyles.Count - 1);
             RowCount = RowStyles.Count;
-            item.Control.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+            item.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+        }
+
+        /// <summary>Wide enough for the widest caption beside the widest control, tall enough for every shown row.</summary>
+        public override System.Drawing.Size GetPreferredSize(System.Drawing.Size proposedSize)
+        {
+            int captions = 0, controls = 0, height = Padding.Vertical;
+            foreach (var item in Items.OfType<LayoutControlItem>().Where(i => i.Control != null && i.Visibility != Utils.LayoutVisibility.Never))
+            {
+                captions = Math.Max(captions, item.Label.PreferredWidth + item.Label.Margin.Horizontal);
+                controls = Math.Max(controls, item.Control.Width + item.Control.Margin.Horizontal);
+                height += Math.Max(item.Label.PreferredHeight + item.Label.Margin.Vertical, item.Control.Height + item.Control.Margin.Vertical);
+            }
+            return new System.Drawing.Size(captions + controls + Padding.Horizontal, height);
         }
 
         /// <summary>The layout as XML: each named item with its visibility.</summary>
@@ -166,7 +179,7 @@ namespace DevExpress.XtraLayout
         Control control;
         Utils.LayoutVisibility visibility;
         internal LayoutControlGroup Group;
-        internal readonly Label Label = new Label { AutoSize = true, Anchor = AnchorStyles.Left };
+        internal readonly Label Label = new Label { AutoSize = true, Anchor = AnchorStyles.Top | AnchorStyles.Left };
 
         public bool AllowHtmlStringInCaption { get; set; }
 
@@ -186,7 +199,7 @@ namespace DevExpress.XtraLayout
             {
                 control = value;
                 Label.Text = TextVisible ? Text : "";
-                Label.Margin = new Padding(3 + (Group?.Indent ?? 0), 3, 8, 3);
+                Label.Margin = new Padding(3 + (Group?.Indent ?? 0), 6, 8, 3);
                 Owner.AddRow(this);
             }
         }
