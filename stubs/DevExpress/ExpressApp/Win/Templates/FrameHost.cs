@@ -153,11 +153,15 @@ namespace DevExpress.ExpressApp.Win.Templates
             RefreshActions();
         }
 
+        /// <summary>Writes the edits of the view's form, of the forms nested in it (e.g. in tabs) and of a nested frame's owner.</summary>
         public void WriteEdits()
         {
             OwnerPanel?.WriteValues();
-            (viewControl as ObjectEditorPanel)?.WriteValues();
+            foreach (var panel in Panels(viewControl)) panel.WriteValues();
         }
+
+        static IEnumerable<ObjectEditorPanel> Panels(Control control) => control == null ? Enumerable.Empty<ObjectEditorPanel>()
+            : new[] { control }.OfType<ObjectEditorPanel>().Concat(control.Controls.Cast<Control>().SelectMany(Panels));
 
         /// <summary>A nested frame's outermost detail view panel, which shows again what the frame's actions changed.</summary>
         ObjectEditorPanel OwnerPanel
