@@ -148,7 +148,8 @@ namespace DevExpress.ExpressApp.Win.Editors
                 inner = new ObjectEditorPanel(owned, objectSpace, allowEdit, null, view ?? ownerView, view == null && expandedPath == null || expand == ExpandObjectMembers.Never ? null
                     : expandedPath == null ? member.Name : expandedPath + "." + member.Name) { Dock = DockStyle.Fill, Padding = new Padding(0) };
                 host.Controls.Add(inner);
-                host.Height = inner.Controls.Cast<Control>().Where(c => inner.GetColumn(c) == 1).Sum(c => Math.Max(c.Height, 22) + c.Margin.Vertical) + 8;
+                host.Height = inner.memberEditors.Sum(m => Math.Max(m.editor.Height, 22) + m.editor.Margin.Vertical) + 8;
+                host.MinimumSize = new Size(0, host.Height);
             }, () => inner?.WriteValues()));
             return host;
         }
