@@ -501,10 +501,13 @@ namespace Tests.DALMEROJobs
             var type = Named<CallType>(os, "Crisis");
             type.CallNotesTemplate = "Safety plan:";
             call.CallNotes = "Called at night. ";
-            call.CallType = type;
+            var view = app.CreateDetailView(os, call);
+            var save = Show(app, view).GetController<DevExpress.ExpressApp.SystemModule.ModificationsController>().SaveAction;
+            // Picked in the view's drop-down (as by keyboard: the selection changes, no mouse commit).
+            var types = FindControl<System.Windows.Forms.ComboBox>((System.Windows.Forms.Control)view.Control, "CallType");
+            types.SelectedItem = types.Items.Cast<object>().Single(i => i.ToString() == "Crisis");
             Assert.Equal("Called at night. Safety plan:", call.CallNotes);
             call.Duration = 0;
-            var save = Show(app, app.CreateDetailView(os, call)).GetController<DevExpress.ExpressApp.SystemModule.ModificationsController>().SaveAction;
             app.Answer = System.Windows.Forms.DialogResult.Cancel;
             save.DoExecute();
             Assert.Contains("The duration should be longer than 0 minutes", app.Messages.Single());

@@ -367,25 +367,34 @@ namespace Tests.DorriTiaJobs
         static IEnumerable<Control> Descendants(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
-        // J017-11, J017-12: the file and folder editors of the wizard fill their text from the dialog their button opens.
+        // J017-11, J017-12: the file and folder fields of the import/export wizard are editors with a button, whose dialog's
+        // choice fills the field.
         [Fact]
         public void FileAndFolderEditorsTakeTheChosenPath()
         {
-            var app = new ProgramApplication();
-            var os = app.CreateObjectSpace();
-            var item = ImportExportWizardItem.GetInstance(os);
-            item.Operation = ImportExportOperation.Export;
-            var file = ControlFactory.GenerateControl(item, "FilePath", app, os);
-            Assert.IsType<DorriTia.PropertyEditors.OpenFileDialogPropertyEditor>(file);
-            string folder = NewFolder();
-            ChooseWith((DevExpress.XtraEditors.ButtonEdit)file.Control, Path.Combine(folder, "out.xls"));
-            Assert.Equal(Path.Combine(folder, "out.xls"), ((DevExpress.XtraEditors.ButtonEdit)file.Control).EditValue);
-            var binary = ControlFactory.GenerateControl(item, "BinaryDataPath", app, os);
-            Assert.IsType<DorriTia.PropertyEditors.FolderSelectionDialogPropertyEditor>(binary);
-            // The folder dialog's choice (its selected folder) is taken when it is accepted.
-            Assert.Equal("DialogForm", ChooseWith((DevExpress.XtraEditors.ButtonEdit)binary.Control, folder));
-            Assert.IsType<string>(((DevExpress.XtraEditors.ButtonEdit)binary.Control).EditValue);
-            Directory.Delete(folder, true);
+            var app = new ProgramApplication().LogOnAs();
+            app.ShowMainWindow();
+            Window wizard = null;
+            app.ShowViewStrategy.ModalWindowShowing += (s, e) => { e.Handled = true; wizard = e.Window; };
+            ((SimpleAction)app.MainWindow.GetController<BackupRestoreWC>().Actions["actionImportExport"]).DoExecute();
+            ((ImportExportWizardItem)wizard.View.CurrentObject).Operation = ImportExportOperation.Export;
+            using (var form = wizard.GetController<OmegaWizard.Win.ViewControllers.WizardController>().WizardForm)
+            {
+                form.Show();
+                var page = (DetailView)((OmegaWizard.Win.ViewControllers.XafWizardPage)form.WizardControl.SelectedPage).View;
+                DevExpress.XtraEditors.ButtonEdit Editor<T>(string member) =>
+                    (DevExpress.XtraEditors.ButtonEdit)page.GetItems<T>().Cast<DevExpress.ExpressApp.Editors.PropertyEditor>().Single(e => e.PropertyName == member).Control;
+                var file = Editor<DorriTia.PropertyEditors.OpenFileDialogPropertyEditor>("FilePath");
+                Assert.True(Descendants((Control)page.Control).Contains(file));
+                string folder = NewFolder();
+                ChooseWith(file, Path.Combine(folder, "out.xls"));
+                Assert.Equal(Path.Combine(folder, "out.xls"), file.EditValue);
+                var binary = Editor<DorriTia.PropertyEditors.FolderSelectionDialogPropertyEditor>("BinaryDataPath");
+                // The folder dialog's choice (its selected folder) is taken when it is accepted.
+                Assert.Equal("DialogForm", ChooseWith(binary, folder));
+                Assert.IsType<string>(binary.EditValue);
+                Directory.Delete(folder, true);
+            }
         }
 
         // J004-11: the selected field sets are exported to the .xls file chosen in the save dialog.

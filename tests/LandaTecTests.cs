@@ -57,14 +57,14 @@ namespace Tests.LandaTecJobs
             return set;
         }
 
-        /// <summary>A shortcut of the set's "Name" field answered "Ann" that shows the "Income" field.</summary>
-        internal static void CreateShortcut(IObjectSpace os, FieldSet set)
+        /// <summary>A shortcut of the set's field (by default "Name") answered "Ann" that shows another field ("Income").</summary>
+        internal static void CreateShortcut(IObjectSpace os, FieldSet set, string field = "Name", string answer = "Ann", string shows = "Income")
         {
             var shortcut = os.CreateObject<FieldShortcut>();
             shortcut.FieldSet = set;
-            shortcut.FieldDetails = set.FieldDetails.Single(d => d.Field.Text == "Name");
-            shortcut.FieldResponseValue = "Ann";
-            shortcut.FieldDetailShortcuts.Add(set.FieldDetails.Single(d => d.Field.Text == "Income"));
+            shortcut.FieldDetails = set.FieldDetails.Single(d => d.Field.Text == field);
+            shortcut.FieldResponseValue = answer;
+            shortcut.FieldDetailShortcuts.Add(set.FieldDetails.Single(d => d.Field.Text == shows));
         }
 
         // J003-01: New offers Field but none of its kinds, nor FieldDetails.

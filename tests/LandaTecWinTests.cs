@@ -70,20 +70,9 @@ namespace Tests.LandaTecWinJobs
             Assert.Equal("called back", response.Comment);
         }
 
-        // J004-02: the answer sheet editor shows one captioned editor per answer; an answer with a shortcut shows the fields it names.
-        [Fact]
-        public void AnswerSheetEditorFollowsShortcuts()
+        /// <summary>The answer form of a new form for the field set, shown in the host: its items.</summary>
+        static System.Collections.Generic.List<DevExpress.XtraLayout.LayoutControlItem> AnswerForm(XafApplication app, IObjectSpace os, FieldSet set, Form host)
         {
-            var app = new ProgramApplication().LogOnAs();
-            var os = app.CreateObjectSpace();
-            var set = CreateFieldSet(os);
-            var income = set.FieldDetails.Single(d => d.Field.Text == "Income");
-            income.VisibleByDefault = false;
-            var shortcut = os.CreateObject<LandaTec.Module.Models.FieldShortcuts.FieldShortcut>();
-            shortcut.FieldSet = set;
-            shortcut.FieldDetails = set.FieldDetails.Single(d => d.Field.Text == "Name");
-            shortcut.FieldResponseValue = "Ann";
-            shortcut.FieldDetailShortcuts.Add(income);
             var form = os.CreateObject<Tests.LandaTecJobs.TestForm>();
             ResponseSet responses = null;
             ResponseSetGenerator.PopulateResponseSet(form, set, ref responses);
@@ -96,17 +85,75 @@ namespace Tests.LandaTecWinJobs
             view.AddItem(editor);
             editor.Setup(os, app);
             editor.CreateControl();
+            ((Control)editor.Control).Dock = DockStyle.Fill;
+            host.Controls.Add(editor.Control);
+            host.Show();
+            return ((DevExpress.XtraLayout.LayoutControl)editor.Control.Controls[0]).Items.OfType<DevExpress.XtraLayout.LayoutControlItem>().ToList();
+        }
+
+        /// <summary>A drop-down field of the set with the given options, the first of them scored 1.</summary>
+        static FieldDetails DropDown(IObjectSpace os, FieldSet set, string text, params string[] options)
+        {
+            var list = os.CreateObject<FieldDropDown>();
+            list.Text = text;
+            foreach (var name in options)
+            {
+                var option = os.CreateObject<FieldDropDownResponseOption>();
+                option.Name = name;
+                option.Score = name == options[0] ? 1 : 0;
+                list.Options.Add(option);
+            }
+            var details = os.CreateObject<FieldDetails>();
+            details.Field = list;
+            details.FieldSet = set;
+            return details;
+        }
+
+        // J004-02: the answer sheet editor shows one captioned editor per answer; typing a number or picking an option
+        // that has a shortcut shows the fields it names.
+        [Fact]
+        public void AnswerSheetEditorFollowsShortcuts()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var set = CreateFieldSet(os);
+            DropDown(os, set, "Safe at home?", "Yes", "No");
+            CreateShortcut(os, set, "Income", "12", "Seen on");
+            CreateShortcut(os, set, "Safe at home?", "No", "Name");
+            foreach (var details in set.FieldDetails.Where(d => d.Field.Text == "Seen on" || d.Field.Text == "Name")) details.VisibleByDefault = false;
             using (var host = new Form())
             {
-                host.Controls.Add(editor.Control);
-                host.Show();
-                var items = ((DevExpress.XtraLayout.LayoutControl)editor.Control.Controls[0]).Items.OfType<DevExpress.XtraLayout.LayoutControlItem>().ToList();
-                Assert.Equal(new[] { "Name", "Income", "Seen on" }, items.Select(i => i.Text));
-                var incomeItem = items.Single(i => i.Text == "Income");
-                Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, incomeItem.Visibility);
-                ((BaseEdit)items.Single(i => i.Text == "Name").Control).EditValue = "Ann";
-                Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Always, incomeItem.Visibility);
-                Assert.True((bool)((Response)incomeItem.Tag).Visible);
+                var items = AnswerForm(app, os, set, host);
+                Assert.Equal(new[] { "Name", "Income", "Seen on", "Safe at home?" }, items.Select(i => i.Text));
+                var seen = items.Single(i => i.Text == "Seen on");
+                Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, seen.Visibility);
+                items.Single(i => i.Text == "Income").Control.Controls.OfType<TextBox>().Single().Text = "12";
+                Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Always, seen.Visibility);
+                Assert.True((bool)((Response)seen.Tag).Visible);
+                var name = items.Single(i => i.Text == "Name");
+                Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, name.Visibility);
+                var safe = items.Single(i => i.Text == "Safe at home?").Control.Controls.OfType<ComboBox>().Single();
+                safe.SelectedIndex = safe.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "No");
+                Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Always, name.Visibility);
+            }
+        }
+
+        // J004-03: each drop-down question offers only its own options.
+        [Fact]
+        public void DropDownOffersItsOwnOptions()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var set = os.CreateObject<FieldSet>();
+            set.Name = "Exit";
+            DropDown(os, set, "Safe at home?", "Yes", "No");
+            DropDown(os, set, "Housing", "Own", "Rented", "Shelter");
+            using (var host = new Form())
+            {
+                var items = AnswerForm(app, os, set, host);
+                string Offered(string text) => string.Join(",", items.Single(i => i.Text == text).Control.Controls.OfType<ComboBox>().Single().Items.Cast<object>());
+                Assert.Equal(",Yes,No", Offered("Safe at home?"));
+                Assert.Equal(",Own,Rented,Shelter", Offered("Housing"));
             }
         }
 
@@ -145,20 +192,34 @@ namespace Tests.LandaTecWinJobs
             Assert.Equal("Maybe", choice.Answer);
         }
 
-        // J004-04, J004-06: a caption is shown as a label, a Likert answer as a track bar.
+        // J004-04, J004-06: on the answer form a caption is a label showing its text, a yes/no answer a check box and a
+        // Likert answer a track bar, each with room to be seen and answered.
         [Fact]
-        public void CaptionIsALabelAndLikertATrackBar()
+        public void AnswerFormShowsCaptionYesNoAndLikert()
         {
-            var app = new ProgramApplication();
+            var app = new ProgramApplication().LogOnAs();
             var os = app.CreateObjectSpace();
-            var label = ControlFactory.GenerateControl(os.CreateObject<ResponseCaption>(), "AnswerValue", app, os);
-            Assert.IsType<CaptionLabelPropertyEditor>(label);
-            Assert.Equal(LabelAutoSizeMode.Vertical, ((LabelControl)label.Control).AutoSizeMode);
-            var likert = os.CreateObject<ResponseLikert>();
-            var bar = ControlFactory.GenerateControl(likert, "AnswerValue", app, os);
-            Assert.IsType<LikertPropertyEditor>(bar);
-            ((TrackBarControl)bar.Control).Value = 3;
-            Assert.Equal(3, likert.AnswerValue);
+            var set = os.CreateObject<FieldSet>();
+            set.Name = "Exit";
+            foreach (var field in new Field[] { os.CreateObject<FieldCaption>(), os.CreateObject<FieldBoolean>(), os.CreateObject<FieldLikert>() })
+            {
+                field.Text = field.GetType().Name;
+                var details = os.CreateObject<FieldDetails>();
+                details.Field = field;
+                details.FieldSet = set;
+            }
+            using (var host = new Form { Width = 600, Height = 400 })
+            {
+                var items = AnswerForm(app, os, set, host);
+                Application.DoEvents();
+                Assert.All(items, i => Assert.True(i.Control.Height >= 16 && i.Control.Width >= 50, i.Text));
+                var label = Assert.IsType<LabelControl>(items[0].Control);
+                Assert.Equal("FieldCaption", label.Text);
+                items[1].Control.Controls.OfType<CheckBox>().Single().Checked = true;
+                Assert.True(((ResponseBoolean)items[1].Tag).AnswerValue);
+                items[2].Control.Controls.OfType<TrackBar>().Single().Value = 3;
+                Assert.Equal(3, ((ResponseLikert)items[2].Tag).AnswerValue);
+            }
         }
 
         // J004-07: a record with additional info gets its answer sheet and one editor per field of its additional-info field set.

@@ -17,6 +17,8 @@ namespace DevExpress.XtraEditors
         }
 
         public RepositoryItemCheckEdit Properties { get; } = new RepositoryItemCheckEdit();
+        /// <summary>One line high, so that a layout that sizes only its width shows it.</summary>
+        protected override System.Drawing.Size DefaultSize => new System.Drawing.Size(100, 22);
 
         public override string Text
         {

@@ -8,11 +8,13 @@ namespace DevExpress.XtraEditors
     public class TextEdit : BaseEdit
     {
         readonly TextBox box = new TextBox { Dock = DockStyle.Fill };
+        string shown = "";
+        bool setting;
 
         public TextEdit()
         {
             Controls.Add(box);
-            box.TextChanged += (s, e) => { OnTextChanged(e); OnEditValueChanged(); };
+            box.TextChanged += (s, e) => OnBoxTextChanged(e);
             box.KeyDown += (s, e) => OnKeyDown(e);
         }
 
@@ -27,7 +29,24 @@ namespace DevExpress.XtraEditors
         public override object EditValue
         {
             get { return box.Text; }
-            set { if (OnEditValueChanging(box.Text, value)) box.Text = Convert.ToString(value); }
+            set
+            {
+                if (!OnEditValueChanging(box.Text, value)) return;
+                setting = true;
+                try { box.Text = Convert.ToString(value); }
+                finally { setting = false; }
+            }
+        }
+
+        /// <summary>Typed text is a new value too: a handler of the changing event may refuse it, which brings the last text back.</summary>
+        void OnBoxTextChanged(EventArgs e)
+        {
+            if (box.Text == shown) return;
+            if (!setting && !OnEditValueChanging(shown, box.Text)) { box.Text = shown; return; }
+            OldEditValue = shown;
+            shown = box.Text;
+            OnTextChanged(e);
+            OnEditValueChanged();
         }
 
         protected bool Multiline { set => box.Multiline = value; }

@@ -15,6 +15,8 @@ namespace DevExpress.XtraEditors
         }
 
         public event EventHandler ValueChanged;
+        /// <summary>As high as the bar with its ticks, so that a layout that sizes only its width shows it.</summary>
+        protected override System.Drawing.Size DefaultSize => new System.Drawing.Size(200, 45);
 
         public int Value
         {

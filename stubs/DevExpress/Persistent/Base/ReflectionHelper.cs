@@ -35,15 +35,27 @@ namespace DevExpress.Persistent.Base
             return null;
         }
 
-        /// <summary>Reads one member (property or field, any visibility) of the object; null when it has none.</summary>
+        /// <summary>Reads one member (property or field, any visibility) of the object; null when it has none.
+        /// "&lt;Class&gt;Member" reads the member of an object of that class (or a subclass), null for others.</summary>
         public static object GetSingleMemberValue(object obj, string name)
         {
             if (obj == null) return null;
             if (name == "This") return obj;
+            if (name.StartsWith("<") && name.IndexOf('>') > 0)
+            {
+                string cast = name.Substring(1, name.IndexOf('>') - 1);
+                if (!ClassAndBases(obj.GetType()).Any(t => t.Name == cast || t.FullName == cast)) return null;
+                name = name.Substring(name.IndexOf('>') + 1);
+            }
             var member = FindMember(obj.GetType(), name);
             if (member is PropertyInfo property) return property.GetValue(obj, null);
             if (member is FieldInfo field) return field.GetValue(obj);
             return null;
+        }
+
+        static IEnumerable<Type> ClassAndBases(Type type)
+        {
+            for (var t = type; t != null; t = t.BaseType) yield return t;
         }
 
         public static object GetMemberValue(object obj, string path)

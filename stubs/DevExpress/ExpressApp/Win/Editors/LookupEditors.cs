@@ -68,20 +68,48 @@ namespace DevExpress.ExpressApp.Win.Editors
         public void Attach(DevExpress.XtraFilterEditor.FilterEditorControl editor) { }
     }
 
-    public class LookupEdit : ComboBox
+    /// <summary>A drop-down of objects (the empty item for none); a pick by mouse or keyboard is its new value, which a handler of the changing event may refuse.</summary>
+    public class LookupEdit : DevExpress.XtraEditors.BaseEdit
     {
-        object current;
+        readonly ComboBox list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+        bool showing;
+
+        public LookupEdit()
+        {
+            Controls.Add(list);
+            list.SelectedIndexChanged += (s, e) =>
+            {
+                if (showing) return;
+                base.EditValue = list.SelectedItem as DevExpress.Xpo.PersistentBase;
+                ShowValue();
+            };
+        }
 
         public PopupForm PopupForm { get; } = new PopupForm();
-        /// <summary>The chosen object (none for the empty item), and the one chosen before it.</summary>
-        public object EditValue { get => SelectedItem as DevExpress.Xpo.PersistentBase; set => SelectedItem = value ?? ""; }
-        public object OldEditValue { get; private set; }
+        protected override System.Drawing.Size DefaultSize => new System.Drawing.Size(100, 22);
 
-        protected override void OnSelectedIndexChanged(System.EventArgs e)
+        public override object EditValue
         {
-            OldEditValue = current;
-            current = EditValue;
-            base.OnSelectedIndexChanged(e);
+            get => base.EditValue;
+            set { base.EditValue = value; ShowValue(); }
+        }
+
+        /// <summary>Offers the empty item and the given objects.</summary>
+        public void SetItems(System.Collections.IEnumerable objects)
+        {
+            showing = true;
+            list.Items.Clear();
+            list.Items.Add("");
+            foreach (var obj in objects) list.Items.Add(obj);
+            showing = false;
+            ShowValue();
+        }
+
+        void ShowValue()
+        {
+            showing = true;
+            try { list.SelectedItem = EditValue != null && list.Items.Contains(EditValue) ? EditValue : (object)""; }
+            finally { showing = false; }
         }
     }
 

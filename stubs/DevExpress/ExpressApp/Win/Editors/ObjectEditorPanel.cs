@@ -95,7 +95,8 @@ namespace DevExpress.ExpressApp.Win.Editors
         /// whole-number or enumeration member; the editor becomes an item of the view.</summary>
         Control CreateModelEditor(DetailView view, IMemberInfo member, bool allowEdit)
         {
-            var model = view?.Application?.Model.BOModel.GetClass(view.ObjectType)?.OwnMembers[member.Name];
+            var modelClass = view?.Application?.Model.BOModel.GetClass(view.ObjectType);
+            var model = modelClass?.OwnMembers[member.Name]?.PropertyEditorType != null ? modelClass.OwnMembers[member.Name] : modelClass?.AllMembers[member.Name];
             var type = Nullable.GetUnderlyingType(member.MemberType) ?? member.MemberType;
             var editorType = model?.PropertyEditorType ?? (view?.Application == null || !allowEdit || member.IsReadOnly ? null
                 : type == typeof(DateTime) ? typeof(DatePropertyEditor) : type == typeof(int) ? typeof(IntegerPropertyEditor) : type.IsEnum ? typeof(EnumPropertyEditor) : null);
@@ -155,7 +156,16 @@ namespace DevExpress.ExpressApp.Win.Editors
             if (type.IsEnum || type == typeof(Type) || (MemberValues.IsReference(type) && objectSpace != null))
             {
                 var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-                combo.SelectionChangeCommitted += (s, e) => SetValue(member, (combo.SelectedItem as Choice)?.Value);
+                var choiceEditor = view?.Application != null ? new ChoiceEditor(view.ObjectType, ItemModel(view, member.Name), combo) : null;
+                // A pick is written once, by mouse or keyboard (Mono commits only a mouse pick); moving through an open list picks on closing.
+                EventHandler picked = (s, e) =>
+                {
+                    var value = (combo.SelectedItem as Choice)?.Value;
+                    if (reading || combo.DroppedDown || EditedObject == null || Equals(Value(member), value)) return;
+                    if (choiceEditor?.CurrentObject == EditedObject) choiceEditor.Picked(); else SetValue(member, value);
+                };
+                combo.SelectedIndexChanged += picked;
+                combo.DropDownClosed += picked;
                 editors.Add((member, () =>
                 {
                     combo.Items.Clear();
@@ -169,7 +179,7 @@ namespace DevExpress.ExpressApp.Win.Editors
                     if (choice == null && value != null) combo.Items.Add(choice = new Choice(value));
                     combo.SelectedItem = choice;
                 }, null));
-                if (view?.Application != null) view.AddItem(new ChoiceEditor(view.ObjectType, ItemModel(view, member.Name), combo));
+                if (choiceEditor != null) view.AddItem(choiceEditor);
                 return combo;
             }
             if (MemberValues.IsSimple(type))
@@ -199,9 +209,11 @@ namespace DevExpress.ExpressApp.Win.Editors
             public ChoiceEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model, ComboBox combo) : base(objectType, model)
             {
                 this.combo = combo;
-                combo.SelectionChangeCommitted += (s, e) => OnControlValueChanged();
                 CreateControl();
             }
+
+            /// <summary>The user picked another value: raises ControlValueChanged and writes it.</summary>
+            public void Picked() => OnControlValueChanged();
 
             protected override object CreateControlCore() => combo;
             protected override object GetControlValueCore() => (combo.SelectedItem as Choice)?.Value;

@@ -1,10 +1,12 @@
 // Stand-in for the framework: the default Windows property editors of simple member types and the
 // choice of a member's editor; only what the program calls.
 using System;
+using System.Collections;
 using System.Globalization;
 using System.Linq;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model;
+using DevExpress.Persistent.Base;
 using DevExpress.XtraEditors;
 
 namespace DevExpress.ExpressApp.Win.Editors
@@ -99,7 +101,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         protected override object Parse(object value) => value is bool b ? b : (object)false;
     }
 
-    /// <summary>A drop-down of the referenced type's objects in the edited object's space.</summary>
+    /// <summary>A drop-down of the objects of the member's data source property, else of the referenced type's objects in the edited object's space.</summary>
     public class LookupPropertyEditor : WinPropertyEditor, IComplexViewItem
     {
         IObjectSpace objectSpace;
@@ -111,14 +113,28 @@ namespace DevExpress.ExpressApp.Win.Editors
 
         protected override object CreateControlCore()
         {
-            var edit = new LookupEdit { DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList };
-            edit.Items.Add("");
-            foreach (var obj in objectSpace.CreateCollection(MemberInfo.MemberType)) edit.Items.Add(obj);
-            edit.SelectedIndexChanged += (s, e) => OnControlValueChanged();
+            var edit = new LookupEdit();
+            edit.EditValueChanged += (s, e) => OnControlValueChanged();
             return edit;
         }
 
-        protected override void ReadValueCore() => ((LookupEdit)Control).SelectedItem = PropertyValue ?? "";
-        protected override object GetControlValueCore() => ((LookupEdit)Control).SelectedItem as DevExpress.Xpo.PersistentBase;
+        protected override void ReadValueCore()
+        {
+            Control.SetItems(Offered());
+            Control.EditValue = PropertyValue;
+        }
+
+        IEnumerable Offered()
+        {
+            var source = MemberInfo.FindAttribute<DataSourcePropertyAttribute>();
+            if (source != null && CurrentObject != null)
+            {
+                if (ReflectionHelper.GetMemberValue(CurrentObject, source.DataSourceProperty) is IEnumerable list) return list;
+                if (source.Mode == DataSourcePropertyIsNullMode.SelectNothing) return new object[0];
+            }
+            return objectSpace.CreateCollection(MemberInfo.MemberType);
+        }
+
+        protected override object GetControlValueCore() => Control.EditValue;
     }
 }
