@@ -215,6 +215,7 @@ namespace Tests.LandaTecWinJobs
                 Assert.All(items, i => Assert.True(i.Control.Height >= 16 && i.Control.Width >= 50, i.Text));
                 var label = Assert.IsType<LabelControl>(items[0].Control);
                 Assert.Equal("FieldCaption", label.Text);
+                Assert.True(label.Height >= label.PreferredHeight, "the caption's line fits");
                 items[1].Control.Controls.OfType<CheckBox>().Single().Checked = true;
                 Assert.True(((ResponseBoolean)items[1].Tag).AnswerValue);
                 items[2].Control.Controls.OfType<TrackBar>().Single().Value = 3;

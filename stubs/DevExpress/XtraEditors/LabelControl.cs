@@ -18,7 +18,20 @@ namespace DevExpress.XtraEditors
         public new LabelAutoSizeMode AutoSizeMode
         {
             get => AutoSize ? LabelAutoSizeMode.Default : LabelAutoSizeMode.Vertical;
-            set { AutoSize = value != LabelAutoSizeMode.Vertical; if (!AutoSize) MaximumSize = new Size(0, 0); }
+            set { AutoSize = value != LabelAutoSizeMode.Vertical; if (!AutoSize) MaximumSize = new Size(0, 0); FitHeight(); }
+        }
+
+        protected override void OnTextChanged(System.EventArgs e) { base.OnTextChanged(e); FitHeight(); }
+        protected override void OnFontChanged(System.EventArgs e) { base.OnFontChanged(e); FitHeight(); }
+        protected override void OnSizeChanged(System.EventArgs e) { base.OnSizeChanged(e); FitHeight(); }
+
+        /// <summary>In Vertical mode the height follows the text wrapped to the width (a lower label draws no line of it).</summary>
+        void FitHeight()
+        {
+            if (AutoSize || Width <= 0) return;
+            // Measured text is a few pixels lower than the label needs, as a one-line label's PreferredHeight shows.
+            int height = TextRenderer.MeasureText(Text, Font, new Size(Width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical + 3;
+            if (Height != height) Height = height;
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -19,6 +19,8 @@ namespace DevExpress.XtraEditors
         }
 
         public RepositoryItemTextEdit Properties { get; } = new RepositoryItemTextEdit();
+        /// <summary>One line high from the start, so that a layout places it by that height.</summary>
+        protected override System.Drawing.Size DefaultSize => new System.Drawing.Size(100, 20);
 
         public override string Text
         {

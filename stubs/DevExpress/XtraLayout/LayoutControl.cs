@@ -68,9 +68,12 @@ namespace DevExpress.XtraLayout
                 ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
                 ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             }
+            // A last (empty) row takes the height left over, so the items stay together at the top.
+            if (RowStyles.Count > 0) RowStyles.RemoveAt(RowStyles.Count - 1);
             RowStyles.Add(new RowStyle(SizeType.AutoSize));
             Controls.Add(item.Label, 0, RowStyles.Count - 1);
             Controls.Add(item.Control, 1, RowStyles.Count - 1);
+            RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             RowCount = RowStyles.Count;
             item.Control.Anchor = AnchorStyles.Left | AnchorStyles.Right;
         }
