@@ -108,6 +108,7 @@ namespace Tests.DALMEROJobs
             second.EndOn = second.StartOn.AddHours(1);
             second.StaffMember = Admin(os);
             Assert.Throws<InvalidOperationException>(() => os.CommitChanges());
+            Assert.Single(app.CreateObjectSpace().GetObjects<Activity>());
         }
 
         [Fact]
@@ -167,12 +168,9 @@ namespace Tests.DALMEROJobs
             return window;
         }
 
-        /// <summary>The list view of a detail view's collection, shown in its own frame.</summary>
-        static Window ShowNested(XafApplication app, DetailView detail, string member, string viewId = null)
-        {
-            var source = new PropertyCollectionSource(detail.ObjectSpace, detail.ObjectTypeInfo.Type, detail.CurrentObject, detail.ObjectTypeInfo.FindMember(member));
-            return Show(app, app.CreateListView(viewId ?? detail.ObjectTypeInfo.Name + "_" + member + "_ListView", source, false));
-        }
+        /// <summary>The nested frame of a shown detail view's collection member (a member path where an owned object's members are expanded).</summary>
+        static Frame ShowNested(DetailView detail, string member) =>
+            detail.GetItems<DevExpress.ExpressApp.Editors.ListPropertyEditor>().Single(e => e.Id == member).Frame;
 
         [Fact]
         public void UpdateScriptsRunAgainstTheStoreAndAreRecordedAsDone()
@@ -224,27 +222,50 @@ namespace Tests.DALMEROJobs
             var other = app.CreateObjectSpace();
             var fourth = app.CreateDetailView(other, NewStay(other));
             Show(app, fourth);
-            Assert.Throws<InvalidOperationException>(() => other.CommitChanges());
+            var refused = Assert.Throws<InvalidOperationException>(() => other.CommitChanges());
+            Assert.Equal("The licence does not allow another current Stay.", refused.Message);
             var current = (Stay)detail.CurrentObject;
             current.AdmissionStatement = "still current";
             os.CommitChanges();
         }
 
+        // J005-09: a stay's detail view shows its associated stays as a nested list; New there (AssociatedStayVC makes the open stay
+        // the master), Link and Unlink change the stay's own object space, and the stay's Save stores them.
         [Fact]
-        public void NewAssociatedStayTakesTheOpenStayAsItsMaster()
+        public void StaysNestedAssociatedStaysAreSavedByTheStaysSave()
         {
             var app = Start();
             var os = app.CreateObjectSpace();
             var stay = NewStay(os);
+            var other = NewStay(os, DateTime.Today.AddDays(-3));
+            var third = NewStay(os, DateTime.Today.AddDays(-3));
             os.CommitChanges();
             var detail = app.CreateDetailView(os, stay);
-            Show(app, detail);
-            var nested = ShowNested(app, detail, "AssociatedStays");
+            var window = Show(app, detail);
+            var nested = ShowNested(detail, "AssociatedStays");
+            Assert.Equal("Stay_AssociatedStays_ListView", nested.View.Id);
             var newAction = nested.GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
-            app.ShowMainWindow();
-            newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Stay)));
-            var created = app.MainWindow.View;
-            Assert.Same(created.ObjectSpace.GetObject(stay), ((Stay)created.CurrentObject).MasterStay);
+            WithPopup(app, popup =>
+            {
+                ((Stay)popup.View.CurrentObject).GenericPerson = os.CreateObject<Client>();
+                ((Stay)popup.View.CurrentObject).DischargeDate = DateTime.Today.AddDays(-1);
+                popup.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute();
+            }, () => newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Stay))));
+            var link = nested.GetController<DevExpress.ExpressApp.SystemModule.LinkUnlinkController>();
+            WithPopup(app, popup =>
+            {
+                var list = (ListView)popup.View;
+                list.SetSelection(list.CollectionSource.List.Cast<Stay>().Where(s => s.Oid == other.Oid || s.Oid == third.Oid).ToList());
+                popup.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute();
+            }, () => link.LinkAction.DoExecute());
+            ((ListView)nested.View).SetSelection(new[] { third });
+            link.UnlinkAction.DoExecute();
+            window.GetController<DevExpress.ExpressApp.SystemModule.ModificationsController>().SaveAction.DoExecute();
+            var stored = app.CreateObjectSpace().GetObject(stay).AssociatedStays;
+            Assert.Equal(2, stored.Count);
+            Assert.Contains(stored, s => s.Oid == other.Oid);
+            Assert.Contains(stored, s => s.DischargeDate == DateTime.Today.AddDays(-1));
+            Assert.Null(app.CreateObjectSpace().GetObject(third).MasterStay);
         }
 
         [Fact]
@@ -264,7 +285,7 @@ namespace Tests.DALMEROJobs
             os.CommitChanges();
             var detail = app.CreateDetailView(os, stay);
             Show(app, detail);
-            var entries = ShowNested(app, detail, "CheckList.CheckListEntries", "Stay_CheckListEntries_ListView");
+            var entries = ShowNested(detail, "CheckList.CheckListEntries");
             var action = (DevExpress.ExpressApp.Actions.SimpleAction)entries.GetController<DALMERO.Module.ViewControllers.CheckListTemplatesVC>().Actions["actionInsertCheckListTemplate"];
             for (int i = 0; i < 2; i++)
                 WithPopup(app, popup =>
@@ -307,7 +328,7 @@ namespace Tests.DALMEROJobs
             var session = os.CreateObject<ActivitySession>();
             var detail = app.CreateDetailView(os, session);
             Show(app, detail);
-            ShowNested(app, detail, "GenericPerson");
+            Assert.Equal("ActivitySession_GenericPerson_ListView", ShowNested(detail, "GenericPerson").View.Id);
             session.GenericPerson.Add(link);
             Assert.Equal(person.DefaultSessionType, session.SessionType);
             Assert.Equal(person.DefaultProgramType, session.ProgramType);
@@ -388,7 +409,7 @@ namespace Tests.DALMEROJobs
             os.CommitChanges();
             var detail = app.CreateDetailView(os, stay);
             Show(app, detail);
-            var records = ShowNested(app, detail, "HUDObject");
+            var records = ShowNested(detail, "HUDObject");
             var newAction = records.GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
             WithPopup(app, popup =>
             {
@@ -644,7 +665,7 @@ namespace Tests.DALMEROJobs
                 os.CommitChanges();
                 var detail = app.CreateDetailView(os, client);
                 Show(app, detail);
-                var files = ShowNested(app, detail, "FileAttachments");
+                var files = ShowNested(detail, "FileAttachments");
                 var scan = (DevExpress.ExpressApp.Actions.SimpleAction)files.GetController<OmegaWebcamIntegration.ViewControllers.ScanDocumentVC>().Actions["actionImportFromScanner"];
                 timer.Start();
                 scan.DoExecute();
