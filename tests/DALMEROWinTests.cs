@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DALMERO.Module.Models.Activities;
@@ -17,6 +18,11 @@ using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Scheduler.Win;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Win.Editors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraScheduler;
+using DevExpress.XtraScheduler.UI;
+using OmegaScheduler.ViewControllers;
+using OmegaScheduler.Win.Helpers;
 using MilaRix.Models;
 using OmegaDuplicateObjectWin.Models;
 using OmegaFramework.Module.Win.Controls;
@@ -136,6 +142,77 @@ namespace Tests.DALMEROWin
             };
             action.DoExecute(action.Items.Single(i => (Type)i.Data == typeof(ActivitySession)));
             Assert.Equal("Administrator", created.StaffMember.UserName);
+        }
+
+        /// <summary>Shows the activity calendar in the main window, as its navigation item does.</summary>
+        static SchedulerListEditor ShowCalendar(XafApplication app)
+        {
+            app.ShowMainWindow();
+            ((Form)app.MainWindow.Template).Show();
+            var view = app.CreateListView(app.CreateObjectSpace(), typeof(Activity), true);
+            app.ShowViewStrategy.ShowView(new ShowViewParameters(view), null);
+            return (SchedulerListEditor)view.Editor;
+        }
+
+        // J008-01: the calendar's view type, grouping and checked resources are stored when the program ends, and the next start
+        // reads them back.
+        [Fact]
+        public void CalendarSettingsComeBackAfterARestart()
+        {
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var app = new ProgramApplication(file).LogOnAs();
+            var os = app.CreateObjectSpace();
+            var ann = os.CreateObject<Staff>();
+            ann.UserName = "Ann";
+            os.CommitChanges();
+            var editor = ShowCalendar(app);
+            var boxes = ResourceSchedulerHelper.GetResourceListControl(editor).Controls.OfType<CheckedListBox>().Single();
+            boxes.SetItemChecked(boxes.Items.Cast<CheckedListBoxItem>().ToList().FindIndex(i => Equals(((ResourceCheckedListBoxItem)i.Value).Resource.Id, ann.Oid)), false);
+            editor.SchedulerControl.ActiveViewType = SchedulerViewType.WorkWeek;
+            editor.SchedulerControl.GroupType = SchedulerGroupType.None;
+            app.Exit();
+            var scheduler = ShowCalendar(new ProgramApplication(file).LogOnAs()).SchedulerControl;
+            Assert.Equal((SchedulerViewType.WorkWeek, SchedulerGroupType.None), (scheduler.ActiveViewType, scheduler.GroupType));
+            Assert.Equal((true, false), (scheduler.Storage.Resources.GetResourceById(SecuritySystem.CurrentUserId).Visible, scheduler.Storage.Resources.GetResourceById(ann.Oid).Visible));
+            System.IO.File.Delete(file);
+        }
+
+        // J006-03 from the calendar: a double click on an empty slot in a staff member's column makes a session at that slot for
+        // that staff member.
+        [Fact]
+        public void DoubleClickOnAnEmptySlotMakesASessionThereForItsStaffMember()
+        {
+            var app = Start();
+            var grid = ShowCalendar(app).SchedulerControl.Controls.OfType<DataGridView>().Single();
+            int row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == DateTime.Today.AddHours(9).ToString("g")).Index;
+            grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Administrator").Index, row];
+            typeof(DataGridView).GetMethod("OnCellDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, row) });
+            var session = (ActivitySession)app.MainWindow.View.CurrentObject;
+            Assert.Equal((DateTime.Today.AddHours(9), 30, "Administrator"), (session.StartOn, session.Duration, session.Resources.Single().UserName));
+        }
+
+        // J010-02: Manage Resources on the calendar opens a popup that lists the resources, the staff members.
+        [Fact]
+        public void ManageResourcesListsTheStaffMembers()
+        {
+            var app = Start();
+            ShowCalendar(app);
+            var listed = new List<string>();
+            using (var timer = new Timer { Interval = 30 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var popup = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                    if (popup == null) return;
+                    listed.AddRange(Tests.DorriTiaJobs.DorriTiaTests.Descendants(popup).OfType<DataGridView>().SelectMany(g => g.Rows.Cast<DataGridViewRow>())
+                        .SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(c => Convert.ToString(c.Value)));
+                    popup.Close();
+                };
+                timer.Start();
+                app.MainWindow.GetController<ManageResourcesVC>().ManageResourcesAction.DoExecute();
+            }
+            Assert.Contains("Administrator", listed);
         }
 
         // J006-06: a new stay of a client with two children is copied to each child on its first save only; the action copies it again.

@@ -364,7 +364,7 @@ namespace Tests.DorriTiaJobs
             return dialog;
         }
 
-        static IEnumerable<Control> Descendants(Control parent) =>
+        internal static IEnumerable<Control> Descendants(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         // J017-11, J017-12: the file and folder editors of the wizard fill their text from the dialog their button opens.

@@ -133,7 +133,8 @@ namespace Tests.Scheduler
             }
         }
 
-        // J008-03: Ctrl+C on an appointment and Ctrl+V on another slot store a copy there, booked on that slot's resource.
+        // J008-03: Ctrl+C on an appointment and Ctrl+V on another slot store a copy there, booked on that slot's resource; every
+        // later paste stores another copy.
         [Fact]
         public void CopiedAppointmentIsPastedIntoTheSelectedSlot()
         {
@@ -147,6 +148,9 @@ namespace Tests.Scheduler
                 Assert.Equal(("Intake", 30, "Red"), (copy.Subject, copy.Duration, copy.Resources.Single().Caption));
                 calendar.Select(14, calendar.Red);
                 Assert.Equal("Intake", calendar.Editor.SchedulerControl.SelectedAppointments.Single().Subject);
+                calendar.Select(16, calendar.Blue);
+                calendar.Press(Keys.Control | Keys.V);
+                Assert.Equal(new[] { 10, 14, 16 }, calendar.App.CreateObjectSpace().GetObjects<Meeting>().Select(m => m.StartOn.Hour).OrderBy(h => h));
             }
         }
 

@@ -12,7 +12,8 @@ namespace Tests
         /// <summary>The button every question is answered with.</summary>
         public DialogResult Answer = DialogResult.OK;
 
-        public ProgramApplication() : base(null) { Prepare(); }
+        /// <summary>Without a data file the store is in memory only.</summary>
+        public ProgramApplication(string dataFile = null) : base(dataFile) { Prepare(); }
 
         public override DialogResult GetUserChoice(string message, MessageBoxButtons buttons)
         {

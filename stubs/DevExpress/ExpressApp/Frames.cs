@@ -19,6 +19,7 @@ namespace DevExpress.ExpressApp
         public static readonly TemplateContext View = new TemplateContext("View");
         public static readonly TemplateContext PopupWindow = new TemplateContext("PopupWindow");
         public static readonly TemplateContext LookupWindow = new TemplateContext("LookupWindow");
+        public static readonly TemplateContext NestedFrame = new TemplateContext("NestedFrame");
         public string Name => name;
         public override string ToString() => name;
         /// <summary>A context named by the program, such as a template's name.</summary>

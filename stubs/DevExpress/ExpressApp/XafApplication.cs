@@ -164,9 +164,9 @@ namespace DevExpress.ExpressApp
             var args = new LoggingOffEventArgs(Security?.Authentication?.LogonParameters, true);
             LoggingOff?.Invoke(this, args);
             if (args.Cancel) return;
-            SaveModelChanges();
             MainWindow?.Close();
             MainWindow = null;
+            SaveModelChanges();
             Security?.Logoff();
             IsLoggedOn = false;
             LoggedOff?.Invoke(this, EventArgs.Empty);
@@ -177,10 +177,10 @@ namespace DevExpress.ExpressApp
         public virtual void Exit()
         {
             IsExiting = true;
-            SaveModelChanges();
             var window = MainWindow;
             MainWindow = null;
             window?.Close();
+            SaveModelChanges();
         }
 
         public void SaveModelChanges() => userDifferences?.SaveDifference((ModelApplicationBase)Model);
@@ -288,7 +288,7 @@ namespace DevExpress.ExpressApp
         public Window Window { get; }
     }
 
-    /// <summary>Shows views: a modal window for popups and dialogs, else in the window the action came from or the main window.</summary>
+    /// <summary>Shows views: a modal window for popups, dialogs and views opened from nested frames, else in the window the action came from or the main window.</summary>
     public class ShowViewStrategyBase
     {
         public ShowViewStrategyBase(XafApplication application) { Application = application; }
@@ -303,7 +303,7 @@ namespace DevExpress.ExpressApp
             var view = parameters.CreatedView;
             if (view == null) return;
             bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.TargetWindow == TargetWindow.NewWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
-                || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow;
+                || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow || source?.SourceFrame?.Context == TemplateContext.NestedFrame;
             if (modal)
             {
                 var window = Application.CreateWindow(parameters.Context ?? TemplateContext.PopupWindow, parameters.Controllers, false);

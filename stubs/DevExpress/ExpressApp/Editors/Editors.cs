@@ -114,6 +114,8 @@ namespace DevExpress.ExpressApp.Editors
         protected void OnProcessSelectedItem() => ProcessSelectedItem?.Invoke(this, EventArgs.Empty);
         /// <summary>Creates the editor's control once (none by default, where the window shows its own grid).</summary>
         internal virtual object CreateControls() => null;
+        /// <summary>Fills in an object that New made in this editor's list (nothing by default).</summary>
+        internal virtual void OnNewObjectCreated(object obj) { }
         public virtual void Dispose() { }
     }
 

@@ -135,6 +135,7 @@ namespace DevExpress.ExpressApp.SystemModule
             if (type == null) return;
             var objectSpace = View.IsRoot ? Application.CreateObjectSpace() : View.ObjectSpace.CreateNestedObjectSpace();
             var obj = objectSpace.CreateObject(type);
+            (View as ListView)?.Editor?.OnNewObjectCreated(obj);
             if (!View.IsRoot && View is ListView list && list.CollectionSource is PropertyCollectionSource source)
                 ((IList)source.MemberInfo.GetValue(objectSpace.GetObject(source.MasterObject))).Add(obj);
             e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, obj);

@@ -60,9 +60,20 @@ namespace DevExpress.ExpressApp.Win
         public virtual DialogResult GetUserChoice(string message, MessageBoxButtons buttons)
         {
             var owner = Form.ActiveForm ?? mainForm;
-            return owner != null && owner.Visible
+            return KeepFocus(owner, () => owner != null && owner.Visible
                 ? MessageBox.Show(owner, message, Title ?? ApplicationName ?? "", buttons)
-                : MessageBox.Show(message, Title ?? ApplicationName ?? "", buttons);
+                : MessageBox.Show(message, Title ?? ApplicationName ?? "", buttons));
+        }
+
+        /// <summary>Shows a modal dialog, then gives the keyboard focus back to the owner's control that had it: without a window
+        /// manager (as under Xvfb) the focus is otherwise lost when the dialog closes, and keys reach no window.</summary>
+        internal static T KeepFocus<T>(Form owner, Func<T> showDialog)
+        {
+            Control focused = owner;
+            while (focused is ContainerControl container && container.ActiveControl != null) focused = container.ActiveControl;
+            var result = showDialog();
+            if (focused != null && !focused.IsDisposed && focused.CanFocus) focused.Focus();
+            return result;
         }
 
         /// <summary>Lists the broken rules in a message box; with a warning among them OK goes on with the save and Cancel stops it.</summary>

@@ -17,14 +17,14 @@ namespace DevExpress.ExpressApp.Win
             {
                 // A controller gave the window its own form (e.g. a wizard).
                 window.View.CreateControls();
-                own.ShowDialog(owner != null && owner.Visible && !owner.IsDisposed ? owner : null);
+                WinApplication.KeepFocus(owner, () => own.ShowDialog(owner != null && owner.Visible && !owner.IsDisposed ? owner : null));
                 return;
             }
             using (var form = new PopupWindowForm((WinApplication)Application, window))
             {
                 window.Template = form;
                 window.View.CreateControls();
-                form.ShowDialog(owner != null && owner.Visible && !owner.IsDisposed ? owner : null);
+                WinApplication.KeepFocus(owner, () => form.ShowDialog(owner != null && owner.Visible && !owner.IsDisposed ? owner : null));
             }
         }
 

@@ -222,7 +222,8 @@ namespace DevExpress.ExpressApp.Model.Core
                 if (child.Name == "Node")
                 {
                     string id = (string)child.Attribute("Id");
-                    node = (ModelNode)GetNode(id);
+                    // A view that is generated when first asked for is made for its differences.
+                    node = (ModelNode)GetNode(id) ?? (this as ModelViewsNode)?[id] as ModelNode;
                     if (node == null && child.Attribute("NodeType") != null)
                     {
                         node = AddNode(ReflectionHelper.GetType((string)child.Attribute("NodeType")), id);

@@ -56,11 +56,25 @@ namespace DevExpress.ExpressApp.Scheduler.Win
             {
                 resources = new XPCollection(((XPObjectSpace)View.ObjectSpace).Session, resourceType);
                 resources.Invalidated += (s, e) => Load();
+                View.ObjectSpace.Reloaded += (s, e) => resources.Reload();
                 ResourceDataSourceCreated?.Invoke(this, new ResourceDataSourceCreatedEventArgs(resources));
             }
             View.CollectionSource.CollectionChanged += (s, e) => Load();
             Load();
             return Control;
+        }
+
+        /// <summary>A new event takes the selected interval (whole days outside the day views) and the selected resource.</summary>
+        internal override void OnNewObjectCreated(object obj)
+        {
+            var interval = SchedulerControl?.SelectedInterval;
+            if (!(obj is IEvent e) || interval == null || interval.Duration <= TimeSpan.Zero) return;
+            e.StartOn = interval.Start;
+            e.EndOn = interval.End;
+            e.AllDay = !(SchedulerControl.ActiveView is DayView);
+            var resource = SchedulerControl.SelectedResource;
+            if (resource?.Id != null)
+                e.ResourceId = new XElement("ResourceIds", new XElement("ResourceId", new XAttribute("Type", resource.Id.GetType().FullName), new XAttribute("Value", resource.Id))).ToString();
         }
 
         void Load()

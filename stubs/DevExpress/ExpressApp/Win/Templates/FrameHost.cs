@@ -64,8 +64,31 @@ namespace DevExpress.ExpressApp.Win.Templates
                     return control;
                 case ListView list: return GridListEditor.CreateControls(list, new ListViewGrid(list, OpenCurrentObject));
                 case DetailView detail: return new ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit, detail);
+                case DashboardView dashboard when dashboard.Items.Count > 0: return CreateDashboardControl(dashboard);
                 default: return new Label { Text = view.Caption, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
             }
+        }
+
+        /// <summary>A dashboard's items one below the other, each shown in a frame of its own with its actions.</summary>
+        Control CreateDashboardControl(DashboardView dashboard)
+        {
+            var table = new TableLayoutPanel { ColumnCount = 1 };
+            foreach (var item in dashboard.Items)
+            {
+                table.RowStyles.Add(new RowStyle(SizeType.Percent, 100f / dashboard.Items.Count));
+                var itemPanel = new Panel { Dock = DockStyle.Fill };
+                var toolBar = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
+                var box = new Panel { Dock = DockStyle.Fill };
+                box.Controls.Add(itemPanel);
+                box.Controls.Add(toolBar);
+                table.Controls.Add(box);
+                var frame = application.CreateWindow(TemplateContext.NestedFrame, null, false);
+                frame.SetView(item);
+                new FrameHost(application, frame, itemPanel, toolBar, showAction).ShowView();
+                item.CreateControls();
+                dashboard.Closed += (s, e) => frame.Dispose();
+            }
+            return table;
         }
 
         void ViewSelectionChanged(object sender, EventArgs e)
