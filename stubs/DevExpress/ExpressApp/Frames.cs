@@ -125,6 +125,15 @@ namespace DevExpress.ExpressApp
         }
     }
 
+    /// <summary>The frame of a view shown inside another view's item (a detail view's collection member).</summary>
+    public class NestedFrame : Frame
+    {
+        public NestedFrame(XafApplication application, TemplateContext context, Editors.ViewItem viewItem, IEnumerable<Controller> controllers)
+            : base(application, context, controllers) { ViewItem = viewItem; }
+
+        public Editors.ViewItem ViewItem { get; }
+    }
+
     public class Window : Frame
     {
         public Window(XafApplication application, TemplateContext context, IEnumerable<Controller> controllers, bool isMain)
