@@ -146,9 +146,47 @@ namespace DevExpress.ExpressApp.Security
             {
                 case ModelOperationPermissionRequest _: return Roles.Any(r => r.CanEditModel);
                 case ClientPermissionRequest client:
-                    return Roles.SelectMany(r => r.TypePermissions).Where(p => p.TargetType != null && p.TargetType.IsAssignableFrom(client.ObjectType))
-                        .Any(p => p.Allows(client.Operation));
+                    // Only stored classes are secured: a class outside the store answers as its stored descendants do, if it has any.
+                    var typeInfo = DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(client.ObjectType);
+                    if (typeInfo?.IsPersistent != true)
+                    {
+                        var stored = typeInfo?.Descendants.Where(d => d.IsPersistent).ToList();
+                        return stored == null || stored.Count == 0 || stored.Any(d => IsGranted(new ClientPermissionRequest(d.Type, client.MemberName, client.TargetObjectHandle, client.Operation)));
+                    }
+                    // In each role the permission of the nearest class (the type itself, else its closest base) decides.
+                    return Roles.Select(r => r.TypePermissions.Where(p => p.TargetType != null && p.TargetType.IsAssignableFrom(client.ObjectType))
+                        .OrderBy(p => p.TargetType, Comparer<Type>.Create((a, b) => a == b ? 0 : b.IsAssignableFrom(a) ? -1 : 1)).FirstOrDefault())
+                        .Any(p => p != null && p.Allows(client.Operation));
                 default: return false;
+            }
+        }
+    }
+
+    /// <summary>A root view's save is refused when its changes hold an object the user may not create, write or delete.</summary>
+    public class SavePermissionsController : ViewController
+    {
+        public SavePermissionsController() { TargetViewNesting = Nesting.Root; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            View.ObjectSpace.Committing += CheckPermissions;
+        }
+
+        protected override void OnDeactivated()
+        {
+            View.ObjectSpace.Committing -= CheckPermissions;
+            base.OnDeactivated();
+        }
+
+        void CheckPermissions(object sender, CancelEventArgs e)
+        {
+            if (!(View.ObjectSpace is DevExpress.ExpressApp.Xpo.XPObjectSpace objectSpace)) return;
+            foreach (DevExpress.Xpo.PersistentBase obj in objectSpace.Session.GetObjectsToSave())
+            {
+                var operation = obj.IsDeleted ? SecurityOperations.Delete : objectSpace.IsNewObject(obj) ? SecurityOperations.Create : SecurityOperations.Write;
+                if (!SecuritySystem.IsGranted(new ClientPermissionRequest(obj.GetType(), null, null, operation)))
+                    throw new UserFriendlyException("Saving is prohibited: the " + operation + " permission for " + DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(obj.GetType().FullName) + " is not granted.");
             }
         }
     }
@@ -220,11 +258,12 @@ namespace DevExpress.ExpressApp.Security
         public ResetPasswordParameters ResetPasswordParameters { get; }
     }
 
-    /// <summary>Change My Password: asks the old and new passwords of the current user.</summary>
+    /// <summary>Change My Password, on the current user's detail view: asks the old and new passwords of the current user.</summary>
     public class ChangePasswordController : ViewController<DetailView>
     {
         public ChangePasswordController()
         {
+            TargetObjectType = typeof(SecuritySystemUser);
             ChangeMyPasswordAction = new PopupWindowShowAction { Id = "ChangePasswordByUser", Caption = "Change My Password" };
             Actions.Add(ChangeMyPasswordAction);
             ChangeMyPasswordAction.CustomizePopupWindowParams += (s, e) => e.View = Application.CreateDetailView(new NonPersistentObjectSpace(), new ChangePasswordParameters());
@@ -233,6 +272,12 @@ namespace DevExpress.ExpressApp.Security
 
         public PopupWindowShowAction ChangeMyPasswordAction { get; }
         public event EventHandler<CustomChangePasswordEventArgs> CustomChangePassword;
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            ChangeMyPasswordAction.Active["CurrentUser"] = Equals(View.ObjectSpace.GetKeyValue(View.CurrentObject), SecuritySystem.CurrentUserId);
+        }
 
         public void ChangePassword(ChangePasswordParameters parameters)
         {
