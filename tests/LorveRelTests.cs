@@ -310,19 +310,25 @@ namespace Tests.LorveRelJobs
             Assert.Equal(2, list.CollectionSource.GetCount());
         }
 
-        // J013-13: copying definitions makes uncommitted copies named with a star.
+        // J013-13: copying definitions makes copies named with a star in the list's object space; the
+        // list then offers Save, and leaving it asks: Cancel stays on the list, Yes stores the copies.
         [Fact]
-        public void CopyDefinitionsAddsStarredCopies()
+        public void CopyDefinitionsAddsStarredCopiesKeptWhenSaved()
         {
             var app = Queries.App();
             Queries.Define(app.CreateObjectSpace());
             var list = app.CreateListView(app.CreateObjectSpace(), typeof(QueryDefinition), true);
-            var window = Queries.Show(app, list);
+            var window = Queries.ShowInMain(app, list);
             list.SetSelection(list.CollectionSource.List);
             Queries.Action<SimpleAction>(window, "actionCopyQueryDefinitions").DoExecute();
-            var copy = list.ObjectSpace.GetObjects<QueryDefinition>().Single(d => d.Name == "Users*");
+            Assert.True(window.GetController<ModificationsController>().SaveAction.Available);
+            app.Answer = System.Windows.Forms.DialogResult.Cancel;
+            Queries.ShowInMain(app, app.CreateListView(app.CreateObjectSpace(), typeof(Staff), true));
+            Assert.Same(list, app.MainWindow.View);
+            app.Answer = System.Windows.Forms.DialogResult.Yes;
+            Queries.ShowInMain(app, app.CreateListView(app.CreateObjectSpace(), typeof(Staff), true));
+            var copy = app.CreateObjectSpace().GetObjects<QueryDefinition>().Single(d => d.Name == "Users*");
             Assert.Equal(typeof(Staff), copy.DataType);
-            Assert.True(list.ObjectSpace.IsNewObject(copy));
         }
 
         // J013-14: importing results of the definition's data type links copies of them to it.

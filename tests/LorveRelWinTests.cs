@@ -96,7 +96,8 @@ namespace Tests.LorveRelJobs
             Assert.Equal("4", Convert.ToString(table[0, 0].Value));
         }
     
-        // J002-02: the pivot designer's layout is saved into the definition; the Show flags are mirrored.
+        // J002-02: a field moved to another area in the pivot designer is saved into the definition's
+        // layout; the Show flags are mirrored.
         [Fact]
         public void PivotDesignerSavesTheLayoutIntoTheDefinition()
         {
@@ -113,8 +114,11 @@ namespace Tests.LorveRelJobs
             {
                 if (!(form is DevExpress.ExpressApp.PivotGrid.Win.XafPivotGridDesignerForm) || designed) return;
                 designed = true;
-                pivot.Fields.Single(f => f.FieldName == "IsActive").Area = PivotArea.RowArea;
-                form.Close();
+                var fields = Find<DataGridView>(form);
+                fields.ClearSelection();
+                fields.Rows.Cast<DataGridViewRow>().Single(r => ((PivotGridField)r.DataBoundItem).FieldName == "IsActive").Selected = true;
+                Find<Button>(form, "RowArea").PerformClick();
+                Find<Button>(form, "OK").PerformClick();
             }, () => Queries.Action<SimpleAction>(window, "actionRunQueryDesigner").DoExecute());
             var stored = new PivotGridControl();
             stored.RestoreLayoutFromStream(new MemoryStream(definition.PivotGridSettingsContent));
@@ -188,21 +192,39 @@ namespace Tests.LorveRelJobs
             return data;
         }
 
-        // J002-05: the report designer of a stored report offers the two query controls in its toolbox.
+        // J002-05, J002-07 from the main window: the reports list is in the navigation; the designer of a
+        // report there offers the two query controls, adds a Query Result and saves it; opening the
+        // report prints the label's value.
         [Fact]
-        public void ReportDesignerToolboxOffersTheQueryControls()
+        public void ReportsListDesignsAndPrintsAQueryResult()
         {
             var app = Queries.App();
             var os = app.CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
             var data = StoredReport(os);
-            var window = Queries.Show(app, app.CreateListView(os, typeof(ReportData), true));
+            app.ShowMainWindow();
+            var navigation = app.MainWindow.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+            navigation.DoExecute(navigation.Items.Single(i => Equals(i.Data, typeof(ReportData))));
+            MainList(app).SetSelection(new[] { MainList(app).ObjectSpace.GetObject(data) });
             XRDesignForm designer = null;
-            var service = window.GetController<WinReportServiceController>();
+            var service = app.MainWindow.GetController<WinReportServiceController>();
             service.DesignFormCreated += (s, e) => designer = e.DesignForm;
-            service.ShowDesigner(data);
-            var toolbox = (System.Drawing.Design.IToolboxService)((IServiceProvider)designer).GetService(typeof(System.Drawing.Design.IToolboxService));
-            Assert.Equal(new[] { "Query Result", "Query Pivot Grid" }, toolbox.GetToolboxItems("Analytics").Cast<System.Drawing.Design.ToolboxItem>().Select(i => i.DisplayName));
+            service.ShowDesignerAction.DoExecute();
+            var toolbox = Find<ListBox>(designer, "Toolbox");
+            Assert.Equal(new[] { "Analytics: Query Result", "Analytics: Query Pivot Grid" }, toolbox.Items.Cast<object>().Select(i => i.ToString()));
+            toolbox.SelectedIndex = 0;
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(toolbox, new object[] { EventArgs.Empty });
+            ((XRQueryResult)Find<PropertyGrid>(designer).SelectedObject).QueryDetailsString = Details(definition, result).Save();
+            Find<Button>(designer, "Save").PerformClick();
             designer.Close();
+            string printed = null;
+            Drive(form =>
+            {
+                if (form.Text != "Preview" || Find<Label>(form) == null) return;
+                printed = Find<Label>(form).Text;
+                form.Close();
+            }, app.MainWindow.GetController<ListViewProcessCurrentObjectController>().ProcessCurrentObjectAction.DoExecute);
+            Assert.Equal("3", printed);
         }
 
         // J002-06: Update Query Definitions refreshes each query control of the selected reports from

@@ -318,7 +318,7 @@ namespace DevExpress.ExpressApp
             }
             var frame = parameters.TargetWindow == TargetWindow.Current && source?.SourceFrame is Window w && !w.IsMain ? w : Application.MainWindow;
             if (frame == null) return;
-            frame.SetView(view);
+            if (!frame.SetView(view)) return;
             ShowInFrame(frame);
             view.CreateControls();
         }

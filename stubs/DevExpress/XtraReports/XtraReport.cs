@@ -19,10 +19,11 @@ namespace DevExpress.XtraReports.UI
     public class XRControl
     {
         public string Name { get; set; }
-        public XtraReport Report { get; internal set; }
-        public bool DesignMode => Report != null && Report.DesignMode;
+        [Browsable(false)] public XtraReport Report { get; internal set; }
+        [Browsable(false)] public bool DesignMode => Report != null && Report.DesignMode;
         public virtual string Text { get; set; }
         internal virtual void Print() { }
+        public override string ToString() => Name ?? GetType().Name;
     }
 
     public class PreviewMouseEventArgs : EventArgs { }

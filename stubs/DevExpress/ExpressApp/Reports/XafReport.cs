@@ -28,12 +28,20 @@ namespace DevExpress.Persistent.Base.General
 
 namespace DevExpress.ExpressApp.Reports
 {
+    /// <summary>A stored report: the reports module's navigation item.</summary>
+    [NavigationItem(true), System.ComponentModel.DefaultProperty("ReportName")]
     public class ReportData : BaseObject, IReportData
     {
         public ReportData(Session session) : base(session) { }
 
-        [Size(SizeAttribute.Unlimited)]
+        public string ReportName { get => GetPropertyValue<string>("ReportName"); set => SetPropertyValue("ReportName", value); }
+
+        [Size(SizeAttribute.Unlimited), System.ComponentModel.Browsable(false)]
         public string DataTypeName { get => GetPropertyValue<string>("DataTypeName"); set => SetPropertyValue("DataTypeName", value); }
+
+        /// <summary>The class whose objects the report is over (its filter editors offer that class's members).</summary>
+        [NonPersistent]
+        public Type DataType { get => string.IsNullOrEmpty(DataTypeName) ? null : ReflectionHelper.GetType(DataTypeName); set => DataTypeName = value?.FullName; }
 
         [System.ComponentModel.Browsable(false)]
         public byte[] Content { get => GetPropertyValue<byte[]>("Content"); set => SetPropertyValue("Content", value); }

@@ -57,20 +57,46 @@ namespace DevExpress.ExpressApp.SystemModule
         }
     }
 
-    /// <summary>Save and Cancel of a root view's object space.</summary>
+    /// <summary>Save and Cancel of a root view's object space: always in a detail view, in a list view while its object space holds changes.</summary>
     public class ModificationsController : ViewController
     {
         public ModificationsController()
         {
             SaveAction = new SimpleAction(this, "Save", "Save") { Caption = "Save" };
             CancelAction = new SimpleAction(this, "Cancel", "Save") { Caption = "Cancel" };
-            SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
-            CancelAction.Execute += (s, e) => View.ObjectSpace.Rollback();
+            SaveAction.Execute += (s, e) => { View.ObjectSpace.CommitChanges(); (View as ListView)?.RefreshDataSource(); };
+            CancelAction.Execute += (s, e) => { View.ObjectSpace.Rollback(); (View as ListView)?.RefreshDataSource(); };
             TargetViewNesting = Nesting.Root;
-            TargetViewType = ViewType.DetailView;
+            TypeOfView = typeof(ObjectView);
         }
         public SimpleAction SaveAction { get; }
         public SimpleAction CancelAction { get; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            if (!(View is ListView)) return;
+            View.ObjectSpace.ObjectChanged += UpdateActionState;
+            View.ObjectSpace.Committed += UpdateActionState;
+            View.ObjectSpace.Reloaded += UpdateActionState;
+            UpdateActionState(this, EventArgs.Empty);
+        }
+
+        protected override void OnDeactivated()
+        {
+            View.ObjectSpace.ObjectChanged -= UpdateActionState;
+            View.ObjectSpace.Committed -= UpdateActionState;
+            View.ObjectSpace.Reloaded -= UpdateActionState;
+            SaveAction.Active.RemoveItem("ObjectSpaceModified");
+            CancelAction.Active.RemoveItem("ObjectSpaceModified");
+            base.OnDeactivated();
+        }
+
+        void UpdateActionState(object sender, EventArgs e)
+        {
+            if (!(View is ListView)) return;
+            SaveAction.Active["ObjectSpaceModified"] = CancelAction.Active["ObjectSpaceModified"] = View.ObjectSpace.IsModified;
+        }
     }
 
     /// <summary>A root view's object space is validated (context Save) whenever it commits; the user may cancel a save that breaks warning rules.</summary>

@@ -76,17 +76,33 @@ namespace DevExpress.ExpressApp.PivotGrid.Win
         }
     }
 
-    /// <summary>The pivot grid's fields in a table: name, caption, area and whether shown; the grid is rebuilt on close.</summary>
+    /// <summary>The pivot grid's fields in a table: name, caption, area and whether shown; a button per area moves the selected fields there; the grid is rebuilt on close.</summary>
     public class XafPivotGridDesignerForm : Form
     {
         PivotGridControl pivotGrid;
-        readonly DataGridView fields = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+        readonly DataGridView fields = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
 
         public XafPivotGridDesignerForm(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel)
         {
             Text = "Pivot Grid Designer";
+            Size = new System.Drawing.Size(520, 360);
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            foreach (PivotArea area in Enum.GetValues(typeof(PivotArea)))
+                buttons.Controls.Add(new Button { Text = "To " + area, Name = area.ToString(), AutoSize = true });
+            foreach (Button button in buttons.Controls) button.Click += (s, e) => MoveSelectedFields((PivotArea)Enum.Parse(typeof(PivotArea), button.Name));
+            var close = new Button { Text = "OK", Name = "OK", DialogResult = DialogResult.OK };
+            buttons.Controls.Add(close);
+            AcceptButton = CancelButton = close;
+            StartPosition = FormStartPosition.CenterScreen;
             Controls.Add(fields);
+            Controls.Add(buttons);
             FormClosed += (s, e) => pivotGrid?.RefreshData();
+        }
+
+        void MoveSelectedFields(PivotArea area)
+        {
+            foreach (DataGridViewRow row in fields.SelectedRows) ((PivotGridField)row.DataBoundItem).Area = area;
+            fields.Refresh();
         }
 
         public void InitEditingObject(PivotGridControl pivotGrid)

@@ -1,5 +1,9 @@
 // Stand-in for the framework: the Windows reports module, named by the program's modules; only what the program calls.
 namespace DevExpress.ExpressApp.Reports.Win
 {
-    public sealed class ReportsWindowsFormsModule : ModuleBase { }
+    /// <summary>Brings the stored reports (ReportData, in the navigation) and their designer and preview (WinReportServiceController).</summary>
+    public sealed class ReportsWindowsFormsModule : ModuleBase
+    {
+        public ReportsWindowsFormsModule() { AdditionalExportedTypes.Add(typeof(ReportData)); }
+    }
 }

@@ -20,6 +20,7 @@ namespace DevExpress.ExpressApp.Win.Templates
         readonly ListBox navigation = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
         readonly List<Action> showNavigationItem = new List<Action>();
         readonly ToolStripStatusLabel statusLabel = new ToolStripStatusLabel();
+        int shownIndex = -1;
 
         public MainForm(WinApplication application, Window window)
         {
@@ -40,7 +41,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             split.BringToFront();
             Host = new FrameHost(application, window, split.Panel2, toolBar, a => a != navigationAction && !(a.Controller is DialogController));
             Host.Refreshed += (s, e) => ShowStatus();
-            navigation.SelectedIndexChanged += (s, e) => { if (navigation.SelectedIndex >= 0) showNavigationItem[navigation.SelectedIndex](); };
+            navigation.SelectedIndexChanged += (s, e) => ShowNavigationItem();
             ShowStatus();
         }
 
@@ -51,6 +52,7 @@ namespace DevExpress.ExpressApp.Win.Templates
         {
             navigation.Items.Clear();
             showNavigationItem.Clear();
+            shownIndex = -1;
             if (navigationAction != null && navigationAction.Available)
                 foreach (var item in Leaves(navigationAction.Items))
                     AddNavigationItem(item.Caption, () => Host.Execute(navigationAction, () => navigationAction.DoExecute(item)));
@@ -61,6 +63,16 @@ namespace DevExpress.ExpressApp.Win.Templates
                             new ShowViewSource(window, null))));
             if (window.View == null && navigation.Items.Count > 0) navigation.SelectedIndex = 0;
             else Host.ShowView();
+        }
+
+        /// <summary>Shows the picked item; when the current view refuses to close, the item of the view that stays is picked again.</summary>
+        void ShowNavigationItem()
+        {
+            if (navigation.SelectedIndex < 0 || navigation.SelectedIndex == shownIndex) return;
+            var view = window.View;
+            showNavigationItem[navigation.SelectedIndex]();
+            if (view != null && window.View == view) navigation.SelectedIndex = shownIndex;
+            else shownIndex = navigation.SelectedIndex;
         }
 
         static IEnumerable<ChoiceActionItem> Leaves(IEnumerable<ChoiceActionItem> items) =>
@@ -85,6 +97,8 @@ namespace DevExpress.ExpressApp.Win.Templates
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
+            Host.WriteEdits();
+            if (window.View != null && !window.View.IsDisposed && !window.View.Close()) e.Cancel = true;
             base.OnFormClosing(e);
             if (!e.Cancel) application.MainFormClosing(this);
         }
