@@ -6,7 +6,7 @@ using DevExpress.ExpressApp.SystemModule;
 
 namespace DevExpress.ExpressApp.Win.SystemModule
 {
-    /// <summary>A root view whose object space holds changes asks before it is closed or replaced: Yes saves them, No drops them, Cancel keeps the view.</summary>
+    /// <summary>A root view whose object space holds changes asks before it is closed or replaced (not once the application exits): Yes saves them, No drops them, Cancel keeps the view.</summary>
     public class WinModificationsController : ModificationsController
     {
         protected override void OnActivated()
@@ -23,7 +23,7 @@ namespace DevExpress.ExpressApp.Win.SystemModule
 
         void ViewClosing(object sender, CancelEventArgs e)
         {
-            if (!(Application is WinApplication application) || Frame.Controllers.OfType<DialogController>().Any()
+            if (!(Application is WinApplication application) || application.IsExiting || Frame.Controllers.OfType<DialogController>().Any()
                 || View.ObjectSpace.IsDisposed || !View.ObjectSpace.IsModified) return;
             switch (application.GetUserChoice("Do you want to save changes?", MessageBoxButtons.YesNoCancel))
             {
