@@ -58,7 +58,7 @@ namespace Tests.LorveRelJobs
             return window;
         }
 
-        public static T Action<T>(Window window, string id) where T : ActionBase =>
+        public static T Action<T>(Frame window, string id) where T : ActionBase =>
             (T)window.Controllers.SelectMany(c => c.Actions).Single(a => a.Id == id);
 
         /// <summary>Runs an action whose modal popup is answered by the given handler.</summary>
@@ -78,15 +78,13 @@ namespace Tests.LorveRelJobs
             return app.MainWindow;
         }
 
-        /// <summary>The results list of a definition's detail view, in its own window.</summary>
-        public static (Window window, ListView list) ResultsOf(XafApplication app, IObjectSpace os, QueryDefinition definition)
+        /// <summary>The results list nested in a definition's detail view shown in the main window, and its frame.</summary>
+        public static (Frame window, ListView list) ResultsOf(XafApplication app, IObjectSpace os, QueryDefinition definition)
         {
-            app.CreateDetailView(os, definition);
-            var member = DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(typeof(QueryDefinition)).FindMember("Results");
-            var list = app.CreateListView("QueryDefinition_Results_ListView", new PropertyCollectionSource(os, typeof(QueryDefinition), definition, member), false);
-            var window = Show(app, list);
-            list.CreateControls();
-            return (window, list);
+            var view = app.CreateDetailView(os, definition);
+            ShowInMain(app, view);
+            var results = (DevExpress.ExpressApp.Editors.ListPropertyEditor)view.FindItem("Results");
+            return (results.Frame, results.ListView);
         }
 
         public static object Eval(string criteria) => new ExpressionEvaluator(CriteriaOperator.Parse(criteria)).Evaluate(new object());
