@@ -549,7 +549,8 @@ namespace Tests.LorveRelJobs
             Assert.Equal("1", result.Value);
         }
 
-        // J002-15: a comparison's view shows each query's picked results with their values side by side.
+        // J002-15: in a comparison's view each query's results are linked from that query's results; the
+        // comparison's view then shows the picked results with their values side by side.
         [Fact]
         public void ComparisonViewShowsBothQueriesResults()
         {
@@ -560,10 +561,20 @@ namespace Tests.LorveRelJobs
             var comparison = os.CreateObject<QueryComparison>();
             comparison.QueryOne = active;
             comparison.QueryTwo = all;
-            comparison.QueryOneResults.Add(activeCount);
-            comparison.QueryTwoResults.Add(allCount);
             var view = app.CreateDetailView(os, comparison);
             Queries.ShowInMain(app, view);
+            foreach (var member in new[] { "QueryOneResults", "QueryTwoResults" })
+                Queries.WithPopup(app, popup =>
+                {
+                    var candidates = (ListView)popup.View;
+                    Assert.Equal(1, candidates.CollectionSource.GetCount());
+                    candidates.SetSelection(candidates.CollectionSource.List);
+                    popup.GetController<DialogController>().AcceptAction.DoExecute();
+                }, () => Queries.Action<PopupWindowShowAction>(((DevExpress.ExpressApp.Editors.ListPropertyEditor)view.FindItem(member)).Frame, "Link").DoExecute());
+            Assert.Equal(new[] { activeCount }, comparison.QueryOneResults);
+            view = app.CreateDetailView(os, comparison);
+            Queries.Show(app, view);
+            view.CreateControls();
             var grid = Find<DataGridView>((Control)((DevExpress.ExpressApp.Editors.PropertyEditor)view.FindItem("Self")).Control);
             Assert.Equal(new object[] { "Count", "3", "Count", "4" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
         }

@@ -236,6 +236,11 @@ namespace DevExpress.ExpressApp.SystemModule
                 var list = Application.CreateListView(objectSpace, View.ObjectTypeInfo.Type, true);
                 var key = View.ObjectTypeInfo.KeyMember;
                 if (key != null && linked.Count > 0) list.CollectionSource.Criteria["Link"] = new DevExpress.Data.Filtering.UnaryOperator(DevExpress.Data.Filtering.UnaryOperatorType.Not, new DevExpress.Data.Filtering.InOperator(key.Name, linked));
+                // A member with a DataSourceProperty offers only the objects of that path from its owner (none while it is empty, in SelectNothing mode).
+                var dataSource = Source.MemberInfo.FindAttribute<DevExpress.Persistent.Base.DataSourcePropertyAttribute>();
+                var candidates = dataSource == null ? null : DevExpress.Persistent.Base.ReflectionHelper.GetMemberValue(Source.MasterObject, dataSource.DataSourceProperty) as IEnumerable;
+                if (key != null && (candidates != null || dataSource?.Mode == DevExpress.Persistent.Base.DataSourcePropertyIsNullMode.SelectNothing))
+                    list.CollectionSource.Criteria["DataSourceProperty"] = new DevExpress.Data.Filtering.InOperator(key.Name, (candidates ?? new object[0]).Cast<object>().Select(o => objectSpace.GetKeyValue(o)).ToList());
                 e.View = list;
             };
             LinkAction.Execute += (s, e) =>
@@ -254,12 +259,13 @@ namespace DevExpress.ExpressApp.SystemModule
 
         PropertyCollectionSource Source => View.CollectionSource as PropertyCollectionSource;
 
-        /// <summary>Link and Unlink are for the collections of plain (not aggregated) associations and many-to-many ones.</summary>
+        /// <summary>Link and Unlink are for the collections of plain (not aggregated) associations, many-to-many ones and lists that name their candidates with a DataSourceProperty.</summary>
         protected override void OnActivated()
         {
             base.OnActivated();
             var member = Source?.MemberInfo;
-            bool linkable = member != null && !member.IsAggregated && (member.IsAssociation || member.FindAttribute<DevExpress.Xpo.ManyToManyAliasAttribute>() != null);
+            bool linkable = member != null && !member.IsAggregated && (member.IsAssociation || member.FindAttribute<DevExpress.Xpo.ManyToManyAliasAttribute>() != null
+                || member.FindAttribute<DevExpress.Persistent.Base.DataSourcePropertyAttribute>() != null);
             LinkAction.Active["Association"] = UnlinkAction.Active["Association"] = linkable;
         }
     }
