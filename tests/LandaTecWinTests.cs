@@ -56,6 +56,25 @@ namespace Tests.LandaTecWinJobs
             Assert.Contains(typeof(FieldSet), app.NavigationTypes);
         }
 
+        // J003-04: after Refresh the field set list still opens its selected field set.
+        [Fact]
+        public void FieldSetListOpensItsFieldSetAfterRefresh()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            CreateFieldSet(os);
+            os.CommitChanges();
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(FieldSet), true);
+            var window = Tests.LorveRelJobs.Queries.ShowInMain(app, list);
+            using (var form = ((Control)list.Control).FindForm())
+            {
+                form.Show();
+                window.GetController<RefreshController>().RefreshAction.DoExecute();
+                window.GetController<ListViewProcessCurrentObjectController>().ProcessCurrentObjectAction.DoExecute();
+                Assert.Equal("Intake", ((FieldSet)window.View.CurrentObject).Name);
+            }
+        }
+
         // J004-05: a comment is an "Add comments" label with the chevrons image that opens a memo writing the comment.
         [Fact]
         public void CommentEditorWritesTheComment()
@@ -293,12 +312,14 @@ namespace Tests.LandaTecWinJobs
             Assert.Single(app.CreateObjectSpace().GetObjects<Field>());
         }
 
-        // J004-14, J004-13: the field set wizard names its shortcuts page, and its review page shows the answer sheet of the questions.
+        // J004-14, J004-13: the field set wizard (at a usable size) names its shortcuts page, and its review page shows the answer sheet
+        // of the questions; the list it was started from shows the saved set without Refresh.
         [Fact]
         public void FieldSetWizardPreviewsTheAnswerSheet()
         {
             var app = new ProgramApplication().LogOnAs();
             var window = Show(app, app.CreateListView(app.CreateObjectSpace(), typeof(FieldSet), true));
+            window.View.CreateControls();
             Window wizard = null;
             app.ShowViewStrategy.ModalWindowShowing += (s, e) => { e.Handled = true; wizard = e.Window; };
             var newAction = window.GetController<NewObjectViewController>().NewObjectAction;
@@ -313,6 +334,7 @@ namespace Tests.LandaTecWinJobs
             using (var form = wizard.GetController<WizardController>().WizardForm)
             {
                 form.Show();
+                Assert.True(form.ClientSize.Width >= 640 && form.ClientSize.Height >= 480);
                 var pages = form.WizardControl.Pages;
                 for (int i = 0; i < 5; i++) Find(form, "btnNext").PerformClick();
                 Assert.Equal("Create Shortcuts", pages[3].Text);
@@ -323,6 +345,7 @@ namespace Tests.LandaTecWinJobs
             }
             var stored = app.CreateObjectSpace().GetObjects<FieldSet>().Single();
             Assert.Equal("Reason", stored.FieldDetails.Single().Field.Text);
+            Assert.Equal("Exit", ((ListView)window.View).CollectionSource.List.Cast<FieldSet>().Single().Name);
             Assert.Empty(app.CreateObjectSpace().GetObjects<ResponseSet>());
         }
     }
