@@ -117,7 +117,7 @@ namespace DevExpress.ExpressApp
         /// <summary>The exported classes that are meant to be shown in the navigation, and those of the model's navigation items.</summary>
         public IEnumerable<Type> NavigationTypes => BusinessTypes.Where(t => t.GetCustomAttributes(true)
             .Any(a => a.GetType().Name == "DefaultClassOptionsAttribute" || (a.GetType().Name == "NavigationItemAttribute" && !Equals(a.GetType().GetProperty("IsNavigationItem")?.GetValue(a), false))))
-            .Concat(Model.NavigationItems.Select(i => (i.View as IModelObjectView)?.ModelClass?.TypeInfo?.Type).Where(t => t != null)).Distinct();
+            .Concat(Model.NavigationItems.Select(i => (i.View as IModelListView)?.ModelClass?.TypeInfo?.Type).Where(t => t != null)).Distinct();
 
         /// <summary>Runs every module's updaters in one object space, then commits it.</summary>
         public virtual void UpdateDatabase()
@@ -164,9 +164,9 @@ namespace DevExpress.ExpressApp
             var args = new LoggingOffEventArgs(Security?.Authentication?.LogonParameters, true);
             LoggingOff?.Invoke(this, args);
             if (args.Cancel) return;
-            SaveModelChanges();
             MainWindow?.Close();
             MainWindow = null;
+            SaveModelChanges();
             Security?.Logoff();
             IsLoggedOn = false;
             LoggedOff?.Invoke(this, EventArgs.Empty);
@@ -177,10 +177,10 @@ namespace DevExpress.ExpressApp
         public virtual void Exit()
         {
             IsExiting = true;
-            SaveModelChanges();
             var window = MainWindow;
             MainWindow = null;
             window?.Close();
+            SaveModelChanges();
         }
 
         public void SaveModelChanges() => userDifferences?.SaveDifference((ModelApplicationBase)Model);
@@ -247,6 +247,9 @@ namespace DevExpress.ExpressApp
             var type = obj?.GetType() ?? model?.ModelClass?.TypeInfo?.Type;
             var view = new DetailView(objectSpace, obj, XafTypesInfo.Instance.FindTypeInfo(type), isRoot) { Id = id ?? GetDetailViewId(type), Model = model, Application = this };
             view.Caption = model?.Caption ?? DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(type.FullName);
+            // An object that the user may not write (or, when new, create) is shown read-only.
+            var operation = obj != null && objectSpace?.IsNewObject(obj) == true ? SecurityOperations.Create : SecurityOperations.Write;
+            view.AllowEdit["Security"] = Security?.IsGranted(new ClientPermissionRequest(type, null, null, operation)) ?? true;
             if (isRoot) objectSpace.Owner = view;
             return view;
         }
@@ -295,7 +298,7 @@ namespace DevExpress.ExpressApp
         public Window Window { get; }
     }
 
-    /// <summary>Shows views: a modal window for popups and dialogs, else in the window the action came from or the main window.</summary>
+    /// <summary>Shows views: a modal window for popups, dialogs and views opened from nested frames, else in the window the action came from or the main window.</summary>
     public class ShowViewStrategyBase
     {
         public ShowViewStrategyBase(XafApplication application) { Application = application; }
@@ -310,7 +313,7 @@ namespace DevExpress.ExpressApp
             var view = parameters.CreatedView;
             if (view == null) return;
             bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow || parameters.TargetWindow == TargetWindow.NewWindow || parameters.Controllers.Any(c => c is SystemModule.DialogController)
-                || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow
+                || parameters.Context == TemplateContext.PopupWindow || parameters.Context == TemplateContext.LookupWindow || source?.SourceFrame?.Context == TemplateContext.NestedFrame
                 || parameters.TargetWindow == TargetWindow.Default && IsShownModally(source?.SourceFrame);
             if (modal)
             {

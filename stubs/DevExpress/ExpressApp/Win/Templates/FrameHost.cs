@@ -64,8 +64,31 @@ namespace DevExpress.ExpressApp.Win.Templates
                     return control;
                 case ListView list: return GridListEditor.CreateControls(list, new ListViewGrid(list, OpenCurrentObject));
                 case DetailView detail: return new ObjectEditorPanel(detail.CurrentObject, detail.ObjectSpace, detail.AllowEdit, detail);
+                case DashboardView dashboard when dashboard.Items.Count > 0: return CreateDashboardControl(dashboard);
                 default: return new Label { Text = view.Caption, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
             }
+        }
+
+        /// <summary>A dashboard's items one below the other, each shown in a frame of its own with its actions.</summary>
+        Control CreateDashboardControl(DashboardView dashboard)
+        {
+            var table = new TableLayoutPanel { ColumnCount = 1 };
+            foreach (var item in dashboard.Items)
+            {
+                table.RowStyles.Add(new RowStyle(SizeType.Percent, 100f / dashboard.Items.Count));
+                var itemPanel = new Panel { Dock = DockStyle.Fill };
+                var toolBar = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
+                var box = new Panel { Dock = DockStyle.Fill };
+                box.Controls.Add(itemPanel);
+                box.Controls.Add(toolBar);
+                table.Controls.Add(box);
+                var frame = application.CreateWindow(TemplateContext.NestedFrame, null, false);
+                frame.SetView(item);
+                new FrameHost(application, frame, itemPanel, toolBar, showAction).ShowView();
+                item.CreateControls();
+                dashboard.Closed += (s, e) => frame.Dispose();
+            }
+            return table;
         }
 
         void ViewSelectionChanged(object sender, EventArgs e)
@@ -153,11 +176,15 @@ namespace DevExpress.ExpressApp.Win.Templates
             RefreshActions();
         }
 
+        /// <summary>Writes the edits of the view's form, of the forms nested in it (e.g. in tabs) and of a nested frame's owner.</summary>
         public void WriteEdits()
         {
             OwnerPanel?.WriteValues();
-            (viewControl as ObjectEditorPanel)?.WriteValues();
+            foreach (var panel in Panels(viewControl)) panel.WriteValues();
         }
+
+        static IEnumerable<ObjectEditorPanel> Panels(Control control) => control == null ? Enumerable.Empty<ObjectEditorPanel>()
+            : new[] { control }.OfType<ObjectEditorPanel>().Concat(control.Controls.Cast<Control>().SelectMany(Panels));
 
         /// <summary>A nested frame's outermost detail view panel, which shows again what the frame's actions changed.</summary>
         ObjectEditorPanel OwnerPanel
