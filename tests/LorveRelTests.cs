@@ -58,7 +58,7 @@ namespace Tests.LorveRelJobs
             return window;
         }
 
-        public static T Action<T>(Window window, string id) where T : ActionBase =>
+        public static T Action<T>(Frame window, string id) where T : ActionBase =>
             (T)window.Controllers.SelectMany(c => c.Actions).Single(a => a.Id == id);
 
         /// <summary>Runs an action whose modal popup is answered by the given handler.</summary>
@@ -78,15 +78,13 @@ namespace Tests.LorveRelJobs
             return app.MainWindow;
         }
 
-        /// <summary>The results list of a definition's detail view, in its own window.</summary>
-        public static (Window window, ListView list) ResultsOf(XafApplication app, IObjectSpace os, QueryDefinition definition)
+        /// <summary>The results list nested in a definition's detail view shown in the main window, and its frame.</summary>
+        public static (Frame window, ListView list) ResultsOf(XafApplication app, IObjectSpace os, QueryDefinition definition)
         {
-            app.CreateDetailView(os, definition);
-            var member = DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(typeof(QueryDefinition)).FindMember("Results");
-            var list = app.CreateListView("QueryDefinition_Results_ListView", new PropertyCollectionSource(os, typeof(QueryDefinition), definition, member), false);
-            var window = Show(app, list);
-            list.CreateControls();
-            return (window, list);
+            var view = app.CreateDetailView(os, definition);
+            ShowInMain(app, view);
+            var results = (DevExpress.ExpressApp.Editors.ListPropertyEditor)view.FindItem("Results");
+            return (results.Frame, results.ListView);
         }
 
         public static object Eval(string criteria) => new ExpressionEvaluator(CriteriaOperator.Parse(criteria)).Evaluate(new object());
@@ -333,19 +331,25 @@ namespace Tests.LorveRelJobs
             Assert.Equal(2, list.CollectionSource.GetCount());
         }
 
-        // J013-13: copying definitions makes uncommitted copies named with a star.
+        // J013-13: copying definitions makes copies named with a star in the list's object space; the
+        // list then offers Save, and leaving it asks: Cancel stays on the list, Yes stores the copies.
         [Fact]
-        public void CopyDefinitionsAddsStarredCopies()
+        public void CopyDefinitionsAddsStarredCopiesKeptWhenSaved()
         {
             var app = Queries.App();
             Queries.Define(app.CreateObjectSpace());
             var list = app.CreateListView(app.CreateObjectSpace(), typeof(QueryDefinition), true);
-            var window = Queries.Show(app, list);
+            var window = Queries.ShowInMain(app, list);
             list.SetSelection(list.CollectionSource.List);
             Queries.Action<SimpleAction>(window, "actionCopyQueryDefinitions").DoExecute();
-            var copy = list.ObjectSpace.GetObjects<QueryDefinition>().Single(d => d.Name == "Users*");
+            Assert.True(window.GetController<ModificationsController>().SaveAction.Available);
+            app.Answer = System.Windows.Forms.DialogResult.Cancel;
+            Queries.ShowInMain(app, app.CreateListView(app.CreateObjectSpace(), typeof(Staff), true));
+            Assert.Same(list, app.MainWindow.View);
+            app.Answer = System.Windows.Forms.DialogResult.Yes;
+            Queries.ShowInMain(app, app.CreateListView(app.CreateObjectSpace(), typeof(Staff), true));
+            var copy = app.CreateObjectSpace().GetObjects<QueryDefinition>().Single(d => d.Name == "Users*");
             Assert.Equal(typeof(Staff), copy.DataType);
-            Assert.True(list.ObjectSpace.IsNewObject(copy));
         }
 
         // J013-14: importing results of the definition's data type links copies of them to it.

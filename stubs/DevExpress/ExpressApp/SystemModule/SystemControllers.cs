@@ -59,20 +59,46 @@ namespace DevExpress.ExpressApp.SystemModule
         }
     }
 
-    /// <summary>Save and Cancel of a root view's object space.</summary>
+    /// <summary>Save and Cancel of a root view's object space: always in a detail view, in a list view while its object space holds changes.</summary>
     public class ModificationsController : ViewController
     {
         public ModificationsController()
         {
             SaveAction = new SimpleAction(this, "Save", "Save") { Caption = "Save" };
             CancelAction = new SimpleAction(this, "Cancel", "Save") { Caption = "Cancel" };
-            SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
-            CancelAction.Execute += (s, e) => View.ObjectSpace.Rollback();
+            SaveAction.Execute += (s, e) => { View.ObjectSpace.CommitChanges(); (View as ListView)?.RefreshDataSource(); };
+            CancelAction.Execute += (s, e) => { View.ObjectSpace.Rollback(); (View as ListView)?.RefreshDataSource(); };
             TargetViewNesting = Nesting.Root;
-            TargetViewType = ViewType.DetailView;
+            TypeOfView = typeof(ObjectView);
         }
         public SimpleAction SaveAction { get; }
         public SimpleAction CancelAction { get; }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            if (!(View is ListView)) return;
+            View.ObjectSpace.ObjectChanged += UpdateActionState;
+            View.ObjectSpace.Committed += UpdateActionState;
+            View.ObjectSpace.Reloaded += UpdateActionState;
+            UpdateActionState(this, EventArgs.Empty);
+        }
+
+        protected override void OnDeactivated()
+        {
+            View.ObjectSpace.ObjectChanged -= UpdateActionState;
+            View.ObjectSpace.Committed -= UpdateActionState;
+            View.ObjectSpace.Reloaded -= UpdateActionState;
+            SaveAction.Active.RemoveItem("ObjectSpaceModified");
+            CancelAction.Active.RemoveItem("ObjectSpaceModified");
+            base.OnDeactivated();
+        }
+
+        void UpdateActionState(object sender, EventArgs e)
+        {
+            if (!(View is ListView)) return;
+            SaveAction.Active["ObjectSpaceModified"] = CancelAction.Active["ObjectSpaceModified"] = View.ObjectSpace.IsModified;
+        }
     }
 
     /// <summary>A root view's object space is validated (context Save) whenever it commits; the user may cancel a save that breaks warning rules.</summary>
@@ -224,6 +250,11 @@ namespace DevExpress.ExpressApp.SystemModule
                 var list = Application.CreateListView(objectSpace, View.ObjectTypeInfo.Type, true);
                 var key = View.ObjectTypeInfo.KeyMember;
                 if (key != null && linked.Count > 0) list.CollectionSource.Criteria["Link"] = new DevExpress.Data.Filtering.UnaryOperator(DevExpress.Data.Filtering.UnaryOperatorType.Not, new DevExpress.Data.Filtering.InOperator(key.Name, linked));
+                // A member with a DataSourceProperty offers only the objects of that path from its owner (none while it is empty, in SelectNothing mode).
+                var dataSource = Source.MemberInfo.FindAttribute<DevExpress.Persistent.Base.DataSourcePropertyAttribute>();
+                var candidates = dataSource == null ? null : DevExpress.Persistent.Base.ReflectionHelper.GetMemberValue(Source.MasterObject, dataSource.DataSourceProperty) as IEnumerable;
+                if (key != null && (candidates != null || dataSource?.Mode == DevExpress.Persistent.Base.DataSourcePropertyIsNullMode.SelectNothing))
+                    list.CollectionSource.Criteria["DataSourceProperty"] = new DevExpress.Data.Filtering.InOperator(key.Name, (candidates ?? new object[0]).Cast<object>().Select(o => objectSpace.GetKeyValue(o)).ToList());
                 e.View = list;
             };
             LinkAction.Execute += (s, e) =>
@@ -242,12 +273,13 @@ namespace DevExpress.ExpressApp.SystemModule
 
         PropertyCollectionSource Source => View.CollectionSource as PropertyCollectionSource;
 
-        /// <summary>Link and Unlink are for the collections of plain (not aggregated) associations and many-to-many ones.</summary>
+        /// <summary>Link and Unlink are for the collections of plain (not aggregated) associations, many-to-many ones and lists that name their candidates with a DataSourceProperty.</summary>
         protected override void OnActivated()
         {
             base.OnActivated();
             var member = Source?.MemberInfo;
-            bool linkable = member != null && !member.IsAggregated && (member.IsAssociation || member.FindAttribute<DevExpress.Xpo.ManyToManyAliasAttribute>() != null);
+            bool linkable = member != null && !member.IsAggregated && (member.IsAssociation || member.FindAttribute<DevExpress.Xpo.ManyToManyAliasAttribute>() != null
+                || member.FindAttribute<DevExpress.Persistent.Base.DataSourcePropertyAttribute>() != null);
             LinkAction.Active["Association"] = UnlinkAction.Active["Association"] = linkable;
         }
     }
