@@ -335,6 +335,21 @@ namespace Tests.DALMEROJobs
             Assert.Equal(person.CurrentLocation, session.ServiceLocation);
         }
 
+        // J006-13's setup: New on a session's (read-only) list of people makes a person link of that session; the person-activity New of
+        // GenericPerson_ActivityListView is kept for a person's list.
+        [Fact]
+        public void NewOnASessionsPeopleLinksAPersonToIt()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var session = os.CreateObject<ActivitySession>();
+            var detail = app.CreateDetailView(os, session);
+            Show(app, detail);
+            var newAction = ShowNested(detail, "GenericPerson").GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
+            WithPopup(app, popup => popup.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute(), () => newAction.DoExecute(null));
+            Assert.Same(session, session.GenericPerson.Single().ActivitySession);
+        }
+
         [Fact]
         public void ResetViewSettingsIsOffInEveryView()
         {

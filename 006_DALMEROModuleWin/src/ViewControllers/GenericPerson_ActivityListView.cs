@@ -58,6 +58,8 @@ namespace DALMERO.Module.Win.ViewControllers
             // The parent detail view is the owner of the list's object space, which holds the
             // person the list belongs to.
             parentDetailView = (View as ListView).ObjectSpace.Owner as DetailView;
+            // A session's list of people (its owner is no person) keeps the standard New.
+            if (!(parentDetailView?.CurrentObject is GenericPerson)) return;
             e.Cancel = true;
 
             // A nested object space sends its changes to the parent space on commit, so the new
