@@ -350,6 +350,22 @@ namespace Tests.DALMEROJobs
             Assert.Same(session, session.GenericPerson.Single().ActivitySession);
         }
 
+        // J006-11 from a client's screen: the activity that New opens in its own nested space is handed to the client by the popup's OK.
+        [Fact]
+        public void OkOnANewPersonActivityKeepsItForTheClientsSave()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var client = os.CreateObject<Client>();
+            os.CommitChanges();
+            var detail = app.CreateDetailView(os, client);
+            Show(app, detail);
+            var newAction = ShowNested(detail, "ActivitySessions").GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
+            WithPopup(app, popup => popup.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute(), () => newAction.DoExecute(null));
+            os.CommitChanges();
+            Assert.NotNull(app.CreateObjectSpace().GetObject(client).ActivitySessions.Single().ActivitySession);
+        }
+
         [Fact]
         public void ResetViewSettingsIsOffInEveryView()
         {

@@ -319,7 +319,7 @@ namespace DevExpress.ExpressApp
             {
                 var window = Application.CreateWindow(parameters.Context ?? TemplateContext.PopupWindow, parameters.Controllers, false);
                 if (!parameters.Controllers.Any(c => c is SystemModule.DialogController))
-                    window.RegisterController(new SystemModule.DialogController { SaveOnAccept = false });
+                    window.RegisterController(new SystemModule.DialogController { SaveOnAccept = view.ObjectSpace is Xpo.XPNestedObjectSpace }); // OK hands a nested space's edits to its parent
                 window.SetView(view);
                 var args = new ShownWindowEventArgs(window);
                 ModalWindowShowing?.Invoke(this, args);
