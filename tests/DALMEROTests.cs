@@ -152,7 +152,7 @@ namespace Tests.DALMEROJobs
             Assert.Throws<InvalidOperationException>(() => os.CommitChanges());
         }
 
-        static void WithPopup(XafApplication app, Action<Window> answer, Action run)
+        internal static void WithPopup(XafApplication app, Action<Window> answer, Action run)
         {
             EventHandler<ShownWindowEventArgs> handler = (s, e) => { e.Handled = true; answer(e.Window); };
             app.ShowViewStrategy.ModalWindowShowing += handler;
@@ -169,7 +169,7 @@ namespace Tests.DALMEROJobs
         }
 
         /// <summary>The nested frame of a shown detail view's collection member (a member path where an owned object's members are expanded).</summary>
-        static Frame ShowNested(DetailView detail, string member) =>
+        internal static Frame ShowNested(DetailView detail, string member) =>
             detail.GetItems<DevExpress.ExpressApp.Editors.ListPropertyEditor>().Single(e => e.Id == member).Frame;
 
         [Fact]

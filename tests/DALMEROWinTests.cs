@@ -215,7 +215,7 @@ namespace Tests.DALMEROWin
             Assert.Contains("Administrator", listed);
         }
 
-        // J006-06: a new stay of a client with two children is copied to each child on its first save only; the action copies it again.
+        // J006-06: a stay made by New on the list of a client with two children is copied to each child on its first save only; the action copies it again.
         [Fact]
         public void StayIsCopiedToTheClientsChildren()
         {
@@ -224,14 +224,16 @@ namespace Tests.DALMEROWin
             var client = os.CreateObject<Client>();
             var children = new[] { "Ann", "Bea" }.Select(name => { var c = os.CreateObject<Child>(); c.FirstName = name; c.FamilyHead = client; return c; }).ToList();
             os.CommitChanges();
-            var stay = os.CreateObject<Stay>();
-            stay.GenericPerson = client;
-            var window = Show(app, app.CreateDetailView(os, stay));
-            Assert.Equal(1, AnswerMessageBoxes(DialogResult.Yes, os.CommitChanges));
-            os.CommitChanges();
-            Assert.All(children, c => Assert.Same(stay, c.Stays.Single().MasterStay));
-            var action = (SimpleAction)window.Actions.Single(a => a.Id == "actionCopyStayToChildren");
-            Assert.Equal(2, AnswerMessageBoxes(DialogResult.Yes, action.DoExecute));
+            var detail = app.CreateDetailView(os, client);
+            var window = Show(app, detail);
+            var newAction = ShowNested(detail, "Stays").GetController<NewObjectViewController>().NewObjectAction;
+            WithPopup(app, popup => Assert.Equal(1, AnswerMessageBoxes(DialogResult.Yes, popup.GetController<DialogController>().AcceptAction.DoExecute)),
+                () => newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Stay))));
+            window.GetController<ModificationsController>().SaveAction.DoExecute();
+            var stay = app.CreateObjectSpace().GetObject(client).Stays.Single();
+            Assert.All(app.CreateObjectSpace().GetObjects<Child>(), c => Assert.Equal(stay.Oid, c.Stays.Single().MasterStay.Oid));
+            var stayWindow = Show(app, app.CreateDetailView(os, os.GetObject(stay)));
+            Assert.Equal(2, AnswerMessageBoxes(DialogResult.Yes, ((SimpleAction)stayWindow.Actions.Single(a => a.Id == "actionCopyStayToChildren")).DoExecute));
             os.CommitChanges();
             Assert.All(app.CreateObjectSpace().GetObjects<Child>(), c => Assert.Equal(2, c.Stays.Count));
         }

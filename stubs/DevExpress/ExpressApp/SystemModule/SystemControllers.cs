@@ -175,6 +175,17 @@ namespace DevExpress.ExpressApp.SystemModule
             if (type == null) return;
             if (!View.IsRoot && View is ListView nested && nested.CollectionSource is PropertyCollectionSource owner)
             {
+                if (owner.MemberInfo.IsAggregated)
+                {
+                    // An owned object is made in a nested object space; the popup's OK hands it to the owner's, whose Save stores it.
+                    var nestedSpace = View.ObjectSpace.CreateNestedObjectSpace();
+                    var made = nestedSpace.CreateObject(type);
+                    ((IList)owner.MemberInfo.GetValue(nestedSpace.GetObject(owner.MasterObject))).Add(made);
+                    nestedSpace.Committed += (s, a) => { owner.Add(View.ObjectSpace.GetObject(made)); nested.RefreshDataSource(); };
+                    e.ShowViewParameters.TargetWindow = TargetWindow.NewModalWindow;
+                    e.ShowViewParameters.CreatedView = Application.CreateDetailView(nestedSpace, made, false);
+                    return;
+                }
                 // A detail view's collection: the object is made in the owner's object space, added to the collection and saved by the owner's Save.
                 var created = View.ObjectSpace.CreateObject(type);
                 owner.Add(created);
