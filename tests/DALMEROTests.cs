@@ -168,6 +168,13 @@ namespace Tests.DALMEROJobs
             return window;
         }
 
+        /// <summary>Saves the object space and shows the object's detail view.</summary>
+        internal static Window ShowSaved(XafApplication app, IObjectSpace os, object obj)
+        {
+            os.CommitChanges();
+            return Show(app, app.CreateDetailView(os, obj));
+        }
+
         /// <summary>The nested frame of a shown detail view's collection member (a member path where an owned object's members are expanded).</summary>
         internal static Frame ShowNested(DetailView detail, string member) =>
             detail.GetItems<DevExpress.ExpressApp.Editors.ListPropertyEditor>().Single(e => e.Id == member).Frame;
@@ -239,9 +246,8 @@ namespace Tests.DALMEROJobs
             var stay = NewStay(os);
             var other = NewStay(os, DateTime.Today.AddDays(-3));
             var third = NewStay(os, DateTime.Today.AddDays(-3));
-            os.CommitChanges();
-            var detail = app.CreateDetailView(os, stay);
-            var window = Show(app, detail);
+            var window = ShowSaved(app, os, stay);
+            var detail = (DetailView)window.View;
             var nested = ShowNested(detail, "AssociatedStays");
             Assert.Equal("Stay_AssociatedStays_ListView", nested.View.Id);
             var newAction = nested.GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
@@ -282,9 +288,7 @@ namespace Tests.DALMEROJobs
                 item.DaysToComplete = 7;
                 template.CheckListTemplateItem.Add(item);
             }
-            os.CommitChanges();
-            var detail = app.CreateDetailView(os, stay);
-            Show(app, detail);
+            var detail = (DetailView)ShowSaved(app, os, stay).View;
             var entries = ShowNested(detail, "CheckList.CheckListEntries");
             var action = (DevExpress.ExpressApp.Actions.SimpleAction)entries.GetController<DALMERO.Module.ViewControllers.CheckListTemplatesVC>().Actions["actionInsertCheckListTemplate"];
             for (int i = 0; i < 2; i++)
@@ -357,9 +361,7 @@ namespace Tests.DALMEROJobs
             var app = Start();
             var os = app.CreateObjectSpace();
             var client = os.CreateObject<Client>();
-            os.CommitChanges();
-            var detail = app.CreateDetailView(os, client);
-            Show(app, detail);
+            var detail = (DetailView)ShowSaved(app, os, client).View;
             var newAction = ShowNested(detail, "ActivitySessions").GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
             WithPopup(app, popup => popup.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute(), () => newAction.DoExecute(null));
             os.CommitChanges();
@@ -437,9 +439,7 @@ namespace Tests.DALMEROJobs
             app.ShowMainWindow();
             var os = app.CreateObjectSpace();
             var stay = NewStay(os);
-            os.CommitChanges();
-            var detail = app.CreateDetailView(os, stay);
-            Show(app, detail);
+            var detail = (DetailView)ShowSaved(app, os, stay).View;
             var records = ShowNested(detail, "HUDObject");
             var newAction = records.GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
             WithPopup(app, popup =>
@@ -693,9 +693,7 @@ namespace Tests.DALMEROJobs
                 var app = Start();
                 var os = app.CreateObjectSpace();
                 var client = os.CreateObject<Client>();
-                os.CommitChanges();
-                var detail = app.CreateDetailView(os, client);
-                Show(app, detail);
+                var detail = (DetailView)ShowSaved(app, os, client).View;
                 var files = ShowNested(detail, "FileAttachments");
                 var scan = (DevExpress.ExpressApp.Actions.SimpleAction)files.GetController<OmegaWebcamIntegration.ViewControllers.ScanDocumentVC>().Actions["actionImportFromScanner"];
                 timer.Start();

@@ -223,9 +223,8 @@ namespace Tests.DALMEROWin
             var os = app.CreateObjectSpace();
             var client = os.CreateObject<Client>();
             var children = new[] { "Ann", "Bea" }.Select(name => { var c = os.CreateObject<Child>(); c.FirstName = name; c.FamilyHead = client; return c; }).ToList();
-            os.CommitChanges();
-            var detail = app.CreateDetailView(os, client);
-            var window = Show(app, detail);
+            var window = ShowSaved(app, os, client);
+            var detail = (DetailView)window.View;
             var newAction = ShowNested(detail, "Stays").GetController<NewObjectViewController>().NewObjectAction;
             WithPopup(app, popup => Assert.Equal(1, AnswerMessageBoxes(DialogResult.Yes, popup.GetController<DialogController>().AcceptAction.DoExecute)),
                 () => newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Stay))));

@@ -199,8 +199,6 @@ namespace DevExpress.ExpressApp.SystemModule
             var objectSpace = View.IsRoot ? Application.CreateObjectSpace() : View.ObjectSpace.CreateNestedObjectSpace();
             var obj = objectSpace.CreateObject(type);
             (View as ListView)?.Editor?.OnNewObjectCreated(obj);
-            if (!View.IsRoot && View is ListView list && list.CollectionSource is PropertyCollectionSource source)
-                ((IList)source.MemberInfo.GetValue(objectSpace.GetObject(source.MasterObject))).Add(obj);
             e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, obj);
             // A list the object is new in shows it once it is saved, wherever its view was shown.
             if (View.IsRoot && View is ListView sourceList) objectSpace.Committed += (s, a) => { if (!sourceList.IsDisposed) sourceList.RefreshDataSource(); };
