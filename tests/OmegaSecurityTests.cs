@@ -71,6 +71,15 @@ namespace Tests.OmegaSecurityJobs
 
         static void Accept(Window popup) => popup.GetController<DialogController>().AcceptAction.DoExecute();
 
+        static void ChangeMyPassword(XafApplication app, Window window, string old, string fresh, string confirm) => WithPopup(app, popup =>
+        {
+            var parameters = (ChangePasswordParameters)popup.View.CurrentObject;
+            parameters.OldPassword = old;
+            parameters.NewPassword = fresh;
+            parameters.ConfirmPassword = confirm;
+            Accept(popup);
+        }, () => window.GetController<ChangePasswordController>().ChangeMyPasswordAction.DoExecute());
+
         // J019-01, J019-12: the module puts its UserStore in place: log off writes LastLogoff and stores
         // the user's model, log on loads it again.
         [Fact]
@@ -248,6 +257,51 @@ namespace Tests.OmegaSecurityJobs
             Assert.False(Find(app.CreateObjectSpace(), "Administrator").AccountLocked);
         }
 
+        /// <summary>Starts the program and answers each of its logon and first-logon forms with the values given for its caption; the forms left unanswered are cancelled.</summary>
+        static void StartAndAnswer(ProgramApplication app, Func<string, string[]> answer)
+        {
+            Drawing.OmegaDrawingTests.Drive(() =>
+            {
+                var form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => (f.Text == "Log On" || f.Text == "Change Password") && f.Visible);
+                var values = form == null ? null : answer(form.Text);
+                if (values == null) { form?.Close(); if (app.MainWindow?.Template is System.Windows.Forms.Form main) main.Close(); return; }
+                var editors = form.Controls.Find(form.Text == "Log On" ? "UserName" : "NewPassword", true).Concat(form.Controls.Find(form.Text == "Log On" ? "Password" : "ConfirmPassword", true)).ToList();
+                for (int i = 0; i < values.Length; i++) editors[i].Text = values[i];
+                form.AcceptButton.PerformClick();
+            }, app.Start);
+        }
+
+        // J019-06: three wrong passwords in a row at the logon window lock the account; the right one
+        // is then refused as locked.
+        [Fact]
+        public void ThreeWrongPasswordsAtTheLogonWindowLockTheAccount()
+        {
+            var app = new ProgramApplication();
+            SetOptions(app, (os, o) => o.AccountLockDuration = 5);
+            var passwords = new System.Collections.Generic.Queue<string>(new[] { "wrong", "wrong", "wrong", "ABC123!" });
+            StartAndAnswer(app, caption => passwords.Count == 0 ? null : new[] { "Administrator", passwords.Dequeue() });
+            Assert.True(Find(app.CreateObjectSpace(), "Administrator").AccountLocked);
+            Assert.Equal("This account is locked.", app.Messages.Last());
+        }
+
+        // J019-05, J019-08: the first logon's new password keeps the password rules, and Change My
+        // Password then takes it as the old one.
+        [Fact]
+        public void FirstLogonChangeKeepsTheRulesAndChangeMyPasswordTakesIt()
+        {
+            var app = new ProgramApplication();
+            SetOptions(app, (os, o) => { o.UsePasswordComplexity = true; o.MinimumPasswordLength = 8; });
+            var passwords = new System.Collections.Generic.Queue<string>(new[] { "abc", "Secret9!" });
+            StartAndAnswer(app, caption => caption == "Log On" ? (passwords.Count == 2 ? new[] { "Administrator", "ABC123!" } : null)
+                : passwords.Count == 0 ? null : Enumerable.Repeat(passwords.Dequeue(), 2).ToArray());
+            Assert.Contains(new InvalidPasswordException().Message, app.Messages);
+            app.LogOnAs("Administrator", "Secret9!");
+            var os = app.CreateObjectSpace();
+            var window = Show(app, app.CreateDetailView(os, Find(os, "Administrator")));
+            ChangeMyPassword(app, window, "Secret9!", "Winter9!", "Winter9!");
+            app.LogOnAs("Administrator", "Winter9!");
+        }
+
         // J019-07: Unlock Account is enabled for a locked user only and unlocks the selected one.
         [Fact]
         public void UnlockAccountUnlocksTheSelectedLockedUser()
@@ -279,13 +333,7 @@ namespace Tests.OmegaSecurityJobs
             app.LogOnAs("jdoe", "pw");
             var os = app.CreateObjectSpace();
             var window = Show(app, app.CreateDetailView(os, Find(os, "jdoe")));
-            WithPopup(app, popup =>
-            {
-                var parameters = (ChangePasswordParameters)popup.View.CurrentObject;
-                parameters.OldPassword = "pw";
-                parameters.NewPassword = parameters.ConfirmPassword = "Spring#1";
-                Accept(popup);
-            }, () => window.GetController<ChangePasswordController>().ChangeMyPasswordAction.DoExecute());
+            ChangeMyPassword(app, window, "pw", "Spring#1", "Spring#1");
             Assert.True(Find(app.CreateObjectSpace(), "jdoe").ComparePassword("Spring#1"));
             WithPopup(app, popup =>
             {
@@ -314,14 +362,7 @@ namespace Tests.OmegaSecurityJobs
                 ("pw", "pw", "pw", SecurityExceptionId.NewPasswordIsEqualToOldPassword),
             })
             {
-                var error = Assert.ThrowsAny<Exception>(() => WithPopup(app, popup =>
-                {
-                    var parameters = (ChangePasswordParameters)popup.View.CurrentObject;
-                    parameters.OldPassword = old;
-                    parameters.NewPassword = fresh;
-                    parameters.ConfirmPassword = confirm;
-                    Accept(popup);
-                }, () => window.GetController<ChangePasswordController>().ChangeMyPasswordAction.DoExecute()));
+                var error = Assert.ThrowsAny<Exception>(() => ChangeMyPassword(app, window, old, fresh, confirm));
                 Assert.StartsWith(SecurityExceptionLocalizer.GetExceptionMessage(id), error.Message);
             }
             Assert.True(Find(app.CreateObjectSpace(), "jdoe").ComparePassword("pw"));
@@ -530,6 +571,9 @@ namespace Tests.OmegaSecurityJobs
             app.LogOff();
             var main = app.LogOnAs().ShowMainWindow();
             main.GetController<ModelDifferencesWC>().ClearModelAction.DoExecute();
+            Assert.Equal(caption, app.Model.Views["OmegaSecurityOptions_DetailView"].Caption);
+            app.LogOff();
+            app.LogOnAs();
             Assert.Equal(caption, app.Model.Views["OmegaSecurityOptions_DetailView"].Caption);
         }
 

@@ -54,6 +54,8 @@ namespace DevExpress.ExpressApp
     {
         List<Type> controllerTypes = new List<Type>();
         ModelDifferenceStore userDifferences;
+        /// <summary>While set, logon attempts authenticate in it, so that a user object counts its failed comparisons.</summary>
+        internal IObjectSpace LogonObjectSpace;
 
         protected XafApplication() { ShowViewStrategy = new ShowViewStrategyBase(this); }
 
@@ -136,7 +138,8 @@ namespace DevExpress.ExpressApp
         {
             if (Security != null)
             {
-                using (var objectSpace = ObjectSpaceProvider.CreateObjectSpace()) Security.Logon(objectSpace);
+                if (LogonObjectSpace != null) Security.Logon(LogonObjectSpace);
+                else using (var objectSpace = ObjectSpaceProvider.CreateObjectSpace()) Security.Logon(objectSpace);
             }
             IsLoggedOn = true;
             var args = new CreateCustomModelDifferenceStoreEventArgs();

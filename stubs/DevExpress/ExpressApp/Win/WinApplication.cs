@@ -132,19 +132,29 @@ namespace DevExpress.ExpressApp.Win
         {
             var authentication = Security?.Authentication;
             bool ask = authentication != null && authentication.AskLogonParametersViaUI;
-            while (true)
+            // The attempts of one logon window share an object space.
+            LogonObjectSpace = CreateObjectSpace();
+            try
             {
-                if (ask && !ObjectEditForm.Edit("Log On", authentication.LogonParameters)) return false;
-                try { Logon(); }
-                catch (Exception e)
+                while (true)
                 {
-                    ShowError(e);
-                    if (ask) continue;
-                    return false;
+                    if (ask && !ObjectEditForm.Edit("Log On", authentication.LogonParameters)) return false;
+                    try { Logon(); }
+                    catch (Exception e)
+                    {
+                        ShowError(e);
+                        if (ask) continue;
+                        return false;
+                    }
+                    if (ChangePasswordOnFirstLogon()) return true;
+                    base.LogOff();
+                    if (!ask) return false;
                 }
-                if (ChangePasswordOnFirstLogon()) return true;
-                base.LogOff();
-                if (!ask) return false;
+            }
+            finally
+            {
+                LogonObjectSpace.Dispose();
+                LogonObjectSpace = null;
             }
         }
 

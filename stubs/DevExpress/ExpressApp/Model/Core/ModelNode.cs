@@ -424,8 +424,7 @@ namespace DevExpress.ExpressApp.Model.Core
 
     public class ModelXmlWriter
     {
-        public string WriteToString(ModelApplicationBase model, int aspectIndex) =>
-            model.HasDifferences ? model.WriteDifferences("Application").ToString() : string.Empty;
+        public string WriteToString(ModelApplicationBase model, int aspectIndex) => model.WriteDifferences("Application").ToString();
     }
 
     public class ModelXmlReader

@@ -48,6 +48,9 @@ namespace DevExpress.ExpressApp.Security.Strategy
             StoredPassword = salt + "$" + Hash(salt, password);
         }
 
+        /// <summary>Through the interface a user class's own SetPassword (with its rules) is called where it hides this one.</summary>
+        void IAuthenticationStandardUser.SetPassword(string password) => ((dynamic)this).SetPassword(password);
+
         static string Hash(string salt, string password)
         {
             using (var sha = SHA256.Create()) return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(salt + (password ?? ""))));
