@@ -396,6 +396,8 @@ namespace Tests.DorriTiaJobs
                 var all = Descendants(form).ToList();
                 var name = all.OfType<ComboBox>().LastOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
                 if (name != null) name.Text = path;
+                var tree = all.OfType<TreeView>().FirstOrDefault();
+                if (tree != null) tree.SelectedNode = tree.Nodes[0];
                 var ok = all.OfType<Button>().FirstOrDefault(b => new[] { "Save", "Open", "OK" }.Contains(b.Text.Replace("&", "")));
                 if (ok != null) ok.PerformClick();
                 else form.DialogResult = DialogResult.OK;
@@ -406,10 +408,8 @@ namespace Tests.DorriTiaJobs
         internal static IEnumerable<Control> Descendants(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
-        // J017-11, J017-12: the file and folder fields of the import/export wizard are editors with a button, whose dialog's
-        // choice fills the field.
-        [Fact]
-        public void FileAndFolderEditorsTakeTheChosenPath()
+        /// <summary>The import/export wizard (for an export) shown from the main window, and its first page.</summary>
+        static (Form form, DetailView page) ShowImportExportWizard()
         {
             var app = new ProgramApplication().LogOnAs();
             app.ShowMainWindow();
@@ -417,22 +417,47 @@ namespace Tests.DorriTiaJobs
             app.ShowViewStrategy.ModalWindowShowing += (s, e) => { e.Handled = true; wizard = e.Window; };
             ((SimpleAction)app.MainWindow.GetController<BackupRestoreWC>().Actions["actionImportExport"]).DoExecute();
             ((ImportExportWizardItem)wizard.View.CurrentObject).Operation = ImportExportOperation.Export;
-            using (var form = wizard.GetController<OmegaWizard.Win.ViewControllers.WizardController>().WizardForm)
+            var form = wizard.GetController<OmegaWizard.Win.ViewControllers.WizardController>().WizardForm;
+            form.Show();
+            return (form, (DetailView)((OmegaWizard.Win.ViewControllers.XafWizardPage)form.WizardControl.SelectedPage).View);
+        }
+
+        static DevExpress.XtraEditors.ButtonEdit Editor<T>(DetailView page, string member) =>
+            (DevExpress.XtraEditors.ButtonEdit)page.GetItems<T>().Cast<DevExpress.ExpressApp.Editors.PropertyEditor>().Single(e => e.PropertyName == member).Control;
+
+        // J017-11, J017-12: the file and folder fields of the import/export wizard are editors with a button, whose dialog's
+        // choice fills the field.
+        [Fact]
+        public void FileAndFolderEditorsTakeTheChosenPath()
+        {
+            var (form, page) = ShowImportExportWizard();
+            using (form)
             {
-                form.Show();
-                var page = (DetailView)((OmegaWizard.Win.ViewControllers.XafWizardPage)form.WizardControl.SelectedPage).View;
-                DevExpress.XtraEditors.ButtonEdit Editor<T>(string member) =>
-                    (DevExpress.XtraEditors.ButtonEdit)page.GetItems<T>().Cast<DevExpress.ExpressApp.Editors.PropertyEditor>().Single(e => e.PropertyName == member).Control;
-                var file = Editor<DorriTia.PropertyEditors.OpenFileDialogPropertyEditor>("FilePath");
+                var file = Editor<DorriTia.PropertyEditors.OpenFileDialogPropertyEditor>(page, "FilePath");
                 Assert.True(Descendants((Control)page.Control).Contains(file));
                 string folder = NewFolder();
                 ChooseWith(file, Path.Combine(folder, "out.xls"));
                 Assert.Equal(Path.Combine(folder, "out.xls"), file.EditValue);
-                var binary = Editor<DorriTia.PropertyEditors.FolderSelectionDialogPropertyEditor>("BinaryDataPath");
+                var binary = Editor<DorriTia.PropertyEditors.FolderSelectionDialogPropertyEditor>(page, "BinaryDataPath");
                 // The folder dialog's choice (its selected folder) is taken when it is accepted.
                 Assert.Equal("DialogForm", ChooseWith(binary, folder));
                 Assert.IsType<string>(binary.EditValue);
                 Directory.Delete(folder, true);
+            }
+        }
+
+        // Issue 25: a folder picked with the editor's button is kept when Select All runs on the wizard's type list.
+        [Fact]
+        public void PickedFolderIsKeptAfterSelectAll()
+        {
+            var (form, page) = ShowImportExportWizard();
+            using (form)
+            {
+                var binary = Editor<DorriTia.PropertyEditors.FolderSelectionDialogPropertyEditor>(page, "BinaryDataPath");
+                ChooseWith(binary, Path.GetTempPath());
+                var picked = Assert.IsType<string>(binary.EditValue);
+                Descendants(form).OfType<ToolStrip>().SelectMany(t => t.Items.Find("actionSelectAll", false)).Single().PerformClick();
+                Assert.Equal(new[] { picked, picked }, new[] { binary.EditValue, ((ImportExportWizardItem)page.CurrentObject).BinaryDataPath });
             }
         }
 

@@ -182,6 +182,23 @@ namespace Tests.LorveRelJobs
             Assert.Equal(new[] { "Administrator", "Ann", "Bob" }, rows.OrderBy(n => n));
         }
 
+        // Issue 25: a definition's criteria that can't be parsed, left with Tab, is shown as a message and the program goes on.
+        [Fact]
+        public void BadCriteriaLeftWithTabIsShown()
+        {
+            var app = Queries.App();
+            var os = app.CreateObjectSpace();
+            var form = (Form)Queries.ShowInMain(app, app.CreateDetailView(os, Queries.Define(os).definition)).Template;
+            form.Show();
+            var text = Find<TextBox>(form, "AdditionalCriteria");
+            text.Focus();
+            text.Text = "StartsWith([Name], 'Cri'";
+            var tab = Message.Create(text.Handle, 0x100, (IntPtr)Keys.Tab, IntPtr.Zero);
+            text.PreProcessMessage(ref tab);
+            Assert.Contains(app.Messages, m => m.StartsWith("Cannot parse criteria"));
+            form.Close();
+        }
+
         static ReportData StoredReport(IObjectSpace os, params DevExpress.XtraReports.UI.XRControl[] controls)
         {
             var report = new XafReport { ObjectSpace = os };

@@ -112,7 +112,8 @@ namespace DevExpress.ExpressApp.Win.Editors
             view.AddItem(editor);
             (editor as DevExpress.ExpressApp.Editors.IComplexViewItem)?.Setup(view.ObjectSpace, view.Application);
             editor.CreateControl();
-            editors.Add((member, editor.ReadValue, null));
+            // An editor whose control is bound to the member writes as the control's validation would.
+            editors.Add((member, editor.ReadValue, () => { foreach (Binding binding in ((Control)editor.Control).DataBindings) binding.WriteValue(); }));
             var control = (Control)editor.Control;
             if (model?.PropertyEditorType != null) control.Height = 400;
             return control;
@@ -236,7 +237,12 @@ namespace DevExpress.ExpressApp.Win.Editors
                     if (MemberValues.TryParse(text.Text, member.MemberType, out var value)) { text.BackColor = SystemColors.Window; SetValue(member, value); shown = text.Text; }
                     else text.BackColor = Color.MistyRose;
                 }
-                text.Validated += (s, e) => Write();
+                // Under Mono a Tab validates outside the message handling whose exceptions the application shows.
+                text.Validated += (s, e) =>
+                {
+                    try { Write(); }
+                    catch (Exception error) when ((view ?? ownerView)?.Application is WinApplication application) { application.ShowError(error); }
+                };
                 editors.Add((member, () => { text.Text = shown = MemberValues.Format(Value(member)); text.BackColor = SystemColors.Window; }, Write));
                 return text;
             }
