@@ -195,7 +195,7 @@ namespace Tests.HUDObjectJobs
         }
 
         // J005-30: the monthly income is the sum of the amounts; in the detail view an answer that depends
-        // on another stays disabled until that one is Yes (or Other).
+        // on another stays disabled until that one is Yes (or No).
         [Fact]
         public void TheIncomeTotalSumsTheAmountsAndDependentAnswersWaitForTheirQuestion()
         {
@@ -212,15 +212,15 @@ namespace Tests.HUDObjectJobs
             app.ShowViewStrategy.ShowView(new ShowViewParameters(view), new ShowViewSource(app.MainWindow, null));
             Func<string, bool> enabled = name => ((Control)view.Control).Controls.Find(name, true).Single().Enabled;
             Assert.False(enabled("EIAmount"));
-            Assert.False(enabled("OtherResidencePriorToProjectEntry"));
+            Assert.False(enabled("ApproximateDateStarted"));
             Assert.False(enabled("ReceiveMEDICAIDInsurance"));
             Assert.True(enabled("DueDate"));
             hud.FinancialResources = enum7.Yes;
-            hud.ResidencePriorToProjectEntry = TypeOfResidence.Other;
+            hud.EnteringFromStreetsESorSH = enum7.Yes;
             hud.CoveredByHealthInsurance = enum7.No;
             hud.PregnancyStatus = YesNo.No;
             Assert.True(enabled("EIAmount"));
-            Assert.True(enabled("OtherResidencePriorToProjectEntry"));
+            Assert.True(enabled("ApproximateDateStarted"));
             Assert.True(enabled("ReceiveMEDICAIDInsurance"));
             Assert.False(enabled("DueDate"));
             Assert.True(enabled("PregnancyStatus"));

@@ -124,7 +124,7 @@ namespace DevExpress.ExpressApp
         internal void CreateListPropertyEditors()
         {
             if (Application == null || ObjectTypeInfo == null) return;
-            foreach (var member in Win.Editors.MemberValues.VisibleMembers(ObjectTypeInfo).Where(m => ListPropertyEditor.IsNestedList(m) && FindItem(m.Name) == null))
+            foreach (var member in Win.Editors.MemberValues.VisibleMembers(ObjectTypeInfo, Model).Where(m => ListPropertyEditor.IsNestedList(m) && FindItem(m.Name) == null))
             {
                 var editor = new ListPropertyEditor(ObjectType, Win.Editors.ObjectEditorPanel.ItemModel(this, member.Name));
                 AddItem(editor);

@@ -51,6 +51,8 @@ namespace DevExpress.XtraEditors
             box.Items.Clear();
             var items = SortOrder == SortOrder.None ? Items.ToList() : Items.OrderBy(i => i.ToString()).ToList();
             foreach (var item in items) box.Items.Add(item, item.CheckState);
+            // Mono paints a re-filled list's boxes wrongly until it is invalidated.
+            box.Invalidate();
             showing = false;
         }
     }

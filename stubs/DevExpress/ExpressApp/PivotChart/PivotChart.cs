@@ -70,10 +70,19 @@ namespace DevExpress.ExpressApp.PivotChart
         public AnalysisDataBindController()
         {
             TargetViewType = ViewType.DetailView;
-            BindDataAction = new SimpleAction(this, "BindAnalysisData", "View");
-            UnbindDataAction = new SimpleAction(this, "UnbindAnalysisData", "View");
+            BindDataAction = new SimpleAction(this, "BindAnalysisData", "View") { Caption = "Bind Analysis Data" };
+            UnbindDataAction = new SimpleAction(this, "UnbindAnalysisData", "View") { Caption = "Unbind Analysis Data" };
             BindDataAction.Execute += (s, e) => { foreach (var editor in Editors) editor.BindData(); };
             UnbindDataAction.Execute += (s, e) => { foreach (var editor in Editors) editor.UnbindData(); };
+        }
+
+        /// <summary>The actions are there only where the view has an analysis editor (a member whose editor the model names is one).</summary>
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            var modelClass = Application?.Model.BOModel.GetClass(View.ObjectType);
+            BindDataAction.Active["AnalysisEditor"] = UnbindDataAction.Active["AnalysisEditor"] = modelClass != null
+                && modelClass.OwnMembers.Concat(modelClass.AllMembers).Any(m => typeof(AnalysisEditorBase).IsAssignableFrom(m.PropertyEditorType));
         }
 
         System.Collections.Generic.IEnumerable<AnalysisEditorBase> Editors => ((DetailView)View).GetItems<AnalysisEditorBase>().Where(e => e.Control != null).ToList();

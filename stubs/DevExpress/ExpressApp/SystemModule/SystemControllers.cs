@@ -125,7 +125,8 @@ namespace DevExpress.ExpressApp.SystemModule
     {
         public DeleteObjectsViewController()
         {
-            DeleteAction = new SimpleAction(this, "Delete", "Edit") { Caption = "Delete", SelectionDependencyType = SelectionDependencyType.RequireMultipleObjects };
+            DeleteAction = new SimpleAction(this, "Delete", "Edit") { Caption = "Delete", SelectionDependencyType = SelectionDependencyType.RequireMultipleObjects,
+                ConfirmationMessage = "Do you want to delete the selected records?" };
             DeleteAction.Execute += (s, e) =>
             {
                 foreach (var obj in e.SelectedObjects.Cast<object>().ToList()) View.ObjectSpace.Delete(obj);

@@ -22,7 +22,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             RowHeadersVisible = false;
             AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            members = MemberValues.VisibleMembers(view.ObjectTypeInfo)
+            members = MemberValues.VisibleMembers(view.ObjectTypeInfo, view.Model, true)
                 .Where(m => !m.IsList && (MemberValues.IsSimple(m.MemberType) || MemberValues.IsReference(m.MemberType))).ToArray();
             foreach (var member in members)
                 Columns.Add(member.Name, CaptionHelper.GetMemberCaption(view.ObjectTypeInfo.Type, member.Name));

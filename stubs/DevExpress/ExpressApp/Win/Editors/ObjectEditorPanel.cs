@@ -38,7 +38,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             if (obj != null)
-                foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType())))
+                foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType()), view?.Model))
                 {
                     var editor = CreateModelEditor(view, member, allowEdit) ?? CreateListEditor(obj, member) ?? CreateOwnedEditor(member, allowEdit) ?? CreateEditor(member, allowEdit);
                     editor.Name = member.Name;
@@ -274,7 +274,10 @@ namespace DevExpress.ExpressApp.Win.Editors
     /// <summary>Which members are shown, and their values as text.</summary>
     static class MemberValues
     {
-        public static IEnumerable<IMemberInfo> VisibleMembers(ITypeInfo typeInfo) => typeInfo.Members.Where(m => m.IsPublic && m.IsVisible);
+        /// <summary>A detail view's (or a list view's) members: those the program does not hide from that kind of view, and those its model names.</summary>
+        public static IEnumerable<IMemberInfo> VisibleMembers(ITypeInfo typeInfo, DevExpress.ExpressApp.Model.IModelObjectView view, bool list = false) => typeInfo.Members.Where(m => m.IsPublic && m.IsVisible
+            && ((list ? m.FindAttribute<VisibleInListViewAttribute>()?.Value : m.FindAttribute<VisibleInDetailViewAttribute>()?.Value) != false
+                || (list ? (view as DevExpress.ExpressApp.Model.IModelListView)?.Columns[m.Name] : view?.GetNode(m.Name)) != null));
 
         public static bool IsSimple(Type type)
         {
