@@ -38,7 +38,7 @@ namespace DevExpress.ExpressApp.Win.Editors
             ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             if (obj != null)
-                foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType()), view?.Model))
+                foreach (var member in MemberValues.VisibleMembers(XafTypesInfo.Instance.FindTypeInfo(obj.GetType()), view?.Model).OrderBy(m => m.IsList))
                 {
                     var editor = CreateModelEditor(view, member, allowEdit) ?? CreateListEditor(obj, member) ?? CreateOwnedEditor(member, allowEdit) ?? CreateEditor(member, allowEdit);
                     editor.Name = member.Name;
