@@ -345,7 +345,8 @@ namespace Tests.DALMEROWin
             foreach (var name in new[] { "Ann", "Bea" }) { var c = os.CreateObject<Client>(); c.FirstName = name; session.Client = c; }
             Show(app, app.CreateDetailView(os, session));
             os.CommitChanges();
-            Assert.Single(app.Messages);
+            // The split sessions are checked as they are stored: their missing session type is listed as information.
+            Assert.Collection(app.Messages, m => Assert.StartsWith("Only one person", m), m => Assert.StartsWith("Data validation information:", m));
             Assert.Equal(2, app.CreateObjectSpace().GetObjects<ActivitySession>().Count);
             Assert.All(app.CreateObjectSpace().GetObjects<ActivitySession>(), s => Assert.Single(s.GenericPerson));
         }

@@ -242,6 +242,24 @@ namespace Tests.LandaTecWinJobs
             }
         }
 
+        // J004-06: a stored Likert answer shows on the track bar when its answer is opened again.
+        [Fact]
+        public void LikertAnswerIsReadBack()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var details = os.CreateObject<FieldDetails>();
+            details.Field = os.CreateObject<FieldLikert>();
+            details.Field.Text = "Mood";
+            var likert = (ResponseLikert)ResponseSetGenerator.CreateResponse(details);
+            likert.FieldDetails = details;
+            likert.AnswerValue = 3;
+            os.CommitChanges();
+            var again = app.CreateObjectSpace();
+            var item = LandaTec.Module.Win.Utils.ResponseControlFactory.GenerateControl(again.GetObject(likert), app, again);
+            Assert.Equal(3, ((TrackBarControl)item.Control).Value);
+        }
+
         // J004-07: a record with additional info gets its answer sheet and one editor per field of its additional-info field set.
         [Fact]
         public void AdditionalInfoGetsItsFieldsEditors()
@@ -375,7 +393,8 @@ namespace Tests.LandaTecWinJobs
         }
 
         // J004-14, J004-13: the field set wizard (at a usable size) names its shortcuts page, and its review page shows the answer sheet
-        // of the questions; the list it was started from shows the saved set without Refresh.
+        // of the questions; Finish saves the set though a question is Required and unanswered on the review page, and the list it was
+        // started from shows the saved set without Refresh.
         [Fact]
         public void FieldSetWizardPreviewsTheAnswerSheet()
         {
@@ -393,6 +412,7 @@ namespace Tests.LandaTecWinJobs
             var details = wizard.View.ObjectSpace.CreateObject<FieldDetails>();
             details.Field = field;
             details.FieldSet = set;
+            details.Required = true;
             using (var form = wizard.GetController<WizardController>().WizardForm)
             {
                 form.Show();

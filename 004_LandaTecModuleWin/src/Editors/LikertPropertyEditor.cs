@@ -32,12 +32,17 @@ namespace LandaTec.Module.Win.Editors
         }
 
         /// <summary>
-        /// Every move of the slider writes the property at once. OnControlValueChanged is not
-        /// raised here, unlike the comments editor.
+        /// Every move of the slider to another value writes the property at once (reading the answer
+        /// in writes nothing). OnControlValueChanged is not raised here, unlike the comments editor.
         /// </summary>
         void control_ValueChanged(object sender, EventArgs e)
         {
-            this.PropertyValue = control.Value;
+            if (!Equals(PropertyValue, control.Value)) this.PropertyValue = control.Value;
+        }
+
+        protected override void ReadValueCore()
+        {
+            control.EditValue = PropertyValue;
         }
     }
 }

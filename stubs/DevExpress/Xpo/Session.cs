@@ -318,9 +318,12 @@ namespace DevExpress.Xpo
 
         // ---- commit ----
 
-        public virtual void CommitChanges()
+        public virtual void CommitChanges() => CommitChanges(null);
+
+        /// <summary>Commits; check, asked once the objects' OnSaving has run and before anything is stored, cancels the commit by false.</summary>
+        internal bool CommitChanges(Func<bool> check)
         {
-            if (committing) return;
+            if (committing) return true;
             committing = true;
             var processed = new List<PersistentBase>();
             try
@@ -337,6 +340,7 @@ namespace DevExpress.Xpo
                         obj.CallOnSaving();
                     }
                 }
+                if (check != null && !check()) return false;
                 var saved = new List<ObjectRecord>();
                 var links = new List<LinkChange>();
                 foreach (var obj in processed.Where(o => !o.IsDeleted))
@@ -359,6 +363,7 @@ namespace DevExpress.Xpo
                 savingObjects.Clear();
                 committing = false;
             }
+            return true;
         }
 
         void CollectLinkChanges(PersistentBase obj, Dictionary<string, object> values, List<LinkChange> links)

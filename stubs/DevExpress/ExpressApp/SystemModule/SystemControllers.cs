@@ -101,7 +101,8 @@ namespace DevExpress.ExpressApp.SystemModule
         }
     }
 
-    /// <summary>A root view's object space is validated (context Save) whenever it commits; the user may cancel a save that breaks warning rules.</summary>
+    /// <summary>A root view's object space is validated (context Save) whenever it commits, over the objects still to be saved once their
+    /// OnSaving has run; the user may cancel a save that breaks warning rules.</summary>
     public class PersistenceValidationController : ViewController
     {
         public PersistenceValidationController() { TargetViewNesting = Nesting.Root; }
@@ -109,12 +110,12 @@ namespace DevExpress.ExpressApp.SystemModule
         protected override void OnActivated()
         {
             base.OnActivated();
-            View.ObjectSpace.Committing += Validate;
+            if (View.ObjectSpace is Xpo.XPObjectSpace objectSpace) objectSpace.Validating += Validate;
         }
 
         protected override void OnDeactivated()
         {
-            View.ObjectSpace.Committing -= Validate;
+            if (View.ObjectSpace is Xpo.XPObjectSpace objectSpace) objectSpace.Validating -= Validate;
             base.OnDeactivated();
         }
 

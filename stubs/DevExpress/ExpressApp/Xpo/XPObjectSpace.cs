@@ -34,6 +34,8 @@ namespace DevExpress.ExpressApp.Xpo
         public event EventHandler<ObjectManipulatingEventArgs> ObjectSaving;
         public event EventHandler Reloaded;
         public event CancelEventHandler Refreshing;
+        /// <summary>Raised in a commit once the objects' OnSaving has run (so over what is still to be saved), before they are stored; Cancel stops it.</summary>
+        internal event EventHandler<CancelEventArgs> Validating;
 
         public T CreateObject<T>() => (T)CreateObject(typeof(T));
         public object CreateObject(Type type) => Activator.CreateInstance(type, Session);
@@ -75,7 +77,7 @@ namespace DevExpress.ExpressApp.Xpo
             Committing?.Invoke(this, args);
             if (args.Cancel) return;
             foreach (var obj in Session.GetObjectsToSave()) ObjectSaving?.Invoke(this, new ObjectManipulatingEventArgs(obj));
-            Session.CommitChanges();
+            if (!Session.CommitChanges(() => { Validating?.Invoke(this, args); return !args.Cancel; })) return;
             modified.Clear();
             Committed?.Invoke(this, EventArgs.Empty);
         }
