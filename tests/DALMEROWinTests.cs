@@ -215,16 +215,20 @@ namespace Tests.DALMEROWin
             Assert.Contains("Administrator", listed);
         }
 
-        // J006-06: a stay made by New on the list of a client with two children is copied to each child on its first save only; the action copies it again.
+        // J006-06: two children made on the client's Family Members list; a stay made by New on its Stays list is copied to each child on its
+        // first save only; the action copies it again.
         [Fact]
         public void StayIsCopiedToTheClientsChildren()
         {
             var app = Start();
             var os = app.CreateObjectSpace();
             var client = os.CreateObject<Client>();
-            var children = new[] { "Ann", "Bea" }.Select(name => { var c = os.CreateObject<Child>(); c.FirstName = name; c.FamilyHead = client; return c; }).ToList();
             var window = ShowSaved(app, os, client);
             var detail = (DetailView)window.View;
+            var family = ShowNested(detail, "FamilyMembers").GetController<NewObjectViewController>().NewObjectAction;
+            foreach (var name in new[] { "Ann", "Bea" })
+                WithPopup(app, popup => { ((Child)popup.View.CurrentObject).FirstName = name; popup.GetController<DialogController>().AcceptAction.DoExecute(); },
+                    () => family.DoExecute(family.Items.First(i => (Type)i.Data == typeof(Child))));
             var newAction = ShowNested(detail, "Stays").GetController<NewObjectViewController>().NewObjectAction;
             WithPopup(app, popup => Assert.Equal(1, AnswerMessageBoxes(DialogResult.Yes, popup.GetController<DialogController>().AcceptAction.DoExecute)),
                 () => newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Stay))));

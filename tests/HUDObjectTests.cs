@@ -16,7 +16,7 @@ namespace Tests.HUDObjectJobs
     [Collection("Application")]
     public class HUDObjectTests
     {
-        /// <summary>A stay of a person with a first name, date of birth, zip code, race and gender, a refused ethnicity, and no SSN.</summary>
+        /// <summary>An emergency shelter stay of a person with a first name, date of birth, zip code, race and gender, a refused ethnicity, and no SSN.</summary>
         static Stay NewStay(IObjectSpace os)
         {
             var person = os.CreateObject<GenericPerson>();
@@ -29,9 +29,11 @@ namespace Tests.HUDObjectJobs
             person.Gender = os.CreateObject<Gender>();
             person.Gender.Name = "Female";
             person.EthnicOrigin = os.CreateObject<EthnicOrigin>();
-            person.EthnicOrigin.Name = "ClientRefused";
+            person.EthnicOrigin.Name = "Client Refused";
             var stay = os.CreateObject<Stay>();
             stay.GenericPerson = person;
+            stay.StayType = os.CreateObject<StayType>();
+            stay.StayType.Name = "Emergency Shelter";
             stay.AdmissionDate = new DateTime(2024, 3, 1, 9, 0, 0);
             stay.DischargeDate = new DateTime(2024, 4, 1, 9, 0, 0);
             return stay;
@@ -53,7 +55,7 @@ namespace Tests.HUDObjectJobs
         }
 
         // J005-27: a new record takes its creator and the options' CoC code; picking a stay fills the answers
-        // and their "…Type" companions from the stay's person, the collection type its date; so filled it saves.
+        // and their "…Type" companions from the stay's person, the client location from its stay type, the collection type its date; so filled it saves.
         [Fact]
         public void ANewRecordIsFilledFromItsStayAndPersonAndPassesTheSaveRules()
         {
@@ -80,7 +82,7 @@ namespace Tests.HUDObjectJobs
             hud.CollectionType = CollectionType.ProjectExit;
             Assert.Equal(stay.DischargeDate, hud.InformationDate);
             hud.CollectionType = CollectionType.ProjectEntry;
-            hud.ClientLocation = ClientLocation.EmergencyShelter;
+            Assert.Equal(ClientLocation.EmergencyShelter, hud.ClientLocation);
             hud.PregnancyStatus = YesNo.No;
             Assert.Equal("", Broken(os, hud));
         }

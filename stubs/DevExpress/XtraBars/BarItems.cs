@@ -22,7 +22,15 @@ namespace DevExpress.XtraBars
 
         internal abstract ToolStripItem CreateView();
         internal abstract void Show(BarItemLink link);
-        protected void Refresh() { foreach (var link in Links) Show(link); }
+        protected void Refresh() { foreach (var link in Links.ToArray()) ShowOnOwnerThread(link); }
+
+        /// <summary>Shows a link's change on the thread of its bar, wherever it was set (a background worker's status, say).</summary>
+        internal void ShowOnOwnerThread(BarItemLink link)
+        {
+            var bar = link.View.Owner;
+            if (bar != null && bar.InvokeRequired) bar.BeginInvoke((Action)(() => Show(link)));
+            else Show(link);
+        }
 
         protected ToolStripItem Aligned(ToolStripItem view)
         {
@@ -92,7 +100,7 @@ namespace DevExpress.XtraBars
         }
 
         public BarItem Item { get; }
-        public string Caption { get => caption ?? Item.Caption; set { caption = value; Item.Show(this); } }
+        public string Caption { get => caption ?? Item.Caption; set { caption = value; Item.ShowOnOwnerThread(this); } }
         internal ToolStripItem View { get; }
     }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using DevExpress.Persistent.Base;
 using DevExpress.Xpo;
 using DALMERO.Module.Models.Enumerations;
 
@@ -15,8 +16,9 @@ namespace DALMERO.Module.Models.Clients
         }
 
         /// <summary>
-        /// The children among the client's family members.
+        /// The children among the client's family members; the form makes and shows them in its Family Members list.
         /// </summary>
+        [VisibleInDetailView(false)]
         public IList<Child> Children
         {
             get { return FamilyMembers.Cast<GenericPerson>().OfType<Child>().ToList(); }

@@ -18,7 +18,8 @@ namespace DevExpress.ExpressApp.Utils
         public static string GetMemberCaption(Type type, string memberName) => SplitName(memberName.Substring(memberName.LastIndexOf('.') + 1));
         public static string GetMemberCaption(ITypeInfo typeInfo, string memberName) => GetMemberCaption(typeInfo.Type, memberName);
         public static string GetFullMemberCaption(ITypeInfo typeInfo, string memberName) => string.Join(".", Array.ConvertAll(memberName.Split('.'), SplitName));
-        public static string GetDisplayText(object obj) => ReflectionHelper.GetObjectDisplayText(obj);
+        /// <summary>An enumeration value's caption is its name in words, as in the model's defaults.</summary>
+        public static string GetDisplayText(object obj) => obj is Enum ? SplitName(obj.ToString()) : ReflectionHelper.GetObjectDisplayText(obj);
 
         static string SplitName(string name)
         {

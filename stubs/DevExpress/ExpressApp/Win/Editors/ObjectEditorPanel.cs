@@ -211,7 +211,7 @@ namespace DevExpress.ExpressApp.Win.Editors
                 };
                 combo.SelectedIndexChanged += picked;
                 combo.DropDownClosed += picked;
-                editors.Add((member, () =>
+                void Fill()
                 {
                     combo.Items.Clear();
                     if (nullable) combo.Items.Add(new Choice(null));
@@ -223,7 +223,10 @@ namespace DevExpress.ExpressApp.Win.Editors
                     var choice = combo.Items.Cast<Choice>().FirstOrDefault(c => Equals(c.Value, value));
                     if (choice == null && value != null) combo.Items.Add(choice = new Choice(value));
                     combo.SelectedItem = choice;
-                }, null));
+                }
+                editors.Add((member, Fill, null));
+                // A lookup offers what fits its data source when it is opened, after the edits that its criteria name.
+                combo.DropDown += (s, e) => { reading = true; try { Fill(); } finally { reading = false; } };
                 if (choiceEditor != null) view.AddItem(choiceEditor);
                 return combo;
             }
