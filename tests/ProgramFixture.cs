@@ -1,7 +1,10 @@
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 using DALMERO.Win;
 using DevExpress.ExpressApp.Security;
+using MilaRix.Utils;
 
 namespace Tests
 {
@@ -13,7 +16,15 @@ namespace Tests
         public DialogResult Answer = DialogResult.OK;
 
         /// <summary>Without a data file the store is in memory only.</summary>
-        public ProgramApplication(string dataFile = null) : base(dataFile) { Prepare(); }
+        public ProgramApplication(string dataFile = null) : base(WithoutEarlierProviders(dataFile)) { Prepare(); }
+
+        /// <summary>Drops the update script providers that earlier applications' modules registered, as a new process of the program starts
+        /// without them (each would run its scripts again, and the tests grow slower with every application).</summary>
+        static string WithoutEarlierProviders(string dataFile)
+        {
+            ((IList)typeof(AutomaticUpdateScriptManager).GetField("providerList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            return dataFile;
+        }
 
         public override DialogResult GetUserChoice(string message, MessageBoxButtons buttons)
         {
