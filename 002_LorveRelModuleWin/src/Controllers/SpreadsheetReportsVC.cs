@@ -351,6 +351,7 @@ namespace LorveRel.Module.Win.Controllers
             this.actionCopySpreadsheetReport.ConfirmationMessage = null;
             this.actionCopySpreadsheetReport.Id = "actionCopySpreadsheetReport";
             this.actionCopySpreadsheetReport.ImageName = "BO_CopyReport";
+            this.actionCopySpreadsheetReport.SelectionDependencyType = SelectionDependencyType.RequireSingleObject;
             this.actionCopySpreadsheetReport.ToolTip = null;
             this.actionCopySpreadsheetReport.Execute += new SimpleActionExecuteEventHandler(this.actionCopySpreadsheetReport_Execute);
             // 
@@ -518,11 +519,10 @@ namespace LorveRel.Module.Win.Controllers
             }
 
             // The file is written in the current culture's text format with no XML declaration.
+            string data = Convert.ToBase64String(report.Data);
+            xmlDoc.SelectSingleNode("SpreadsheetReport/Data").InnerText = data;
             using (StreamWriter writer = new StreamWriter(GetUnusedFilePath(filename), false))
             {
-                string data = Convert.ToBase64String(report.Data);
-                xmlDoc.SelectSingleNode("SpreadsheetReport/Data").InnerText = data;
-
                 writer.Write(xmlDoc.InnerXml);
             }
         }
