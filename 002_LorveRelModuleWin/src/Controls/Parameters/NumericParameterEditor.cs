@@ -10,6 +10,7 @@ namespace LorveRel.Module.Win.Controls.Parameters {
             Control = new NumericUpDown();
             (Control as NumericUpDown).DecimalPlaces = Parameter.ParameterType == SpreadsheetReportParameter.SpreadsheetReportParameterType.Integer ? 0 : 2;
             (Control as NumericUpDown).Maximum = int.MaxValue;
+            (Control as NumericUpDown).Minimum = int.MinValue;
             (Control as NumericUpDown).Value = TryGetValue<decimal>();
             return Control;
         }
