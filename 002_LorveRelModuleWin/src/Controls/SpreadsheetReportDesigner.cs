@@ -292,8 +292,8 @@ namespace LorveRel.Module.Win.Controls
         }
 
         /// <summary>
-        /// This explicit interface version does not call base.Dispose. It unhooks the menu handler
-        /// and releases the object space and the controller.
+        /// This explicit interface version unhooks the menu handler, releases the object space and
+        /// the controller, and then runs the form's own dispose path.
         /// </summary>
         void IDisposable.Dispose()
         {
@@ -312,6 +312,7 @@ namespace LorveRel.Module.Win.Controls
                 guiController.Dispose();
                 guiController = null;
             }
+            Dispose();
         }
 
         private void btnUpdateQueries_ItemClick(object sender, ItemClickEventArgs e)
