@@ -28,11 +28,14 @@ namespace LorveRel.Module.Win.Editors {
         }
 
         protected override void ReadValueCore() {
+            if (results != null) {
+                results.SetComparisonData(PropertyValue as QueryComparison, ((IModelNode)View.Model).Application);
+            }
         }
 
         protected override object CreateControlCore() {
-            // The control is built once, so the comparison data is bound from the property value
-            // at first creation only.
+            // The control is built once; the comparison data is bound from the property value
+            // at first creation and rebound whenever the value is read.
             if (results == null) {
                 results = new QueryComparisonResults();
                 results.SetComparisonData(PropertyValue as QueryComparison, ((IModelNode)View.Model).Application);
