@@ -31,9 +31,9 @@ namespace LandaTec.Module.Models.ResponseSets.ResponseTypes {
                 // The score is copied only on user edits; loading keeps the stored score even if
                 // the option's score has changed since.
                 if (!IsLoading && !IsSaving) {
-                    // With a null option the score read through reflection would come from a null
-                    // object, so clearing the choice goes through here too.
-                    Score = Convert.ToInt32(ReflectionHelper.GetMemberValue(value, "Score"));
+                    // With a null option no score is read through reflection, so clearing the
+                    // choice goes through here too.
+                    Score = Convert.ToInt32(value == null ? null : ReflectionHelper.GetMemberValue(value, "Score"));
                 }
             }
         }
