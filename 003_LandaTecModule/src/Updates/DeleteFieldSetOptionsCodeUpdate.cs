@@ -26,7 +26,7 @@ namespace LandaTec.Module.Updates
 
         public DateTime CreatedDate
         {
-            get { return DateTime.Parse("January 28, 2014"); }
+            get { return new DateTime(2014, 1, 28); }
         }
         #region IUpdateScript Members
 
