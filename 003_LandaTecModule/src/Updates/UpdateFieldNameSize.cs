@@ -23,7 +23,7 @@ namespace LandaTec.Module.Updates
 
         public DateTime CreatedDate
         {
-            get { return DateTime.Parse("December 2, 2013"); }
+            get { return new DateTime(2013, 12, 2); }
         }
 
         public string Run(Session session)
