@@ -51,6 +51,7 @@ namespace LandaTec.Module.Win.CustomControls
         void space_Reloaded(object sender, EventArgs e)
         {
             IObjectSpace space = sender as IObjectSpace;
+            if (selectedResponse == null) return;
             // After a reload the old Response instance is replaced by the one the space now holds,
             // and the editor is rebuilt on it.
             selectedResponse = space.GetObjectByKey<Response>(selectedResponse.Oid);
