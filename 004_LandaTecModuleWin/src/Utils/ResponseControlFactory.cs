@@ -45,7 +45,7 @@ namespace LandaTec.Module.Win.Utils
             // null.
             if (response is LandaTec.Module.Models.ResponseSets.ResponseTypes.ResponseDropDown && (response as LandaTec.Module.Models.ResponseSets.ResponseTypes.ResponseDropDown).AnswerValue == null)
             {
-                if (response.Answer != null)
+                if (response.Answer != null && response.FieldDetails != null)
                 {
                     //find the first matching drop-down respones option on the field and treat that as the answer value.
                     FieldDropDownResponseOption foundResponseOption = space.FindObject<FieldDropDownResponseOption>(new GroupOperator(GroupOperatorType.And,
