@@ -64,21 +64,23 @@ namespace LandaTec.Module.Win.ViewControllers
             }
 
         /// <summary>
-        /// A view with no current object has nothing to audit. The cast assumes an XPO object
-        /// space.
+        /// A view with no current object, or not in an XPO object space (e.g. a popup's parameters),
+        /// has nothing to audit.
         /// </summary>
         private void BeginAudit(View view)
             {
-            if (view.CurrentObject != null)
+            if (view.CurrentObject != null && view.ObjectSpace is XPObjectSpace)
                 {
                 //Start auditing the currently selected object.
                 AuditTrailService.Instance.BeginObjectsAudit(((XPObjectSpace)view.ObjectSpace).Session, view.CurrentObject);
                 }
             }
 
-        protected override void OnViewControlsCreated()
+        protected override void OnActivated()
             {
-            base.OnViewControlsCreated();
+            base.OnActivated();
+            SubscribeToEvents();
+            BeginAudit(View);
             }
 
 
