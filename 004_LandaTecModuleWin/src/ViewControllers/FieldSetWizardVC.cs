@@ -20,14 +20,15 @@ namespace LandaTec.Module.Win.ViewControllers
             }
 
         /// <summary>
-        /// Handlers are attached only when a wizard form exists. They are never removed, so they
-        /// are attached again each time the controller activates.
+        /// Handlers are attached only when a wizard form exists, once however often the controller
+        /// activates.
         /// </summary>
         protected override void OnActivated()
             {
             base.OnActivated();
             if (Frame.GetController<WizardController>().WizardForm != null)
                 {
+                Frame.GetController<WizardController>().WizardForm.WizardControl.NextClick -= new WizardCommandButtonClickEventHandler(WizardControl_NextClick);
                 Frame.GetController<WizardController>().WizardForm.WizardControl.NextClick += new WizardCommandButtonClickEventHandler(WizardControl_NextClick);
                 }
             }

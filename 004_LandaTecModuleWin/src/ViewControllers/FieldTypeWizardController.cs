@@ -31,6 +31,8 @@ namespace LandaTec.Module.Win.ViewControllers
             base.OnActivated();
             if (Frame.GetController<WizardController>().WizardForm != null)
             {
+                Frame.GetController<WizardController>().WizardForm.WizardControl.NextClick -= new WizardCommandButtonClickEventHandler(WizardControl_NextClick);
+                Frame.GetController<WizardController>().WizardForm.WizardControl.PrevClick -= new WizardCommandButtonClickEventHandler(WizardControl_PrevClick);
                 Frame.GetController<WizardController>().WizardForm.WizardControl.NextClick += new WizardCommandButtonClickEventHandler(WizardControl_NextClick);
                 Frame.GetController<WizardController>().WizardForm.WizardControl.PrevClick += new WizardCommandButtonClickEventHandler(WizardControl_PrevClick);
             }
