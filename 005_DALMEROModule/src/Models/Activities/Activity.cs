@@ -208,11 +208,13 @@ namespace DALMERO.Module.Models.Activities {
         private void UpdateResources()
         {
             // Removes from the front until empty; each remove fires CollectionChanged, which
-            // rewrites resourceIds while this method still reads it.
+            // rewrites resourceIds, so the requested XML is kept aside and put back.
+            string requestedIds = resourceIds;
             while (this.Resources.Count > 0)
             {
                 this.Resources.Remove(this.Resources[0]);
             }
+            resourceIds = requestedIds;
 
             if (resourceIds != null && resourceIds.Length > 0)
             {
