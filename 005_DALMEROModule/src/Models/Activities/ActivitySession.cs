@@ -537,9 +537,6 @@ namespace DALMERO.Module.Models.Activities
                         genericPerson_Activity.ActivitySession = this;
                         genericPerson_Activity.GenericPerson = value;
                         genericPerson_Activity.Save();
-                        // Commits the whole unit of work as soon as a new link is made, not just
-                        // the link.
-                        Session.CommitTransaction();
                     }
 
                     GenericPerson.Add(genericPerson_Activity);
