@@ -1152,14 +1152,16 @@ namespace DALMERO.Module.Models.Clients {
     [Association("FamilyHead-FamilyMembers", typeof(GenericPerson))]
     public XPCollection<GenericPerson> FamilyMembers {
       // A person whose head is someone else returns the head's collection, so every member of a
-      // family sees and edits the same list. The call goes through the head's own getter, so a
+      // family sees and edits the same list. The chain of heads is followed to its end, so a
       // head that has a head of its own passes that one's list on. Only a head, or a person with
       // no head, exposes its own association collection.
       get {
-        if ((FamilyHead != null) && (FamilyHead != this)) {
-          return FamilyHead.FamilyMembers;
+        GenericPerson head = this;
+        HashSet<GenericPerson> seen = new HashSet<GenericPerson>();
+        while ((head.FamilyHead != null) && (head.FamilyHead != head) && seen.Add(head)) {
+          head = head.FamilyHead;
         }
-        else return GetCollection<GenericPerson>("FamilyMembers");
+        return head.GetCollection<GenericPerson>("FamilyMembers");
       }
     }
 
