@@ -104,9 +104,10 @@ namespace DALMERO.Module.Models.HUDObjects {
         }
 
         /// <summary>
-        /// This getter applies the same test as DisablingConditionSelectedValid, but it carries no
-        /// RuleFromBoolProperty attribute, so the save validation never evaluates it.
+        /// This rule applies the same test as DisablingConditionSelectedValid, to the residence
+        /// answer and its type.
         /// </summary>
+        [RuleFromBoolProperty("ResidencePriorToProjectEntrySelectedValid", DefaultContexts.Save, "Residence Prior To Project Entry Type selection is invalid since a Residence Prior To Project Entry is chosen", UsedProperties = "ResidencePriorToProjectEntryType")]
         bool ResidencePriorToProjectEntrySelectedValid {
             get {
                 if ((this.ResidencePriorToProjectEntry != TypeOfResidence.Missing && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType != enum1.DataCollected)) {
