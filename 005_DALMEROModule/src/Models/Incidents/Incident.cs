@@ -48,7 +48,7 @@ namespace DALMERO.Module.Models.Incidents {
 
         /// <summary>
         /// Cached source list for the GenericPerson_Activity lookup. It stays null until
-        /// AvailableGPActivities first builds it.
+        /// AvailableGPActivities builds it, and is reset when the person changes.
         /// </summary>
         [VisibleInDetailView(false)]
         [VisibleInListView(false)]
@@ -143,12 +143,12 @@ namespace DALMERO.Module.Models.Incidents {
 
         /// <summary>
         /// AvailableGPActivities is built from this person's ActivitySessions the first time it is
-        /// read.
+        /// read after the person is set.
         /// </summary>
         [Association("GenericPerson-Incident", typeof(GenericPerson))]
         public GenericPerson GenericPerson {
             get { return genericPerson; }
-            set { SetPropertyValue("GenericPerson", ref genericPerson, value); }
+            set { SetPropertyValue("GenericPerson", ref genericPerson, value); availableGPActivities = null; }
         }
 
         /// <summary>
@@ -265,7 +265,7 @@ namespace DALMERO.Module.Models.Incidents {
         [Browsable(false)] //DO NOT DELETE, required for DataSourceProperty
         public XPCollection<GenericPerson_Activity> AvailableGPActivities {
             get {
-                // Built once and then reused. It lists only activities of the incident's person
+                // Built once per person and then reused. It lists only activities of the incident's person
                 // that are not yet attached to any incident.
                 if (availableGPActivities == null) {
                     // An And group with one operand filters the same as that NullOperator alone.
