@@ -49,9 +49,10 @@ namespace DALMERO.Module.Models.Stays
                 // regardless of other stays on the bed.
                 if (this.StartDay > DateTime.MinValue)
                 {
-                    // An open stay (no end day) is treated as ending today; e.g. started on the
-                    // 1st and still open on the 10th, it covers 1st to 10th.
-                    DateTime end = this.EndDay == DateTime.MinValue ? DateTime.Today : this.EndDay;
+                    // An open stay (no end day) is treated as running through today, or through its
+                    // start day if that is later; e.g. started on the 1st and still open on the
+                    // 10th, it covers 1st to 10th.
+                    DateTime end = this.EndDay == DateTime.MinValue ? (this.StartDay > DateTime.Today ? this.StartDay.Date : DateTime.Today).AddDays(1) : this.EndDay;
                     List<CriteriaOperator> ops = new List<CriteriaOperator>();
 
                     // Strict comparisons: a stay starting on this stay's end day, or ending on its
