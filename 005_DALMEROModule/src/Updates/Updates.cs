@@ -133,9 +133,9 @@ namespace DALMERO.Module.Updates
         {
             get
             {
-                // DateTime.Parse follows the current culture, so this text has to parse under the
-                // culture the update runs in.
-                return DateTime.Parse("May 7, 2015");
+                // The date is built from its parts, so it does not depend on the culture the
+                // update runs in.
+                return new DateTime(2015, 5, 7);
             }
         }
 
@@ -179,7 +179,7 @@ namespace DALMERO.Module.Updates
         {
             get
             {
-                return DateTime.Parse("February 2, 2016");
+                return new DateTime(2016, 2, 2);
             }
         }
 
@@ -229,7 +229,7 @@ namespace DALMERO.Module.Updates
         {
             get
             {
-                return DateTime.Parse("January 1, 2015");
+                return new DateTime(2015, 1, 1);
             }
         }
 
