@@ -28,7 +28,7 @@ namespace DALMERO.Module
 
         /// <summary>
         /// Per-type exceptions for each role, keyed by full type name. They are filled by InitLists
-        /// and read only when a role is first created.
+        /// and read when a role is created or updated.
         /// </summary>
         List<DefaultPermissions> limitedPersmissions = new List<DefaultPermissions>();
         List<DefaultPermissions> readonlyPermissions = new List<DefaultPermissions>();
@@ -121,19 +121,17 @@ namespace DALMERO.Module
                 // this one when it searches by name.
                 role.Save();
                 ObjectSpace.CommitChanges();
-                // The return keeps a newly built role from going through the refresh loop below,
-                // which would overwrite its exception rights with the defaults.
+                // The return keeps a newly built role from going through the refresh loop below.
                 return;
             }
 
             // For a role that already exists, only matrix items whose Source is null are reset,
-            // and always to the role-wide defaults. The per-type exception list is not consulted
-            // here, so exceptions take effect only when the role is first created.
+            // to their exception entry or, when there is none, to the role-wide defaults.
             foreach (var item in role.TypePermissionMatrix.Where(x => x.Source == null))
             {
-                // Passing null makes ApplyDefaultPermissions fall back to roleDefaultPermissions
-                // for every item in this branch.
-                ApplyDefaultPermissions(role.TypePermissions, item, null, roleDefaultPermissions);
+                var objectPermissions = outsideOfDefaultPermissions.Find(x => x.ObjectType == item.TargetType.FullName);
+
+                ApplyDefaultPermissions(role.TypePermissions, item, objectPermissions, roleDefaultPermissions);
             }
 
             role.Save();
