@@ -127,8 +127,12 @@ namespace DALMERO.Module.Win.ViewControllers
             // further copies.
             if (!hasCommitted)
             {
-                CopyStayToChildren();
                 hasCommitted = true;
+                CopyStayToChildren();
+                if (View.ObjectSpace.IsModified)
+                {
+                    View.ObjectSpace.CommitChanges();
+                }
             }
         }
 
