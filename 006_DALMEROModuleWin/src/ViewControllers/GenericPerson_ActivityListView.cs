@@ -45,6 +45,14 @@ namespace DALMERO.Module.Win.ViewControllers
                 this.Frame.GetController<NewObjectViewController>().NewObjectAction.Executing += new CancelEventHandler(NewObjectAction_Executing);
             }
         }
+        /// <summary>
+        /// Actions to perform when this controller is deactivated
+        /// </summary>
+        protected override void OnDeactivated()
+        {
+            this.Frame.GetController<NewObjectViewController>().NewObjectAction.Executing -= new CancelEventHandler(NewObjectAction_Executing);
+            base.OnDeactivated();
+        }
         private void DeleteAction_Executing(object sender, CancelEventArgs e)
         {
           
