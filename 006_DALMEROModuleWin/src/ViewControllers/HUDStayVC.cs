@@ -80,14 +80,14 @@ namespace DALMERO.Module.Win.ViewControllers
             else if (sender is DevExpress.ExpressApp.Win.Editors.LookupPropertyEditor && (sender as DevExpress.ExpressApp.Win.Editors.LookupPropertyEditor).PropertyName == "Stay")
             {
                 LookupPropertyEditor lookupEditor = sender as LookupPropertyEditor;
-                if (lookupEditor.Control.EditValue != null)
+                if (lookupEditor.Control.EditValue != null && (hudObj.CollectionType.Equals(CollectionType.ProjectEntry) || hudObj.CollectionType.Equals(CollectionType.ProjectExit)))
                 {
                     BinaryOperator critOp1 = new BinaryOperator("Stay", lookupEditor.Control.EditValue);
                     BinaryOperator critOp2 = new BinaryOperator("CollectionType", hudObj.CollectionType);
                     BinaryOperator critOp3 = new BinaryOperator("Oid", hudObj.Oid, BinaryOperatorType.NotEqual);
-                    // Uses the current Stay's session even though the stay being checked is the
-                    // value just picked in the editor.
-                    using (XPCollection<HUDObject> propobjects = new XPCollection<HUDObject>(hudObj.Stay.HUDObject, new GroupOperator(GroupOperatorType.And, critOp1, critOp2, critOp3)))
+                    // Uses the record's own session, since the stay being checked is the value
+                    // just picked in the editor.
+                    using (XPCollection<HUDObject> propobjects = new XPCollection<HUDObject>(hudObj.Session, new GroupOperator(GroupOperatorType.And, critOp1, critOp2, critOp3)))
                     {
                         if (propobjects.Count > 0)
                         {
