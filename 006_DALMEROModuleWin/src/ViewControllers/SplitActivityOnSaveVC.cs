@@ -92,13 +92,14 @@ namespace DALMERO.Module.Win.ViewControllers
         {
                 if (View.ObjectTypeInfo.Type == typeof(ActivitySession))
                 {
-                    // For the types handled here, a null session or current object is not checked
-                    // before reading the count.
-                    return (View.CurrentObject as ActivitySession).GenericPerson.Count;
+                    // For the types handled here, a null session or current object counts as zero.
+                    ActivitySession session = View.CurrentObject as ActivitySession;
+                    return session != null ? session.GenericPerson.Count : 0;
                 }
                 else if (View.ObjectTypeInfo.Type == typeof(GenericPerson_Activity))
                 {
-                    return (View.CurrentObject as GenericPerson_Activity).ActivitySession.GenericPerson.Count;
+                    GenericPerson_Activity link = View.CurrentObject as GenericPerson_Activity;
+                    return link != null && link.ActivitySession != null ? link.ActivitySession.GenericPerson.Count : 0;
                 }
                 else
                 {
