@@ -50,7 +50,10 @@ namespace OmegaRemote
         {
             if (serverChannel == null) 
             {
-                serverChannel = new TcpChannel(9955);
+                Dictionary<string, object> props = new Dictionary<string, object>();
+                props["port"] = 9955;
+                props["rejectRemoteRequests"] = true;
+                serverChannel = new TcpChannel(props, null, null);
                 ChannelServices.RegisterChannel(serverChannel, false);
                 RemotingConfiguration.RegisterWellKnownServiceType(typeof(AuthenticationToken),
                     "AuthenticationServer", WellKnownObjectMode.Singleton);
