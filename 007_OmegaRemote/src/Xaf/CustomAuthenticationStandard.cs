@@ -41,7 +41,7 @@ namespace OmegaRemote.Xaf
         {
             get
             {
-                return false;
+                return uid == null;
 
             }
 
@@ -52,8 +52,11 @@ namespace OmegaRemote.Xaf
             get
             {
                 // called when logging in to return a logon parameter
-                parameters.UserName = uid;
-                parameters.Password = pass;
+                if (uid != null)
+                {
+                    parameters.UserName = uid;
+                    parameters.Password = pass;
+                }
                 return parameters;
             }
         }
