@@ -61,13 +61,13 @@ namespace OmegaScheduler.Win.ViewControllers
                     ((IEvent)target).StartOn = editor.SchedulerControl.SelectedInterval.Start;
                     ((IEvent)target).EndOn = editor.SchedulerControl.SelectedInterval.End;
                     // With a resource selected, ResourceId is rewritten as ResourceIds XML, using
-                    // the resource caption as Type and its id as Value. Otherwise the clone keeps
+                    // the type name of the resource id as Type and its id as Value. Otherwise the clone keeps
                     // the copied value.
                     if (editor.SchedulerControl.SelectedResource!=null && editor.SchedulerControl.SelectedResource.Id!=null)
                     {
                         StringBuilder sb = new StringBuilder();
                         sb.AppendLine("<ResourceIds>");
-                        sb.AppendFormat("<ResourceId Type=\"{0}\" Value=\"{1}\" />",editor.SchedulerControl.SelectedResource.Caption,editor.SchedulerControl.SelectedResource.Id);
+                        sb.AppendFormat("<ResourceId Type=\"{0}\" Value=\"{1}\" />",editor.SchedulerControl.SelectedResource.Id.GetType().FullName,editor.SchedulerControl.SelectedResource.Id);
                         sb.AppendLine("</ResourceIds>");
                         ((IEvent)target).ResourceId = sb.ToString(); 
                     }
