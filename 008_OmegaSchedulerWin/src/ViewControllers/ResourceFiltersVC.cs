@@ -132,7 +132,7 @@ namespace OmegaScheduler.Win.ViewControllers {
                     // Moves today back by the gap between today's weekday and the first visible
                     // weekday. Example: today Thursday (4), view starting Monday (1), gives Now
                     // minus 3 days. This uses Now, not Today, so the time of day is kept.
-                    dateTimeTo = DateTime.Now.AddDays(((int)DateTime.Today.DayOfWeek - (int)dayOfWeek) * -1);
+                    dateTimeTo = DateTime.Now.AddDays((((int)DateTime.Today.DayOfWeek - (int)dayOfWeek + 7) % 7) * -1);
                 }
                 this.editor.SchedulerControl.ActiveView.GotoTimeInterval(new TimeInterval(dateTimeTo,dateTimeTo));
             }
