@@ -87,17 +87,19 @@ namespace PelreVia
         private string GetResponse(SslStream stream)
         {
             string response = "";
+            List<byte> received = new List<byte>();
             while (response.Contains(LanguageHelper.ENDOFFILE) == false)
             {
-                // Each read is decoded on its own. For example, two reads of 5000 and 12 bytes are
-                // joined as two separate strings.
+                // All bytes received so far are decoded together. For example, two reads of 5000
+                // and 12 bytes are decoded as one run of 5012 bytes.
                 byte[] serverres = new byte[5000];
                 int servercount = stream.Read(serverres, 0, serverres.Length);
                 if (servercount <= 0)
                 {
                     break;
                 }
-                response += LanguageHelper.ConvertToString(serverres, 0, servercount);
+                received.AddRange(serverres.Take(servercount));
+                response = LanguageHelper.ConvertToString(received.ToArray(), 0, received.Count);
             }
             // Removes every copy of the marker, not only the trailing one.
             return response.Replace(LanguageHelper.ENDOFFILE, "");
