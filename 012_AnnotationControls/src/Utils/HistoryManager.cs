@@ -53,7 +53,7 @@ namespace AnnotationControls.Utils {
 			// Walk back from the current entry to the nearest one not about item. Position is set
 			// to that entry's new index once all of item's entries are gone.
 			int i = Position;
-			while(history[i].Item == item) {
+			while(i > 0 && history[i].Item == item) {
 				i--;
 				it = history[i];
 			}
