@@ -32,6 +32,7 @@ namespace LorveRel.Module.Controllers {
 
             // The first item carries null data, which the execute handler reads as "no category
             // filter".
+            actionQueryCategories.Items.Clear();
             actionQueryCategories.Items.Add(new ChoiceActionItem("(All Items)", null));
             foreach (var item in View.ObjectSpace.CreateCollection(typeof(QueryCategory)).Cast<QueryCategory>().Where(x => x != null).OrderBy(x => x.Name))
             {
