@@ -82,7 +82,8 @@ namespace LorveRel.Module.Controllers
                         return ((DateTime)value).ToString(details.FormatString);
                     // Numeric results become double so the spreadsheet treats them as numbers;
                     // anything else is returned as a string or null.
-                    if (value is decimal || value is int || value is double)
+                    if (value is decimal || value is int || value is double || value is long || value is float
+                        || value is short || value is byte || value is uint || value is ulong || value is ushort || value is sbyte)
                         return Convert.ToDouble(value);
                     return value as string;
                 }
