@@ -62,7 +62,7 @@ namespace LorveRel.Module.DatabaseUpdate
 
         public DateTime CreatedDate
         {
-            get { return DateTime.Parse("February 23, 2016"); }
+            get { return new DateTime(2016, 2, 23); }
         }
 
         #endregion Public Properties
