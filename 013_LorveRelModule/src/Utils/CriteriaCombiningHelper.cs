@@ -33,7 +33,7 @@ namespace LorveRel.Module.Utils
 
             foreach (CustomParameter parameter in customParameters)
             {
-                var val = parameter.Value;
+                var val = parameter.Value.Replace("'", "''");
                 // A value like a|b becomes a', 'b: the outer quotes are dropped, so the
                 // placeholder must sit inside quotes in the filter. For example, '@P' becomes 'a',
                 // 'b'.
