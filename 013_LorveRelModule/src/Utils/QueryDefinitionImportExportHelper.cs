@@ -340,6 +340,7 @@ namespace LorveRel.Module.Utils
                             }
                             catch (Exception)
                             {
+                                throw;
                             }
                         }
                     }
