@@ -97,8 +97,8 @@ namespace MilaRix.Utils {
         }
         static void delete_Click(object sender, EventArgs e)
         {
-            // Delete clears the editor's whole value, not just the selected text.
-            FindEdit(sender).EditValue = null;
+            // Delete removes only the selected text.
+            FindEdit(sender).SelectedText = "";
         }
         static void paste_Click(object sender, EventArgs e)
         {

@@ -52,7 +52,7 @@ namespace DevExpress.XtraEditors
         }
 
         protected bool Multiline { set => box.Multiline = value; }
-        public string SelectedText => box.SelectedText;
+        public string SelectedText { get => box.SelectedText; set => box.SelectedText = value; }
         public int SelectionLength => box.SelectionLength;
         public bool CanUndo => box.CanUndo;
         public void Copy() => box.Copy();
