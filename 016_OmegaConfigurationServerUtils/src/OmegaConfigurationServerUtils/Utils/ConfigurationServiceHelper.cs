@@ -21,7 +21,7 @@ namespace OmegaConfigurationServerUtils.Utils
 
         private static void CheckMinimumDate(ref DateTime dt)
         {
-            dt = dt == DateTime.MinValue ? DateTime.Parse("January 1, 2000") : dt;
+            dt = dt == DateTime.MinValue ? new DateTime(2000, 1, 1) : dt;
         }
 
 
