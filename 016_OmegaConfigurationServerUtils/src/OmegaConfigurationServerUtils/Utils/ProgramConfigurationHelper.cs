@@ -63,7 +63,7 @@ namespace OmegaConfigurationServerUtils.Utils
                             if (((existingconnectionstring != wizard.GetConnectionString() && existingconnectionstring != null) || existingsiteid != wizard.GetSiteID())
                                 && XtraMessageBox.Show("Would you like to update your online configuration file?", "Update", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                             {
-                                if(ConfigurationServiceHelper.SetConfigFileBySiteID(wizard.GetSiteID(), File.ReadAllText(ApplicationPathHelper.GetConnectionStringFilePath(appname))) == false)
+                                if(ConfigurationServiceHelper.SetConfigFileBySiteID(wizard.GetSiteID(), File.ReadAllText(wizard.IsPublic ? ApplicationPathHelper.GetPublicConnectionStringFilePath(appname) : ApplicationPathHelper.GetConnectionStringFilePath(appname))) == false)
                                 {
                                     XtraMessageBox.Show("Your configuration could not be updated. It is possible that your Site ID is incorrect or that your Site ID has not been activated on the server.");
                                 }
