@@ -49,7 +49,6 @@ namespace DorriTia.WindowControllers
         /// starts no work.
         /// </summary>
         bool accepted = false;
-        private BarItemLink infoLink;
 
         #endregion
 
@@ -97,10 +96,10 @@ namespace DorriTia.WindowControllers
                         CaptionHelper.GetLocalizedText("Messages", "RestoreComplete") :
                             CaptionHelper.GetLocalizedText("Messages", "BackupComplete");
                     worker.CompletionMessage = completionmessage;
-                    // Kept in a field so status updates from the manager can change the indicator
-                    // caption.
-                    infoLink = ProgressBarManager.CreateIndicator(worker, infomessage);
-                    worker.RunWorkerAsync();
+                    BarItemLink infoLink = ProgressBarManager.CreateIndicator(worker, infomessage);
+                    // The run's own indicator and the UI context travel with the worker so status
+                    // updates reach the right caption on the UI thread.
+                    worker.RunWorkerAsync(new object[] { infoLink, System.Threading.SynchronizationContext.Current });
                 }
             }
             finally
@@ -119,9 +118,15 @@ namespace DorriTia.WindowControllers
         {
             try
             {
+                object[] state = (object[])e.Argument;
+                BarItemLink link = (BarItemLink)state[0];
+                System.Threading.SynchronizationContext uiContext = (System.Threading.SynchronizationContext)state[1];
                 using (AdvancedBackupRestoreManager manager = new AdvancedBackupRestoreManager(Application))
                 {
-                    manager.InfoUpdated += new BackupInfoEventHandler(manager_InfoUpdated);
+                    manager.InfoUpdated += delegate(object s, string status)
+                    {
+                        uiContext.Post(delegate(object unused) { manager_InfoUpdated(link, status); }, null);
+                    };
                     manager.PerformImportExport();
                 }
             }
@@ -135,12 +140,12 @@ namespace DorriTia.WindowControllers
         }
 
         /// <summary>
-        /// Called from the worker thread while the manager runs; it uses the indicator from the
-        /// most recent run.
+        /// Posted to the UI thread while the manager runs; sender is the indicator of the run
+        /// that reported the status.
         /// </summary>
         void manager_InfoUpdated(object sender, string status)
         {
-            infoLink.Caption = status;
+            ((BarItemLink)sender).Caption = status;
         }
 
         void ObjectSpace_Committed(object sender, EventArgs e)
