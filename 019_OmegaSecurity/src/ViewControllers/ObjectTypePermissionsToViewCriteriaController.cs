@@ -28,9 +28,13 @@ namespace OmegaSecurity.ViewControllers
             
             foreach (SecuritySystemObjectPermissionsObject permission in permissions)
             {
-                // A permission with empty criteria adds no operand, so it never widens the filter.
-                if(!string.IsNullOrEmpty(permission.Criteria))
-                    op.Operands.Add(CriteriaOperator.Parse(permission.Criteria));
+                // A permission with empty criteria allows all objects, so no filter is applied.
+                if(string.IsNullOrEmpty(permission.Criteria))
+                {
+                    op.Operands.Clear();
+                    break;
+                }
+                op.Operands.Add(CriteriaOperator.Parse(permission.Criteria));
             }
             // With no criteria the filter is removed, and only the list's other criteria apply.
             if (op.Operands.Count == 0)
