@@ -39,7 +39,10 @@ namespace OmegaSecurity.ViewControllers
                 user.ChangePasswordOnFirstLogon = true;
                 os.SetModified(user);
                 os.CommitChanges();
-                SecurityModule.TryUpdateLogonParameters(e.ResetPasswordParameters.Password, null);
+                if (IsCurrentUser(View.ObjectSpace, View.CurrentObject))
+                {
+                    SecurityModule.TryUpdateLogonParameters(e.ResetPasswordParameters.Password, null);
+                }
                 // Reloads only when the view has no pending edits, so the user's unsaved changes
                 // are not discarded.
                 if (!View.ObjectSpace.IsModified)
