@@ -37,7 +37,7 @@ namespace OmegaSecurity.ViewControllers
         {
             // Enabled only when the selected user's AccountLocked member reads as true. The member
             // is looked up by name.
-            actionUnlock.Enabled[Name] = Convert.ToBoolean(ReflectionHelper.GetMemberValue(View.CurrentObject, "AccountLocked"));
+            actionUnlock.Enabled[Name] = View.CurrentObject != null && Convert.ToBoolean(ReflectionHelper.GetMemberValue(View.CurrentObject, "AccountLocked"));
 
         }
 
