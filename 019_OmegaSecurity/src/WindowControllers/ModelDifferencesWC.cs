@@ -70,6 +70,10 @@ namespace OmegaSecurity.WindowControllers
             }
             var xmlStore = os.FindObject<XmlStore>(new GroupOperator(new BinaryOperator("User", destXmlUser.Oid),
                                                               new BinaryOperator("Aspect", (Application.Model as ModelApplicationBase).CurrentAspect)));
+            if (xmlStore == null)
+            {
+                throw new UserFriendlyException(CaptionHelper.GetLocalizedText("Exceptions", "NoModelFileFound"));
+            }
             foreach (var user in source.Users)
             {
                 var destUser = os.FindObject<XmlUser>(new BinaryOperator("UserId", user.User.Oid));
