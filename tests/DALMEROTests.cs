@@ -62,8 +62,14 @@ namespace Tests.DALMEROJobs
             var readOnly = Role("Staff (Read Only)");
             Assert.False(readOnly.TypePermissions.Single(p => p.TargetType == typeof(Client)).AllowWrite);
             Assert.NotNull(Role("Volunteer"));
+            // A type the stored role has no right for yet takes its exception entry on the next update, not the defaults.
+            os.Delete(client);
+            os.CommitChanges();
             app.UpdateDatabase();
-            Assert.Equal(1, app.CreateObjectSpace().GetObjects<StaffRole>().Count(r => r.Name == "Volunteer"));
+            var later = app.CreateObjectSpace();
+            Assert.Equal(1, later.GetObjects<StaffRole>().Count(r => r.Name == "Volunteer"));
+            client = later.FindObject<StaffRole>(new BinaryOperator("Name", "Staff (Limited)")).TypePermissions.Single(p => p.TargetType == typeof(Client));
+            Assert.True(client.AllowWrite && client.AllowCreate);
         }
 
         [Fact]
@@ -196,6 +202,17 @@ namespace Tests.DALMEROJobs
             var count = os.GetObjects<AutomaticUpdateScript>().Count;
             MilaRix.Utils.AutomaticUpdateScriptManager.RunUpdates(app.CreateObjectSpace());
             Assert.Equal(count, app.CreateObjectSpace().GetObjects<AutomaticUpdateScript>().Count);
+        }
+
+        [Fact]
+        public void UpdateScriptDatesReadTheSameUnderAnyCulture()
+        {
+            var module = Start().Modules.OfType<VeldeLorModule>().Single();
+            var scripts = module.GetPreUpdateScripts(DateTime.MinValue).Concat(module.GetUpdateScripts(DateTime.MinValue)).ToList();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+            try { Assert.All(scripts, s => Assert.InRange(s.CreatedDate.Year, 2014, 2016)); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]
@@ -352,6 +369,20 @@ namespace Tests.DALMEROJobs
             var newAction = ShowNested(detail, "GenericPerson").GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>().NewObjectAction;
             WithPopup(app, popup => popup.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute(), () => newAction.DoExecute(null));
             Assert.Same(session, session.GenericPerson.Single().ActivitySession);
+        }
+
+        // J005-20: linking a person to a session commits nothing; a later rollback drops the link.
+        [Fact]
+        public void LinkingAPersonToASessionWaitsForTheSave()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var session = os.CreateObject<ActivitySession>();
+            var client = os.CreateObject<Client>();
+            os.CommitChanges();
+            session.Client = client;
+            os.Rollback();
+            Assert.Empty(app.CreateObjectSpace().GetObjects<GenericPerson_Activity>());
         }
 
         // J006-11 from a client's screen: the activity that New opens in its own nested space is handed to the client by the popup's OK.
@@ -619,6 +650,8 @@ namespace Tests.DALMEROJobs
             incident.IncidentType = Named<DALMERO.Module.Models.Incidents.IncidentType>(os, "Assault");
             Assert.Equal(incident.IncidentDate + " - Assault", incident.Description);
             Assert.Equal(new[] { free }, incident.AvailableGPActivities.Select(a => a.ActivitySession));
+            incident.GenericPerson = os.CreateObject<Client>();
+            Assert.Empty(incident.AvailableGPActivities);
         }
 
         [Fact]
@@ -771,6 +804,26 @@ namespace Tests.DALMEROJobs
             both.StartOn = mine.StartOn.AddMinutes(30);
             both.EndOn = both.StartOn.AddHours(1);
             Assert.Throws<InvalidOperationException>(() => { both.Resources.Add(both.Session.GetObjectByKey<Staff>(colleague.Oid)); both.Session.CommitChanges(); });
+        }
+
+        [Fact]
+        public void AnOpenStayStartingTodayOrLaterConflictsWithAStayOfThatBedFromItsStart()
+        {
+            var os = Start().CreateObjectSpace();
+            foreach (var day in new[] { DateTime.Today, DateTime.Today.AddDays(7) })
+            {
+                var bed = Named<Bed>(os, "Bed " + day.Ticks);
+                var booked = os.CreateObject<StayBed>();
+                booked.Bed = bed;
+                booked.StartDay = day;
+                booked.EndDay = day.AddDays(3);
+                os.CommitChanges();
+                var open = os.CreateObject<StayBed>();
+                open.Bed = bed;
+                open.StartDay = day;
+                Assert.Throws<InvalidOperationException>(() => os.CommitChanges());
+                os.Rollback();
+            }
         }
 
         [Fact]

@@ -241,6 +241,20 @@ namespace Tests.DALMEROWin
             Assert.All(app.CreateObjectSpace().GetObjects<Child>(), c => Assert.Equal(2, c.Stays.Count));
         }
 
+        // J006-06: a new stay saved in its own window is copied to the client's child, and that save stores the copy.
+        [Fact]
+        public void CopyOfANewStayIsStoredByItsSave()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var stay = os.CreateObject<Stay>();
+            stay.GenericPerson = os.CreateObject<Client>();
+            os.CreateObject<Child>().FamilyHead = stay.GenericPerson;
+            var window = Show(app, app.CreateDetailView(os, stay));
+            Assert.Equal(1, AnswerMessageBoxes(DialogResult.Yes, window.GetController<ModificationsController>().SaveAction.DoExecute));
+            Assert.Equal(stay.Oid, app.CreateObjectSpace().GetObjects<Child>().Single().Stays.Single().MasterStay.Oid);
+        }
+
         // J006-08: opening a HUD record turns the mouse wheel off on its date, enum and integer editors.
         [Fact]
         public void HUDRecordEditorsIgnoreTheMouseWheel()
@@ -355,6 +369,19 @@ namespace Tests.DALMEROWin
             Assert.All(app.CreateObjectSpace().GetObjects<ActivitySession>(), s => Assert.Single(s.GenericPerson));
         }
 
+        // J006-13: with one person per activity, saving from a session list with no current session stores the change.
+        [Fact]
+        public void SavingASessionListWithNoCurrentSessionWorks()
+        {
+            var app = Start();
+            SetOptions(app, o => o.AllowOnlyOnePersonPerActivity = true);
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(ActivitySession), true);
+            Show(app, list);
+            list.ObjectSpace.CreateObject<ActivitySession>();
+            list.ObjectSpace.CommitChanges();
+            Assert.Single(app.CreateObjectSpace().GetObjects<ActivitySession>());
+        }
+
         // J006-15: navigating to the calls opens a new call as well.
         [Fact]
         public void NavigatingToCallsOpensANewCall()
@@ -388,6 +415,25 @@ namespace Tests.DALMEROWin
             var activities = app.CreateObjectSpace().GetObject(client).ActivitySessions;
             Assert.All(activities, a => Assert.NotNull(a.ActivitySession));
             Assert.Equal(2, activities.Select(a => a.ActivitySession).Distinct().Count());
+        }
+
+        // J006-11: a client's list of activities shown again in its frame still makes one activity per New.
+        [Fact]
+        public void NewOnAListShownAgainMakesOneActivity()
+        {
+            var app = Start();
+            app.ShowMainWindow();
+            var os = app.CreateObjectSpace();
+            var client = os.CreateObject<Client>();
+            os.CommitChanges();
+            var member = app.CreateDetailView(os, client).ObjectTypeInfo.FindMember("ActivitySessions");
+            Func<ListView> list = () => app.CreateListView("Client_ActivitySessions_ListView", new PropertyCollectionSource(os, typeof(Client), client, member), false);
+            var window = Show(app, list());
+            window.SetView(list());
+            int shown = 0;
+            app.DetailViewCreating += (s, e) => shown++;
+            window.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null);
+            Assert.Equal(1, shown);
         }
 
         // J006-12: picking a collection type that the record's stay already has is refused and the editor goes back.

@@ -136,12 +136,14 @@ namespace Tests.HUDObjectJobs
             hud.Race = enum4.Asian;
             hud.Gender = enum6.ClientRefused;
             hud.GenderType = enum1.DataCollected;
+            hud.ResidencePriorToProjectEntry = TypeOfResidence.FosterCareHomeOrFosterCareGroupHome;
             var broken = Broken(os, hud);
             Assert.Contains("First Name Type selection is invalid since a First Name is not entered", broken);
             Assert.Contains("SSN Type selection is invalid since a SSN is entered", broken);
             Assert.Contains("Date of Birth Type selection is invalid since a Date of Birth is not entered", broken);
             Assert.Contains("Race Type selection is invalid since a Race is chosen", broken);
             Assert.Contains("Gender Type selection is invalid since a Gender is not chosen", broken);
+            Assert.Contains("Residence Prior To Project Entry Type selection is invalid since a Residence Prior To Project Entry is chosen", broken);
             Assert.DoesNotContain("Last Name", broken);
 
             hud.FirstName = "Ann";
@@ -149,6 +151,7 @@ namespace Tests.HUDObjectJobs
             hud.DateOfBirth = new DateTime(1990, 5, 1);
             hud.RaceType = enum1.DataCollected;
             hud.GenderType = enum1.ClientRefused;
+            hud.ResidencePriorToProjectEntryType = enum1.DataCollected;
             Assert.Equal("", Broken(os, hud));
         }
 

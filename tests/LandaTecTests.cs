@@ -89,6 +89,16 @@ namespace Tests.LandaTecJobs
                 Assert.Null(log.Single(s => s.UpdateID == id).Result);
         }
 
+        // J003-02, J003-03: the scripts also run at a start under a culture with other month names and calendar.
+        [Fact]
+        public void UpdateScriptsRunUnderAnotherCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ar-SA");
+            try { UpdateScriptsRunOnceAtTheStart(); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
         // J003-04: details are ordered by tens, saving drops the preview answer sheet, required texts and unique categories.
         [Fact]
         public void FieldSetSavesItsDetailsInOrder()

@@ -214,6 +214,21 @@ namespace Tests.LorveRelJobs
             Assert.Equal("1", result.Value);
         }
 
+        // J013-06: a parameter value with an apostrophe stays inside its quotes.
+        [Fact]
+        public void CustomParameterWithAnApostropheStaysQuoted()
+        {
+            var os = Queries.App().CreateObjectSpace();
+            var (definition, result) = Queries.Define(os, "UserName In ('@Names')");
+            var names = os.CreateObject<CustomParameter>();
+            names.Name = "@Names";
+            names.Value = "Ann|O'Neil";
+            definition.CustomParameter.Add(names);
+            Assert.Equal("(UserName In ('Ann', 'O''Neil'))", definition.Criteria);
+            result.CalculateResult(definition);
+            Assert.Equal("1", result.Value);
+        }
+
         // J013-07: the criteria functions registered at the start read the shared report dates and values.
         [Fact]
         public void CriteriaFunctionsReadTheSharedDatesAndValues()
@@ -449,6 +464,24 @@ namespace Tests.LorveRelJobs
             book.CalculateFull();
             Assert.Equal(3.0, cell.Value);
             Assert.Equal(details.Save(), QueryResultFunction.CreateResultDetails(cell.Formula).Save());
+        }
+
+        // J013-18: an expression giving a long still fills the cell with its number.
+        [Fact]
+        public void QueryResultFunctionShowsALongValue()
+        {
+            var os = Queries.App().CreateObjectSpace();
+            var (definition, result) = Queries.Define(os);
+            var details = new QueryResultDetails();
+            details.PopulateDetails(definition, result);
+            details.ResultType = QueryResultType.Expression;
+            details.Expression = "5000000000";
+            var book = new Workbook();
+            book.CustomFunctions.Add(new QueryResultFunction());
+            var cell = book.Worksheets[0][0, 0];
+            cell.Formula = QueryResultFunction.CreateResultString(details);
+            book.CalculateFull();
+            Assert.Equal(5000000000.0, cell.Value);
         }
     }
 }

@@ -545,6 +545,17 @@ namespace Tests.LorveRelJobs
             finally { Directory.Delete(folder, true); }
         }
 
+        // J002-12: a report without a workbook is not exported and leaves no empty file behind.
+        [Fact]
+        public void ExportOfAReportWithoutDataLeavesNoFile()
+        {
+            var report = Queries.App().CreateObjectSpace().CreateObject<SpreadsheetReport>();
+            report.Name = "Empty";
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".reps");
+            Assert.Throws<ArgumentNullException>(() => SpreadsheetReportImportExportHelper.ExportReport(file, report));
+            Assert.False(File.Exists(file));
+        }
+
         // J002-13: Copy Report asks a name until an unused one is given, then stores the copy.
         [Fact]
         public void CopyReportAsksForAnUnusedName()
@@ -555,6 +566,7 @@ namespace Tests.LorveRelJobs
             var report = Report(os, definition, result);
             var list = app.CreateListView(app.CreateObjectSpace(), typeof(SpreadsheetReport), true);
             var window = Queries.Show(app, list);
+            Assert.False(Queries.Action<SimpleAction>(window, "actionCopySpreadsheetReport").Available);
             list.SetSelection(new[] { list.ObjectSpace.GetObject(report) });
             var answers = new System.Collections.Generic.Queue<string>(new[] { "Monthly", "Copy" });
             var prompts = new System.Collections.Generic.List<string>();
@@ -606,6 +618,22 @@ namespace Tests.LorveRelJobs
             Assert.Equal("1", result.Value);
         }
 
+        // J002-14: a negative value kept for a number parameter is shown again in its editor.
+        [Fact]
+        public void ParametersPanelShowsANegativeNumber()
+        {
+            var os = Queries.App().CreateObjectSpace();
+            var report = os.CreateObject<SpreadsheetReport>();
+            var parameter = os.CreateObject<SpreadsheetReportParameter>();
+            parameter.Name = "Offset";
+            parameter.ParameterType = SpreadsheetReportParameter.SpreadsheetReportParameterType.Integer;
+            parameter.SpreadsheetReport = report;
+            CustomCriteriaParametersHelper.Instance["Offset"] = -3;
+            var panel = new SpreadsheetReportParametersPanel();
+            panel.SetReport(report);
+            Assert.Equal(-3m, All(panel).OfType<NumericUpDown>().Single().Value);
+        }
+
         // J002-15: in a comparison's view each query's results are linked from that query's results; the
         // comparison's view then shows the picked results with their values side by side.
         [Fact]
@@ -634,6 +662,8 @@ namespace Tests.LorveRelJobs
             view.CreateControls();
             var grid = Find<DataGridView>((Control)((DevExpress.ExpressApp.Editors.PropertyEditor)view.FindItem("Self")).Control);
             Assert.Equal(new object[] { "Count", "3", "Count", "4" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+            view.CurrentObject = os.CreateObject<QueryComparison>();
+            Assert.Equal(0, grid.Rows.Count);
         }
 
         /// <summary>Picks a file in the open-file (or save-file) dialog that the call shows.</summary>

@@ -244,6 +244,29 @@ namespace Tests.MilaRixJobs
             Assert.NotEqual(unchecked_.GetPixel(5, 8), checked_.GetPixel(5, 8));
         }
 
+        // J014-01: Delete takes out the selected text and keeps the rest.
+        [Fact]
+        public void ContextMenuDeleteKeepsTheUnselectedText()
+        {
+            var app = new TestApplication(new TestModule());
+            var os = app.CreateObjectSpace();
+            var view = app.CreateDetailView(os, ApplicationOptions.GetInstance<TestOptions>(os));
+            var menu = ContextMenuHelper.ContextMenuStrip(view);
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var edit = new DevExpress.XtraEditors.TextEdit { Text = "hello world", ContextMenuStrip = menu };
+                form.Controls.Add(edit);
+                form.Show();
+                edit.Controls.OfType<System.Windows.Forms.TextBox>().Single().Select(5, 6);
+                typeof(System.Windows.Forms.ContextMenuStrip).GetMethod("SetSourceControl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.Invoke(menu, new object[] { edit });
+                menu.Show(edit, Point.Empty);
+                menu.Items.Cast<System.Windows.Forms.ToolStripItem>().Single(i => (string)i.Tag == "Delete").PerformClick();
+                Assert.Equal("hello", edit.Text);
+                menu.Close();
+            }
+            view.Close();
+        }
+
         [Fact]
         public void FormCustomizationFindsItsFormType()
         {

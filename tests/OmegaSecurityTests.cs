@@ -345,6 +345,24 @@ namespace Tests.OmegaSecurityJobs
             Assert.True(stored.ChangePasswordOnFirstLogon);
         }
 
+        // J019-08: resetting another user's password leaves the current user's logon password as it is.
+        [Fact]
+        public void ResetPasswordOfAnotherUserKeepsTheOwnLogonPassword()
+        {
+            var app = new ProgramApplication();
+            AddUser(app, "jdoe", "pw");
+            app.LogOnAs();
+            var os = app.CreateObjectSpace();
+            var window = Show(app, app.CreateDetailView(os, Find(os, "jdoe")));
+            WithPopup(app, popup =>
+            {
+                ((ResetPasswordParameters)popup.View.CurrentObject).Password = "Summer#2";
+                Accept(popup);
+            }, () => window.GetController<ResetPasswordController>().ResetPasswordAction.DoExecute());
+            Assert.True(Find(app.CreateObjectSpace(), "jdoe").ComparePassword("Summer#2"));
+            Assert.Equal("ABC123!", ((AuthenticationStandardLogonParameters)app.Security.Authentication.LogonParameters).Password);
+        }
+
         // J019-08: a wrong old password, a confirmation that differs, or a new password equal to the
         // old one is refused and the password stays.
         [Fact]
@@ -494,6 +512,37 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal(new[] { "Administrator", "jdoe" }, list.CollectionSource.List.Cast<Staff>().Select(s => s.UserName).OrderBy(n => n));
         }
 
+        // J019-15: a read permission with empty criteria allows every object, so the list is not narrowed
+        // to the other criteria.
+        [Fact]
+        public void ListsShowAllObjectsWhenAReadPermissionHasNoCriteria()
+        {
+            var app = new ProgramApplication();
+            AddUser(app, "asmith");
+            var os = app.CreateObjectSpace();
+            var role = os.CreateObject<StaffRole>();
+            role.Name = "Clerks";
+            var permission = os.CreateObject<SecuritySystemTypePermissionObject>();
+            permission.TargetType = typeof(Staff);
+            permission.AllowRead = true;
+            role.TypePermissions.Add(permission);
+            foreach (var criteria in new[] { "UserName = 'jdoe'", "" })
+            {
+                var rule = os.CreateObject<SecuritySystemObjectPermissionsObject>();
+                rule.Criteria = criteria;
+                rule.AllowRead = true;
+                permission.ObjectPermissions.Add(rule);
+            }
+            var user = os.CreateObject<Staff>();
+            user.UserName = "jdoe";
+            user.Roles.Add(role);
+            os.CommitChanges();
+            app.LogOnAs("jdoe", "");
+            var list = app.CreateListView(app.CreateObjectSpace(), typeof(Staff), true);
+            Show(app, list);
+            Assert.Equal(new[] { "Administrator", "asmith", "jdoe" }, list.CollectionSource.List.Cast<Staff>().Select(s => s.UserName).OrderBy(n => n));
+        }
+
         // J019-16: Distribute Model File stores the current user's model and copies the chosen source
         // user's model to the chosen users, who get it at their next logon.
         [Fact]
@@ -518,21 +567,27 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal("Team", app.Model.Views["OmegaSecurityOptions_DetailView"].Caption);
         }
 
-        // J019-16: a source user without a stored model is refused and nothing is distributed.
+        // J019-16: a source user without a stored model (no model record, or one without a store for
+        // the current aspect) is refused and nothing is distributed.
         [Fact]
         public void DistributingFromAUserWithoutAStoredModelIsRefused()
         {
             var app = new ProgramApplication();
             AddUser(app, "jdoe");
             AddUser(app, "asmith");
+            AddUser(app, "bsmith");
+            var setup = app.CreateObjectSpace();
+            UserStore.CreateXMLUser(Find(setup, "bsmith"), setup);
+            setup.CommitChanges();
             var main = app.LogOnAs().ShowMainWindow();
-            Assert.Throws<UserFriendlyException>(() => WithPopup(app, popup =>
-            {
-                var diffs = (AppliedModelDiffs)popup.View.CurrentObject;
-                diffs.UseModelFrom = Find(popup.View.ObjectSpace, "jdoe");
-                diffs.AddUser(Find(popup.View.ObjectSpace, "asmith"));
-                Accept(popup);
-            }, () => main.GetController<ModelDifferencesWC>().DistributeModelAction.DoExecute()));
+            foreach (var source in new[] { "jdoe", "bsmith" })
+                Assert.Throws<UserFriendlyException>(() => WithPopup(app, popup =>
+                {
+                    var diffs = (AppliedModelDiffs)popup.View.CurrentObject;
+                    diffs.UseModelFrom = Find(popup.View.ObjectSpace, source);
+                    diffs.AddUser(Find(popup.View.ObjectSpace, "asmith"));
+                    Accept(popup);
+                }, () => main.GetController<ModelDifferencesWC>().DistributeModelAction.DoExecute()));
             Assert.False(Find(app.CreateObjectSpace(), "asmith").DontSaveModelOnExit);
         }
 

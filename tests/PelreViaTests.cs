@@ -73,6 +73,18 @@ namespace Tests.Printing
             Assert.Equal(printers[0].PrinterID, server.Connector(Guid.NewGuid()).GetPrinters()[0].PrinterID);
         }
 
+        // J009-02: a reply longer than one read keeps the letters whose bytes the reads split.
+        [Fact]
+        public void LongNonAsciiPrinterNameComesWhole()
+        {
+            string name = "Büro " + new string('€', 2500);
+            using (var other = new PrintingServer.PrintingServer(0, new X509Certificate2(Path.Combine(server.Folder, "server.pfx"), "test"), new[] { name }, server.Folder))
+            {
+                other.Start();
+                Assert.Equal(name, new NordeVelPrintingServerConnector(Guid.NewGuid(), "127.0.0.1", other.Port).GetPrinters().Single().Name);
+            }
+        }
+
         // J009-03: a document sent to a known printer is stored by the server (True); an unknown printer gives False.
         [Fact]
         public void PrintSendsTheDocumentToThePrinter()

@@ -102,6 +102,19 @@ namespace Tests.ConfigurationServerUtilsJobs
             Assert.Equal(new[] { "Calls by month" }, ConfigurationServiceHelper.GetReportUpdates("SITE-1", new DateTime(2024, 2, 15)).Select(r => r.Data));
         }
 
+        // J016-05 under a culture with another calendar: the default start is still 1 January 2000.
+        [Fact]
+        public void ReportUpdatesAreFoundUnderACultureWithAnotherCalendar()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ar-SA");
+            try
+            {
+                Assert.Equal(2, ConfigurationServiceHelper.GetReportUpdates("SITE-1", DateTime.MinValue).Count());
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
         // J016-06: by order; a script whose minimum version is above the given one is left out.
         [Fact]
         public void ScriptUpdatesFollowTheirOrderAndMinimumVersion()
@@ -155,6 +168,45 @@ namespace Tests.ConfigurationServerUtilsJobs
             {
                 Directory.Delete(Path.GetDirectoryName(installer), true);
                 File.Delete(Path.Combine(Path.GetTempPath(), "DALMERO-3.0.zip"));
+            }
+        }
+
+        // J016-01 with J016-03: a configuration for all users is uploaded, not the user file's pointer to it.
+        [Fact]
+        public void PublicSiteConfigurationIsUploaded()
+        {
+            string app = "CfgTest" + Guid.NewGuid().ToString("N"), current = Environment.CurrentDirectory;
+            // Mono has no public documents folder: the public file goes below the current one.
+            Environment.CurrentDirectory = service.Folder;
+            EventHandler answer = (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    Control wizard = form.Controls.OfType<OmegaConfigurationServerUtils.Controls.SiteConfigurationWizard>().FirstOrDefault();
+                    if (wizard != null && wizard.Tag == null)
+                    {
+                        wizard.Tag = true;
+                        wizard.Controls.Find("txtSiteID", true)[0].Text = "SITE-2";
+                        wizard.Controls.Find("txtConnectionString", true)[0].Text = "Data Source=server";
+                        ((CheckBox)wizard.Controls.Find("chkPublic", true)[0]).Checked = true;
+                        ((Button)wizard.Controls.Find("btnOK", true)[0]).PerformClick();
+                    }
+                    else if (form.Text == "Update")
+                        form.DialogResult = DialogResult.Yes;
+                }
+            };
+            Application.Idle += answer;
+            try
+            {
+                ProgramConfigurationHelper.RunSetupWizard(app, "PRODUCT", false);
+                Assert.Contains("<SiteID>SITE-2</SiteID>", ConfigurationServiceHelper.GetConfigFileBySiteID("SITE-2"));
+            }
+            finally
+            {
+                Application.Idle -= answer;
+                Environment.CurrentDirectory = current;
+                ConfigurationServiceHelper.SetConfigFileBySiteID("SITE-2", "");
+                Directory.Delete(Path.GetDirectoryName(MilaRix.Utils.ApplicationPathHelper.GetConnectionStringFilePath(app)), true);
             }
         }
 
