@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests.Drawing
 {
-    /// <summary>A class with a drawing as one of its members, as 005's stays have.</summary>
+    /// <summary>A class with a drawing as one of its members, as DALMERO.Module's stays have.</summary>
     public class Injury : DevExpress.Persistent.BaseImpl.BaseObject
     {
         public Injury(DevExpress.Xpo.Session session) : base(session) { }

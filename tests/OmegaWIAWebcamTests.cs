@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Tests.Scanning
 {
-    /// <summary>A document that a scan is attached to (the program's implementer, 005's FileAttachment, comes with 005).</summary>
+    /// <summary>A document that a scan is attached to (the program's implementer, DALMERO.Module's FileAttachment, comes with DALMERO.Module).</summary>
     public class ScannedDocument : BaseObject, ISupportDocumentScanning
     {
         public ScannedDocument(Session session) : base(session) { }

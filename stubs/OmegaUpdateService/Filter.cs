@@ -1,4 +1,4 @@
-// Part of the replacement for the vendor's online update service: the OData $filter expressions that 016's
+// Part of the replacement for the vendor's online update service: the OData $filter expressions that OmegaConfigurationServerUtils's
 // queries send (and, or, comparisons, toupper, member paths, string and date literals, null), evaluated over the
 // stored rows.
 using System;

@@ -1,5 +1,5 @@
 // A small working replacement for the vendor's online update service, which can't be had here: an HTTP listener
-// on this machine answering the OData (Atom) requests of 016's client (OmegaUpdateServiceService) from the rows
+// on this machine answering the OData (Atom) requests of OmegaConfigurationServerUtils's client (OmegaUpdateServiceService) from the rows
 // kept in one XML data file. It never hands out a licence file.
 using System;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ namespace OmegaUpdateService
 {
     public static class Program
     {
-        /// <summary>Arguments: the port (8731, as 021's OmegaUpdateServiceUrl setting) and the data file (Data.xml beside the program).</summary>
+        /// <summary>Arguments: the port (8731, as DALMERO.Win's OmegaUpdateServiceUrl setting) and the data file (Data.xml beside the program).</summary>
         public static void Main(string[] args)
         {
             var server = new UpdateServer(args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data.xml"));
