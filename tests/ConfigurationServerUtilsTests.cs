@@ -18,7 +18,7 @@ namespace Tests.ConfigurationServerUtilsJobs
         static Control Find(Control parent, string name) =>
             parent.Controls.Cast<Control>().Select(c => c.Name == name ? c : Find(c, name)).FirstOrDefault(c => c != null);
 
-        // J016-01 then J016-02: the wizard's answers are written to the config file and read back.
+        // The wizard's answers are written to the config file and read back.
         [Fact]
         public void SiteWizardWritesConfigurationThatIsReadBack()
         {

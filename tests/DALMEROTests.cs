@@ -253,7 +253,7 @@ namespace Tests.DALMEROJobs
             os.CommitChanges();
         }
 
-        // J005-09: a stay's detail view shows its associated stays as a nested list; New there (AssociatedStayVC makes the open stay
+        // A stay's detail view shows its associated stays as a nested list; New there (AssociatedStayVC makes the open stay
         // the master), Link and Unlink change the stay's own object space, and the stay's Save stores them.
         [Fact]
         public void StaysNestedAssociatedStaysAreSavedByTheStaysSave()
@@ -356,7 +356,7 @@ namespace Tests.DALMEROJobs
             Assert.Equal(person.CurrentLocation, session.ServiceLocation);
         }
 
-        // J006-13's setup: New on a session's (read-only) list of people makes a person link of that session; the person-activity New of
+        // New on a session's (read-only) list of people makes a person link of that session; the person-activity New of
         // GenericPerson_ActivityListView is kept for a person's list.
         [Fact]
         public void NewOnASessionsPeopleLinksAPersonToIt()
@@ -371,7 +371,7 @@ namespace Tests.DALMEROJobs
             Assert.Same(session, session.GenericPerson.Single().ActivitySession);
         }
 
-        // J005-20: linking a person to a session commits nothing; a later rollback drops the link.
+        // Linking a person to a session commits nothing; a later rollback drops the link.
         [Fact]
         public void LinkingAPersonToASessionWaitsForTheSave()
         {
@@ -385,7 +385,7 @@ namespace Tests.DALMEROJobs
             Assert.Empty(app.CreateObjectSpace().GetObjects<GenericPerson_Activity>());
         }
 
-        // J006-11 from a client's screen: the activity that New opens in its own nested space is handed to the client by the popup's OK.
+        // From a client's screen: the activity that New opens in its own nested space is handed to the client by the popup's OK.
         [Fact]
         public void OkOnANewPersonActivityKeepsItForTheClientsSave()
         {
@@ -705,7 +705,7 @@ namespace Tests.DALMEROJobs
                 Assert.Contains(type, types);
         }
 
-        // J001-01: the scanner's page becomes a new attachment of the client whose attachments are shown.
+        // The scanner's page becomes a new attachment of the client whose attachments are shown.
         [Fact]
         public void ScannedDocumentIsAttachedToTheClientAsANewFileAttachment()
         {

@@ -65,7 +65,7 @@ namespace Tests.DALMEROWin
             return shown;
         }
 
-        // J006-01: the program's application gets every module through the Windows module's required modules.
+        // The program's application gets every module through the Windows module's required modules.
         [Fact]
         public void EveryModuleComesThroughTheWindowsModule()
         {
@@ -76,7 +76,7 @@ namespace Tests.DALMEROWin
             Assert.Contains(typeof(OmegaFramework.Module.Win.Models.InitialValue), app.BusinessTypes);
         }
 
-        // J006-02: the updater keeps one duplicate watcher on a person's first and last name, moved from Client to GenericPerson.
+        // The updater keeps one duplicate watcher on a person's first and last name, moved from Client to GenericPerson.
         [Fact]
         public void UpdaterWatchesPersonsForDuplicateNames()
         {
@@ -90,7 +90,7 @@ namespace Tests.DALMEROWin
             Assert.Equal(typeof(GenericPerson).FullName, app.CreateObjectSpace().GetObjects<DuplicateWatcher>().Single().ClassType);
         }
 
-        // J006-04: a clinical note saved with no subject takes the first 50 characters of its note's text.
+        // A clinical note saved with no subject takes the first 50 characters of its note's text.
         [Fact]
         public void ClinicalNoteSubjectComesFromTheRichText()
         {
@@ -105,7 +105,7 @@ namespace Tests.DALMEROWin
             Assert.Equal(new string('a', 40) + " and then ", app.CreateObjectSpace().GetObjects<ClinicalNote>().Single().Subject);
         }
 
-        // J006-05: converting a call with no client makes a new client from the call and sets it as the call's client.
+        // Converting a call with no client makes a new client from the call and sets it as the call's client.
         [Fact]
         public void CallConvertsToANewClient()
         {
@@ -126,7 +126,7 @@ namespace Tests.DALMEROWin
             Assert.IsType<Client>(app.CreateObjectSpace().GetObjects<Client>().Single());
         }
 
-        // J006-03: a new activity session made with New from an activity's detail view, with one resource, gets it as its staff member.
+        // A new activity session made with New from an activity's detail view, with one resource, gets it as its staff member.
         [Fact]
         public void NewSessionWithOneResourceGetsItAsStaffMember()
         {
@@ -154,7 +154,7 @@ namespace Tests.DALMEROWin
             return (SchedulerListEditor)view.Editor;
         }
 
-        // J008-01: the calendar's view type, grouping and checked resources are stored when the program ends, and the next start
+        // The calendar's view type, grouping and checked resources are stored when the program ends, and the next start
         // reads them back.
         [Fact]
         public void CalendarSettingsComeBackAfterARestart()
@@ -177,7 +177,7 @@ namespace Tests.DALMEROWin
             System.IO.File.Delete(file);
         }
 
-        // J006-03 from the calendar: a double click on an empty slot in a staff member's column makes a session at that slot for
+        // From the calendar: a double click on an empty slot in a staff member's column makes a session at that slot for
         // that staff member.
         [Fact]
         public void DoubleClickOnAnEmptySlotMakesASessionThereForItsStaffMember()
@@ -192,7 +192,7 @@ namespace Tests.DALMEROWin
             Assert.Equal((DateTime.Today.AddHours(9), 30, "Administrator"), (session.StartOn, session.Duration, session.Resources.Single().UserName));
         }
 
-        // J010-02: Manage Resources on the calendar opens a popup that lists the resources, the staff members.
+        // Manage Resources on the calendar opens a popup that lists the resources, the staff members.
         [Fact]
         public void ManageResourcesListsTheStaffMembers()
         {
@@ -215,7 +215,7 @@ namespace Tests.DALMEROWin
             Assert.Contains("Administrator", listed);
         }
 
-        // J006-06: two children made on the client's Family Members list; a stay made by New on its Stays list is copied to each child on its
+        // Two children made on the client's Family Members list; a stay made by New on its Stays list is copied to each child on its
         // first save only; the action copies it again.
         [Fact]
         public void StayIsCopiedToTheClientsChildren()
@@ -241,7 +241,7 @@ namespace Tests.DALMEROWin
             Assert.All(app.CreateObjectSpace().GetObjects<Child>(), c => Assert.Equal(2, c.Stays.Count));
         }
 
-        // J006-06: a new stay saved in its own window is copied to the client's child, and that save stores the copy.
+        // A new stay saved in its own window is copied to the client's child, and that save stores the copy.
         [Fact]
         public void CopyOfANewStayIsStoredByItsSave()
         {
@@ -255,7 +255,7 @@ namespace Tests.DALMEROWin
             Assert.Equal(stay.Oid, app.CreateObjectSpace().GetObjects<Child>().Single().Stays.Single().MasterStay.Oid);
         }
 
-        // J006-08: opening a HUD record turns the mouse wheel off on its date, enum and integer editors.
+        // Opening a HUD record turns the mouse wheel off on its date, enum and integer editors.
         [Fact]
         public void HUDRecordEditorsIgnoreTheMouseWheel()
         {
@@ -270,7 +270,7 @@ namespace Tests.DALMEROWin
             Assert.DoesNotContain(true, wheels);
         }
 
-        // J006-09: opening a person barred from admission warns once.
+        // Opening a person barred from admission warns once.
         [Fact]
         public void BarredPersonOpensWithAWarning()
         {
@@ -299,7 +299,7 @@ namespace Tests.DALMEROWin
             Assert.Equal("K1A 0B1", app.CreateObjectSpace().GetObject(client).Address.ZipCode);
         }
 
-        // J006-14: a view listed in HideAddRemoveButtonsVC.ViewIds has no Link and Unlink.
+        // A view listed in HideAddRemoveButtonsVC.ViewIds has no Link and Unlink.
         [Fact]
         public void ListedViewsHaveNoLinkOrUnlink()
         {
@@ -316,7 +316,7 @@ namespace Tests.DALMEROWin
             }
             finally { HideAddRemoveButtonsVC.ViewIds.Clear(); }
         }
-        // J006-07: on the calendar, asking to edit an empty slot in place opens a new activity session instead.
+        // On the calendar, asking to edit an empty slot in place opens a new activity session instead.
         [Fact]
         public void EmptySlotOpensANewActivitySession()
         {
@@ -333,7 +333,7 @@ namespace Tests.DALMEROWin
             Assert.IsType<ActivitySession>(created.CurrentObject);
         }
 
-        // J006-10: a staff member who may edit only their own schedule can edit an activity they are booked on, not another.
+        // A staff member who may edit only their own schedule can edit an activity they are booked on, not another.
         [Fact]
         public void RestrictedStaffEditOnlyTheirOwnActivities()
         {
@@ -352,7 +352,7 @@ namespace Tests.DALMEROWin
             Assert.False(Show(app, app.CreateDetailView(os, foreign)).View.AllowEdit);
         }
 
-        // J006-13: with one person per activity, saving a session of two clients asks; OK splits it, Cancel stops the save.
+        // With one person per activity, saving a session of two clients asks; OK splits it, Cancel stops the save.
         [Fact]
         public void SavingAGroupSessionAsksToSplitIt()
         {
@@ -369,7 +369,7 @@ namespace Tests.DALMEROWin
             Assert.All(app.CreateObjectSpace().GetObjects<ActivitySession>(), s => Assert.Single(s.GenericPerson));
         }
 
-        // J006-13: with one person per activity, saving from a session list with no current session stores the change.
+        // With one person per activity, saving from a session list with no current session stores the change.
         [Fact]
         public void SavingASessionListWithNoCurrentSessionWorks()
         {
@@ -382,7 +382,7 @@ namespace Tests.DALMEROWin
             Assert.Single(app.CreateObjectSpace().GetObjects<ActivitySession>());
         }
 
-        // J006-15: navigating to the calls opens a new call as well.
+        // Navigating to the calls opens a new call as well.
         [Fact]
         public void NavigatingToCallsOpensANewCall()
         {
@@ -394,7 +394,7 @@ namespace Tests.DALMEROWin
             Assert.True(main.View.ObjectSpace.IsNewObject(main.View.CurrentObject));
         }
 
-        // J006-11: New on a client's (read-only) list of activities, then New on the activity it opens, each make an activity of
+        // New on a client's (read-only) list of activities, then New on the activity it opens, each make an activity of
         // that client with its own new session.
         [Fact]
         public void NewPersonActivityGetsItsOwnSessionForTheSameClient()
@@ -417,7 +417,7 @@ namespace Tests.DALMEROWin
             Assert.Equal(2, activities.Select(a => a.ActivitySession).Distinct().Count());
         }
 
-        // J006-11: a client's list of activities shown again in its frame still makes one activity per New.
+        // A client's list of activities shown again in its frame still makes one activity per New.
         [Fact]
         public void NewOnAListShownAgainMakesOneActivity()
         {
@@ -436,7 +436,7 @@ namespace Tests.DALMEROWin
             Assert.Equal(1, shown);
         }
 
-        // J006-12: picking a collection type that the record's stay already has is refused and the editor goes back.
+        // Picking a collection type that the record's stay already has is refused and the editor goes back.
         [Fact]
         public void SecondEntryRecordOfAStayIsRefused()
         {

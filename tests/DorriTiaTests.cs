@@ -94,7 +94,7 @@ namespace Tests.DorriTiaJobs
             return item;
         }
 
-        // J017-01: an offsite backup is zipped, sent in parts to the backup service, joined there and checked.
+        // An offsite backup is zipped, sent in parts to the backup service, joined there and checked.
         [Fact]
         public void OffsiteBackupIsSentToTheBackupService()
         {
@@ -138,7 +138,7 @@ namespace Tests.DorriTiaJobs
             });
         }
 
-        // J017-02: a local backup writes the database to the folder and keeps the newest files only.
+        // A local backup writes the database to the folder and keeps the newest files only.
         [Fact]
         public void LocalBackupKeepsTheNewestFiles()
         {
@@ -172,7 +172,7 @@ namespace Tests.DorriTiaJobs
             });
         }
 
-        // J017-03: New asks for a destination in a dialog, which saves only with its required fields.
+        // New asks for a destination in a dialog, which saves only with its required fields.
         [Fact]
         public void NewDestinationNeedsItsRequiredFields()
         {
@@ -200,7 +200,7 @@ namespace Tests.DorriTiaJobs
             Assert.Contains(action.Items.Single(i => i.Data as string == "OFFSITE").Items, i => i.Caption == "Offsite 2");
         }
 
-        // J017-03: New in the list of local destinations (Edit, a modal list) opens the new one in front of that list; saved, the list shows it.
+        // New in the list of local destinations (Edit, a modal list) opens the new one in front of that list; saved, the list shows it.
         [Fact]
         public void NewInTheModalListOfDestinationsOpensInFrontOfIt()
         {
@@ -239,7 +239,7 @@ namespace Tests.DorriTiaJobs
             Assert.Equal(new[] { "Here" }, listed);
         }
 
-        // J017-05, J017-06: objects exported to .xls come back in another database with new keys, references and links.
+        // Objects exported to .xls come back in another database with new keys, references and links.
         [Fact]
         public void ExportedObjectsAreImportedWithNewKeysAndTheirLinks()
         {
@@ -272,7 +272,7 @@ namespace Tests.DorriTiaJobs
             Directory.Delete(folder, true);
         }
 
-        // J017-04: the import/export wizard, saved and closed, runs the export on a worker.
+        // The import/export wizard, saved and closed, runs the export on a worker.
         [Fact]
         public void ImportExportWizardRunsTheExport()
         {
@@ -310,7 +310,7 @@ namespace Tests.DorriTiaJobs
         static Button Find(Control parent, string name) =>
             (Button)parent.Controls.Find(name, true).Single();
 
-        // J017-07: Select All and Deselect All include or leave out every type of the wizard.
+        // Select All and Deselect All include or leave out every type of the wizard.
         [Fact]
         public void SelectAllAndDeselectAllSetEveryType()
         {
@@ -328,7 +328,7 @@ namespace Tests.DorriTiaJobs
             Assert.False(window.GetController<NewObjectViewController>().NewObjectAction.Active);
         }
 
-        // J017-08: the wizard item lists every persistent type that may be backed up, once.
+        // The wizard item lists every persistent type that may be backed up, once.
         [Fact]
         public void WizardItemListsTheTypesThatMayBeBackedUp()
         {
@@ -343,7 +343,7 @@ namespace Tests.DorriTiaJobs
             Assert.Equal(types.Count, ImportExportWizardItem.GetInstance(app.CreateObjectSpace()).ImportExportType.Count);
         }
 
-        // J017-09, J017-10: the module seeds the backup servers' destination, registers its option and names its licence entry.
+        // The module seeds the backup servers' destination, registers its option and names its licence entry.
         [Fact]
         public void ModuleSeedsTheBackupServersAndItsOption()
         {
@@ -354,7 +354,7 @@ namespace Tests.DorriTiaJobs
             Assert.Equal(("BACKUPSERVICE", typeof(DateTime)), (entry.Name, entry.ValueType));
         }
 
-        // J017-13: the type list (run with a debugger attached) writes each class and its members to a sheet.
+        // The type list (run with a debugger attached) writes each class and its members to a sheet.
         [Fact]
         public void TypeListWritesClassesAndMembers()
         {
@@ -425,7 +425,7 @@ namespace Tests.DorriTiaJobs
         static DevExpress.XtraEditors.ButtonEdit Editor<T>(DetailView page, string member) =>
             (DevExpress.XtraEditors.ButtonEdit)page.GetItems<T>().Cast<DevExpress.ExpressApp.Editors.PropertyEditor>().Single(e => e.PropertyName == member).Control;
 
-        // J017-11, J017-12: the file and folder fields of the import/export wizard are editors with a button, whose dialog's
+        // The file and folder fields of the import/export wizard are editors with a button, whose dialog's
         // choice fills the field.
         [Fact]
         public void FileAndFolderEditorsTakeTheChosenPath()
@@ -446,7 +446,7 @@ namespace Tests.DorriTiaJobs
             }
         }
 
-        // Issue 25: a folder picked with the editor's button is kept when Select All runs on the wizard's type list.
+        // A folder picked with the editor's button is kept when Select All runs on the wizard's type list.
         [Fact]
         public void PickedFolderIsKeptAfterSelectAll()
         {
@@ -461,7 +461,7 @@ namespace Tests.DorriTiaJobs
             }
         }
 
-        // J004-11: the selected field sets are exported to the .xls file chosen in the save dialog.
+        // The selected field sets are exported to the .xls file chosen in the save dialog.
         [Fact]
         public void SelectedFieldSetsAreExported()
         {

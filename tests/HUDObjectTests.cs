@@ -54,7 +54,7 @@ namespace Tests.HUDObjectJobs
             catch (ValidationException e) { return e.Message; }
         }
 
-        // J005-27: a new record takes its creator and the options' CoC code; picking a stay fills the answers
+        // A new record takes its creator and the options' CoC code; picking a stay fills the answers
         // and their "…Type" companions from the stay's person, the client location from its stay type, the collection type its date; so filled it saves.
         [Fact]
         public void ANewRecordIsFilledFromItsStayAndPersonAndPassesTheSaveRules()
@@ -87,7 +87,7 @@ namespace Tests.HUDObjectJobs
             Assert.Equal("", Broken(os, hud));
         }
 
-        // J005-28: saving stamps the updater; one entry and one exit per stay, the exit not before the
+        // Saving stamps the updater; one entry and one exit per stay, the exit not before the
         // entry, a follow-up not before the exit.
         [Fact]
         public void SavingRefusesASecondEntryAndRecordsOutOfDateOrder()
@@ -118,7 +118,7 @@ namespace Tests.HUDObjectJobs
             Assert.Equal(3, stay.HUDObject.Count);
         }
 
-        // J005-29: each "…Type" must say whether its answer is given: a claim without an answer and an
+        // Each "…Type" must say whether its answer is given: a claim without an answer and an
         // answer without its claim are both refused.
         [Fact]
         public void TypeCompanionsMustFitWhetherTheirAnswerIsGiven()
@@ -155,7 +155,7 @@ namespace Tests.HUDObjectJobs
             Assert.Equal("", Broken(os, hud));
         }
 
-        // J005-29: an amount needs its flag and a Yes one source; a Yes needs its follow-ups; an entry its
+        // An amount needs its flag and a Yes one source; a Yes needs its follow-ups; an entry its
         // location and DV timing, an exit its destination, a veteran years of service.
         [Fact]
         public void AnswersThatNeedOthersAreRefusedUntilTheOthersAreGiven()
@@ -199,7 +199,7 @@ namespace Tests.HUDObjectJobs
             Assert.Equal("", Broken(os, hud));
         }
 
-        // J005-30: the monthly income is the sum of the amounts; in the detail view an answer that depends
+        // The monthly income is the sum of the amounts; in the detail view an answer that depends
         // on another stays disabled until that one is Yes (or No).
         [Fact]
         public void TheIncomeTotalSumsTheAmountsAndDependentAnswersWaitForTheirQuestion()

@@ -67,7 +67,7 @@ namespace Tests.LandaTecJobs
             shortcut.FieldDetailShortcuts.Add(set.FieldDetails.Single(d => d.Field.Text == shows));
         }
 
-        // J003-01: New offers Field but none of its kinds, nor FieldDetails.
+        // New offers Field but none of its kinds, nor FieldDetails.
         [Fact]
         public void NewOffersFieldButNotItsKindsNorDetails()
         {
@@ -79,7 +79,7 @@ namespace Tests.LandaTecJobs
             Assert.Empty(window.GetController<NewObjectViewController>().NewObjectAction.Items);
         }
 
-        // J003-02, J003-03: the module's update scripts run once at the start and are logged as done.
+        // The module's update scripts run once at the start and are logged as done.
         [Fact]
         public void UpdateScriptsRunOnceAtTheStart()
         {
@@ -89,7 +89,7 @@ namespace Tests.LandaTecJobs
                 Assert.Null(log.Single(s => s.UpdateID == id).Result);
         }
 
-        // J003-02, J003-03: the scripts also run at a start under a culture with other month names and calendar.
+        // The scripts also run at a start under a culture with other month names and calendar.
         [Fact]
         public void UpdateScriptsRunUnderAnotherCulture()
         {
@@ -99,7 +99,7 @@ namespace Tests.LandaTecJobs
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
 
-        // J003-04: details are ordered by tens, saving drops the preview answer sheet, required texts and unique categories.
+        // Details are ordered by tens, saving drops the preview answer sheet, required texts and unique categories.
         [Fact]
         public void FieldSetSavesItsDetailsInOrder()
         {
@@ -126,7 +126,7 @@ namespace Tests.LandaTecJobs
             Assert.Throws<ValidationException>(() => view.ObjectSpace.CommitChanges());
         }
 
-        // J003-05: each kind of field starts with its own defaults, which are stored.
+        // Each kind of field starts with its own defaults, which are stored.
         [Fact]
         public void FieldKindsStartWithTheirDefaults()
         {
@@ -152,7 +152,7 @@ namespace Tests.LandaTecJobs
             Assert.Equal(new[] { "Never", "Often" }, again.GetObjects<FieldDropDown>().Single().Options.Select(o => o.Name));
         }
 
-        // J003-06: typed answers are kept as text; a set saves only when its visible required answers are given.
+        // Typed answers are kept as text; a set saves only when its visible required answers are given.
         [Fact]
         public void AnswersAreTextAndRequiredOnesMustBeGiven()
         {
@@ -182,7 +182,7 @@ namespace Tests.LandaTecJobs
             Assert.True((bool)stored.Visible);
         }
 
-        // J003-07: a shortcut names the answer of one field that shows a set of others.
+        // A shortcut names the answer of one field that shows a set of others.
         [Fact]
         public void ShortcutLinksAnAnswerToTheFieldsItShows()
         {
@@ -196,7 +196,7 @@ namespace Tests.LandaTecJobs
             Assert.Equal("Intake", income.LinkedFieldShortcuts.Single().FieldSet.Name);
         }
 
-        // J003-08: an additional-info row maps a business type to its field set.
+        // An additional-info row maps a business type to its field set.
         [Fact]
         public void AdditionalInfoFieldSetMapsATypeToItsFieldSet()
         {
@@ -211,7 +211,7 @@ namespace Tests.LandaTecJobs
             Assert.Equal("Intake", found.FieldSet.Name);
         }
 
-        // J003-09: a new sheet has one answer per question in order, dates answered today; regenerating keeps the answers given.
+        // A new sheet has one answer per question in order, dates answered today; regenerating keeps the answers given.
         [Fact]
         public void AnswerSheetIsGeneratedAndRegeneratedKeepingAnswers()
         {
@@ -239,7 +239,7 @@ namespace Tests.LandaTecJobs
             Assert.Equal("Ann", answers.Single(r => r.FieldText == "Name").Answer);
         }
 
-        // J003-10: New on a record that needs a field set asks for one and fills in its answer sheet.
+        // New on a record that needs a field set asks for one and fills in its answer sheet.
         [Fact]
         public void NewAsksForAFieldSetAndFillsTheAnswers()
         {

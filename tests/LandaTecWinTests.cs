@@ -45,7 +45,7 @@ namespace Tests.LandaTecWinJobs
             return window;
         }
 
-        // J004-01: the module brings the questionnaire module and its absent Windows modules.
+        // The module brings the questionnaire module and its absent Windows modules.
         [Fact]
         public void ModuleBringsItsRequiredModules()
         {
@@ -56,7 +56,7 @@ namespace Tests.LandaTecWinJobs
             Assert.Contains(typeof(FieldSet), app.NavigationTypes);
         }
 
-        // J003-04: after Refresh the field set list still opens its selected field set.
+        // After Refresh the field set list still opens its selected field set.
         [Fact]
         public void FieldSetListOpensItsFieldSetAfterRefresh()
         {
@@ -75,7 +75,7 @@ namespace Tests.LandaTecWinJobs
             }
         }
 
-        // J004-05: a comment is an "Add comments" label with the chevrons image that opens a memo writing the comment.
+        // A comment is an "Add comments" label with the chevrons image that opens a memo writing the comment.
         [Fact]
         public void CommentEditorWritesTheComment()
         {
@@ -128,7 +128,7 @@ namespace Tests.LandaTecWinJobs
             return details;
         }
 
-        // J004-02: the answer sheet editor shows one captioned editor per answer; typing a number or picking an option
+        // The answer sheet editor shows one captioned editor per answer; typing a number or picking an option
         // that has a shortcut shows the fields it names.
         [Fact]
         public void AnswerSheetEditorFollowsShortcuts()
@@ -157,7 +157,7 @@ namespace Tests.LandaTecWinJobs
             }
         }
 
-        // J004-03: each drop-down question offers only its own options.
+        // Each drop-down question offers only its own options.
         [Fact]
         public void DropDownOffersItsOwnOptions()
         {
@@ -176,7 +176,7 @@ namespace Tests.LandaTecWinJobs
             }
         }
 
-        // J004-03: an answer's editor formats numbers with the field's format and takes a drop-down answer from its stored text.
+        // An answer's editor formats numbers with the field's format and takes a drop-down answer from its stored text.
         [Fact]
         public void AnswerEditorFollowsTheFieldKind()
         {
@@ -211,7 +211,7 @@ namespace Tests.LandaTecWinJobs
             Assert.Equal("Maybe", choice.Answer);
         }
 
-        // J004-04, J004-06: on the answer form a caption is a label showing its text, a yes/no answer a check box and a
+        // On the answer form a caption is a label showing its text, a yes/no answer a check box and a
         // Likert answer a track bar, each with room to be seen and answered.
         [Fact]
         public void AnswerFormShowsCaptionYesNoAndLikert()
@@ -242,7 +242,7 @@ namespace Tests.LandaTecWinJobs
             }
         }
 
-        // J004-06: a stored Likert answer shows on the track bar when its answer is opened again.
+        // A stored Likert answer shows on the track bar when its answer is opened again.
         [Fact]
         public void LikertAnswerIsReadBack()
         {
@@ -260,7 +260,7 @@ namespace Tests.LandaTecWinJobs
             Assert.Equal(3, ((TrackBarControl)item.Control).Value);
         }
 
-        // J004-07: a record with additional info gets its answer sheet and one editor per field of its additional-info field set.
+        // A record with additional info gets its answer sheet and one editor per field of its additional-info field set.
         [Fact]
         public void AdditionalInfoGetsItsFieldsEditors()
         {
@@ -281,7 +281,7 @@ namespace Tests.LandaTecWinJobs
             Assert.All(holders, h => Assert.Single(h.Controls.Cast<Control>()));
         }
 
-        // J004-08: the selected questions join the field set.
+        // The selected questions join the field set.
         [Fact]
         public void SelectedQuestionsJoinTheFieldSet()
         {
@@ -299,7 +299,7 @@ namespace Tests.LandaTecWinJobs
             Assert.Equal(new[] { "Date", "Reason" }, stored.FieldDetails.Select(d => d.Field.Text).OrderBy(t => t));
         }
 
-        // J004-09, J004-16: the selected questions leave the field set's list; linking and unlinking are not offered there.
+        // The selected questions leave the field set's list; linking and unlinking are not offered there.
         [Fact]
         public void SelectedQuestionsAreRemoved()
         {
@@ -318,7 +318,7 @@ namespace Tests.LandaTecWinJobs
             Assert.Equal(2, app.CreateObjectSpace().GetObject(set).FieldDetails.Count);
         }
 
-        // J004-10: the questions are numbered by tens in the order the list shows them.
+        // The questions are numbered by tens in the order the list shows them.
         [Fact]
         public void QuestionsAreNumberedInListOrder()
         {
@@ -334,7 +334,7 @@ namespace Tests.LandaTecWinJobs
             Assert.Equal(new[] { 10, 20, 30 }, shown.Select(d => d.Order));
         }
 
-        // J004-15: the field chosen for a shortcut shows its answer editor, whose text becomes the shortcut's response value.
+        // The field chosen for a shortcut shows its answer editor, whose text becomes the shortcut's response value.
         [Fact]
         public void ShortcutTakesTheAnswerOfItsField()
         {
@@ -355,7 +355,7 @@ namespace Tests.LandaTecWinJobs
 
         static Button Find(Control parent, string name) => (Button)parent.Controls.Find(name, true).Single();
 
-        // J004-12, J004-13: New on the field set's questions opens the new-field wizard; Next makes the chosen kind of field,
+        // New on the field set's questions opens the new-field wizard; Next makes the chosen kind of field,
         // Back drops it, Finish adds the field to the field set.
         [Fact]
         public void NewFieldWizardAddsTheChosenKindOfField()
@@ -392,7 +392,7 @@ namespace Tests.LandaTecWinJobs
             Assert.Single(app.CreateObjectSpace().GetObjects<Field>());
         }
 
-        // J004-14, J004-13: the field set wizard (at a usable size) names its shortcuts page, and its review page shows the answer sheet
+        // The field set wizard (at a usable size) names its shortcuts page, and its review page shows the answer sheet
         // of the questions; Finish saves the set though a question is Required and unanswered on the review page, and the list it was
         // started from shows the saved set without Refresh.
         [Fact]

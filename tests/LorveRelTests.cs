@@ -93,7 +93,7 @@ namespace Tests.LorveRelJobs
     [Collection("Application")]
     public class LorveRelModuleTests
     {
-        // J013-01: at logon the report dates default to the previous month and 1 January of last year;
+        // At logon the report dates default to the previous month and 1 January of last year;
         // a changed date is saved into the user's model.
         [Fact]
         public void LogonLoadsReportDatesAndSavesChangesToTheModel()
@@ -107,7 +107,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(new DateTime(2020, 5, 1), ((IModelAnalysisOptions)app.Model.Options).StartDate);
         }
 
-        // J013-02: the start runs the module's script that sets GlobalID on the report items, and logs it.
+        // The start runs the module's script that sets GlobalID on the report items, and logs it.
         [Fact]
         public void StartRunsTheGlobalIdScript()
         {
@@ -117,7 +117,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("", log.Result);
         }
 
-        // J013-03: saving gives an analytics object its GlobalID once and a new LastModifiedOn each time.
+        // Saving gives an analytics object its GlobalID once and a new LastModifiedOn each time.
         [Fact]
         public void SavingKeepsTheGlobalIdAndStampsTheTime()
         {
@@ -134,7 +134,7 @@ namespace Tests.LorveRelJobs
             Assert.True(category.LastModifiedOn > stamp);
         }
 
-        // J013-04: a definition over a data type takes its dimensions, stores them and reads them back.
+        // A definition over a data type takes its dimensions, stores them and reads them back.
         [Fact]
         public void DefinitionStoresItsTypeAndDimensions()
         {
@@ -152,7 +152,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(3, ((System.Collections.IList)loaded.CreateDataSource()).Count);
         }
 
-        // J013-05: a result's value is the number of the definition's objects; saving describes its fields.
+        // A result's value is the number of the definition's objects; saving describes its fields.
         [Fact]
         public void CalculateResultCountsTheDefinitionsObjects()
         {
@@ -171,7 +171,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("Based on Staff (Grouped by IsActive)", result.QueryFieldDescription);
         }
 
-        // J013-05: additional criteria may use the criteria language's string, date and null functions.
+        // Additional criteria may use the criteria language's string, date and null functions.
         [Fact]
         public void CriteriaFunctionsCountTheDefinitionsObjects()
         {
@@ -194,7 +194,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(new[] { "2", "2", "3" }, counts);
         }
 
-        // J013-06: a definition's criteria join its filters and additional criteria, with each custom
+        // A definition's criteria join its filters and additional criteria, with each custom
         // parameter's name replaced by its value (a|b becomes a list).
         [Fact]
         public void CriteriaCombineFiltersAndCustomParameters()
@@ -214,7 +214,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("1", result.Value);
         }
 
-        // J013-06: a parameter value with an apostrophe stays inside its quotes.
+        // A parameter value with an apostrophe stays inside its quotes.
         [Fact]
         public void CustomParameterWithAnApostropheStaysQuoted()
         {
@@ -229,7 +229,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("1", result.Value);
         }
 
-        // J013-07: the criteria functions registered at the start read the shared report dates and values.
+        // The criteria functions registered at the start read the shared report dates and values.
         [Fact]
         public void CriteriaFunctionsReadTheSharedDatesAndValues()
         {
@@ -246,7 +246,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("none", Queries.Eval("IifNull(CustomParameter('Missing'), 'none')"));
         }
 
-        // J013-08: reusable filters keep their type, and an expression tells how many results use it.
+        // Reusable filters keep their type, and an expression tells how many results use it.
         [Fact]
         public void FiltersAndExpressionsAreReusable()
         {
@@ -265,7 +265,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(typeof(Staff), app.CreateObjectSpace().GetObject(filter).TargetObjectType);
         }
 
-        // J013-09: a report gets its id on saving and its version; its parameters are ordered in steps of
+        // A report gets its id on saving and its version; its parameters are ordered in steps of
         // ten, and one of type Other needs its binding details.
         [Fact]
         public void SpreadsheetReportGetsIdAndOrderedParameters()
@@ -292,7 +292,7 @@ namespace Tests.LorveRelJobs
             Assert.Contains("binding details", error.Message);
         }
 
-        // J013-10: the comparison tool opens a comparison of two queries in a popup.
+        // The comparison tool opens a comparison of two queries in a popup.
         [Fact]
         public void ComparisonToolOpensAComparison()
         {
@@ -304,7 +304,7 @@ namespace Tests.LorveRelJobs
             Assert.IsType<QueryComparison>(((DetailView)shown).CurrentObject);
         }
     
-        // J013-11: opening a definition binds its analysis to the definition's objects, and another
+        // Opening a definition binds its analysis to the definition's objects, and another
         // current definition rebinds it.
         [Fact]
         public void DetailViewBindsTheAnalysisData()
@@ -326,7 +326,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("4", System.Convert.ToString(table[0, 0].Value));
         }
 
-        // J013-12: the categories action filters the root definitions list by category.
+        // The categories action filters the root definitions list by category.
         [Fact]
         public void CategoriesFilterTheDefinitions()
         {
@@ -346,7 +346,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(2, list.CollectionSource.GetCount());
         }
 
-        // J013-13: copying definitions makes copies named with a star in the list's object space; the
+        // Copying definitions makes copies named with a star in the list's object space; the
         // list then offers Save, and leaving it asks: Cancel stays on the list, Yes stores the copies.
         [Fact]
         public void CopyDefinitionsAddsStarredCopiesKeptWhenSaved()
@@ -367,7 +367,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(typeof(Staff), copy.DataType);
         }
 
-        // J013-14: importing results of the definition's data type links copies of them to it.
+        // Importing results of the definition's data type links copies of them to it.
         [Fact]
         public void ImportAddsCopiesOfResultsOfTheSameType()
         {
@@ -391,7 +391,7 @@ namespace Tests.LorveRelJobs
             Assert.NotSame(otherResult, copy);
         }
 
-        // J013-15: Add Column adds the entered field to each selected result, once.
+        // Add Column adds the entered field to each selected result, once.
         [Fact]
         public void AddColumnAddsTheFieldToSelectedResults()
         {
@@ -413,7 +413,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(new object[] { "IsActive", "Active", true }, new object[] { column.FieldName, column.DisplayName, column.Group });
         }
 
-        // J013-16: copying selected results makes starred copies.
+        // Copying selected results makes starred copies.
         [Fact]
         public void CopySelectedResultsAddsStarredCopies()
         {
@@ -426,7 +426,7 @@ namespace Tests.LorveRelJobs
             Assert.Contains(os.GetObjects<QueryResult>(), r => r.Name == "Count*" && r.DataType == typeof(Staff));
         }
 
-        // J013-17: New adds a result of the definition's type; Delete takes only results used by fewer
+        // New adds a result of the definition's type; Delete takes only results used by fewer
         // than two definitions.
         [Fact]
         public void NewAndDeleteResultsOfADefinition()
@@ -449,7 +449,7 @@ namespace Tests.LorveRelJobs
             Assert.True(added.IsDeleted);
         }
 
-        // J013-18: a cell's QUERYRESULT formula gives the query's value when the sheet is calculated.
+        // A cell's QUERYRESULT formula gives the query's value when the sheet is calculated.
         [Fact]
         public void QueryResultFunctionCalculatesACell()
         {
@@ -466,7 +466,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(details.Save(), QueryResultFunction.CreateResultDetails(cell.Formula).Save());
         }
 
-        // J013-18: an expression giving a long still fills the cell with its number.
+        // An expression giving a long still fills the cell with its number.
         [Fact]
         public void QueryResultFunctionShowsALongValue()
         {

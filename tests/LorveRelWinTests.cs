@@ -73,7 +73,7 @@ namespace Tests.LorveRelJobs
             return report;
         }
 
-        // J002-01: the application's module brings the query module and the analysis modules; the main
+        // The application's module brings the query module and the analysis modules; the main
         // window lists the query and report screens, and a new query over the users there counts them.
         [Fact]
         public void ModuleJoinsTheQueryAndAnalysisModules()
@@ -96,7 +96,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("4", Convert.ToString(table[0, 0].Value));
         }
     
-        // J002-02: a field moved to another area in the pivot designer is saved into the definition's
+        // A field moved to another area in the pivot designer is saved into the definition's
         // layout; the Show flags are mirrored.
         [Fact]
         public void PivotDesignerSavesTheLayoutIntoTheDefinition()
@@ -125,7 +125,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(PivotArea.RowArea, stored.Fields.Single(f => f.FieldName == "IsActive").Area);
         }
 
-        // J002-03 (S002-03): a pivot cell's drill-down lists the cell's rows in the _DrillDown list view,
+        // A pivot cell's drill-down lists the cell's rows in the _DrillDown list view,
         // with the row fields (an inherited member too) as columns.
         [Fact]
         public void PivotCellDrillDownListsItsRows()
@@ -148,7 +148,7 @@ namespace Tests.LorveRelJobs
             Assert.Contains(list.Model.Columns, c => c.PropertyName == "IsActive");
         }
     
-        // J002-04: Run Query Result in a definition's results list calculates the selected results.
+        // Run Query Result in a definition's results list calculates the selected results.
         [Fact]
         public void RunQueryResultCalculatesTheSelectedResults()
         {
@@ -163,7 +163,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("3", result.Value);
         }
 
-        // J002-17: in a result's detail view the run fills the Self editor's grid with the result's rows.
+        // In a result's detail view the run fills the Self editor's grid with the result's rows.
         [Fact]
         public void ResultViewEditorShowsTheResultsRows()
         {
@@ -182,7 +182,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(new[] { "Administrator", "Ann", "Bob" }, rows.OrderBy(n => n));
         }
 
-        // Issue 25: a definition's criteria that can't be parsed, left with Tab, is shown as a message and the program goes on.
+        // A definition's criteria that can't be parsed, left with Tab, is shown as a message and the program goes on.
         [Fact]
         public void BadCriteriaLeftWithTabIsShown()
         {
@@ -209,7 +209,7 @@ namespace Tests.LorveRelJobs
             return data;
         }
 
-        // J002-05, J002-07 from the main window: the reports list is in the navigation; the designer of a
+        // From the main window: the reports list is in the navigation; the designer of a
         // report there offers the two query controls, adds a Query Result and saves it; opening the
         // report prints the label's value.
         [Fact]
@@ -244,7 +244,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("3", printed);
         }
 
-        // J002-06: Update Query Definitions refreshes each query control of the selected reports from
+        // Update Query Definitions refreshes each query control of the selected reports from
         // its definition and saves the reports.
         [Fact]
         public void UpdateQueryDefinitionsRefreshesStoredReports()
@@ -282,7 +282,7 @@ namespace Tests.LorveRelJobs
 
         static ListView MainList(XafApplication app) => (ListView)app.MainWindow.View;
 
-        // J002-07 (J002-18 from the preview): a report label computes its query value when printed; a
+        // A report label (also from the preview) computes its query value when printed; a
         // double-click on it in the preview lists the rows behind it.
         [Fact]
         public void QueryResultLabelPrintsItsValueAndDrillsDown()
@@ -306,7 +306,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(2, MainList(app).CollectionSource.GetCount());
         }
 
-        // J002-08: a report pivot takes its definition's criteria and layout, and prints the rows that
+        // A report pivot takes its definition's criteria and layout, and prints the rows that
         // also fit its additional criteria.
         [Fact]
         public void QueryPivotGridPrintsTheDefinitionsRows()
@@ -337,7 +337,7 @@ namespace Tests.LorveRelJobs
             public object GetService(Type serviceType) => null;
         }
 
-        // J002-09: the filter editor of a query control edits its additional criteria in a popup.
+        // The filter editor of a query control edits its additional criteria in a popup.
         [Fact]
         public void FilterEditorEditsTheAdditionalCriteria()
         {
@@ -356,7 +356,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("UserName = 'Ann'", value);
         }
 
-        // J002-18: the drill-down helper lists a value's rows (with extra criteria) in the main window.
+        // The drill-down helper lists a value's rows (with extra criteria) in the main window.
         [Fact]
         public void DrillDownHelperListsTheRows()
         {
@@ -371,7 +371,7 @@ namespace Tests.LorveRelJobs
         static System.Collections.Generic.IEnumerable<Control> All(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
-        // J002-10: opening a report shows its preview with the query values calculated; the designer
+        // Opening a report shows its preview with the query values calculated; the designer
         // is off for update-only reports; Edit edits the report in its own object space.
         [Fact]
         public void OpeningAReportShowsItsCalculatedPreview()
@@ -408,7 +408,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("Edited", ((SpreadsheetReport)list.CurrentObject).Description);
         }
 
-        // J002-14, J013-01: the preview shows the report dates and a parameter's editor whole; the values
+        // The preview shows the report dates and a parameter's editor whole; the values
         // entered there change the preview's cells on Update.
         [Fact]
         public void PreviewTakesTheDatesAndParametersEntered()
@@ -443,7 +443,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(new object[] { "1", "0" }, shown);
         }
 
-        // J002-11: New opens the designer on the new report; a typed cell is written and Enter moves down; a cell given a definition's result gets
+        // New opens the designer on the new report; a typed cell is written and Enter moves down; a cell given a definition's result gets
         // its QUERYRESULT formula, View Results lists its rows, Update calculates it, Save As writes the values, Update Queries takes the definition's new
         // criteria, the parameters are edited in their own view, and Save stores the workbook.
         [Fact]
@@ -511,7 +511,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("user", saved.Parameters.Single().Name);
         }
 
-        // J002-12: export never overwrites a file; the import action adds a report under an unused name
+        // Export never overwrites a file; the import action adds a report under an unused name
         // with its parameters and workbook, and selects it.
         [Fact]
         public void ReportsExportAndImportAsRepsFiles()
@@ -545,7 +545,7 @@ namespace Tests.LorveRelJobs
             finally { Directory.Delete(folder, true); }
         }
 
-        // J002-12: a report without a workbook is not exported and leaves no empty file behind.
+        // A report without a workbook is not exported and leaves no empty file behind.
         [Fact]
         public void ExportOfAReportWithoutDataLeavesNoFile()
         {
@@ -556,7 +556,7 @@ namespace Tests.LorveRelJobs
             Assert.False(File.Exists(file));
         }
 
-        // J002-13: Copy Report asks a name until an unused one is given, then stores the copy.
+        // Copy Report asks a name until an unused one is given, then stores the copy.
         [Fact]
         public void CopyReportAsksForAnUnusedName()
         {
@@ -584,7 +584,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(report.Data, app.CreateObjectSpace().FindObject<SpreadsheetReport>(new BinaryOperator("Name", "Copy")).Data);
         }
 
-        // J002-14 (S002-01): the parameters panel has an editor for each parameter type and stores the
+        // The parameters panel has an editor for each parameter type and stores the
         // entered values by name for CustomParameter('name').
         [Fact]
         public void ParametersPanelStoresTheEnteredValues()
@@ -618,7 +618,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal("1", result.Value);
         }
 
-        // J002-14: a negative value kept for a number parameter is shown again in its editor.
+        // A negative value kept for a number parameter is shown again in its editor.
         [Fact]
         public void ParametersPanelShowsANegativeNumber()
         {
@@ -634,7 +634,7 @@ namespace Tests.LorveRelJobs
             Assert.Equal(-3m, All(panel).OfType<NumericUpDown>().Single().Value);
         }
 
-        // J002-15: in a comparison's view each query's results are linked from that query's results; the
+        // In a comparison's view each query's results are linked from that query's results; the
         // comparison's view then shows the picked results with their values side by side.
         [Fact]
         public void ComparisonViewShowsBothQueriesResults()
@@ -675,7 +675,7 @@ namespace Tests.LorveRelJobs
             form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
         }, call);
 
-        // J002-19: a definition exported to an .oqd file is imported through the action: existing items
+        // A definition exported to an .oqd file is imported through the action: existing items
         // are listed in a Yes/No question; No imports nothing, Yes merges by GlobalID with no second copy.
         [Fact]
         public void QueryDefinitionsImportMergesAfterTheQuestion()
@@ -705,7 +705,7 @@ namespace Tests.LorveRelJobs
             finally { File.Delete(file); }
         }
 
-        // J002-16: the definitions list shows its grid inside the query parameters control, whose dates
+        // The definitions list shows its grid inside the query parameters control, whose dates
         // are the shared report dates.
         [Fact]
         public void DefinitionsListShowsTheQueryParameters()
@@ -728,7 +728,7 @@ namespace Tests.LorveRelJobs
             public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
         }
 
-        // J002-07, J002-08 (their editors): the query pickers set a report control's query from the chosen
+        // The query pickers (their editors) set a report control's query from the chosen
         // definition and result.
         [Fact]
         public void QueryPickersSetTheReportControlsQuery()

@@ -244,7 +244,7 @@ namespace Tests.MilaRixJobs
             Assert.NotEqual(unchecked_.GetPixel(5, 8), checked_.GetPixel(5, 8));
         }
 
-        // J014-01: Delete takes out the selected text and keeps the rest.
+        // Delete takes out the selected text and keeps the rest.
         [Fact]
         public void ContextMenuDeleteKeepsTheUnselectedText()
         {

@@ -74,7 +74,7 @@ namespace Tests.Drawing
 
         static ToolStrip ToolBar(Form main) => main.Controls.OfType<ToolStrip>().First(t => !(t is StatusStrip));
 
-        // J018-01, J018-03: the main window lists the drawings (the module's model differences); New asks for an image first
+        // The main window lists the drawings (the module's model differences); New asks for an image first
         // and names the new drawing after it.
         [Fact]
         public void NewDrawingFromTheMainWindowAsksForItsImage()
@@ -103,7 +103,7 @@ namespace Tests.Drawing
             finally { app.Exit(); File.Delete(image); }
         }
 
-        // J018-02: a drawing's detail view in the main window holds the drawing editor over its tracing image; what is drawn
+        // A drawing's detail view in the main window holds the drawing editor over its tracing image; what is drawn
         // is written to the drawing and saved with it.
         [Fact]
         public void DrawingEditorDrawsOnTheTracingImageAndIsSaved()
@@ -132,7 +132,7 @@ namespace Tests.Drawing
             Assert.Contains("LineAnnotationItem", stored.DrawingData);
         }
 
-        // J018-02 on a member of another class that holds a drawing: the editor shows the drawing's image and writes what is
+        // On a member of another class that holds a drawing: the editor shows the drawing's image and writes what is
         // drawn into that drawing.
         [Fact]
         public void DrawingEditorOnADrawingMemberWritesIntoThatDrawing()
@@ -156,7 +156,7 @@ namespace Tests.Drawing
             Assert.Contains("AnnotationItem", injury.Annotation.DrawingData);
         }
 
-        // J018-04: RenderImage burns the annotations into a copy of the tracing image.
+        // RenderImage burns the annotations into a copy of the tracing image.
         [Fact]
         public void RenderImageBurnsTheAnnotationsIn()
         {

@@ -52,7 +52,7 @@ namespace Tests.Remote
             finally { AppDomain.Unload(domain); }
         }
 
-        // J007-01: the launcher starts a program with an encrypted token on its command line; the program fetches the user
+        // The launcher starts a program with an encrypted token on its command line; the program fetches the user
         // name and password for it over TCP remoting.
         [Fact]
         public void LaunchedProgramFetchesItsLogonWithTheToken()
@@ -86,7 +86,7 @@ namespace Tests.Remote
             }
         }
 
-        // J007-02: a named-pipe server offers a type; a client elsewhere gets the server's instance and calls it.
+        // A named-pipe server offers a type; a client elsewhere gets the server's instance and calls it.
         [Fact]
         public void NamedPipeClientCallsTheServersInstance()
         {
@@ -101,7 +101,7 @@ namespace Tests.Remote
             finally { server.Disconnect(); }
         }
 
-        // J007-03: a logon from outside the program creates the user, in the role Users, and logs on without asking.
+        // A logon from outside the program creates the user, in the role Users, and logs on without asking.
         [Fact]
         public void LogonFromOutsideCreatesTheUser()
         {
@@ -116,7 +116,7 @@ namespace Tests.Remote
             Assert.Equal(new[] { "Users" }, user.Roles.Cast<StaffRole>().Select(r => r.Name));
         }
 
-        // J007-03: a logon from outside with another password stores it, so the next normal logon takes it.
+        // A logon from outside with another password stores it, so the next normal logon takes it.
         [Fact]
         public void LogonFromOutsideStoresAnExistingUsersNewPassword()
         {

@@ -40,7 +40,7 @@ namespace Tests.Scheduler
     {
         static TestApplication NewApp() => new TestApplication(new OmegaSchedulerModule(), new CalendarModule());
 
-        // J010-01: the program's list views carry the calendar settings, with their defaults.
+        // The program's list views carry the calendar settings, with their defaults.
         [Fact]
         public void EveryListViewHasCalendarSettings()
         {
@@ -51,7 +51,7 @@ namespace Tests.Scheduler
             Assert.Equal(SchedulerGroupType.Resource, settings.GroupType);
         }
 
-        // J010-02: Manage Resources opens the ResourceDashboard popup with the resource list, added to the model once; closing it
+        // Manage Resources opens the ResourceDashboard popup with the resource list, added to the model once; closing it
         // refreshes the calendar.
         [Fact]
         public void ManageResourcesShowsTheResourceDashboardWithTheResourceList()
@@ -82,7 +82,7 @@ namespace Tests.Scheduler
             Assert.Single(view.CollectionSource.List);
         }
 
-        // J010-03: a new event starts at the nearest half hour at or after now (or back to the full hour before a quarter past), lasts
+        // A new event starts at the nearest half hour at or after now (or back to the full hour before a quarter past), lasts
         // 30 minutes, and keeps its start, end and duration in step.
         [Fact]
         public void EventTimesStayInStep()
@@ -101,7 +101,7 @@ namespace Tests.Scheduler
             Assert.Equal(45, meeting.Duration);
         }
 
-        // J010-04: the resource ids XML follows the resource list, and setting it replaces the list.
+        // The resource ids XML follows the resource list, and setting it replaces the list.
         [Fact]
         public void ResourceIdsFollowTheResources()
         {
@@ -120,7 +120,7 @@ namespace Tests.Scheduler
             Assert.DoesNotContain(blue.Oid.ToString(), meeting.ResourceId);
         }
 
-        // J010-05: an event that ends before it starts is refused on commit; equal start and end pass.
+        // An event that ends before it starts is refused on commit; equal start and end pass.
         [Fact]
         public void EventEndingBeforeItStartsIsRefused()
         {
@@ -134,7 +134,7 @@ namespace Tests.Scheduler
             os.CommitChanges();
         }
 
-        // J010-06: a resource starts white and active and keeps its colour; an event keeps its event type.
+        // A resource starts white and active and keeps its colour; an event keeps its event type.
         [Fact]
         public void ResourceAndEventTypeAreStored()
         {

@@ -87,7 +87,7 @@ namespace Tests.Scheduler
     {
         static CheckedListBox Boxes(Calendar calendar) => ResourceSchedulerHelper.GetResourceListControl(calendar.Editor).Controls.OfType<CheckedListBox>().Single();
 
-        // J008-01: the resource list beside the calendar; a check saves the checked resources and view settings to the model, the
+        // The resource list beside the calendar; a check saves the checked resources and view settings to the model, the
         // week buttons move the calendar by seven days, replacing the view saves its grouping, and a calendar opened again shows the saved resources.
         [Fact]
         public void ResourceFiltersSaveTheCheckedResourcesAndMoveByWeeks()
@@ -118,7 +118,7 @@ namespace Tests.Scheduler
             }
         }
 
-        // J008-02: the resource list's menu item shows only the resources that have appointments.
+        // The resource list's menu item shows only the resources that have appointments.
         [Fact]
         public void SelectResourcesWhoHaveEventsShowsOnlyThose()
         {
@@ -133,7 +133,7 @@ namespace Tests.Scheduler
             }
         }
 
-        // J008-03: Ctrl+C on an appointment and Ctrl+V on another slot store a copy there, booked on that slot's resource; every
+        // Ctrl+C on an appointment and Ctrl+V on another slot store a copy there, booked on that slot's resource; every
         // later paste stores another copy.
         [Fact]
         public void CopiedAppointmentIsPastedIntoTheSelectedSlot()
@@ -154,7 +154,7 @@ namespace Tests.Scheduler
             }
         }
 
-        // J008-04: Group By sets the calendar's grouping: by resource, a column per resource; none, one column.
+        // Group By sets the calendar's grouping: by resource, a column per resource; none, one column.
         [Fact]
         public void GroupByActionSetsTheGrouping()
         {
@@ -170,7 +170,7 @@ namespace Tests.Scheduler
             }
         }
 
-        // J008-05: an appointment whose row is read-only does not open for editing; another one does.
+        // An appointment whose row is read-only does not open for editing; another one does.
         [Fact]
         public void ReadOnlyAppointmentsDoNotOpen()
         {

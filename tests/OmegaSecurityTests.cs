@@ -80,7 +80,7 @@ namespace Tests.OmegaSecurityJobs
             Accept(popup);
         }, () => window.GetController<ChangePasswordController>().ChangeMyPasswordAction.DoExecute());
 
-        // J019-01, J019-12: the module puts its UserStore in place: log off writes LastLogoff and stores
+        // The module puts its UserStore in place: log off writes LastLogoff and stores
         // the user's model, log on loads it again.
         [Fact]
         public void LogOffStoresTheUsersModelAndLogOnLoadsIt()
@@ -96,7 +96,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal("Team", app.Model.Views["OmegaSecurityOptions_DetailView"].Caption);
         }
 
-        // J019-12: for a user flagged DontSaveModelOnExit (as after a distribution) nothing is stored at
+        // For a user flagged DontSaveModelOnExit (as after a distribution) nothing is stored at
         // log off; the next log on clears the flag.
         [Fact]
         public void ModelIsNotStoredForAUserFlaggedDontSave()
@@ -112,7 +112,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.False(Find(app.CreateObjectSpace(), "Administrator").DontSaveModelOnExit);
         }
 
-        // J019-02: with remote authentication on, the Windows account logs on; the first of its domain
+        // With remote authentication on, the Windows account logs on; the first of its domain
         // is created (shared password, role Administrators) and found again at the next log on.
         [Fact]
         public void RemoteLogonCreatesTheFirstWindowsUserOfItsDomain()
@@ -135,7 +135,7 @@ namespace Tests.OmegaSecurityJobs
             finally { UseRemoteAuthentication(false); }
         }
 
-        // J019-02: once the domain has users, an unknown Windows account is refused unless
+        // Once the domain has users, an unknown Windows account is refused unless
         // AutoCreateUsers is on, and then gets AutoCreatedUserRole; an account whose password isn't
         // the shared one is refused.
         [Fact]
@@ -159,7 +159,7 @@ namespace Tests.OmegaSecurityJobs
             finally { UseRemoteAuthentication(false); }
         }
 
-        // J019-03: the logon dialog's name and password are checked against the stored SHA-512 hash;
+        // The logon dialog's name and password are checked against the stored SHA-512 hash;
         // a wrong password or an unknown name is refused.
         [Fact]
         public void StandardLogonChecksNameAndPassword()
@@ -171,7 +171,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal("Administrator", SecuritySystem.CurrentUserName);
         }
 
-        // J019-04 (S019-03): the logon dialog is skipped while remote authentication is on; when it is
+        // The logon dialog is skipped while remote authentication is on; when it is
         // asked for all the same (Left Shift, avoidRemoteAuth), the typed name and password are used.
         [Fact]
         public void LogonDialogIsSkippedForRemoteAuthenticationUnlessAskedFor()
@@ -197,8 +197,8 @@ namespace Tests.OmegaSecurityJobs
             }
         }
 
-        // J019-05, J019-09: with UsePasswordComplexity on, SetPassword applies the options' rules,
-        // stores the hash and date of a password that passes, and (S019-01) refuses it again later.
+        // With UsePasswordComplexity on, SetPassword applies the options' rules,
+        // stores the hash and date of a password that passes, and refuses it again later.
         [Fact]
         public void SetPasswordKeepsToTheSecurityOptions()
         {
@@ -221,7 +221,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Throws<InvalidPasswordException>(() => stored.SetPassword("Winter#2024"));
         }
 
-        // J019-05: without DenyPasswordReuse only the last PasswordsBeforeRepeat passwords are refused;
+        // Without DenyPasswordReuse only the last PasswordsBeforeRepeat passwords are refused;
         // a password that another rule refuses doesn't enter the history.
         [Fact]
         public void PasswordHistoryRefusesTheRecentPasswordsOnly()
@@ -237,7 +237,7 @@ namespace Tests.OmegaSecurityJobs
             admin.SetPassword("first");
         }
 
-        // J019-06: three wrong passwords on one user object lock the account; it stays locked, also for
+        // Three wrong passwords on one user object lock the account; it stays locked, also for
         // logon, for AccountLockDuration minutes, then the next check unlocks it.
         [Fact]
         public void ThreeWrongPasswordsLockTheAccountForTheLockDuration()
@@ -271,7 +271,7 @@ namespace Tests.OmegaSecurityJobs
             }, app.Start);
         }
 
-        // J019-06: three wrong passwords in a row at the logon window lock the account; the right one
+        // Three wrong passwords in a row at the logon window lock the account; the right one
         // is then refused as locked.
         [Fact]
         public void ThreeWrongPasswordsAtTheLogonWindowLockTheAccount()
@@ -284,7 +284,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal("This account is locked.", app.Messages.Last());
         }
 
-        // J019-05, J019-08: the first logon's new password keeps the password rules, and Change My
+        // The first logon's new password keeps the password rules, and Change My
         // Password then takes it as the old one.
         [Fact]
         public void FirstLogonChangeKeepsTheRulesAndChangeMyPasswordTakesIt()
@@ -302,7 +302,7 @@ namespace Tests.OmegaSecurityJobs
             app.LogOnAs("Administrator", "Winter9!");
         }
 
-        // J019-07: Unlock Account is enabled for a locked user only and unlocks the selected one.
+        // Unlock Account is enabled for a locked user only and unlocks the selected one.
         [Fact]
         public void UnlockAccountUnlocksTheSelectedLockedUser()
         {
@@ -323,7 +323,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.False(Find(app.CreateObjectSpace(), "jdoe").AccountLocked);
         }
 
-        // J019-08: on a user's detail view, Change My Password sets the current user's new password;
+        // On a user's detail view, Change My Password sets the current user's new password;
         // Reset Password sets one and asks for a change at the next logon.
         [Fact]
         public void ChangeAndResetPasswordSetTheUsersPassword()
@@ -345,7 +345,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.True(stored.ChangePasswordOnFirstLogon);
         }
 
-        // J019-08: resetting another user's password leaves the current user's logon password as it is.
+        // Resetting another user's password leaves the current user's logon password as it is.
         [Fact]
         public void ResetPasswordOfAnotherUserKeepsTheOwnLogonPassword()
         {
@@ -363,7 +363,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal("ABC123!", ((AuthenticationStandardLogonParameters)app.Security.Authentication.LogonParameters).Password);
         }
 
-        // J019-08: a wrong old password, a confirmation that differs, or a new password equal to the
+        // A wrong old password, a confirmation that differs, or a new password equal to the
         // old one is refused and the password stays.
         [Fact]
         public void ChangePasswordRefusesWrongOldDifferentConfirmationAndSamePassword()
@@ -386,7 +386,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.True(Find(app.CreateObjectSpace(), "jdoe").ComparePassword("pw"));
         }
 
-        // J019-10: a saved administrative role always allows launching apps; other roles keep the flag
+        // A saved administrative role always allows launching apps; other roles keep the flag
         // as set.
         [Fact]
         public void AdministrativeRolesAlwaysAllowLaunchingApps()
@@ -401,7 +401,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.False(FindRole(stored, "Clerks").AllowLaunchingApps);
         }
 
-        // J019-11: a new user allows remote connections and gets a copy of the stored model of
+        // A new user allows remote connections and gets a copy of the stored model of
         // UseDefaultModelFrom; the Administrator can't be deleted.
         [Fact]
         public void NewUserGetsTheDefaultModelAndAdministratorCantBeDeleted()
@@ -421,7 +421,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Throws<UserFriendlyException>(() => os.Delete(admin));
         }
 
-        // J019-13: the module updater seeds the Administrator (password ABC123!, change at first logon,
+        // The module updater seeds the Administrator (password ABC123!, change at first logon,
         // security preview) in the administrative role Administrators; a later update leaves an edited
         // administrator and its roles as they are.
         [Fact]
@@ -459,7 +459,7 @@ namespace Tests.OmegaSecurityJobs
             return IdleTimer() is System.Timers.Timer timer && timer.Enabled;
         }
 
-        // J019-14 (S019-02): logging on with IdleMinutesBeforeLockout set arms the idle lock, logging
+        // Logging on with IdleMinutesBeforeLockout set arms the idle lock, logging
         // off stops it, and the next logon in the same process arms it again. (LockWorkStation itself
         // is Windows only.)
         [Fact]
@@ -481,7 +481,7 @@ namespace Tests.OmegaSecurityJobs
             finally { WindowLockoutController.Instance.Dispose(); }
         }
 
-        // J019-15: a list shows only the objects that one of the read criteria of the user's roles for
+        // A list shows only the objects that one of the read criteria of the user's roles for
         // the list's type allows.
         [Fact]
         public void ListsShowWhatTheReadCriteriaOfTheUsersRolesAllow()
@@ -512,7 +512,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal(new[] { "Administrator", "jdoe" }, list.CollectionSource.List.Cast<Staff>().Select(s => s.UserName).OrderBy(n => n));
         }
 
-        // J019-15: a read permission with empty criteria allows every object, so the list is not narrowed
+        // A read permission with empty criteria allows every object, so the list is not narrowed
         // to the other criteria.
         [Fact]
         public void ListsShowAllObjectsWhenAReadPermissionHasNoCriteria()
@@ -543,7 +543,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal(new[] { "Administrator", "asmith", "jdoe" }, list.CollectionSource.List.Cast<Staff>().Select(s => s.UserName).OrderBy(n => n));
         }
 
-        // J019-16: Distribute Model File stores the current user's model and copies the chosen source
+        // Distribute Model File stores the current user's model and copies the chosen source
         // user's model to the chosen users, who get it at their next logon.
         [Fact]
         public void DistributeModelCopiesAUsersModelToTheChosenUsers()
@@ -567,7 +567,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal("Team", app.Model.Views["OmegaSecurityOptions_DetailView"].Caption);
         }
 
-        // J019-16: a source user without a stored model (no model record, or one without a store for
+        // A source user without a stored model (no model record, or one without a store for
         // the current aspect) is refused and nothing is distributed.
         [Fact]
         public void DistributingFromAUserWithoutAStoredModelIsRefused()
@@ -591,7 +591,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.False(Find(app.CreateObjectSpace(), "asmith").DontSaveModelOnExit);
         }
 
-        // J019-17: Add Users From Roles adds every user of the chosen roles to the distribution list,
+        // Add Users From Roles adds every user of the chosen roles to the distribution list,
         // each once.
         [Fact]
         public void AddUsersFromRolesAddsEachUserOfTheChosenRolesOnce()
@@ -616,7 +616,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal(new[] { "Administrator", "asmith", "jdoe" }, diffs.Users.Select(u => u.User.UserName).OrderBy(n => n));
         }
 
-        // J019-18: Clear Model File Changes reverts the model to its defaults, also at the next logon.
+        // Clear Model File Changes reverts the model to its defaults, also at the next logon.
         [Fact]
         public void ClearModelRevertsTheModelToItsDefaults()
         {
@@ -632,7 +632,7 @@ namespace Tests.OmegaSecurityJobs
             Assert.Equal(caption, app.Model.Views["OmegaSecurityOptions_DetailView"].Caption);
         }
 
-        // J019-19: Preview Security As replaces the user's roles with the chosen one, saves and logs off
+        // Preview Security As replaces the user's roles with the chosen one, saves and logs off
         // without a prompt.
         [Fact]
         public void PreviewSecurityReplacesTheRolesAndLogsOff()
@@ -652,7 +652,7 @@ namespace Tests.OmegaSecurityJobs
             finally { AppHelper.ExitWithoutPrompting = prompting; }
         }
 
-        // J019-19: the action is there only for users allowed security preview; Refresh Roles lists the
+        // The action is there only for users allowed security preview; Refresh Roles lists the
         // roles added since.
         [Fact]
         public void PreviewSecurityIsForAllowedUsersAndRefreshesItsRoles()

@@ -33,7 +33,7 @@ namespace Tests.Scanning
 
     public class OmegaWIAWebcamTests
     {
-        // J001-01: Import From Scanner lists the scanner; with none picked nothing happens, else the scan is attached to a new
+        // Import From Scanner lists the scanner; with none picked nothing happens, else the scan is attached to a new
         // object of the view's type under the name asked for, owned by the current object. The webcam action stays hidden.
         [Fact]
         public void ImportFromScannerAttachesTheScanToANewObject()

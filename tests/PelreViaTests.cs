@@ -57,14 +57,14 @@ namespace Tests.Printing
         readonly PrintingServerFixture server;
         public PelreViaTests(PrintingServerFixture server) { this.server = server; }
 
-        // J009-01: the server hands out a pairing code for the database.
+        // The server hands out a pairing code for the database.
         [Fact]
         public void PairingCodeComesFromTheServer()
         {
             Assert.Matches("^[0-9]{6}$", server.Connector(Guid.NewGuid()).GetPairingCode());
         }
 
-        // J009-02: the server lists the printers that its settings name.
+        // The server lists the printers that its settings name.
         [Fact]
         public void PrintersComeFromTheServer()
         {
@@ -73,7 +73,7 @@ namespace Tests.Printing
             Assert.Equal(printers[0].PrinterID, server.Connector(Guid.NewGuid()).GetPrinters()[0].PrinterID);
         }
 
-        // J009-02: a reply longer than one read keeps the letters whose bytes the reads split.
+        // A reply longer than one read keeps the letters whose bytes the reads split.
         [Fact]
         public void LongNonAsciiPrinterNameComesWhole()
         {
@@ -85,7 +85,7 @@ namespace Tests.Printing
             }
         }
 
-        // J009-03: a document sent to a known printer is stored by the server (True); an unknown printer gives False.
+        // A document sent to a known printer is stored by the server (True); an unknown printer gives False.
         [Fact]
         public void PrintSendsTheDocumentToThePrinter()
         {

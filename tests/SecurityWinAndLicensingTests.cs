@@ -115,7 +115,7 @@ namespace Tests.Program
             finally { File.Delete(file); }
         }
 
-        // Issue 17: a user of the role "Staff (Read Only)" has no navigation item for Staff Role (no read), no New for Funder
+        // A user of the role "Staff (Read Only)" has no navigation item for Staff Role (no read), no New for Funder
         // (no create), sees a new Funder read-only and cannot save it.
         [Fact]
         public void ReadOnlyStaffCanNeitherCreateAFunderNorOpenStaffRoles()
@@ -141,7 +141,7 @@ namespace Tests.Program
             Assert.Throws<UserFriendlyException>(() => app.MainWindow.GetController<ModificationsController>().SaveAction.DoExecute());
         }
 
-        // Issue 17: the options screen (one tab per options row) turns on the password rules, which the next password change obeys.
+        // The options screen (one tab per options row) turns on the password rules, which the next password change obeys.
         [Fact]
         public void OptionsScreenTurnsOnPasswordComplexity()
         {
@@ -157,7 +157,7 @@ namespace Tests.Program
             Assert.Throws<InvalidPasswordException>(() => user.SetPassword("abc"));
         }
 
-        // Issue 17: the settings are made after the modules registered their options at setup, so those options can be changed.
+        // The settings are made after the modules registered their options at setup, so those options can be changed.
         [Fact]
         public void OptionsThatModulesRegisterCanBeChanged()
         {
@@ -168,7 +168,7 @@ namespace Tests.Program
             Assert.Equal(300, AppHelper.ConfigurationManager["SQLBackupConnectionTimeout"]);
         }
 
-        // Issue 17: an imported model file's views all stay in the user's model after the next logon and logoff.
+        // An imported model file's views all stay in the user's model after the next logon and logoff.
         [Fact]
         public void ImportedModelKeepsEveryView()
         {

@@ -64,7 +64,6 @@ namespace Tests.ConfigurationServerUtilsJobs
 
         XElement[] Rows(string set) => XElement.Load(service.DataFile).Elements(set).ToArray();
 
-        // J016-03
         [Fact]
         public void SiteConfigurationIsStoredOnlineAndReadBack()
         {
@@ -84,14 +83,13 @@ namespace Tests.ConfigurationServerUtilsJobs
             Assert.False(ConfigurationServiceHelper.SetConfigFileBySiteID("SITE-9", "text"));
         }
 
-        // J016-04: the replacement never hands out a licence file.
+        // The replacement never hands out a licence file.
         [Fact]
         public void NoLicenceFileComesFromTheService()
         {
             Assert.Null(ConfigurationServiceHelper.GetLicenseFileBySiteID("SITE-1", DateTime.MinValue));
         }
 
-        // J016-05
         [Fact]
         public void ReportUpdatesAreTheSitesChangedReportsInOrder()
         {
@@ -102,7 +100,7 @@ namespace Tests.ConfigurationServerUtilsJobs
             Assert.Equal(new[] { "Calls by month" }, ConfigurationServiceHelper.GetReportUpdates("SITE-1", new DateTime(2024, 2, 15)).Select(r => r.Data));
         }
 
-        // J016-05 under a culture with another calendar: the default start is still 1 January 2000.
+        // Under a culture with another calendar: the default start is still 1 January 2000.
         [Fact]
         public void ReportUpdatesAreFoundUnderACultureWithAnotherCalendar()
         {
@@ -115,7 +113,7 @@ namespace Tests.ConfigurationServerUtilsJobs
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
 
-        // J016-06: by order; a script whose minimum version is above the given one is left out.
+        // By order; a script whose minimum version is above the given one is left out.
         [Fact]
         public void ScriptUpdatesFollowTheirOrderAndMinimumVersion()
         {
@@ -125,7 +123,7 @@ namespace Tests.ConfigurationServerUtilsJobs
             Assert.Equal(new[] { "S1" }, ConfigurationServiceHelper.GetScriptUpdates("SITE-2", DateTime.MinValue, "DALMERO", "2.0.0.0").Select(s => s.ScriptID));
         }
 
-        // J016-07: the running program (the test runner, version 2.9.3) skips 1.0; 4.0 has no download.
+        // The running program (the test runner, version 2.9.3) skips 1.0; 4.0 has no download.
         [Fact]
         public void NextProductUpdateWithItsChangeLogUrlAndDate()
         {
@@ -137,7 +135,6 @@ namespace Tests.ConfigurationServerUtilsJobs
             Assert.Null(ConfigurationServiceHelper.CheckForUpdate("SITE-1", new DateTime(2025, 3, 1)));
         }
 
-        // J016-08
         [Fact]
         public void UpdateIsDownloadedAndUnzippedToItsInstaller()
         {
@@ -171,7 +168,7 @@ namespace Tests.ConfigurationServerUtilsJobs
             }
         }
 
-        // J016-01 with J016-03: a configuration for all users is uploaded, not the user file's pointer to it.
+        // A configuration for all users is uploaded, not the user file's pointer to it.
         [Fact]
         public void PublicSiteConfigurationIsUploaded()
         {
@@ -210,7 +207,6 @@ namespace Tests.ConfigurationServerUtilsJobs
             }
         }
 
-        // J016-09
         [Fact]
         public void DatabaseIsActivatedOnceAndActivationsAreRecorded()
         {
