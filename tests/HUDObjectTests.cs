@@ -70,13 +70,13 @@ namespace Tests.HUDObjectJobs
             Assert.Equal("Administrator", hud.CreatedBy.UserName);
             Assert.Same(code, hud.HUDAssignedCoCCode);
             hud.Stay = stay;
-            Assert.Equal(("Ann", enum1.DataCollected, "Lee", enum1.DataCollected), (hud.FirstName, hud.FirstNameType, hud.LastName, hud.LastNameType));
-            Assert.Equal((new DateTime(1990, 5, 1), enum3.FullDOBReported), (hud.DateOfBirth, hud.DateOfBirthType));
-            Assert.Equal(("12345", enum9.FullOrParitalZipCodeReported), (hud.ZipCodeOfLastPermanentAddress, hud.ZipCodeType));
-            Assert.Equal((enum4.White, enum1.DataCollected, enum6.Female, enum1.DataCollected), (hud.Race, hud.RaceType, hud.Gender, hud.GenderType));
-            Assert.Equal((enum5.ClientRefused, enum1.ClientRefused), (hud.Ethnicity, hud.EthnicityType));
+            Assert.Equal(("Ann", DataCollectionStatus.DataCollected, "Lee", DataCollectionStatus.DataCollected), (hud.FirstName, hud.FirstNameType, hud.LastName, hud.LastNameType));
+            Assert.Equal((new DateTime(1990, 5, 1), DateOfBirthReportQuality.FullDOBReported), (hud.DateOfBirth, hud.DateOfBirthType));
+            Assert.Equal(("12345", ZipCodeReportQuality.FullOrParitalZipCodeReported), (hud.ZipCodeOfLastPermanentAddress, hud.ZipCodeType));
+            Assert.Equal((RaceCategory.White, DataCollectionStatus.DataCollected, GenderCategory.Female, DataCollectionStatus.DataCollected), (hud.Race, hud.RaceType, hud.Gender, hud.GenderType));
+            Assert.Equal((EthnicityCategory.ClientRefused, DataCollectionStatus.ClientRefused), (hud.Ethnicity, hud.EthnicityType));
             Assert.True(string.IsNullOrEmpty(hud.SSN));
-            Assert.Equal(enum2.Missing, hud.SSNType);
+            Assert.Equal(SSNReportQuality.Missing, hud.SSNType);
             hud.CollectionType = CollectionType.ProjectEntry;
             Assert.Equal(stay.AdmissionDate, hud.InformationDate);
             hud.CollectionType = CollectionType.ProjectExit;
@@ -130,12 +130,12 @@ namespace Tests.HUDObjectJobs
             hud.PregnancyStatus = YesNo.No;
             Assert.Equal("", Broken(os, hud));
 
-            hud.FirstNameType = enum1.DataCollected;
+            hud.FirstNameType = DataCollectionStatus.DataCollected;
             hud.SSN = "123-45-6789";
-            hud.DateOfBirthType = enum3.FullDOBReported;
-            hud.Race = enum4.Asian;
-            hud.Gender = enum6.ClientRefused;
-            hud.GenderType = enum1.DataCollected;
+            hud.DateOfBirthType = DateOfBirthReportQuality.FullDOBReported;
+            hud.Race = RaceCategory.Asian;
+            hud.Gender = GenderCategory.ClientRefused;
+            hud.GenderType = DataCollectionStatus.DataCollected;
             hud.ResidencePriorToProjectEntry = TypeOfResidence.FosterCareHomeOrFosterCareGroupHome;
             var broken = Broken(os, hud);
             Assert.Contains("First Name Type selection is invalid since a First Name is not entered", broken);
@@ -147,11 +147,11 @@ namespace Tests.HUDObjectJobs
             Assert.DoesNotContain("Last Name", broken);
 
             hud.FirstName = "Ann";
-            hud.SSNType = enum2.FullSSNReported;
+            hud.SSNType = SSNReportQuality.FullSSNReported;
             hud.DateOfBirth = new DateTime(1990, 5, 1);
-            hud.RaceType = enum1.DataCollected;
-            hud.GenderType = enum1.ClientRefused;
-            hud.ResidencePriorToProjectEntryType = enum1.DataCollected;
+            hud.RaceType = DataCollectionStatus.DataCollected;
+            hud.GenderType = DataCollectionStatus.ClientRefused;
+            hud.ResidencePriorToProjectEntryType = DataCollectionStatus.DataCollected;
             Assert.Equal("", Broken(os, hud));
         }
 
@@ -166,13 +166,13 @@ namespace Tests.HUDObjectJobs
             hud.InformationDate = new DateTime(2024, 3, 1);
             hud.PregnancyStatus = YesNo.No;
             hud.EIAmount = 100m;
-            hud.FinancialResources = enum7.Yes;
-            hud.PhysicalDisability = enum7.Yes;
-            hud.ResidentialMoveInDateInPermanentHousing = enum7.Yes;
-            hud.VeteranStatus = enum7.Yes;
+            hud.FinancialResources = YesNoResponse.Yes;
+            hud.PhysicalDisability = YesNoResponse.Yes;
+            hud.ResidentialMoveInDateInPermanentHousing = YesNoResponse.Yes;
+            hud.VeteranStatus = YesNoResponse.Yes;
             hud.YearEnteredMilitaryService = 1899;
             hud.YearSeparatedFromMilitaryService = 1990;
-            hud.DVVictim = enum7.Yes;
+            hud.DVVictim = YesNoResponse.Yes;
             var broken = Broken(os, hud);
             foreach (var message in new[] { "Client should be receiving this funding since the amount is greater than 0",
                 "Financial Resources selection is Yes, at least one Resource (below) must be set to Yes to continue.",
@@ -183,13 +183,13 @@ namespace Tests.HUDObjectJobs
             Assert.DoesNotContain("Year separated", broken);
 
             hud.ReceivingEI = enumYesNo.Yes;
-            hud.LongContinuedPhysicalDisability = enum7.No;
-            hud.PhysicalDisabilityDocumentedOnFile = enum7.Yes;
-            hud.CurrentlyReceivingServicesForPhysicalDisability = enum7.No;
+            hud.LongContinuedPhysicalDisability = YesNoResponse.No;
+            hud.PhysicalDisabilityDocumentedOnFile = YesNoResponse.Yes;
+            hud.CurrentlyReceivingServicesForPhysicalDisability = YesNoResponse.No;
             hud.ResidentialMoveInDate = new DateTime(2024, 3, 2);
             hud.YearEnteredMilitaryService = 1985;
             hud.ClientLocation = ClientLocation.EmergencyShelter;
-            hud.WhenDidDVExperienceOccur = enum13.MoreThanAYearAgo;
+            hud.WhenDidDVExperienceOccur = TimeSinceDVExperience.MoreThanAYearAgo;
             Assert.Equal("", Broken(os, hud));
 
             hud.CollectionType = CollectionType.ProjectExit;
@@ -220,9 +220,9 @@ namespace Tests.HUDObjectJobs
             Assert.False(enabled("ApproximateDateStarted"));
             Assert.False(enabled("ReceiveMEDICAIDInsurance"));
             Assert.True(enabled("DueDate"));
-            hud.FinancialResources = enum7.Yes;
-            hud.EnteringFromStreetsESorSH = enum7.Yes;
-            hud.CoveredByHealthInsurance = enum7.No;
+            hud.FinancialResources = YesNoResponse.Yes;
+            hud.EnteringFromStreetsESorSH = YesNoResponse.Yes;
+            hud.CoveredByHealthInsurance = YesNoResponse.No;
             hud.PregnancyStatus = YesNo.No;
             Assert.True(enabled("EIAmount"));
             Assert.True(enabled("ApproximateDateStarted"));

@@ -82,8 +82,8 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 return
-                    (this.FinancialResources != enum7.Yes) ||
-                    ((this.FinancialResources == enum7.Yes) && (ReceivingEI == enumYesNo.Yes || ReceivingUI == enumYesNo.Yes || ReceivingSSI == enumYesNo.Yes || ReceivingSSDI == enumYesNo.Yes || ReceivingVAService == enumYesNo.Yes || ReceivingVANonService == enumYesNo.Yes || ReceivingWorkersCompensation == enumYesNo.Yes || ReceivingTANF == enumYesNo.Yes || ReceivingGA == enumYesNo.Yes || ReceivingRetirementIncomeFromSS == enumYesNo.Yes || ReceivingVeteransPension == enumYesNo.Yes || ReceivingPensionFromFormerJob == enumYesNo.Yes || ReceivingChildSupport == enumYesNo.Yes || ReceivingAlimonyOrOtherSpousalSupport == enumYesNo.Yes || ReceivingOtherSource == enumYesNo.Yes || ReceivingPrivateDisabilityInsurance==enumYesNo.Yes));
+                    (this.FinancialResources != YesNoResponse.Yes) ||
+                    ((this.FinancialResources == YesNoResponse.Yes) && (ReceivingEI == enumYesNo.Yes || ReceivingUI == enumYesNo.Yes || ReceivingSSI == enumYesNo.Yes || ReceivingSSDI == enumYesNo.Yes || ReceivingVAService == enumYesNo.Yes || ReceivingVANonService == enumYesNo.Yes || ReceivingWorkersCompensation == enumYesNo.Yes || ReceivingTANF == enumYesNo.Yes || ReceivingGA == enumYesNo.Yes || ReceivingRetirementIncomeFromSS == enumYesNo.Yes || ReceivingVeteransPension == enumYesNo.Yes || ReceivingPensionFromFormerJob == enumYesNo.Yes || ReceivingChildSupport == enumYesNo.Yes || ReceivingAlimonyOrOtherSpousalSupport == enumYesNo.Yes || ReceivingOtherSource == enumYesNo.Yes || ReceivingPrivateDisabilityInsurance==enumYesNo.Yes));
             }
                
         }
@@ -97,8 +97,8 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 return
-                    (this.NonCashBenefit != enum7.Yes) ||
-                    ((this.NonCashBenefit == enum7.Yes) && (ReceiveSNAPBenefit == enumYesNo.Yes || ReceiveWICBenefit == enumYesNo.Yes || ReceiveTANFChildBenefit == enumYesNo.Yes || ReceiveOtherTANFBenefit == enumYesNo.Yes || ReceiveSection8Benefit == enumYesNo.Yes || ReceiveOtherSourceBenefit == enumYesNo.Yes || ReceiveTempRentalBenefit == enumYesNo.Yes || ReceiveTANFTransportBenefit == enumYesNo.Yes));
+                    (this.NonCashBenefit != YesNoResponse.Yes) ||
+                    ((this.NonCashBenefit == YesNoResponse.Yes) && (ReceiveSNAPBenefit == enumYesNo.Yes || ReceiveWICBenefit == enumYesNo.Yes || ReceiveTANFChildBenefit == enumYesNo.Yes || ReceiveOtherTANFBenefit == enumYesNo.Yes || ReceiveSection8Benefit == enumYesNo.Yes || ReceiveOtherSourceBenefit == enumYesNo.Yes || ReceiveTempRentalBenefit == enumYesNo.Yes || ReceiveTANFTransportBenefit == enumYesNo.Yes));
                                          
             }
         }
@@ -112,8 +112,8 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 return
-                    (this.CoveredByHealthInsurance != enum7.Yes) ||
-                    ((this.CoveredByHealthInsurance == enum7.Yes) && (ReceiveMEDICAIDInsurance == enumYesNo.Yes || ReceiveMEDICAREInsurance == enumYesNo.Yes || ReceiveStateChildrensHealthInsurance == enumYesNo.Yes || ReceiveVAInsurance == enumYesNo.Yes || ReceiveEmployerInsurance == enumYesNo.Yes || ReceiveCOBRAInsurance == enumYesNo.Yes || ReceivePrivateInsurance == enumYesNo.Yes || ReceiveRyanWhiteInsurance == enumYesNo.Yes || ReceiveADAPInsurance == enumYesNo.Yes || ReceiveStateAdultsHealthInsurance == enumYesNo.Yes));
+                    (this.CoveredByHealthInsurance != YesNoResponse.Yes) ||
+                    ((this.CoveredByHealthInsurance == YesNoResponse.Yes) && (ReceiveMEDICAIDInsurance == enumYesNo.Yes || ReceiveMEDICAREInsurance == enumYesNo.Yes || ReceiveStateChildrensHealthInsurance == enumYesNo.Yes || ReceiveVAInsurance == enumYesNo.Yes || ReceiveEmployerInsurance == enumYesNo.Yes || ReceiveCOBRAInsurance == enumYesNo.Yes || ReceivePrivateInsurance == enumYesNo.Yes || ReceiveRyanWhiteInsurance == enumYesNo.Yes || ReceiveADAPInsurance == enumYesNo.Yes || ReceiveStateAdultsHealthInsurance == enumYesNo.Yes));
 
             }
         }

@@ -31,7 +31,7 @@ namespace DALMERO.Module.Models.HUDObjects
             // Applies only when the disability answer is Yes. Both follow-ups must then be
             // something other than NotCollected. Any other main answer passes regardless of the
             // follow-ups.
-            get { return !(PhysicalDisability == enum7.Yes) || (LongContinuedPhysicalDisability != enum7.Missing && PhysicalDisabilityDocumentedOnFile != enum7.Missing); }
+            get { return !(PhysicalDisability == YesNoResponse.Yes) || (LongContinuedPhysicalDisability != YesNoResponse.Missing && PhysicalDisabilityDocumentedOnFile != YesNoResponse.Missing); }
         }
         #endregion
         #region Developmental Disability
@@ -42,8 +42,8 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 // Same pattern as physical disability: both follow-ups are checked only after a
                 // Yes answer.
-                return !(DevelopmentalDisability == enum7.Yes) || (DevelopmentalDisabilityToImpairIndependentLiving != enum7.Missing &&
-                    DevelopmentalDisabilityDocumentedOnFile != enum7.Missing);
+                return !(DevelopmentalDisability == YesNoResponse.Yes) || (DevelopmentalDisabilityToImpairIndependentLiving != YesNoResponse.Missing &&
+                    DevelopmentalDisabilityDocumentedOnFile != YesNoResponse.Missing);
             }
         }
         #endregion
@@ -52,7 +52,7 @@ namespace DALMERO.Module.Models.HUDObjects
         bool ChronicHealthRequired
         {
             // Both chronic-health follow-ups are required only after a Yes answer.
-            get { return !(ChronicHealth == enum7.Yes) || (ChronicHealthToImpairIndependentLiving != enum7.Missing && ChronicHealthDocumentedOnFile != enum7.Missing); }
+            get { return !(ChronicHealth == YesNoResponse.Yes) || (ChronicHealthToImpairIndependentLiving != YesNoResponse.Missing && ChronicHealthDocumentedOnFile != YesNoResponse.Missing); }
         }
         #endregion
         #region HIV/AIDS
@@ -60,7 +60,7 @@ namespace DALMERO.Module.Models.HUDObjects
         bool HIVAIDSRequired
         {
             // Both HIV/AIDS follow-ups are required only after a Yes answer.
-            get { return !(HIVAIDS == enum7.Yes) || (HIVAIDSToImpairIndependentLiving != enum7.Missing && HIVAIDSDocumentedOnFile != enum7.Missing); }
+            get { return !(HIVAIDS == YesNoResponse.Yes) || (HIVAIDSToImpairIndependentLiving != YesNoResponse.Missing && HIVAIDSDocumentedOnFile != YesNoResponse.Missing); }
         }
         #endregion
         #region Mental Health
@@ -69,7 +69,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             // The long-continued follow-up here is MentalHealthExpectedToBeOfLongContinued,
             // declared with the main answers, not a separate ToImpair property.
-            get { return !(MentalHealth == enum7.Yes) || (MentalHealthExpectedToBeOfLongContinued != enum7.Missing && MentalHealthDocumentedOnFile != enum7.Missing); }
+            get { return !(MentalHealth == YesNoResponse.Yes) || (MentalHealthExpectedToBeOfLongContinued != YesNoResponse.Missing && MentalHealthDocumentedOnFile != YesNoResponse.Missing); }
         }
         #endregion
         #region Substance Abuse
@@ -81,9 +81,9 @@ namespace DALMERO.Module.Models.HUDObjects
                 // Three answers trigger the rule: alcohol, drug, or both. Each of them requires
                 // all three follow-ups, including whether services are currently received. Every
                 // other answer passes.
-                return (SubstanceAbuse != enum11.AlcoholAbuse && SubstanceAbuse != enum11.BothAlcoholAndDrugAbuse && SubstanceAbuse != enum11.DrugAbuse) ||
-                    (SubstanceAbuseToImpairIndependentLiving != enum7.Missing && SubstanceAbuseDocumentedOnFile != enum7.Missing &&
-                        CurrentlyReceivingServicesForSubstanceAbuse != enum7.Missing);
+                return (SubstanceAbuse != SubstanceAbuseCategory.AlcoholAbuse && SubstanceAbuse != SubstanceAbuseCategory.BothAlcoholAndDrugAbuse && SubstanceAbuse != SubstanceAbuseCategory.DrugAbuse) ||
+                    (SubstanceAbuseToImpairIndependentLiving != YesNoResponse.Missing && SubstanceAbuseDocumentedOnFile != YesNoResponse.Missing &&
+                        CurrentlyReceivingServicesForSubstanceAbuse != YesNoResponse.Missing);
             }
         }
         #endregion
@@ -97,7 +97,7 @@ namespace DALMERO.Module.Models.HUDObjects
                 // DateTime.MinValue stands for "no date entered", because the non-nullable
                 // ResidentialMoveInDate defaults to it. A Yes answer with that value blocks
                 // saving.
-                return !(ResidentialMoveInDateInPermanentHousing == enum7.Yes) || !(ResidentialMoveInDate == DateTime.MinValue);
+                return !(ResidentialMoveInDateInPermanentHousing == YesNoResponse.Yes) || !(ResidentialMoveInDate == DateTime.MinValue);
             }
         }
         #endregion
@@ -152,7 +152,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             // Timing is required only when DVVictim is Yes and the collection type is Entry. Every
             // other collection type, including null, passes even when the timing is NotCollected.
-            get { return !(DVVictim == enum7.Yes) || WhenDidDVExperienceOccur != enum13.Missing || CollectionType != DALMERO.Module.Models.HUDObjects.CollectionType.ProjectEntry; }
+            get { return !(DVVictim == YesNoResponse.Yes) || WhenDidDVExperienceOccur != TimeSinceDVExperience.Missing || CollectionType != DALMERO.Module.Models.HUDObjects.CollectionType.ProjectEntry; }
         }
         #endregion
 
@@ -178,7 +178,7 @@ namespace DALMERO.Module.Models.HUDObjects
         }
 
         [VisibleInLookupListView(false), VisibleInListView(false), VisibleInDetailView(false)]
-        public enum7 AreYouCurrentlyFleeing
+        public YesNoResponse AreYouCurrentlyFleeing
         {
             get { return _AreYouCurrentlyFleeing; }
             set { SetPropertyValue("AreYouCurrentlyFleeing", ref _AreYouCurrentlyFleeing, value); }
@@ -220,7 +220,7 @@ namespace DALMERO.Module.Models.HUDObjects
         }
 
         [VisibleInDetailView(false), VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 ConnectionWithSOAR
+        public YesNoResponse ConnectionWithSOAR
         {
             get { return _ConnectionWithSOAR; }
             set { SetPropertyValue("ConnectionWithSOAR", ref _ConnectionWithSOAR, value); }

@@ -281,10 +281,10 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
-        public enum1 FirstNameType
+        public DataCollectionStatus FirstNameType
         {
             get { return _FirstNameType; }
-            set { SetPropertyValue<enum1>("FirstNameType", ref _FirstNameType, value); }
+            set { SetPropertyValue<DataCollectionStatus>("FirstNameType", ref _FirstNameType, value); }
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 // A missing name marked as DataCollected is rejected. Any other type is accepted
                 // for an empty name.
-                if (string.IsNullOrEmpty(this.FirstName) && this.FirstNameType == enum1.DataCollected)
+                if (string.IsNullOrEmpty(this.FirstName) && this.FirstNameType == DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;
@@ -312,7 +312,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 // A name that is present must be marked DataCollected. Any other type with a name
                 // present fails.
-                if (!string.IsNullOrEmpty(this.FirstName) && this.FirstNameType != enum1.DataCollected)
+                if (!string.IsNullOrEmpty(this.FirstName) && this.FirstNameType != DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;
@@ -337,10 +337,10 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
-        public enum1 LastNameType
+        public DataCollectionStatus LastNameType
         {
             get { return _LastNameType; }
-            set { SetPropertyValue<enum1>("LastNameType", ref _LastNameType, value); }
+            set { SetPropertyValue<DataCollectionStatus>("LastNameType", ref _LastNameType, value); }
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (string.IsNullOrEmpty(this.LastName) && this.LastNameType == enum1.DataCollected)
+                if (string.IsNullOrEmpty(this.LastName) && this.LastNameType == DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;
@@ -364,7 +364,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (!string.IsNullOrEmpty(this.LastName) && this.LastNameType != enum1.DataCollected)
+                if (!string.IsNullOrEmpty(this.LastName) && this.LastNameType != DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;
@@ -389,10 +389,10 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum2 SSNType
+        public SSNReportQuality SSNType
         {
             get { return _SSNType; }
-            set { SetPropertyValue<enum2>("SSNType", ref _SSNType, value); }
+            set { SetPropertyValue<SSNReportQuality>("SSNType", ref _SSNType, value); }
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 // Either reported type with an empty SSN fails.
-                if (string.IsNullOrEmpty(this.SSN) && (this.SSNType == enum2.FullSSNReported || this.SSNType == enum2.PartialOrUnreliableSSNReported))
+                if (string.IsNullOrEmpty(this.SSN) && (this.SSNType == SSNReportQuality.FullSSNReported || this.SSNType == SSNReportQuality.PartialOrUnreliableSSNReported))
                     return false;
 
                 return true;
@@ -418,7 +418,7 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 // An SSN that is present needs one of the two reported types.
-                if (!string.IsNullOrEmpty(this.SSN) && !(this.SSNType == enum2.FullSSNReported || this.SSNType == enum2.PartialOrUnreliableSSNReported))
+                if (!string.IsNullOrEmpty(this.SSN) && !(this.SSNType == SSNReportQuality.FullSSNReported || this.SSNType == SSNReportQuality.PartialOrUnreliableSSNReported))
                     return false;
 
                 return true;
@@ -435,10 +435,10 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum3 DateOfBirthType
+        public DateOfBirthReportQuality DateOfBirthType
         {
             get { return _DateOfBirthType; }
-            set { SetPropertyValue<enum3>("DateOfBirthType", ref _DateOfBirthType, value); }
+            set { SetPropertyValue<DateOfBirthReportQuality>("DateOfBirthType", ref _DateOfBirthType, value); }
         }
 
         /// <summary>
@@ -452,7 +452,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 // A date that is set must carry FullDOBReported or
                 // ApproximateOrPartialDOBReported.
-                if (this.DateOfBirth != DateTime.MinValue && !(this.DateOfBirthType == enum3.ApproximateOrPartialDOBReported || this.DateOfBirthType == enum3.FullDOBReported))
+                if (this.DateOfBirth != DateTime.MinValue && !(this.DateOfBirthType == DateOfBirthReportQuality.ApproximateOrPartialDOBReported || this.DateOfBirthType == DateOfBirthReportQuality.FullDOBReported))
                     return false;
 
                 return true;
@@ -465,7 +465,7 @@ namespace DALMERO.Module.Models.HUDObjects
             get
             {
                 // If no date is set, neither reported type is allowed.
-                if (this.DateOfBirth == DateTime.MinValue && (this.DateOfBirthType == enum3.ApproximateOrPartialDOBReported || this.DateOfBirthType == enum3.FullDOBReported))
+                if (this.DateOfBirth == DateTime.MinValue && (this.DateOfBirthType == DateOfBirthReportQuality.ApproximateOrPartialDOBReported || this.DateOfBirthType == DateOfBirthReportQuality.FullDOBReported))
                     return false;
 
                 return true;
@@ -474,10 +474,10 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
-        public enum4 Race
+        public RaceCategory Race
         {
             get { return _Race; }
-            set { SetPropertyValue<enum4>("Race", ref _Race, value); }
+            set { SetPropertyValue<RaceCategory>("Race", ref _Race, value); }
         }
 
         /// <summary>
@@ -494,10 +494,10 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum1 RaceType
+        public DataCollectionStatus RaceType
         {
             get { return _RaceType; }
-            set { SetPropertyValue<enum1>("RaceType", ref _RaceType, value); }
+            set { SetPropertyValue<DataCollectionStatus>("RaceType", ref _RaceType, value); }
         }
 
         /// <summary>
@@ -509,7 +509,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (this.Race != enum4.Missing && this.Race != enum4.ClientDoesNotKnow && this.Race != enum4.ClientRefused && this.RaceType != enum1.DataCollected)
+                if (this.Race != RaceCategory.Missing && this.Race != RaceCategory.ClientDoesNotKnow && this.Race != RaceCategory.ClientRefused && this.RaceType != DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;
@@ -523,7 +523,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 // This is the opposite case. A race that is not chosen must not be marked
                 // DataCollected.
-                if ((this.Race == enum4.Missing || this.Race == enum4.ClientDoesNotKnow || this.Race == enum4.ClientRefused) && this.RaceType == enum1.DataCollected)
+                if ((this.Race == RaceCategory.Missing || this.Race == RaceCategory.ClientDoesNotKnow || this.Race == RaceCategory.ClientRefused) && this.RaceType == DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;
@@ -532,18 +532,18 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
-        public enum5 Ethnicity
+        public EthnicityCategory Ethnicity
         {
             get { return _Ethnicity; }
-            set { SetPropertyValue<enum5>("Ethnicity", ref _Ethnicity, value); }
+            set { SetPropertyValue<EthnicityCategory>("Ethnicity", ref _Ethnicity, value); }
         }
 
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
-        public enum1 EthnicityType
+        public DataCollectionStatus EthnicityType
         {
             get { return _EthnicityType; }
-            set { SetPropertyValue<enum1>("EthnicityType", ref _EthnicityType, value); }
+            set { SetPropertyValue<DataCollectionStatus>("EthnicityType", ref _EthnicityType, value); }
         }
 
         /// <summary>
@@ -555,7 +555,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (this.Ethnicity != enum5.Missing && this.Ethnicity != enum5.ClientDoesNotKnow && this.Ethnicity != enum5.ClientRefused && this.EthnicityType != enum1.DataCollected)
+                if (this.Ethnicity != EthnicityCategory.Missing && this.Ethnicity != EthnicityCategory.ClientDoesNotKnow && this.Ethnicity != EthnicityCategory.ClientRefused && this.EthnicityType != DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;
@@ -567,7 +567,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if ((this.Ethnicity == enum5.Missing || this.Ethnicity == enum5.ClientDoesNotKnow || this.Ethnicity == enum5.ClientRefused) && this.EthnicityType == enum1.DataCollected)
+                if ((this.Ethnicity == EthnicityCategory.Missing || this.Ethnicity == EthnicityCategory.ClientDoesNotKnow || this.Ethnicity == EthnicityCategory.ClientRefused) && this.EthnicityType == DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;
@@ -581,18 +581,18 @@ namespace DALMERO.Module.Models.HUDObjects
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
         [ImmediatePostData()]
-        public enum6 Gender
+        public GenderCategory Gender
         {
             get { return _Gender; }
-            set { SetPropertyValue<enum6>("Gender", ref _Gender, value); }
+            set { SetPropertyValue<GenderCategory>("Gender", ref _Gender, value); }
         }
 
         [VisibleInLookupListView(false)]
         [VisibleInListView(false)]
-        public enum1 GenderType
+        public DataCollectionStatus GenderType
         {
             get { return _GenderType; }
-            set { SetPropertyValue<enum1>("GenderType", ref _GenderType, value); }
+            set { SetPropertyValue<DataCollectionStatus>("GenderType", ref _GenderType, value); }
         }
 
         /// <summary>
@@ -604,7 +604,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (this.Gender != enum6.Missing && this.Gender != enum6.ClientDoesNotKnow && this.Gender != enum6.ClientRefused && this.GenderType != enum1.DataCollected)
+                if (this.Gender != GenderCategory.Missing && this.Gender != GenderCategory.ClientDoesNotKnow && this.Gender != GenderCategory.ClientRefused && this.GenderType != DataCollectionStatus.DataCollected)
                     return false;
 
                 return true;

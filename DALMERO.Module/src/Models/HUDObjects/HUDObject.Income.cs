@@ -751,7 +751,7 @@ namespace DALMERO.Module.Models.HUDObjects
         }
         #endregion
 
-        enum7 _NonCashBenefit;
+        YesNoResponse _NonCashBenefit;
 
         /// <summary>
         /// ImmediatePostData makes the editor write the new value into the object as soon as the
@@ -760,7 +760,7 @@ namespace DALMERO.Module.Models.HUDObjects
         /// </summary>
         [ImmediatePostData]
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 NonCashBenefit
+        public YesNoResponse NonCashBenefit
         {
             get
             {
@@ -771,7 +771,7 @@ namespace DALMERO.Module.Models.HUDObjects
                 // The string passed to SetPropertyValue must match the property name exactly.
                 // Change notifications and modified-state tracking are keyed on that name, so a
                 // mismatch leaves listeners updating the wrong member.
-                SetPropertyValue<enum7>("NonCashBenefit", ref _NonCashBenefit, value);
+                SetPropertyValue<YesNoResponse>("NonCashBenefit", ref _NonCashBenefit, value);
             }
         }
         /// <summary>

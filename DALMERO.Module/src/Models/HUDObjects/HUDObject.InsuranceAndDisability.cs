@@ -153,27 +153,27 @@ namespace DALMERO.Module.Models.HUDObjects
 
         #region Disability
         #region DisabilityInformation
-        // EmploymentStatus is stored with the enum12 type and carries no save rule or appearance
+        // EmploymentStatus is stored with the HUDEmploymentStatus type and carries no save rule or appearance
         // rule in this class.
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum12 EmploymentStatus
+        public HUDEmploymentStatus EmploymentStatus
         {
             get { return _EmploymentStatus; }
-            set { SetPropertyValue<enum12>("EmploymentStatus", ref _EmploymentStatus, value); }
+            set { SetPropertyValue<HUDEmploymentStatus>("EmploymentStatus", ref _EmploymentStatus, value); }
         }
         #endregion
         #region PhysicalDisability
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 PhysicalDisability
+        public YesNoResponse PhysicalDisability
         {
             get { return _PhysicalDisability; }
-            set { SetPropertyValue<enum7>("PhysicalDisability", ref _PhysicalDisability, value); }
+            set { SetPropertyValue<YesNoResponse>("PhysicalDisability", ref _PhysicalDisability, value); }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 CurrentlyReceivingServicesForPhysicalDisability
+        public YesNoResponse CurrentlyReceivingServicesForPhysicalDisability
         {
             get { return _CurrentlyReceivingServicesForPhysicalDisability; }
-            set { SetPropertyValue<enum7>("CurrentlyReceivingServicesForPhysicalDisability", ref _CurrentlyReceivingServicesForPhysicalDisability, value); }
+            set { SetPropertyValue<YesNoResponse>("CurrentlyReceivingServicesForPhysicalDisability", ref _CurrentlyReceivingServicesForPhysicalDisability, value); }
         }
         // The save fails only when the condition is answered Yes and the follow-up is still
         // DataNotCollected. Answers of No or DataNotCollected on the condition itself skip the
@@ -185,13 +185,13 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                // The condition must equal exactly Yes to require the follow-up. Other enum7
+                // The condition must equal exactly Yes to require the follow-up. Other YesNoResponse
                 // answers pass.
-                if (PhysicalDisability == enum7.Yes)
+                if (PhysicalDisability == YesNoResponse.Yes)
                 {
                     // Every follow-up value except DataNotCollected satisfies the rule, including
                     // No.
-                    if (CurrentlyReceivingServicesForPhysicalDisability != enum7.Missing)
+                    if (CurrentlyReceivingServicesForPhysicalDisability != YesNoResponse.Missing)
                         return true;
                     else
                         return false;
@@ -203,24 +203,24 @@ namespace DALMERO.Module.Models.HUDObjects
         // ReceivedServicesForPhysicalDisabilityDuringProject has no save rule, so it can stay
         // unanswered whatever the condition says.
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 ReceivedServicesForPhysicalDisabilityDuringProject
+        public YesNoResponse ReceivedServicesForPhysicalDisabilityDuringProject
         {
             get { return _ReceivedServicesForPhysicalDisabilityDuringProject; }
-            set { SetPropertyValue<enum7>("ReceivedServicesForPhysicalDisabilityDuringProject", ref _ReceivedServicesForPhysicalDisabilityDuringProject, value); }
+            set { SetPropertyValue<YesNoResponse>("ReceivedServicesForPhysicalDisabilityDuringProject", ref _ReceivedServicesForPhysicalDisabilityDuringProject, value); }
         }
         #endregion
         #region DevelopmentalDisability
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 DevelopmentalDisability
+        public YesNoResponse DevelopmentalDisability
         {
             get { return _DevelopmentalDisability; }
-            set { SetPropertyValue<enum7>("DevelopmentalDisability", ref _DevelopmentalDisability, value); }
+            set { SetPropertyValue<YesNoResponse>("DevelopmentalDisability", ref _DevelopmentalDisability, value); }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 CurrentlyReceivingServicesForDevelopmentalDisability
+        public YesNoResponse CurrentlyReceivingServicesForDevelopmentalDisability
         {
             get { return _CurrentlyReceivingServicesForDevelopmentalDisability; }
-            set { SetPropertyValue<enum7>("CurrentlyReceivingServicesForDevelopmentalDisability", ref _CurrentlyReceivingServicesForDevelopmentalDisability, value); }
+            set { SetPropertyValue<YesNoResponse>("CurrentlyReceivingServicesForDevelopmentalDisability", ref _CurrentlyReceivingServicesForDevelopmentalDisability, value); }
         }
         // This check follows the same rule as the physical one. With a developmental disability of
         // Yes, the follow-up cannot remain DataNotCollected at save.
@@ -230,9 +230,9 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (DevelopmentalDisability == enum7.Yes)
+                if (DevelopmentalDisability == YesNoResponse.Yes)
                 {
-                    if (CurrentlyReceivingServicesForDevelopmentalDisability != enum7.Missing)
+                    if (CurrentlyReceivingServicesForDevelopmentalDisability != YesNoResponse.Missing)
                         return true;
                     else
                         return false;
@@ -242,24 +242,24 @@ namespace DALMERO.Module.Models.HUDObjects
             }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 ReceivedServicesForDevelopmentalDisabilityDuringProject
+        public YesNoResponse ReceivedServicesForDevelopmentalDisabilityDuringProject
         {
             get { return _ReceivedServicesForDevelopmentalDisabilityDuringProject; }
-            set { SetPropertyValue<enum7>("ReceivedServicesForDevelopmentalDisabilityDuringProject", ref _ReceivedServicesForDevelopmentalDisabilityDuringProject, value); }
+            set { SetPropertyValue<YesNoResponse>("ReceivedServicesForDevelopmentalDisabilityDuringProject", ref _ReceivedServicesForDevelopmentalDisabilityDuringProject, value); }
         }
         #endregion
         #region ChronicHealth
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 ChronicHealth
+        public YesNoResponse ChronicHealth
         {
             get { return _ChronicHealth; }
-            set { SetPropertyValue<enum7>("ChronicHealth", ref _ChronicHealth, value); }
+            set { SetPropertyValue<YesNoResponse>("ChronicHealth", ref _ChronicHealth, value); }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 CurrentlyReceivingServicesForChronicHealth
+        public YesNoResponse CurrentlyReceivingServicesForChronicHealth
         {
             get { return _CurrentlyReceivingServicesForChronicHealth; }
-            set { SetPropertyValue<enum7>("CurrentlyReceivingServicesForChronicHealth", ref _CurrentlyReceivingServicesForChronicHealth, value); }
+            set { SetPropertyValue<YesNoResponse>("CurrentlyReceivingServicesForChronicHealth", ref _CurrentlyReceivingServicesForChronicHealth, value); }
         }
         // This check follows the same Yes-then-follow-up rule as the other conditions, applied to
         // chronic health.
@@ -269,9 +269,9 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (ChronicHealth == enum7.Yes)
+                if (ChronicHealth == YesNoResponse.Yes)
                 {
-                    if (CurrentlyReceivingServicesForChronicHealth != enum7.Missing)
+                    if (CurrentlyReceivingServicesForChronicHealth != YesNoResponse.Missing)
                         return true;
                     else
                         return false;
@@ -281,24 +281,24 @@ namespace DALMERO.Module.Models.HUDObjects
             }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 ReceivedServicesForChronicHealthDuringProject
+        public YesNoResponse ReceivedServicesForChronicHealthDuringProject
         {
             get { return _ReceivedServicesForChronicHealthDuringProject; }
-            set { SetPropertyValue<enum7>("ReceivedServicesForChronicHealthDuringProject", ref _ReceivedServicesForChronicHealthDuringProject, value); }
+            set { SetPropertyValue<YesNoResponse>("ReceivedServicesForChronicHealthDuringProject", ref _ReceivedServicesForChronicHealthDuringProject, value); }
         }
         #endregion
         #region HIVAIDS
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 HIVAIDS
+        public YesNoResponse HIVAIDS
         {
             get { return _HIVAIDS; }
-            set { SetPropertyValue<enum7>("HIVAIDS", ref _HIVAIDS, value); }
+            set { SetPropertyValue<YesNoResponse>("HIVAIDS", ref _HIVAIDS, value); }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 CurrentlyReceivingServicesForHIVAIDS
+        public YesNoResponse CurrentlyReceivingServicesForHIVAIDS
         {
             get { return _CurrentlyReceivingServicesForHIVAIDS; }
-            set { SetPropertyValue<enum7>("CurrentlyReceivingServicesForHIVAIDS", ref _CurrentlyReceivingServicesForHIVAIDS, value); }
+            set { SetPropertyValue<YesNoResponse>("CurrentlyReceivingServicesForHIVAIDS", ref _CurrentlyReceivingServicesForHIVAIDS, value); }
         }
         // This check follows the same Yes-then-follow-up rule, applied to HIV/AIDS. The rule id
         // and the property name differ in case, and the id is what the validation system reports.
@@ -308,9 +308,9 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (HIVAIDS == enum7.Yes)
+                if (HIVAIDS == YesNoResponse.Yes)
                 {
-                    if (CurrentlyReceivingServicesForHIVAIDS != enum7.Missing)
+                    if (CurrentlyReceivingServicesForHIVAIDS != YesNoResponse.Missing)
                         return true;
                     else
                         return false;
@@ -320,32 +320,32 @@ namespace DALMERO.Module.Models.HUDObjects
             }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 ReceivedServicesForHIVAIDSDuringProject
+        public YesNoResponse ReceivedServicesForHIVAIDSDuringProject
         {
             get { return _ReceivedServicesForHIVAIDSDuringProject; }
-            set { SetPropertyValue<enum7>("ReceivedServicesForHIVAIDSDuringProject", ref _ReceivedServicesForHIVAIDSDuringProject, value); }
+            set { SetPropertyValue<YesNoResponse>("ReceivedServicesForHIVAIDSDuringProject", ref _ReceivedServicesForHIVAIDSDuringProject, value); }
         }
         #endregion
         #region MentalHealth
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 MentalHealth
+        public YesNoResponse MentalHealth
         {
             get { return _MentalHealth; }
-            set { SetPropertyValue<enum7>("MentalHealth", ref _MentalHealth, value); }
+            set { SetPropertyValue<YesNoResponse>("MentalHealth", ref _MentalHealth, value); }
         }
         // MentalHealthExpectedToBeOfLongContinued is not checked by any save rule here, so a Yes
         // on mental health does not require it.
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 MentalHealthExpectedToBeOfLongContinued
+        public YesNoResponse MentalHealthExpectedToBeOfLongContinued
         {
             get { return _MentalHealthExpectedToBeOfLongContinued; }
-            set { SetPropertyValue<enum7>("MentalHealthExpectedToBeOfLongContinued", ref _MentalHealthExpectedToBeOfLongContinued, value); }
+            set { SetPropertyValue<YesNoResponse>("MentalHealthExpectedToBeOfLongContinued", ref _MentalHealthExpectedToBeOfLongContinued, value); }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 CurrentlyReceivingServicesForMentalHealth
+        public YesNoResponse CurrentlyReceivingServicesForMentalHealth
         {
             get { return _CurrentlyReceivingServicesForMentalHealth; }
-            set { SetPropertyValue<enum7>("CurrentlyReceivingServicesForMentalHealth", ref _CurrentlyReceivingServicesForMentalHealth, value); }
+            set { SetPropertyValue<YesNoResponse>("CurrentlyReceivingServicesForMentalHealth", ref _CurrentlyReceivingServicesForMentalHealth, value); }
         }
         // This check follows the same Yes-then-follow-up rule, applied to mental health.
         [RuleFromBoolProperty("ReceivingServicesForMentalHealthSelectedValid", DefaultContexts.Save,
@@ -354,9 +354,9 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (MentalHealth == enum7.Yes)
+                if (MentalHealth == YesNoResponse.Yes)
                 {
-                    if (CurrentlyReceivingServicesForMentalHealth != enum7.Missing)
+                    if (CurrentlyReceivingServicesForMentalHealth != YesNoResponse.Missing)
                         return true;
                     else
                         return false;
@@ -366,28 +366,28 @@ namespace DALMERO.Module.Models.HUDObjects
             }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 ReceivedServicesForMentalHealthDuringProject
+        public YesNoResponse ReceivedServicesForMentalHealthDuringProject
         {
             get { return _ReceivedServicesForMentalHealthDuringProject; }
-            set { SetPropertyValue<enum7>("ReceivedServicesForMentalHealthDuringProject", ref _ReceivedServicesForMentalHealthDuringProject, value); }
+            set { SetPropertyValue<YesNoResponse>("ReceivedServicesForMentalHealthDuringProject", ref _ReceivedServicesForMentalHealthDuringProject, value); }
         }
         #endregion
         #region SubstanceAbuse
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum11 SubstanceAbuse
+        public SubstanceAbuseCategory SubstanceAbuse
         {
             get { return _SubstanceAbuse; }
-            set { SetPropertyValue<enum11>("SubstanceAbuse", ref _SubstanceAbuse, value); }
+            set { SetPropertyValue<SubstanceAbuseCategory>("SubstanceAbuse", ref _SubstanceAbuse, value); }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 CurrentlyReceivingServicesForSubstanceAbuse
+        public YesNoResponse CurrentlyReceivingServicesForSubstanceAbuse
         {
             get { return _CurrentlyReceivingServicesForSubstanceAbuse; }
-            set { SetPropertyValue<enum7>("CurrentlyReceivingServicesForSubstanceAbuse", ref _CurrentlyReceivingServicesForSubstanceAbuse, value); }
+            set { SetPropertyValue<YesNoResponse>("CurrentlyReceivingServicesForSubstanceAbuse", ref _CurrentlyReceivingServicesForSubstanceAbuse, value); }
         }
-        // Substance abuse uses enum11 rather than enum7. The follow-up is required for
-        // AlcoholAbuse, DrugAbuse or BothAlcoholAndDrugAbuse. Any other enum11 value skips the
-        // check. If a new abuse category is added to enum11, it must be added to this condition,
+        // Substance abuse uses SubstanceAbuseCategory rather tha YesNoResponse. The follow-up is required for
+        // AlcoholAbuse, DrugAbuse or BothAlcoholAndDrugAbuse. Any other SubstanceAbuseCategory value skips the
+        // check. If a new abuse category is added to SubstanceAbuseCategory, it must be added to this condition,
         // or that category will save without the follow-up.
         [RuleFromBoolProperty("ReceivingServicesForSubstanceAbuseSelectedValid", DefaultContexts.Save,
 "Currently Receiving Services for Substance Abuse is required since a Substance Abuse Condition is chosen", UsedProperties = "CurrentlyReceivingServicesForSubstanceAbuse")]
@@ -395,13 +395,13 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                // All three abuse values must be listed here because enum11 has no single Yes
+                // All three abuse values must be listed here because SubstanceAbuseCategory has no single Yes
                 // value to test.
-                if (SubstanceAbuse == enum11.AlcoholAbuse || SubstanceAbuse == enum11.BothAlcoholAndDrugAbuse || SubstanceAbuse == enum11.DrugAbuse)
+                if (SubstanceAbuse == SubstanceAbuseCategory.AlcoholAbuse || SubstanceAbuse == SubstanceAbuseCategory.BothAlcoholAndDrugAbuse || SubstanceAbuse == SubstanceAbuseCategory.DrugAbuse)
                 {
-                    // The follow-up is still an enum7, so DataNotCollected is the only value that
+                    // The follow-up is still a YesNoResponse, so DataNotCollected is the only value that
                     // fails.
-                    if (CurrentlyReceivingServicesForSubstanceAbuse != enum7.Missing)
+                    if (CurrentlyReceivingServicesForSubstanceAbuse != YesNoResponse.Missing)
                         return true;
                     else
                         return false;
@@ -411,10 +411,10 @@ namespace DALMERO.Module.Models.HUDObjects
             }
         }
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 ReceivedServicesForSubstanceAbuseDuringProject
+        public YesNoResponse ReceivedServicesForSubstanceAbuseDuringProject
         {
             get { return _ReceivedServicesForSubstanceAbuseDuringProject; }
-            set { SetPropertyValue<enum7>("ReceivedServicesForSubstanceAbuseDuringProject", ref _ReceivedServicesForSubstanceAbuseDuringProject, value); }
+            set { SetPropertyValue<YesNoResponse>("ReceivedServicesForSubstanceAbuseDuringProject", ref _ReceivedServicesForSubstanceAbuseDuringProject, value); }
         }
         #endregion
         #endregion
@@ -425,18 +425,18 @@ namespace DALMERO.Module.Models.HUDObjects
         // leaving the editor first.
         [ImmediatePostData]
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum7 DVVictim
+        public YesNoResponse DVVictim
         {
             get { return _DVVictim; }
-            set { SetPropertyValue<enum7>("DVVictim", ref _DVVictim, value); }
+            set { SetPropertyValue<YesNoResponse>("DVVictim", ref _DVVictim, value); }
         }
         // This field is enabled only while DVVictim is Yes. It has no save rule, so it may stay
         // unanswered even then.
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum13 WhenDidDVExperienceOccur
+        public TimeSinceDVExperience WhenDidDVExperienceOccur
         {
             get { return _WhenDidDVExperienceOccur; }
-            set { SetPropertyValue<enum13>("WhenDidDVExperienceOccur", ref _WhenDidDVExperienceOccur, value); }
+            set { SetPropertyValue<TimeSinceDVExperience>("WhenDidDVExperienceOccur", ref _WhenDidDVExperienceOccur, value); }
         }
         #endregion
 
@@ -462,7 +462,7 @@ namespace DALMERO.Module.Models.HUDObjects
             {
                 // Only the value Yes triggers the range check. Other VeteranStatus answers leave
                 // the year unchecked.
-                if (VeteranStatus == enum7.Yes)
+                if (VeteranStatus == YesNoResponse.Yes)
                 {
                     if ((YearEnteredMilitaryService > 2100) || (YearEnteredMilitaryService < 1900))
                         return false;
@@ -488,7 +488,7 @@ namespace DALMERO.Module.Models.HUDObjects
         {
             get
             {
-                if (VeteranStatus == enum7.Yes)
+                if (VeteranStatus == YesNoResponse.Yes)
                 {
                     // A value of 0 from an unset field falls below 1900 and blocks the save for
                     // veterans.

@@ -243,7 +243,7 @@ namespace DALMERO.Module.Models.HUDObjects {
         [ImmediatePostData]
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum7 CoveredByHealthInsurance {
+        public YesNoResponse CoveredByHealthInsurance {
             get { return _CoveredByHealthInsurance; }
             set { SetPropertyValue("CoveredByHealthInsurance", ref _CoveredByHealthInsurance, value); }
         }

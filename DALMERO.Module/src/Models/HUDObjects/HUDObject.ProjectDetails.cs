@@ -147,42 +147,42 @@ namespace DALMERO.Module.Models.HUDObjects
             set { SetPropertyValue<ProjectCompletionStatus>(nameof(ProjectCompletionStatus), ref _ProjectCompletionStatus, value); }
         }
 
-        // enum7 is also the type of several yes/no style fields below; any appearance criteria
-        // comparing such a field with 'Yes' depend on enum7 keeping a member of that exact name.
+        // YesNoResponse is also the type of several yes/no style fields below; any appearance criteria
+        // comparing such a field with 'Yes' depend on YesNoResponse keeping a member of that exact name.
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum7 FamilyReunificationAchieved
+        public YesNoResponse FamilyReunificationAchieved
         {
             get { return _FamilyReunificationAchieved; }
-            set { SetPropertyValue<enum7>(nameof(FamilyReunificationAchieved), ref _FamilyReunificationAchieved, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(FamilyReunificationAchieved), ref _FamilyReunificationAchieved, value); }
         }
 
-        // Physical, dental and mental health status all use enum22, so a change to that enum
+        // Physical, dental and mental health status all use HealthStatusAssessment, so a change to that enum
         // changes all three answers together.
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum22 PhysicalHealthStatus
+        public HealthStatusAssessment PhysicalHealthStatus
         {
             get { return _PhysicalHealthStatus; }
-            set { SetPropertyValue<enum22>(nameof(PhysicalHealthStatus), ref _PhysicalHealthStatus, value); }
+            set { SetPropertyValue<HealthStatusAssessment>(nameof(PhysicalHealthStatus), ref _PhysicalHealthStatus, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum22 DentalHealthStatus
+        public HealthStatusAssessment DentalHealthStatus
         {
             get { return _DentalHealthStatus; }
-            set { SetPropertyValue<enum22>(nameof(DentalHealthStatus), ref _DentalHealthStatus, value); }
+            set { SetPropertyValue<HealthStatusAssessment>(nameof(DentalHealthStatus), ref _DentalHealthStatus, value); }
         }
 
         // The property name is spelled MentalHealtStatus; it is also the persisted member name, so
         // correcting the spelling changes the stored column and any references by string.
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum22 MentalHealtStatus
+        public HealthStatusAssessment MentalHealtStatus
         {
             get { return _MentalHealtStatus; }
-            set { SetPropertyValue<enum22>(nameof(MentalHealtStatus), ref _MentalHealtStatus, value); }
+            set { SetPropertyValue<HealthStatusAssessment>(nameof(MentalHealtStatus), ref _MentalHealtStatus, value); }
         }
 
         [VisibleInListView(false)]
@@ -203,10 +203,10 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum7 HistoryOfChronicHomelessness
+        public YesNoResponse HistoryOfChronicHomelessness
         {
             get { return _HistoryOfChronicHomelessness; }
-            set { SetPropertyValue<enum7>(nameof(HistoryOfChronicHomelessness), ref _HistoryOfChronicHomelessness, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(HistoryOfChronicHomelessness), ref _HistoryOfChronicHomelessness, value); }
         }
 
         // DateTime is a value type, so an unset date holds DateTime.MinValue rather than null;
@@ -241,10 +241,10 @@ namespace DALMERO.Module.Models.HUDObjects
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
-        public enum7 WorstHousingSituation
+        public YesNoResponse WorstHousingSituation
         {
             get { return _WorstHousingSituation; }
-            set { SetPropertyValue<enum7>(nameof(WorstHousingSituation), ref _WorstHousingSituation, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(WorstHousingSituation), ref _WorstHousingSituation, value); }
         }
 
         // Name through HousingAssessmentDisposition are hidden in list, lookup and detail views
@@ -294,10 +294,10 @@ namespace DALMERO.Module.Models.HUDObjects
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 ContinuouslyHomelessForAtLeastOneYear
+        public YesNoResponse ContinuouslyHomelessForAtLeastOneYear
         {
             get { return _ContinuouslyHomelessForAtLeastOneYear; }
-            set { SetPropertyValue<enum7>(nameof(ContinuouslyHomelessForAtLeastOneYear), ref _ContinuouslyHomelessForAtLeastOneYear, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(ContinuouslyHomelessForAtLeastOneYear), ref _ContinuouslyHomelessForAtLeastOneYear, value); }
         }
 
         [VisibleInListView(false)]
@@ -332,109 +332,109 @@ namespace DALMERO.Module.Models.HUDObjects
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 StatusDocumented
+        public YesNoResponse StatusDocumented
         {
             get { return _StatusDocumented; }
-            set { SetPropertyValue<enum7>(nameof(StatusDocumented), ref _StatusDocumented, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(StatusDocumented), ref _StatusDocumented, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 LongContinuedPhysicalDisability
+        public YesNoResponse LongContinuedPhysicalDisability
         {
             get { return _LongContinuedPhysicalDisability; }
-            set { SetPropertyValue<enum7>(nameof(LongContinuedPhysicalDisability), ref _LongContinuedPhysicalDisability, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(LongContinuedPhysicalDisability), ref _LongContinuedPhysicalDisability, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 PhysicalDisabilityDocumentedOnFile
+        public YesNoResponse PhysicalDisabilityDocumentedOnFile
         {
             get { return _PhysicalDisabilityDocumentedOnFile; }
-            set { SetPropertyValue<enum7>(nameof(PhysicalDisabilityDocumentedOnFile), ref _PhysicalDisabilityDocumentedOnFile, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(PhysicalDisabilityDocumentedOnFile), ref _PhysicalDisabilityDocumentedOnFile, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 DevelopmentalDisabilityToImpairIndependentLiving
+        public YesNoResponse DevelopmentalDisabilityToImpairIndependentLiving
         {
             get { return _DevelopmentalDisabilityToImpairIndependentLiving; }
-            set { SetPropertyValue<enum7>(nameof(DevelopmentalDisabilityToImpairIndependentLiving), ref _DevelopmentalDisabilityToImpairIndependentLiving, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(DevelopmentalDisabilityToImpairIndependentLiving), ref _DevelopmentalDisabilityToImpairIndependentLiving, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 DevelopmentalDisabilityDocumentedOnFile
+        public YesNoResponse DevelopmentalDisabilityDocumentedOnFile
         {
             get { return _DevelopmentalDisabilityDocumentedOnFile; }
-            set { SetPropertyValue<enum7>(nameof(DevelopmentalDisabilityDocumentedOnFile), ref _DevelopmentalDisabilityDocumentedOnFile, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(DevelopmentalDisabilityDocumentedOnFile), ref _DevelopmentalDisabilityDocumentedOnFile, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 ChronicHealthToImpairIndependentLiving
+        public YesNoResponse ChronicHealthToImpairIndependentLiving
         {
             get { return _ChronicHealthToImpairIndependentLiving; }
-            set { SetPropertyValue<enum7>(nameof(ChronicHealthToImpairIndependentLiving), ref _ChronicHealthToImpairIndependentLiving, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(ChronicHealthToImpairIndependentLiving), ref _ChronicHealthToImpairIndependentLiving, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 ChronicHealthDocumentedOnFile
+        public YesNoResponse ChronicHealthDocumentedOnFile
         {
             get { return _ChronicHealthDocumentedOnFile; }
-            set { SetPropertyValue<enum7>(nameof(ChronicHealthDocumentedOnFile), ref _ChronicHealthDocumentedOnFile, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(ChronicHealthDocumentedOnFile), ref _ChronicHealthDocumentedOnFile, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 HIVAIDSToImpairIndependentLiving
+        public YesNoResponse HIVAIDSToImpairIndependentLiving
         {
             get { return _HIVAIDSToImpairIndependentLiving; }
-            set { SetPropertyValue<enum7>(nameof(HIVAIDSToImpairIndependentLiving), ref _HIVAIDSToImpairIndependentLiving, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(HIVAIDSToImpairIndependentLiving), ref _HIVAIDSToImpairIndependentLiving, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 HIVAIDSDocumentedOnFile
+        public YesNoResponse HIVAIDSDocumentedOnFile
         {
             get { return _HIVAIDSDocumentedOnFile; }
-            set { SetPropertyValue<enum7>(nameof(HIVAIDSDocumentedOnFile), ref _HIVAIDSDocumentedOnFile, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(HIVAIDSDocumentedOnFile), ref _HIVAIDSDocumentedOnFile, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 MentalHealthDocumentedOnFile
+        public YesNoResponse MentalHealthDocumentedOnFile
         {
             get { return _MentalHealthDocumentedOnFile; }
-            set { SetPropertyValue<enum7>(nameof(MentalHealthDocumentedOnFile), ref _MentalHealthDocumentedOnFile, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(MentalHealthDocumentedOnFile), ref _MentalHealthDocumentedOnFile, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 SubstanceAbuseToImpairIndependentLiving
+        public YesNoResponse SubstanceAbuseToImpairIndependentLiving
         {
             get { return _SubstanceAbuseToImpairIndependentLiving; }
-            set { SetPropertyValue<enum7>(nameof(SubstanceAbuseToImpairIndependentLiving), ref _SubstanceAbuseToImpairIndependentLiving, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(SubstanceAbuseToImpairIndependentLiving), ref _SubstanceAbuseToImpairIndependentLiving, value); }
         }
 
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 SubstanceAbuseDocumentedOnFile
+        public YesNoResponse SubstanceAbuseDocumentedOnFile
         {
             get { return _SubstanceAbuseDocumentedOnFile; }
-            set { SetPropertyValue<enum7>(nameof(SubstanceAbuseDocumentedOnFile), ref _SubstanceAbuseDocumentedOnFile, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(SubstanceAbuseDocumentedOnFile), ref _SubstanceAbuseDocumentedOnFile, value); }
         }
 
         // ImmediatePostData sends a change to the object as soon as the editor value changes, so
@@ -445,10 +445,10 @@ namespace DALMERO.Module.Models.HUDObjects
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        public enum7 ResidentialMoveInDateInPermanentHousing
+        public YesNoResponse ResidentialMoveInDateInPermanentHousing
         {
             get { return _ResidentialMoveInDateInPermanentHousing; }
-            set { SetPropertyValue<enum7>(nameof(ResidentialMoveInDateInPermanentHousing), ref _ResidentialMoveInDateInPermanentHousing, value); }
+            set { SetPropertyValue<YesNoResponse>(nameof(ResidentialMoveInDateInPermanentHousing), ref _ResidentialMoveInDateInPermanentHousing, value); }
         }
 
         // Enabled only when ResidentialMoveInDateInPermanentHousing is 'Yes'. Turning that answer

@@ -17,7 +17,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             get {
                 // NotNull is one of the "no answer" values here. An unset Gender combined with
                 // DataCollected is rejected just like a refusal would be.
-                if ((this.Gender == enum6.Missing || this.Gender == enum6.ClientDoesNotKnow || this.Gender == enum6.ClientRefused) && (this.GenderType == enum1.DataCollected)) {
+                if ((this.Gender == GenderCategory.Missing || this.Gender == GenderCategory.ClientDoesNotKnow || this.Gender == GenderCategory.ClientRefused) && (this.GenderType == DataCollectionStatus.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -30,9 +30,9 @@ namespace DALMERO.Module.Models.HUDObjects {
         /// </summary>
         [ImmediatePostData]
         [VisibleInLookupListView(false), VisibleInListView(false)]
-        public enum7 VeteranStatus {
+        public YesNoResponse VeteranStatus {
             get { return this._VeteranStatus; }
-            set { SetPropertyValue<enum7>("VeteranStatus", ref this._VeteranStatus, value); }
+            set { SetPropertyValue<YesNoResponse>("VeteranStatus", ref this._VeteranStatus, value); }
         }
 
         /// <summary>
@@ -41,23 +41,23 @@ namespace DALMERO.Module.Models.HUDObjects {
         /// </summary>
         [ImmediatePostData]
         [VisibleInLookupListView(false), VisibleInListView(false)]
-        public enum7 DisablingCondition {
+        public YesNoResponse DisablingCondition {
             get { return this._DisablingCondition; }
-            set { SetPropertyValue<enum7>("DisablingCondition", ref this._DisablingCondition, value); }
+            set { SetPropertyValue<YesNoResponse>("DisablingCondition", ref this._DisablingCondition, value); }
         }
 
 
         [VisibleInLookupListView(false), VisibleInListView(false)]
-        public enum1 DisablingConditionType {
+        public DataCollectionStatus DisablingConditionType {
             get { return this._DisablingConditionType; }
-            set { SetPropertyValue<enum1>("DisablingConditionType", ref this._DisablingConditionType, value); }
+            set { SetPropertyValue<DataCollectionStatus>("DisablingConditionType", ref this._DisablingConditionType, value); }
         }
 
         /// <summary>
         /// This rule is the converse of DisablingConditionNotSelectedValid. A real answer requires
         /// DataCollected, and a NotNull, ClientDoesNotKnow or ClientRefused answer forbids it.
         /// Together the two rules make DisablingConditionType exactly track whether a substantive
-        /// answer was given. If a value is added to enum7, check whether it belongs in the excluded
+        /// answer was given. If a value is added to YesNoResponse, check whether it belongs in the excluded
         /// set of both rules.
         /// </summary>
         [RuleFromBoolProperty("DisablingConditionSelectedValid", DefaultContexts.Save, "Disabling Condition Type selection is invalid since a Disabling Condition is chosen", UsedProperties = "DisablingConditionType")]
@@ -65,7 +65,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             get {
                 // This returns false only when a substantive answer is paired with a type other
                 // than DataCollected.
-                if ((this.DisablingCondition != enum7.Missing && this.DisablingCondition != enum7.ClientDoesNotKnow && this.DisablingCondition != enum7.ClientRefused) && (this.DisablingConditionType != enum1.DataCollected)) {
+                if ((this.DisablingCondition != YesNoResponse.Missing && this.DisablingCondition != YesNoResponse.ClientDoesNotKnow && this.DisablingCondition != YesNoResponse.ClientRefused) && (this.DisablingConditionType != DataCollectionStatus.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -79,7 +79,7 @@ namespace DALMERO.Module.Models.HUDObjects {
         [RuleFromBoolProperty("Disabling ConditionNotSelectedValid", DefaultContexts.Save, "Disabling Condition Type selection is invalid since a Disabling Condition is not chosen", UsedProperties = "DisablingConditionType")]
         bool DisablingConditionNotSelectedValid {
             get {
-                if ((this.DisablingCondition == enum7.Missing || this.DisablingCondition == enum7.ClientDoesNotKnow || this.DisablingCondition == enum7.ClientRefused) && (this.DisablingConditionType == enum1.DataCollected)) {
+                if ((this.DisablingCondition == YesNoResponse.Missing || this.DisablingCondition == YesNoResponse.ClientDoesNotKnow || this.DisablingCondition == YesNoResponse.ClientRefused) && (this.DisablingConditionType == DataCollectionStatus.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -98,9 +98,9 @@ namespace DALMERO.Module.Models.HUDObjects {
         }
 
         [VisibleInLookupListView(false), VisibleInListView(false)]
-        public enum1 ResidencePriorToProjectEntryType {
+        public DataCollectionStatus ResidencePriorToProjectEntryType {
             get { return this._ResidencePriorToProjectEntryType; }
-            set { SetPropertyValue<enum1>("ResidencePriorToProjectEntryType", ref this._ResidencePriorToProjectEntryType, value); }
+            set { SetPropertyValue<DataCollectionStatus>("ResidencePriorToProjectEntryType", ref this._ResidencePriorToProjectEntryType, value); }
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace DALMERO.Module.Models.HUDObjects {
         [RuleFromBoolProperty("ResidencePriorToProjectEntrySelectedValid", DefaultContexts.Save, "Residence Prior To Project Entry Type selection is invalid since a Residence Prior To Project Entry is chosen", UsedProperties = "ResidencePriorToProjectEntryType")]
         bool ResidencePriorToProjectEntrySelectedValid {
             get {
-                if ((this.ResidencePriorToProjectEntry != TypeOfResidence.Missing && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType != enum1.DataCollected)) {
+                if ((this.ResidencePriorToProjectEntry != TypeOfResidence.Missing && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow && this.ResidencePriorToProjectEntry != Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType != DataCollectionStatus.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -127,7 +127,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             get {
                 // Each failure condition needs both halves. A non-answer with any type other than
                 // DataCollected passes.
-                if ((this.ResidencePriorToProjectEntry == TypeOfResidence.Missing || this.ResidencePriorToProjectEntry == Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow || this.ResidencePriorToProjectEntry == Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType == enum1.DataCollected)) {
+                if ((this.ResidencePriorToProjectEntry == TypeOfResidence.Missing || this.ResidencePriorToProjectEntry == Module.Models.HUDObjects.TypeOfResidence.ClientDoesNotKnow || this.ResidencePriorToProjectEntry == Module.Models.HUDObjects.TypeOfResidence.ClientRefused) && (this.ResidencePriorToProjectEntryType == DataCollectionStatus.DataCollected)) {
                     return false;
                 }
                 return true;
@@ -151,7 +151,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             // This rule uses ResultType Information, so the user sees a notice but the save still
             // goes ahead. It applies only to intake-at-project-entry records where DVVictim is
             // still NotNull; every other collection type passes silently.
-            get { if (this.DVVictim == enum7.Missing && this.CollectionType == Module.Models.HUDObjects.CollectionType.ProjectEntry) { return false; } else { return true; } }
+            get { if (this.DVVictim == YesNoResponse.Missing && this.CollectionType == Module.Models.HUDObjects.CollectionType.ProjectEntry) { return false; } else { return true; } }
         }
 
         [RuleFromBoolProperty("DestinationIsRequired", DefaultContexts.Save, "Destination is required", UsedProperties = "Destination")]
@@ -294,15 +294,15 @@ namespace DALMERO.Module.Models.HUDObjects {
         }
 
         [VisibleInListView(false), VisibleInLookupListView(false)]
-        public enum8 LengthOfTimeOnStreetEmergencyShelterOrSafeHaven {
+        public LengthOfTimeHomeless LengthOfTimeOnStreetEmergencyShelterOrSafeHaven {
             get { return this._LengthOfTimeOnStreetEmergencyShelterOrSafeHaven; }
-            set { SetPropertyValue<enum8>("LengthOfTimeOnStreetEmergencyShelterOrSafeHaven", ref this._LengthOfTimeOnStreetEmergencyShelterOrSafeHaven, value); }
+            set { SetPropertyValue<LengthOfTimeHomeless>("LengthOfTimeOnStreetEmergencyShelterOrSafeHaven", ref this._LengthOfTimeOnStreetEmergencyShelterOrSafeHaven, value); }
         }
 
         [VisibleInLookupListView(false), VisibleInListView(false)]
-        public enum7 EnteringFromStreetsESorSH {
+        public YesNoResponse EnteringFromStreetsESorSH {
             get { return this._EnteringFromStreetsESorSH; }
-            set { SetPropertyValue<enum7>("EnteringFromStreetsESorSH", ref this._EnteringFromStreetsESorSH, value); }
+            set { SetPropertyValue<YesNoResponse>("EnteringFromStreetsESorSH", ref this._EnteringFromStreetsESorSH, value); }
         }
 
         /// <summary>
@@ -325,9 +325,9 @@ namespace DALMERO.Module.Models.HUDObjects {
         }
 
         [VisibleInLookupListView(false), VisibleInListView(false)]
-        public enum9 ZipCodeType {
+        public ZipCodeReportQuality ZipCodeType {
             get { return this._ZipCodeType; }
-            set { SetPropertyValue<enum9>("ZipCodeType", ref this._ZipCodeType, value); }
+            set { SetPropertyValue<ZipCodeReportQuality>("ZipCodeType", ref this._ZipCodeType, value); }
         }
 
         [RuleFromBoolProperty("ZipCodeNotEmptyValid", DefaultContexts.Save, "ZipCode Type selection is invalid since a Zip Code not entered", UsedProperties = "ZipCodeType")]
@@ -335,7 +335,7 @@ namespace DALMERO.Module.Models.HUDObjects {
             get {
                 // An empty string and null are treated alike here. A zip code made only of spaces
                 // counts as entered, so it satisfies this rule.
-                if (String.IsNullOrEmpty(this.ZipCodeOfLastPermanentAddress) && (this.ZipCodeType == enum9.FullOrParitalZipCodeReported)) {
+                if (String.IsNullOrEmpty(this.ZipCodeOfLastPermanentAddress) && (this.ZipCodeType == ZipCodeReportQuality.FullOrParitalZipCodeReported)) {
                     return false;
                 }
                 return true;
@@ -348,7 +348,7 @@ namespace DALMERO.Module.Models.HUDObjects {
                 // This rule pairs with ZipCodeNotEmptyValid. Any non-empty zip code forces
                 // ZipCodeType to FullOrParitalZipCodeReported, and the other rule forbids that
                 // type with no zip code, so only one type is valid for each state of the text.
-                if (!String.IsNullOrEmpty(this.ZipCodeOfLastPermanentAddress) && (this.ZipCodeType != enum9.FullOrParitalZipCodeReported)) {
+                if (!String.IsNullOrEmpty(this.ZipCodeOfLastPermanentAddress) && (this.ZipCodeType != ZipCodeReportQuality.FullOrParitalZipCodeReported)) {
                     return false;
                 }
                 return true;
@@ -357,9 +357,9 @@ namespace DALMERO.Module.Models.HUDObjects {
 
 
         [VisibleInLookupListView(false), VisibleInListView(false)]
-        public enum10 HousingStatus {
+        public HousingStatusCategory HousingStatus {
             get { return this._HousingStatus; }
-            set { SetPropertyValue<enum10>("HousingStatus", ref this._HousingStatus, value); }
+            set { SetPropertyValue<HousingStatusCategory>("HousingStatus", ref this._HousingStatus, value); }
         }
 
         /// <summary>
@@ -368,9 +368,9 @@ namespace DALMERO.Module.Models.HUDObjects {
         /// </summary>
         [ImmediatePostData]
         [VisibleInLookupListView(false), VisibleInListView(false)]
-        public enum7 FinancialResources {
+        public YesNoResponse FinancialResources {
             get { return this._FinancialResources; }
-            set { SetPropertyValue<enum7>("FinancialResources", ref this._FinancialResources, value); }
+            set { SetPropertyValue<YesNoResponse>("FinancialResources", ref this._FinancialResources, value); }
         }
 
         [VisibleInLookupListView(false), VisibleInListView(false)]

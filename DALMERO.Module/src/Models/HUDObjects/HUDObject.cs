@@ -9,29 +9,6 @@ using DALMERO.Module.Models.Clients;
 using DALMERO.Module.Models.Staffing;
 using DALMERO.Module.Models.Stays;
 using MilaRix.Models;
-// The fields below keep the HUD enums' old names; these are the enums their properties use.
-using DataCollectionType = DALMERO.Module.Models.HUDObjects.enum1;
-using SSNDataQuality = DALMERO.Module.Models.HUDObjects.enum2;
-using DateOfBirthType = DALMERO.Module.Models.HUDObjects.enum3;
-using hudRace = DALMERO.Module.Models.HUDObjects.enum4;
-using hudEthnicities = DALMERO.Module.Models.HUDObjects.enum5;
-using hudGenders = DALMERO.Module.Models.HUDObjects.enum6;
-using YesNoReason = DALMERO.Module.Models.HUDObjects.enum7;
-using TimeYears = DALMERO.Module.Models.HUDObjects.enum8;
-using ZipCodeQuality = DALMERO.Module.Models.HUDObjects.enum9;
-using HousingStatusEntry = DALMERO.Module.Models.HUDObjects.enum10;
-using HUDsubstanceAbuse = DALMERO.Module.Models.HUDObjects.enum11;
-using hudEmploymentStatusEntry = DALMERO.Module.Models.HUDObjects.enum12;
-using YesNoRefused = DALMERO.Module.Models.HUDObjects.enum13;
-using PHDTA = DALMERO.Module.Models.HUDObjects.enum22;
-using YearMonth = DALMERO.Module.Models.HUDObjects.NumberOfYearsInChildWelfare;
-using YesNoMonths = DALMERO.Module.Models.HUDObjects.enumMonths;
-using hudFundingSource = DALMERO.Module.Models.HUDObjects.FundingSourcePriorToProject;
-using hudGrade = DALMERO.Module.Models.HUDObjects.LastGradeCompleted;
-using hudProjectTransition = DALMERO.Module.Models.HUDObjects.ProjectTransition;
-using hudReasonForLeaving = DALMERO.Module.Models.HUDObjects.ReasonForLeaving;
-using hudSchoolAttendedStatus = DALMERO.Module.Models.HUDObjects.SchoolStatus;
-using hudSexualOrientation = DALMERO.Module.Models.HUDObjects.SexualOrientation;
 
 namespace DALMERO.Module.Models.HUDObjects
 {
@@ -96,39 +73,39 @@ namespace DALMERO.Module.Models.HUDObjects
 		private Staff _CreatedBy;
 		private Staff _LastUpdatedBy;
 		private String _FirstName;
-		private DataCollectionType _FirstNameType;
+		private DataCollectionStatus _FirstNameType;
 		private String _MiddleName;
 		private String _LastName;
-		private DataCollectionType _LastNameType;
+		private DataCollectionStatus _LastNameType;
 		private String _Suffix;
 		private String _SSN;
-		private SSNDataQuality _SSNType;
+		private SSNReportQuality _SSNType;
 		private DateTime _DateOfBirth;
-		private DateOfBirthType _DateOfBirthType;
-		private hudRace _Race;
+		private DateOfBirthReportQuality _DateOfBirthType;
+		private RaceCategory _Race;
 		private hudRaces? _MultipleRaceSelection;
-		private DataCollectionType _RaceType;
-		private hudEthnicities _Ethnicity;
-		private DataCollectionType _EthnicityType;
-		private hudGenders _Gender;
-		private DataCollectionType _GenderType;
-		private YesNoReason _VeteranStatus;
-		private YesNoReason _DisablingCondition;
-		private DataCollectionType _DisablingConditionType;
+		private DataCollectionStatus _RaceType;
+		private EthnicityCategory _Ethnicity;
+		private DataCollectionStatus _EthnicityType;
+		private GenderCategory _Gender;
+		private DataCollectionStatus _GenderType;
+		private YesNoResponse _VeteranStatus;
+		private YesNoResponse _DisablingCondition;
+		private DataCollectionStatus _DisablingConditionType;
 		private TypeOfResidence _ResidencePriorToProjectEntry;
-		private DataCollectionType _ResidencePriorToProjectEntryType;
+		private DataCollectionStatus _ResidencePriorToProjectEntryType;
 		private LengthOfStay _LengthOfStay;
 		private Destination _Destination;
 		private String _PersonalIdentificationNumber;
-		private TimeYears _LengthOfTimeOnStreetEmergencyShelterOrSafeHaven;
-		private YesNoReason _EnteringFromStreetsESorSH;
+		private LengthOfTimeHomeless _LengthOfTimeOnStreetEmergencyShelterOrSafeHaven;
+		private YesNoResponse _EnteringFromStreetsESorSH;
 		// DateTime fields start as DateTime.MinValue; OnChanged uses that value for DateOfBirth to
 		// tell an unentered date from a real one.
 		private DateTime _ApproximateDateStarted;
 		private String _ZipCodeOfLastPermanentAddress;
-		private ZipCodeQuality _ZipCodeType;
-		private HousingStatusEntry _HousingStatus;
-		private YesNoReason _FinancialResources;
+		private ZipCodeReportQuality _ZipCodeType;
+		private HousingStatusCategory _HousingStatus;
+		private YesNoResponse _FinancialResources;
 		private enumYesNo _ReceivingEI;
 		private Decimal _EIAmount;
 		private DateTime _EIDate;
@@ -174,7 +151,7 @@ namespace DALMERO.Module.Models.HUDObjects
 		private DateTime _TempRentalBenefitDate;
 		private DateTime _TempRentalBenefitEndDate;
 		private BenefitReason _TempRentalBenefitReason;
-		private YesNoReason _CoveredByHealthInsurance;
+		private YesNoResponse _CoveredByHealthInsurance;
 		private enumYesNo _ReceiveMEDICAIDInsurance;
 		private DateTime _MEDICAIDInsuranceDate;
 		private DateTime _MEDICAIDInsuranceEndDate;
@@ -215,28 +192,28 @@ namespace DALMERO.Module.Models.HUDObjects
 		private DateTime _StateAdultsHealthInsuranceDate;
 		private DateTime _StateAdultsHealthInsuranceEndDate;
 		private BenefitReason _StateAdultsHealthInsuranceReason;
-		private hudEmploymentStatusEntry _EmploymentStatus;
-		private YesNoReason _PhysicalDisability;
-		private YesNoReason _CurrentlyReceivingServicesForPhysicalDisability;
-		private YesNoReason _ReceivedServicesForPhysicalDisabilityDuringProject;
-		private YesNoReason _DevelopmentalDisability;
-		private YesNoReason _CurrentlyReceivingServicesForDevelopmentalDisability;
-		private YesNoReason _ReceivedServicesForDevelopmentalDisabilityDuringProject;
-		private YesNoReason _ChronicHealth;
-		private YesNoReason _CurrentlyReceivingServicesForChronicHealth;
-		private YesNoReason _ReceivedServicesForChronicHealthDuringProject;
-		private YesNoReason _HIVAIDS;
-		private YesNoReason _CurrentlyReceivingServicesForHIVAIDS;
-		private YesNoReason _ReceivedServicesForHIVAIDSDuringProject;
-		private YesNoReason _MentalHealth;
-		private YesNoReason _MentalHealthExpectedToBeOfLongContinued;
-		private YesNoReason _CurrentlyReceivingServicesForMentalHealth;
-		private YesNoReason _ReceivedServicesForMentalHealthDuringProject;
-		private HUDsubstanceAbuse _SubstanceAbuse;
-		private YesNoReason _CurrentlyReceivingServicesForSubstanceAbuse;
-		private YesNoReason _ReceivedServicesForSubstanceAbuseDuringProject;
-		private YesNoReason _DVVictim;
-		private YesNoRefused _WhenDidDVExperienceOccur;
+		private HUDEmploymentStatus _EmploymentStatus;
+		private YesNoResponse _PhysicalDisability;
+		private YesNoResponse _CurrentlyReceivingServicesForPhysicalDisability;
+		private YesNoResponse _ReceivedServicesForPhysicalDisabilityDuringProject;
+		private YesNoResponse _DevelopmentalDisability;
+		private YesNoResponse _CurrentlyReceivingServicesForDevelopmentalDisability;
+		private YesNoResponse _ReceivedServicesForDevelopmentalDisabilityDuringProject;
+		private YesNoResponse _ChronicHealth;
+		private YesNoResponse _CurrentlyReceivingServicesForChronicHealth;
+		private YesNoResponse _ReceivedServicesForChronicHealthDuringProject;
+		private YesNoResponse _HIVAIDS;
+		private YesNoResponse _CurrentlyReceivingServicesForHIVAIDS;
+		private YesNoResponse _ReceivedServicesForHIVAIDSDuringProject;
+		private YesNoResponse _MentalHealth;
+		private YesNoResponse _MentalHealthExpectedToBeOfLongContinued;
+		private YesNoResponse _CurrentlyReceivingServicesForMentalHealth;
+		private YesNoResponse _ReceivedServicesForMentalHealthDuringProject;
+		private SubstanceAbuseCategory _SubstanceAbuse;
+		private YesNoResponse _CurrentlyReceivingServicesForSubstanceAbuse;
+		private YesNoResponse _ReceivedServicesForSubstanceAbuseDuringProject;
+		private YesNoResponse _DVVictim;
+		private TimeSinceDVExperience _WhenDidDVExperienceOccur;
 		// Military service years are stored as plain integers, so 0 stands for an unentered year.
 		private int _YearEnteredMilitaryService;
 		private int _YearSeparatedFromMilitaryService;
@@ -250,22 +227,22 @@ namespace DALMERO.Module.Models.HUDObjects
 		private FundingSourceOther _FinancialAssistanceFundingSourceOther;
 		private FAServiceType _FinancialAssistanceServiceType;
 		private Decimal _FinancialAssistanceAmount;
-		private hudSexualOrientation _SexualOrientation;
-		private hudGrade _LastGradeCompleted;
-		private hudSchoolAttendedStatus _SchoolStatus;
+		private SexualOrientation _SexualOrientation;
+		private LastGradeCompleted _LastGradeCompleted;
+		private SchoolStatus _SchoolStatus;
 		private GeneralHealthStatus _GeneralHealthStatus;
 		private YesNo _PregnancyStatus;
 		private DateTime _DueDate;
-		private hudFundingSource _FundingSourcePriorToProject;
-		private hudFundingSource _FundingSourceForDestination;
-		private hudReasonForLeaving _ReasonForLeaving;
-		private hudProjectTransition _ProjectTransition;
+		private FundingSourcePriorToProject _FundingSourcePriorToProject;
+		private FundingSourcePriorToProject _FundingSourceForDestination;
+		private ReasonForLeaving _ReasonForLeaving;
+		private ProjectTransition _ProjectTransition;
 		private YesNo _FormerlyAWardOfChildWelfare;
-		private YearMonth _NumberOfYearsInChildWelfare;
-		private YesNoMonths _NumberOfMonthsInChildWelfare;
+		private NumberOfYearsInChildWelfare _NumberOfYearsInChildWelfare;
+		private enumMonths _NumberOfMonthsInChildWelfare;
 		private YesNo _FormerlyAWardOfJuvenileJusticeSystem;
-		private YearMonth _NumberOfYearsInJuvenileJusticeSystem;
-		private YesNoMonths _NumberOfMonthsInJuvenileJusticeSystem;
+		private NumberOfYearsInChildWelfare _NumberOfYearsInJuvenileJusticeSystem;
+		private enumMonths _NumberOfMonthsInJuvenileJusticeSystem;
 		private enumYesNo _HouseholdDynamicsYouth;
 		private enumYesNo _HouseholdDynamicsFamily;
 		private enumYesNo _SexualOrientationYouth;
@@ -303,40 +280,40 @@ namespace DALMERO.Module.Models.HUDObjects
 		private TransitionalResponse _ShelterAndResourcePackage;
 		private TransitionalResponse _TransitionalOther;
 		private ProjectCompletionStatus _ProjectCompletionStatus;
-		private YesNoReason _FamilyReunificationAchieved;
-		private PHDTA _PhysicalHealthStatus;
-		private PHDTA _DentalHealthStatus;
-		private PHDTA _MentalHealtStatus;
+		private YesNoResponse _FamilyReunificationAchieved;
+		private HealthStatusAssessment _PhysicalHealthStatus;
+		private HealthStatusAssessment _DentalHealthStatus;
+		private HealthStatusAssessment _MentalHealtStatus;
 		private HousingCategory _HousingCategory;
 		private HouseholdAMI _HouseholdIncome;
-		private YesNoReason _HistoryOfChronicHomelessness;
+		private YesNoResponse _HistoryOfChronicHomelessness;
 		private DateTime _FederalProgramFundingSourceOfProjectClientsEffectiveDate;
 		private HUDReferralSource _FundingSourceForProjectClients;
 		private String _GrantID;
-		private YesNoReason _WorstHousingSituation;
+		private YesNoResponse _WorstHousingSituation;
 		private String _Name;
 		private NameType _NameType;
 		private String _OtherGender;
 		private String _OtherResidencePriorToProjectEntry;
-		private YesNoReason _ContinuouslyHomelessForAtLeastOneYear;
+		private YesNoResponse _ContinuouslyHomelessForAtLeastOneYear;
 		private TimesHomeless _TimesHomelessInPastThreeYears;
 		private MonthsHomeless _NumberOfMonthsHomelessInPastThreeYears;
 		// Kept as a plain integer count, unlike the enum-typed homelessness answers around it, so
 		// 0 also means the value was never entered.
 		private int _NumberOfYearsContinuouslyHomeless;
-		private YesNoReason _StatusDocumented;
-		private YesNoReason _LongContinuedPhysicalDisability;
-		private YesNoReason _PhysicalDisabilityDocumentedOnFile;
-		private YesNoReason _DevelopmentalDisabilityToImpairIndependentLiving;
-		private YesNoReason _DevelopmentalDisabilityDocumentedOnFile;
-		private YesNoReason _ChronicHealthToImpairIndependentLiving;
-		private YesNoReason _ChronicHealthDocumentedOnFile;
-		private YesNoReason _HIVAIDSToImpairIndependentLiving;
-		private YesNoReason _HIVAIDSDocumentedOnFile;
-		private YesNoReason _MentalHealthDocumentedOnFile;
-		private YesNoReason _SubstanceAbuseToImpairIndependentLiving;
-		private YesNoReason _SubstanceAbuseDocumentedOnFile;
-		private YesNoReason _ResidentialMoveInDateInPermanentHousing;
+		private YesNoResponse _StatusDocumented;
+		private YesNoResponse _LongContinuedPhysicalDisability;
+		private YesNoResponse _PhysicalDisabilityDocumentedOnFile;
+		private YesNoResponse _DevelopmentalDisabilityToImpairIndependentLiving;
+		private YesNoResponse _DevelopmentalDisabilityDocumentedOnFile;
+		private YesNoResponse _ChronicHealthToImpairIndependentLiving;
+		private YesNoResponse _ChronicHealthDocumentedOnFile;
+		private YesNoResponse _HIVAIDSToImpairIndependentLiving;
+		private YesNoResponse _HIVAIDSDocumentedOnFile;
+		private YesNoResponse _MentalHealthDocumentedOnFile;
+		private YesNoResponse _SubstanceAbuseToImpairIndependentLiving;
+		private YesNoResponse _SubstanceAbuseDocumentedOnFile;
+		private YesNoResponse _ResidentialMoveInDateInPermanentHousing;
 		private DateTime _ResidentialMoveInDate;
 		private HousingAssessmentDisposition _HousingAssessmentDisposition;
 		private String _HousingAssessmentDispositionOther;
@@ -347,13 +324,13 @@ namespace DALMERO.Module.Models.HUDObjects
 		private HowConfirmed _MentalHealthHowConfirmed;
 		private HowConfirmedWithNoOption _MentalHealthIfSMIHowConfirmed;
 		private HowConfirmed _SubstanceAbuseHowConfirmed;
-		private YesNoReason _AreYouCurrentlyFleeing;
+		private YesNoResponse _AreYouCurrentlyFleeing;
 		private DateTime _DateOfContact;
 		private LocationOfContact _LocationOfContact;
 		private DateTime _DateOfEngagement;
 		private DateTime _DateOfStatusDetermination;
 		private enumYesNo _ClientBecameEnrolledInPATH;
-		private YesNoReason _ConnectionWithSOAR;
+		private YesNoResponse _ConnectionWithSOAR;
 		private TimesHomelessV2 _NumberOfTimesHomeless;
 
 		// XPO needs this session constructor to create and load persistent instances.
@@ -404,9 +381,9 @@ namespace DALMERO.Module.Models.HUDObjects
 					// The collection-type companion is recomputed on every stay change, even when
 					// the residence kept its earlier answer, so it always reflects the current
 					// ResidencePriorToProjectEntry.
-					ResidencePriorToProjectEntryType = GetConvertedValue<DataCollectionType>(ResidencePriorToProjectEntry);
-					if (stay.HousingStatusAtAdmission != null && HousingStatus == default(HousingStatusEntry))
-						HousingStatus = (HousingStatusEntry)GetEnumCaption(typeof(HousingStatusEntry), stay.HousingStatusAtAdmission.Name);
+					ResidencePriorToProjectEntryType = GetConvertedValue<DataCollectionStatus>(ResidencePriorToProjectEntry);
+					if (stay.HousingStatusAtAdmission != null && HousingStatus == default(HousingStatusCategory))
+						HousingStatus = (HousingStatusCategory)GetEnumCaption(typeof(HousingStatusCategory), stay.HousingStatusAtAdmission.Name);
 					// Referral source, reason for leaving and client location are always replaced
 					// when the stay has a value, even if already set, so they follow whichever
 					// stay was picked last. When the stay's value is null, the current answer is
@@ -414,7 +391,7 @@ namespace DALMERO.Module.Models.HUDObjects
 					if (stay.ReferralSource != null)
 						ReferralSource = (HUDReferralSource) GetEnumCaption(typeof (HUDReferralSource), stay.ReferralSource.Name);
 					if (stay.ReasonForTermination != null)
-						ReasonForLeaving = (hudReasonForLeaving)GetEnumCaption(typeof(hudReasonForLeaving), stay.ReasonForTermination.Name);
+						ReasonForLeaving = (ReasonForLeaving)GetEnumCaption(typeof(ReasonForLeaving), stay.ReasonForTermination.Name);
 					if (stay.StayType != null)
 						ClientLocation = (ClientLocation) GetEnumCaption(typeof (ClientLocation), stay.StayType.Name);
 					// Identity and demographic data come from the stay's person. A stay without a
@@ -430,14 +407,14 @@ namespace DALMERO.Module.Models.HUDObjects
 							FirstName = gp.FirstName;
 						// FirstNameType becomes DataCollected once a first name exists; with no
 						// name it keeps its previous value instead of being reset.
-						FirstNameType = FirstName != null && FirstName != "" ? DataCollectionType.DataCollected : FirstNameType;
+						FirstNameType = FirstName != null && FirstName != "" ? DataCollectionStatus.DataCollected : FirstNameType;
 						if (String.IsNullOrEmpty(MiddleName))
 							MiddleName = gp.MiddleName;
 						if (String.IsNullOrEmpty(LastName))
 							LastName = gp.LastName;
 						// LastNameType, unlike FirstNameType, is reset to DataNotCollected when
 						// the last name is null or empty.
-						LastNameType = (LastName != null && LastName != "" ? DataCollectionType.DataCollected : DataCollectionType.Missing);
+						LastNameType = (LastName != null && LastName != "" ? DataCollectionStatus.DataCollected : DataCollectionStatus.Missing);
 						// Name is rebuilt on every stay change from the current first and last
 						// names. With both empty it becomes a single space, which Trim turns into
 						// an empty string so NameType becomes DataNotCollected. Example: "Ann" and
@@ -448,43 +425,43 @@ namespace DALMERO.Module.Models.HUDObjects
 						// ZipCodeType to DataNotCollected below.
 						if (String.IsNullOrEmpty(ZipCodeOfLastPermanentAddress))
 							ZipCodeOfLastPermanentAddress = gp.Address != null ? gp.Address.ZipCode : "";
-						ZipCodeType = ZipCodeOfLastPermanentAddress != null && ZipCodeOfLastPermanentAddress != "" ? ZipCodeQuality.FullOrParitalZipCodeReported : ZipCodeQuality.Missing;
+						ZipCodeType = ZipCodeOfLastPermanentAddress != null && ZipCodeOfLastPermanentAddress != "" ? ZipCodeReportQuality.FullOrParitalZipCodeReported : ZipCodeReportQuality.Missing;
 						// SSN and its quality are set together, and only while the SSN is still
 						// empty, so a hand-entered SSN and its quality are left as they are.
 						if (String.IsNullOrEmpty(SSN)) {
 							SSN = gp.SSNSIN;
-							SSNType = SSN != null && SSN != "" ? SSNDataQuality.FullSSNReported : SSNDataQuality.Missing;
+							SSNType = SSN != null && SSN != "" ? SSNReportQuality.FullSSNReported : SSNReportQuality.Missing;
 						}
 						// DateTime.MinValue marks a date of birth that has not been entered. If
 						// the person's date is also MinValue, the type becomes DOBnotCollected.
 						if (DateOfBirth == DateTime.MinValue) {
 							DateOfBirth = gp.DateOfBirth;
-							DateOfBirthType = DateOfBirth != DateTime.MinValue ? DateOfBirthType.FullDOBReported : DateOfBirthType.Missing;
+							DateOfBirthType = DateOfBirth != DateTime.MinValue ? DateOfBirthReportQuality.FullDOBReported : DateOfBirthReportQuality.Missing;
 						}
 						// Race, ethnicity, gender and disabling condition are filled only when
 						// still at their enum default. Their collection-type companions are
 						// recomputed every time from whatever value the field now holds.
-						if (gp.Race != null && Race == default(hudRace))
-							Race = (hudRace) GetEnumCaption(typeof (hudRace), gp.Race.Name);
-						RaceType = GetConvertedValue<DataCollectionType>(Race);
-						if (gp.EthnicOrigin != null && Ethnicity == default(hudEthnicities))
-							Ethnicity = (hudEthnicities) GetEnumCaption(typeof (hudEthnicities), gp.EthnicOrigin.Name);
-						EthnicityType = GetConvertedValue<DataCollectionType>(Ethnicity);
-						if (gp.Gender != null && Gender == default(hudGenders))
-							Gender = (hudGenders) GetEnumCaption(typeof (hudGenders), gp.Gender.Name);
-						GenderType = GetConvertedValue<DataCollectionType>(Gender);
-						if (gp.Disability != null && DisablingCondition == default(YesNoReason))
-							DisablingCondition = (YesNoReason) GetEnumCaption(typeof (YesNoReason), gp.Disability.Name);
-						DisablingConditionType = GetConvertedValue<DataCollectionType>(DisablingCondition);
+						if (gp.Race != null && Race == default(RaceCategory))
+							Race = (RaceCategory) GetEnumCaption(typeof (RaceCategory), gp.Race.Name);
+						RaceType = GetConvertedValue<DataCollectionStatus>(Race);
+						if (gp.EthnicOrigin != null && Ethnicity == default(EthnicityCategory))
+							Ethnicity = (EthnicityCategory) GetEnumCaption(typeof (EthnicityCategory), gp.EthnicOrigin.Name);
+						EthnicityType = GetConvertedValue<DataCollectionStatus>(Ethnicity);
+						if (gp.Gender != null && Gender == default(GenderCategory))
+							Gender = (GenderCategory) GetEnumCaption(typeof (GenderCategory), gp.Gender.Name);
+						GenderType = GetConvertedValue<DataCollectionStatus>(Gender);
+						if (gp.Disability != null && DisablingCondition == default(YesNoResponse))
+							DisablingCondition = (YesNoResponse) GetEnumCaption(typeof (YesNoResponse), gp.Disability.Name);
+						DisablingConditionType = GetConvertedValue<DataCollectionStatus>(DisablingCondition);
 						// Sexual orientation, employment status and last grade follow the same
 						// default-only rule but have no companion type field.
-						if (gp.SexualOrientation != null && SexualOrientation == default(hudSexualOrientation))
-							SexualOrientation = (hudSexualOrientation)GetEnumCaption(typeof(hudSexualOrientation), gp.SexualOrientation.Name);
-						GenderType = GetConvertedValue<DataCollectionType>(Gender);
-						if (gp.EmploymentStatus != null && EmploymentStatus == default(hudEmploymentStatusEntry))
-							EmploymentStatus = (hudEmploymentStatusEntry)GetEnumCaption(typeof(hudEmploymentStatusEntry), gp.EmploymentStatus.Name);
-						if (gp.HighestEducationCompleted != null && LastGradeCompleted == default(hudGrade))
-							LastGradeCompleted = (hudGrade)GetEnumCaption(typeof(hudGrade), gp.HighestEducationCompleted.Name);
+						if (gp.SexualOrientation != null && SexualOrientation == default(SexualOrientation))
+							SexualOrientation = (SexualOrientation)GetEnumCaption(typeof(SexualOrientation), gp.SexualOrientation.Name);
+						GenderType = GetConvertedValue<DataCollectionStatus>(Gender);
+						if (gp.EmploymentStatus != null && EmploymentStatus == default(HUDEmploymentStatus))
+							EmploymentStatus = (HUDEmploymentStatus)GetEnumCaption(typeof(HUDEmploymentStatus), gp.EmploymentStatus.Name);
+						if (gp.HighestEducationCompleted != null && LastGradeCompleted == default(LastGradeCompleted))
+							LastGradeCompleted = (LastGradeCompleted)GetEnumCaption(typeof(LastGradeCompleted), gp.HighestEducationCompleted.Name);
 					}
 				}
 			}

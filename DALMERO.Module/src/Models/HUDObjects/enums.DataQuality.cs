@@ -7,7 +7,7 @@ namespace DALMERO.Module.Models.HUDObjects
     /// DataCollected uses 120 rather than 1, so this list shares no low codes with the yes/no
     /// lists.
     /// </summary>
-    public enum enum1
+    public enum DataCollectionStatus
     {
         Missing = 0,
         DataCollected = 120,
@@ -19,7 +19,7 @@ namespace DALMERO.Module.Models.HUDObjects
     /// Here 133 joins "does not know" with "does not have". No separate 140 exists, so code that
     /// expects 140 for "does not know" finds nothing.
     /// </summary>
-    public enum enum2
+    public enum SSNReportQuality
     {
         Missing = 0,
         ClientRefused = 130,
@@ -32,7 +32,7 @@ namespace DALMERO.Module.Models.HUDObjects
     /// The real answers 141 and 142 sit above the 130 and 140 codes. Range tests that treat high
     /// codes as non-answers misread them.
     /// </summary>
-    public enum enum3
+    public enum DateOfBirthReportQuality
     {
         Missing = 0,
         ClientRefused = 130,
@@ -45,7 +45,7 @@ namespace DALMERO.Module.Models.HUDObjects
     /// MultipleRaces (131) is a single code, while hudRaces holds several races as bit flags. The
     /// codes 1 to 5 here do not match the hudRaces bit values from 4 upward.
     /// </summary>
-    public enum enum4
+    public enum RaceCategory
     {
         Missing = 0,
         AmericanIndianOrAlaskaNative = 1,
@@ -58,7 +58,7 @@ namespace DALMERO.Module.Models.HUDObjects
         MultipleRaces = 131
     }
 
-    public enum enum5
+    public enum EthnicityCategory
     {
         Missing = 0,
         NonHispanicNonLatino = 1,
@@ -67,7 +67,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum6
+    public enum GenderCategory
     {
         Missing = 0,
         Female = 1,
@@ -83,7 +83,7 @@ namespace DALMERO.Module.Models.HUDObjects
     /// No is 1 and Yes is 2, unlike enumYesNo, where No is 0. Casting between the two shifts every
     /// answer.
     /// </summary>
-    public enum enum7
+    public enum YesNoResponse
     {
         Missing = 0,
         No = 1,
@@ -92,7 +92,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum8
+    public enum LengthOfTimeHomeless
     {
         Missing = 0,
         LessThan1Year = 1,
@@ -103,7 +103,7 @@ namespace DALMERO.Module.Models.HUDObjects
     }
 
 
-    public enum enum9
+    public enum ZipCodeReportQuality
     {
         Missing = 0,
         FullOrParitalZipCodeReported = 1,
@@ -111,7 +111,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum10
+    public enum HousingStatusCategory
     {
         Missing = 0,
         Category1Homelessness = 1,
@@ -124,7 +124,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum11
+    public enum SubstanceAbuseCategory
     {
         Missing = 0,
         No = 1,
@@ -135,7 +135,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum12
+    public enum HUDEmploymentStatus
     {
         Missing = 0,
         FullTime = 1,
@@ -150,7 +150,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum13
+    public enum TimeSinceDVExperience
     {
         Missing = 0,
         WithinThePastThreeMonths = 1,
@@ -165,7 +165,7 @@ namespace DALMERO.Module.Models.HUDObjects
     /// This list has no 130 or 140 codes. Don't-know and refused share code 6, so code that tests
     /// for 130 or 140 never matches here.
     /// </summary>
-    public enum enum14
+    public enum SexualOrientationCategory
     {
         Missing = 0,
         Heterosexual = 1,
@@ -176,7 +176,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientDoesNotKnowOrRefused = 6
     }
 
-    public enum enum15
+    public enum EducationLevel
     {
         Missing = 0,
         LessThanGrade5 = 1,
@@ -189,7 +189,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum16
+    public enum SchoolAttendanceStatus
     {
         Missing = 0,
         AttendingSchoolRegularly = 1,
@@ -203,7 +203,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum17
+    public enum GeneralHealthRating
     {
         Missing = 0,
         Excellent = 1,
@@ -215,7 +215,7 @@ namespace DALMERO.Module.Models.HUDObjects
         ClientRefused = 130
     }
 
-    public enum enum18
+    public enum AssistanceProgram
     {
         Missing = 0,
         HOPWA = 1,
@@ -229,7 +229,7 @@ namespace DALMERO.Module.Models.HUDObjects
     /// This list has no don't-know or refused codes. Unknown outcomes go to UnknownDisappeared
     /// (10).
     /// </summary>
-    public enum enum19
+    public enum ProjectExitReason
     {
         Missing = 0,
         LeftForAHousingOpportunityBeforeCompletingProject = 1,
@@ -246,7 +246,7 @@ namespace DALMERO.Module.Models.HUDObjects
     }
 
 
-    public enum enum20
+    public enum ProjectTransitionOutcome
     {
         Missing = 0,
         TransitionedToCaseManagementProject = 1,
@@ -260,7 +260,7 @@ namespace DALMERO.Module.Models.HUDObjects
     /// <summary>
     /// This list and the next three have only Missing and real answers, with no 130 or 140.
     /// </summary>
-    public enum enum21
+    public enum DurationInYears
     {
         Missing = 0,
         LessThanOneYear = 1,
@@ -269,7 +269,7 @@ namespace DALMERO.Module.Models.HUDObjects
         MoreThan5Years = 4
     }
 
-    public enum enum22
+    public enum HealthStatusAssessment
     {
         Missing = 0,
         Good = 1,
@@ -277,7 +277,7 @@ namespace DALMERO.Module.Models.HUDObjects
         NotKnown = 3
     }
 
-    public enum enum23
+    public enum HouseholdType
     {
         Missing = 0,
         UnknownHousehold = 1,
