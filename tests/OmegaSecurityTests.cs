@@ -510,35 +510,14 @@ namespace Tests.OmegaSecurityJobs
             var list = app.CreateListView(app.CreateObjectSpace(), typeof(Staff), true);
             Show(app, list);
             Assert.Equal(new[] { "Administrator", "jdoe" }, list.CollectionSource.List.Cast<Staff>().Select(s => s.UserName).OrderBy(n => n));
-        }
-
-        // A read permission with empty criteria allows every object, so the list is not narrowed
-        // to the other criteria.
-        [Fact]
-        public void ListsShowAllObjectsWhenAReadPermissionHasNoCriteria()
-        {
-            var app = new ProgramApplication();
-            AddUser(app, "asmith");
-            var os = app.CreateObjectSpace();
-            var role = os.CreateObject<StaffRole>();
-            role.Name = "Clerks";
-            var permission = os.CreateObject<SecuritySystemTypePermissionObject>();
-            permission.TargetType = typeof(Staff);
-            permission.AllowRead = true;
-            role.TypePermissions.Add(permission);
-            foreach (var criteria in new[] { "UserName = 'jdoe'", "" })
-            {
-                var rule = os.CreateObject<SecuritySystemObjectPermissionsObject>();
-                rule.Criteria = criteria;
-                rule.AllowRead = true;
-                permission.ObjectPermissions.Add(rule);
-            }
-            var user = os.CreateObject<Staff>();
-            user.UserName = "jdoe";
-            user.Roles.Add(role);
-            os.CommitChanges();
+            // A read permission with empty criteria allows every object, so the list is not narrowed to the others.
+            var more = app.CreateObjectSpace();
+            var all = more.CreateObject<SecuritySystemObjectPermissionsObject>();
+            all.AllowRead = true;
+            more.GetObject(permission).ObjectPermissions.Add(all);
+            more.CommitChanges();
             app.LogOnAs("jdoe", "");
-            var list = app.CreateListView(app.CreateObjectSpace(), typeof(Staff), true);
+            list = app.CreateListView(app.CreateObjectSpace(), typeof(Staff), true);
             Show(app, list);
             Assert.Equal(new[] { "Administrator", "asmith", "jdoe" }, list.CollectionSource.List.Cast<Staff>().Select(s => s.UserName).OrderBy(n => n));
         }
