@@ -21,6 +21,7 @@ namespace LandaTec.Module.Win.ViewControllers {
     public partial class ImportExportFieldSetsVC : DevExpress.ExpressApp.ViewController {
         AdvancedBackupRestoreManager manager;
         BarItemLink infoLink;
+        System.Threading.SynchronizationContext uiContext;
         List<ImportExportType> typeList;
         ImportExportOperation operation;
         string filepath;
@@ -120,11 +121,15 @@ namespace LandaTec.Module.Win.ViewControllers {
             // The indicator must exist before the worker starts, since manager_InfoUpdated writes
             // its caption.
             infoLink = ProgressBarManager.CreateIndicator(worker, "Import / Export");
+            uiContext = System.Threading.SynchronizationContext.Current;
             worker.RunWorkerAsync();
         }
 
+        /// <summary>
+        /// Raised on the worker thread; the caption is set on the UI thread.
+        /// </summary>
         void manager_InfoUpdated(object sender, string status) {
-            infoLink.Caption = status;
+            uiContext.Post(delegate { infoLink.Caption = status; }, null);
         }
 
         /// <summary>
