@@ -62,18 +62,26 @@ namespace Tests.Remote
             string program = Path.Combine(dir, "program.sh");
             File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/args.tmp\" && mv \"$(dirname \"$0\")/args.tmp\" \"$(dirname \"$0\")/args.txt\"\n");
             Process.Start("chmod", "+x \"" + program + "\"").WaitForExit();
+            string secondDir = Directory.CreateDirectory(Path.Combine(dir, "second")).FullName;
+            File.Copy(program, Path.Combine(secondDir, "program.sh"));
             // The launcher's port is fixed (9955): while another run of the tests holds it, try again.
             for (int i = 0; ; i++)
                 try { ApplicationLauncher.LaunchApplication(program, "caseworker", "Secret#1"); break; }
                 catch (System.Net.Sockets.SocketException) when (i < 100) { Thread.Sleep(100); }
-            string args = Path.Combine(dir, "args.txt");
-            for (int i = 0; i < 200 && !File.Exists(args); i++) Thread.Sleep(50);
+            // A second program launched while the first one's token is open is served on the same port.
+            ApplicationLauncher.LaunchApplication(Path.Combine(secondDir, "program.sh"), "intake", "Secret#2");
+            string args = Path.Combine(dir, "args.txt"), secondArgs = Path.Combine(secondDir, "args.txt");
+            for (int i = 0; i < 200 && !(File.Exists(args) && File.Exists(secondArgs)); i++) Thread.Sleep(50);
             Assert.StartsWith("/token ", File.ReadAllText(args));
             var (logon, token) = RunElsewhere(LaunchedProgram.FetchLogon, "args", File.ReadAllText(args).Trim(), "logon", "token");
             Assert.Equal("caseworker/Secret#1", logon);
-            // Removing the token closes the launcher's channel (on Mono, closing it inside a remote call aborts that call).
+            // Removing a token closes the launcher's channel once no other token is open (on Mono, closing it inside a
+            // remote call aborts that call).
             TokenController.Instance.RemoveToken((Guid)token);
             Assert.Null(TokenController.Instance.GetDetails((Guid)token));
+            var (secondLogon, secondToken) = RunElsewhere(LaunchedProgram.FetchLogon, "args", File.ReadAllText(secondArgs).Trim(), "logon", "token");
+            Assert.Equal("intake/Secret#2", secondLogon);
+            TokenController.Instance.RemoveToken((Guid)secondToken);
             Directory.Delete(dir, true);
         }
 

@@ -14,6 +14,8 @@ namespace OmegaRemote
     {
         private static string passPhrase = "PLACEHOLDER_PASSPHRASE";        // can be any string
         private static string initVector = "PLACEHOLDER_IV16";    // must be 16 bytes
+        // one server on the fixed port answers every launched application until its last token is removed
+        private static AuthenticationServer server = new AuthenticationServer();
 
         /// <summary>
         /// Launches an application with a supplied user name and password which will allow
@@ -24,8 +26,6 @@ namespace OmegaRemote
         /// <param name="password">password to use for launching application</param>
         public static void LaunchApplication(string applicationpath, string username, string password)
         {
-            AuthenticationServer server = new AuthenticationServer();
-
             Guid token = TokenController.Instance.CreateToken(username, password, server);
             // pass the token through the command line
             RijndaelEnhanced Crypto = new RijndaelEnhanced(passPhrase, initVector);

@@ -178,7 +178,7 @@ namespace OmegaRemote
         public void RemoveToken(Guid tokenid) 
         {
             AuthenticationDetails details = GetDetails(tokenid);
-            if (details != null)
+            if (details != null && tokens.Values.Count(d => d.Server == details.Server) == 1)
                 details.Server.CloseConnection();
             tokens.Remove(tokenid);
         }
