@@ -127,6 +127,10 @@ namespace Tests.MilaRixJobs
             Assert.Equal("blue", fresh["TestColour"]);
             Assert.Equal(7, fresh["TestSize"]);
             Assert.Equal(3, manager.GetOption("TestSize", ConfigurationLevel.Computer));
+            // A priority set after flattening keeps the level's own value, not the resolved one.
+            manager.FlattenConfigFile();
+            manager.SetPriority("TestSize", ConfigurationLevel.Global, true);
+            Assert.Contains("value=\"3\" priority=\"True\"", manager.GetXmlData(ConfigurationLevel.Global));
         }
 
         [Fact]

@@ -345,7 +345,7 @@ namespace MilaRix.Utils {
                 return;
             }
             // Keeps the current value at this level and changes only its priority flag.
-            SetOption(name, GetOption(name, level), level, priority);
+            SetOption(name, values[name][level].Object, level, priority);
         }
         /// <summary>
         /// Returns null when no option has a non-empty value at this level, so callers can tell
