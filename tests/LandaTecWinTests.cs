@@ -242,6 +242,25 @@ namespace Tests.LandaTecWinJobs
             }
         }
 
+        // A slot layout saved on the answer form comes back on the next form, a comment apart from its answer.
+        [Fact]
+        public void SavedLayoutKeepsACommentApartFromItsAnswer()
+        {
+            var app = new ProgramApplication().LogOnAs();
+            var os = app.CreateObjectSpace();
+            var set = CreateFieldSet(os);
+            set.FieldSetStyle = FieldSetStyle.Layout;
+            set.FieldDetails.Single(d => d.Field.Text == "Name").AllowComments = true;
+            using (var host = new Form())
+            using (var next = new Form())
+            {
+                AnswerForm(app, os, set, host).Single(i => i.Control is ResponseCommentControl).Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+                ((DevExpress.XtraLayout.LayoutControl)host.Controls[0].Controls[0]).HideCustomizationForm();
+                var name = AnswerForm(app, os, set, next).Where(i => i.Text.StartsWith("Name")).ToList();
+                Assert.Equal(new[] { DevExpress.XtraLayout.Utils.LayoutVisibility.Always, DevExpress.XtraLayout.Utils.LayoutVisibility.Never }, name.Select(i => i.Visibility).ToArray());
+            }
+        }
+
         // A stored Likert answer shows on the track bar when its answer is opened again.
         [Fact]
         public void LikertAnswerIsReadBack()

@@ -155,7 +155,12 @@ namespace LandaTec.Module.Win.CustomControls
         private DevExpress.XtraLayout.LayoutControlItem AddItemToControl(Response response, string propertyname, DevExpress.ExpressApp.XafApplication application, DevExpress.ExpressApp.IObjectSpace objectSpace)
         {
             ViewItem viewItem = ControlFactory.GenerateControl(response, propertyname, Application, objectSpace);
-            return AddItemToControl(response, viewItem, Application, objectSpace);
+            LayoutControlItem item = AddItemToControl(response, viewItem, Application, objectSpace);
+            // The field's answer item already has the FieldDetails Oid as its name, so a saved layout
+            // tells this item apart by the property's name.
+            item.Name += "_" + propertyname;
+            item.Control.Name = "Control_" + item.Name;
+            return item;
         }
 
 
