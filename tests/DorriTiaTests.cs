@@ -252,8 +252,11 @@ namespace Tests.DorriTiaJobs
             os.CommitChanges();
             var types = new[] { typeof(FieldSet), typeof(FieldDetails), typeof(Field), typeof(LandaTec.Module.Models.FieldSets.FieldTypes.FieldDecimal),
                 typeof(LandaTec.Module.Models.FieldSets.FieldTypes.FieldDateTime), typeof(FieldShortcut) };
+            // The audit settings, cleared while the manager runs, are back after it.
+            DevExpress.Persistent.AuditTrail.AuditTrailService.Instance.Settings.Add(typeof(FieldSet));
             using (var manager = new AdvancedBackupRestoreManager(source))
                 manager.PerformImportExport(types.Select(t => TypeToCopy(os, t)).ToList(), ImportExportOperation.Export, file, folder, ImportExportWizardItem.DataSourceType.Excel);
+            Assert.True(DevExpress.Persistent.AuditTrail.AuditTrailService.Instance.Settings.Remove(typeof(FieldSet)));
 
             var target = new ProgramApplication();
             var tos = target.CreateObjectSpace();

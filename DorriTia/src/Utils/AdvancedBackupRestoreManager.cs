@@ -79,6 +79,7 @@ namespace DorriTia.Utils
         private List<PostponedProperty> postponedProperties = new List<PostponedProperty>();
         private List<string> postponedPropertiesLookup = new List<string>();
         private Dictionary<Type, IBackupRestorePropertyHandler> propertyHandlers = new Dictionary<Type, IBackupRestorePropertyHandler>();
+        private List<Type> auditSettings;
 
         /// <summary>
         /// Binary and image properties go through a handler that uses the binary data path instead
@@ -90,10 +91,11 @@ namespace DorriTia.Utils
             propertyHandlers.Add(typeof(System.Drawing.Image), new BinaryDataPropertyHandler());
 
             // Audit trail saving is suppressed and its settings cleared for the lifetime of this
-            // manager; Dispose detaches the handler again.
+            // manager; Dispose detaches the handler and restores the settings again.
             AuditTrailService.Instance.SaveAuditTrailData += Instance_SaveAuditTrailData;
             if (AuditTrailService.Instance.Settings != null)
             {
+                auditSettings = AuditTrailService.Instance.Settings.ToList();
                 AuditTrailService.Instance.Settings.Clear();
             }
             
@@ -734,6 +736,10 @@ namespace DorriTia.Utils
             }
 
             AuditTrailService.Instance.SaveAuditTrailData -= new SaveAuditTrailDataEventHandler(Instance_SaveAuditTrailData);
+            if (auditSettings != null)
+            {
+                AuditTrailService.Instance.Settings.AddRange(auditSettings);
+            }
             ConflictChecker.AllowConflicts = false;	
             work.Dispose();
         }
