@@ -3,6 +3,7 @@ using System.Reflection;
 using DevExpress.Persistent.Base;
 using System.Collections.Generic;
 using DevExpress.Persistent.Base.General;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System;
 
@@ -38,7 +39,7 @@ namespace DorriTia.PropertyHandlers
         {
             if (values[info.Name] != null && values[info.Name] != string.Empty)
             {
-                string filePath = Path.Combine(binaryDataPath, values[info.Name]);
+                string filePath = Path.Combine(binaryDataPath, Path.GetFileName(values[info.Name]));
                 object deserialized = ByteArrayToObject(filePath);
                 ReflectionHelper.SetMemberValue(restored, info.Name, deserialized);
             }
@@ -67,7 +68,7 @@ namespace DorriTia.PropertyHandlers
             {
                 using (StreamReader str = new StreamReader(filepath))
                 {
-                    BinaryFormatter bf = new BinaryFormatter();
+                    BinaryFormatter bf = new BinaryFormatter { Binder = new BinaryDataBinder() };
                     object obj = bf.Deserialize(str.BaseStream);
                     return obj;
                 }
@@ -78,6 +79,20 @@ namespace DorriTia.PropertyHandlers
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Only the types that BackupObject writes, byte arrays and images, are read back.
+        /// </summary>
+        private class BinaryDataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type != typeof(byte[]) && !typeof(System.Drawing.Image).IsAssignableFrom(type))
+                    throw new SerializationException(typeName);
+                return type;
+            }
         }
     }
 }
