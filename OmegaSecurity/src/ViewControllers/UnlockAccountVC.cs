@@ -19,7 +19,7 @@ namespace OmegaSecurity.ViewControllers
         {
             base.OnActivated();
             // The action is shown only if the current user may write UserName on their own
-            // OmegaUser record. The check is made against that record, not the selected one.
+            // OmegaUser record; the selected record is checked when it becomes current.
             actionUnlock.Active[Name] = SecuritySystem.IsGranted(new ClientPermissionRequest(typeof(OmegaUser), "UserName", View.ObjectSpace.GetObjectHandle(View.ObjectSpace.GetObject(DevExpress.ExpressApp.SecuritySystem.CurrentUser)), SecurityOperations.Write));
             // The enabled state follows the selected record.
             View.CurrentObjectChanged += new EventHandler(View_CurrentObjectChanged);
@@ -35,9 +35,10 @@ namespace OmegaSecurity.ViewControllers
 
         void View_CurrentObjectChanged(object sender, EventArgs e)
         {
-            // Enabled only when the selected user's AccountLocked member reads as true. The member
-            // is looked up by name.
-            actionUnlock.Enabled[Name] = View.CurrentObject != null && Convert.ToBoolean(ReflectionHelper.GetMemberValue(View.CurrentObject, "AccountLocked"));
+            // Enabled only when the selected user's AccountLocked member reads as true and the
+            // current user may write UserName on that record. The member is looked up by name.
+            actionUnlock.Enabled[Name] = View.CurrentObject != null && Convert.ToBoolean(ReflectionHelper.GetMemberValue(View.CurrentObject, "AccountLocked"))
+                && SecuritySystem.IsGranted(new ClientPermissionRequest(typeof(OmegaUser), "UserName", View.ObjectSpace.GetObjectHandle(View.CurrentObject), SecurityOperations.Write));
 
         }
 
